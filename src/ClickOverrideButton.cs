@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ClickOverrideButton : MonoBehaviour {
+
+	void OnMouseDown () 
+	{
+		Debug.Log("clicked");
+	}
+}

@@ -1,0 +1,38 @@
+using I2.Loc;
+using UnityEngine;
+
+public class PetVetRankLockPopup : MonoBehaviour
+{
+    public UILabel label;
+    private PetVetCareerSettings.ePetVetTitle rank;
+
+    /// <summary>
+    /// Builds the text from the rank passed in, so Init must run before the popup is shown.
+    /// </summary>
+    public void Init(PetVetCareerSettings.ePetVetTitle title)
+    {
+        rank = title;
+        DetermineText();
+    }
+
+    void DetermineText()
+    {
+        string label = ScriptLocalization.Get("LOC_KEY_Rank_Popup");
+        string bundle = ScriptLocalization.Get("LOC_KEY_IAP_Tools_PV");
+        // The localized string must contain the [TITLE] and [BUNDLE] tokens, or those parts stay
+        // as written.
+        label = label.Replace("[TITLE]", PetVetCareerSettings.GetStringForTitle(rank));
+        label = label.Replace("[BUNDLE]", bundle);
+        this.label.text = label;
+    }
+
+    public void Close()
+    {
+        Destroy(this.gameObject);
+    }
+    public void OpenStore()
+    {
+        Singleton<GameSessionManager>.Instance.OpenIAPStore(BundleNames.MagicalTools, true);
+        Close();
+    }
+}

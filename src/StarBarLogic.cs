@@ -1,0 +1,108 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class StarBarLogic : CSMonoBehaviour {
+
+	public GameObject parent = null;
+	public GameObject starPrefab = null;
+	public GameObject starCompletedPrefab = null;
+	public GameObject LargeStarPrefab = null;
+	public Vector3 startPos = new Vector3 (-368, -56, 0);
+	List<Transform> starTargets;
+	int completeStars;
+
+	/// <summary>
+	/// Both the end-of-phase event and the key-ingredient check can award a star through the same
+	/// handler.
+	/// </summary>
+	void Start ()
+	{
+        NotificationCenter.Instance.SubscribeToEvent(NotificationNames.SessionEndPhase, this, AwardStarHandler);
+        NotificationCenter.Instance.SubscribeToEvent(NotificationNames.KeyIngredientAddedCheck, this, AwardStarHandler);
+
+        starTargets = new List<Transform> ();
+		SetupStars ();
+	}
+
+	void SetupStars ()
+	{
+		// Four placeholder slots, 100 local units apart, starting at startPos; for example slot 2
+		// sits at x = -368 + 200 = -168.
+		for(int i = 0; i < 4; i++)
+		{
+			GameObject temp = NGUITools.AddChild(parent, starPrefab);
+			temp.transform.localPosition = new Vector3(startPos.x + 100 * i, startPos.y, startPos.z);
+
+			starTargets.Add (temp.transform);
+		}
+	}
+
+    private void AwardStarHandler(Dictionary<string, object> parms) 
+    {
+        // Stars are only awarded once the session state reaches Complete or later.
+        if (Singleton<GameSessionManager>.Instance.gameState >= GameSessionManager.gameStates.Complete)
+        {
+            var starsEarned = Singleton<GameSessionManager>.Instance.GetCurrentStarsEarned();
+            // At most one star is added per event, even when starsEarned exceeds completeStars by
+            // more than one.
+            if (completeStars < starsEarned)
+            {
+                // The coroutine gets starsEarned, not completeStars, so the slot index is
+                // starsEarned - 1; a value of 0 or above the slot count would index out of range.
+                StartCoroutine(AddStar(starsEarned));
+                completeStars++;
+            }
+        }
+    }
+
+	IEnumerator AddStar (int starValue)
+	{
+        Debug.LogError("Need Updated Star Animation");
+		// completeStars is incremented right after StartCoroutine, so the coroutine's first pass
+		// sees the count before this star is added.
+		if (completeStars < Constants.maxNumberOfStarsPerProduct)
+		{
+			Singleton<SoundManager>.Instance.PlayFX(SFXNames.GeneralCompletionFX, false);
+			
+			GameObject temp = NGUITools.AddChild (parent,  starCompletedPrefab);
+			GameObject largeTemp = NGUITools.AddChild (parent, LargeStarPrefab);
+			temp.transform.localPosition = starTargets [starValue - 1].localPosition;
+			
+			temp.SetActive (false);
+			largeTemp.SetActive (true);
+			
+			largeTemp.transform.position = new Vector3 (0, 0.5f, 0);
+			
+			largeTemp.GetComponentInChildren<UITexture>().alpha = 0;
+			TweenAlpha.Begin (largeTemp.gameObject, 1.1f, 1);
+			
+			iTween.PunchRotation (largeTemp, new Vector3 (0f, 0f, 440f), 1.25f);
+			iTween.PunchScale (largeTemp, new Vector3 (1.5f, 1.5f, 1.5f), 1.85f);
+			iTween.ScaleTo ( largeTemp, iTween.Hash("scale", new Vector3(0.2f, 0.2f, 0.2f), "delay", 1.5f, "time", 0.55f, "islocal", true, "easeType", "easeInOutBack"));
+			
+			iTween.MoveTo ( largeTemp, iTween.Hash("position", starTargets [starValue - 1].localPosition, "delay", 1f, "time", 1.05f, "islocal", true, "easeType", "easeInOutBack", "oncompletetarget", gameObject, "oncomplete", "MoveStepThree"));
+			
+			// The wait of 2 s runs until after the large star has faded in and begun moving
+			// (delayed 1 s, over 1.05 s), then swaps in the small completed star.
+			yield return new WaitForSeconds (2);
+
+			TweenAlpha.Begin (largeTemp.gameObject, 0.5f, 0);
+			
+			temp.transform.localScale = new Vector3 (0.7f, 0.7f, 0.7f);
+			temp.SetActive (true);
+			UISprite tempSprite = temp.GetComponentInChildren<UISprite> ();
+			tempSprite.alpha = 0;
+			TweenAlpha.Begin (tempSprite.gameObject, 0.5f, 1);
+			iTween.PunchScale (temp, new Vector3 (1.7f, 1.7f, 1.7f), 2.85f);
+			temp.transform.localPosition = starTargets [starValue - 1].localPosition;
+			
+			yield return new WaitForSeconds (0.25f);
+		}
+	}
+
+	void Update ()
+	{
+		
+	}
+}
