@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System;
 using System.IO;
 using LitJson;
-using RuntimeTools;
+using static RuntimeTools;
 
 /// <summary>
 /// Lists the loaded packages as selectable entries and loads or unloads the chosen one into the

@@ -2,7 +2,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using RuntimeTools;
+using static RuntimeTools;
 
 // Can fade out any visual, not only scenes.
 public class FadeSceneTransition : MonoBehaviour

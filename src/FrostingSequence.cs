@@ -116,7 +116,7 @@ public class FrostingSequence : CSMonoBehaviour
 
         // On 4:3 screens the first two tier frostings are moved; this assumes cakefrostings holds
         // at least two entries.
-        if (ar == ResolutionManager.CSAspectRatio.R4x3)
+        if (ar == ResolutionManager.CSAspectRatio.FourByThree)
         {
             cakefrostings[0].transform.localPosition = new Vector3(cakefrostings[0].transform.localPosition.x,
                                                                    -43.29f,

@@ -275,7 +275,7 @@ public class IAPManager : Singleton<IAPManager> {
         }
 
         ReadyItems(focusedIAPName, careerSelection);
-        clickBlocker.DisplayBehindTarget();
+        clickBlocker.DisplayBehindTarget(null);
         ShowStore();
     }
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using RuntimeTools;
+using static RuntimeTools;
 
 public class InAppControls : MonoBehaviour
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Constants;
+using static Constants;
 
 /// <summary>
 /// Animated prompt. After the hide animation it calls back the caller, releases the click blocker,

@@ -82,7 +82,7 @@ public class NotificationCenter  {
         }
     }
 
-    public void PostEvent(string eventName, object poster, Dictionary<string, object> eventParams) {
+    public void PostEvent(string eventName, object poster, Dictionary<string, object> eventParams = null) {
         lock(_lock) {
             string logMessage = "Posting notification: " + eventName;
             if(eventParams != null) {

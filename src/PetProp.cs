@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using AssetBundles;
 using PetVetGame = PetVetGameManager.GameSteps;
-using ItemCategory = ItemDatabase.ItemData.ItemCategory;
 
 [Serializable]
 public class PetProp

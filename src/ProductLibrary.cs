@@ -233,11 +233,11 @@ public class ProductLibrary : MonoBehaviour {
 			// The title widens the choice: by default only cupcake and cake1, then cake2 from
 			// PASTRY_COOK, and cake3 from SOUS_CHEF.
 			int max = 2;
-			if (User.Instance.Title >= PlayerTitle.SOUS_CHEF) 
+			if (User.Instance.Title >= PastryTitle.PRO) 
 			{
 				max = 4;
 			}
-			else if(User.Instance.Title >= PlayerTitle.PASTRY_COOK)
+			else if(User.Instance.Title >= PastryTitle.PASTRY)
 			{
 				max = 3;
 			}

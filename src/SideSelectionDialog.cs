@@ -44,7 +44,7 @@ public class SideSelectionDialog : BaseDialog, InputListener
         {
             containerTexture.transform.localScale = new Vector3(1.01f,1.01f,1.01f);            
         }
-        else if (ResolutionManager.CalculatedAspectRatio == ResolutionManager.CSAspectRatio.ThreeByFour)
+        else if (ResolutionManager.CalculatedAspectRatio == ResolutionManager.CSAspectRatio.FourByThree)
         {
             containerTexture.transform.localScale = new Vector3(1.23f, 1.10f, 1.23f);
         }

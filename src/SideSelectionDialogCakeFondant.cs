@@ -41,7 +41,7 @@ public class SideSelectionDialogCakeFondant : BaseDialog , InputListener
 				//adjust panel size for the aspect ratio
 				if (ResolutionManager.CalculatedAspectRatio == ResolutionManager.CSAspectRatio.ThreeByTwo) {
 						containerTexture.transform.localScale = new Vector3 (1.01f, 1.01f, 1.01f);
-				} else if (ResolutionManager.CalculatedAspectRatio == ResolutionManager.CSAspectRatio.Standard) {
+				} else if (ResolutionManager.CalculatedAspectRatio == ResolutionManager.CSAspectRatio.FourByThree) {
 						containerTexture.transform.localScale = new Vector3 (1.23f, 1.1f, 1.23f);
 				}
 				// The shape has to be known before populating, because the catalog filter compares

@@ -41,7 +41,7 @@ public class StarBarLogic : CSMonoBehaviour {
     private void AwardStarHandler(Dictionary<string, object> parms) 
     {
         // Stars are only awarded once the session state reaches Complete or later.
-        if (Singleton<GameSessionManager>.Instance.gameState >= GameSessionManager.gameStates.Complete)
+        if (Singleton<GameSessionManager>.Instance.gameState >= GameStates.CompletedPhase)
         {
             var starsEarned = Singleton<GameSessionManager>.Instance.GetCurrentStarsEarned();
             // At most one star is added per event, even when starsEarned exceeds completeStars by

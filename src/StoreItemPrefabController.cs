@@ -21,7 +21,7 @@ public class StoreItemPrefabController : CSMonoBehaviour
     void Awake()
     {
         // Needs a StoreFront in the parents; without one, this throws in Awake.
-        if (GetComponentInParent<StoreFront>().careerType == Constants.eCareer.Pastry)
+        if (GetComponentInParent<StoreFront>().careerType == Constants.eCareer.PASTRY)
         {
             infoButtonSprite.spriteName = "Icon_InformationPink";
             priceStickerSprite.spriteName = "Icon_Discount";

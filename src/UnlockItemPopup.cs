@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Constants;
+using static Constants;
 using I2.Loc;
 
 /// <summary>
@@ -100,7 +100,7 @@ public class UnlockItemPopup : CSMonoBehaviour
         Product product = GameSessionManager.Instance.currentProduct;
         string playtype = product.isFreePlay ? PlayTypeNames.freePlay : PlayTypeNames.regular;
         MyTreasureDataPlugin.Instance.TD_Event_content_unlocked(product.DisplayMsg, playtype, CareerNames.PastryChef,
-            SceneNames.BakingScene, GetToolName(pastryItem.toolType.ToString(), true));
+            SceneNames.BakingScene, GetToolName(pastryItem.toolType.ToString(), true), product.Type.Contains("cupcake") ? ContentTypeNames.cupcakes : ContentTypeNames.cakes);
 
 
         // Coins are deducted only when the item is not already unlocked. The lock visuals are

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.IO;
-using Constants;
+using static Constants;
 
 /// <summary>
 /// Persistent reward state: a ScriptableObject loaded from Resources, then overlaid with the JSON

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Constants;
+using static Constants;
 
 /// <summary>
 /// Zone on the pet body that reacts only to a collider named "DetectionPoint".

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Constants;
+using static Constants;
 
 /// <summary>
 /// Loops the x-ray scan clip, faster while over a pain point. Fantasy pets also get a twinkle loop

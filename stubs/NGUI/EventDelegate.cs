@@ -1,0 +1,122 @@
+// Stand-in for NGUI's EventDelegate: a callback given as a delegate or as target + method name (any access, found by
+// reflection), and the list helpers Execute/Add/Set/Remove/IsValid that widgets use for onClick, onChange, onFinished.
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+[System.Serializable]
+public class EventDelegate
+{
+    public delegate void Callback();
+
+    [SerializeField] MonoBehaviour mTarget;
+    [SerializeField] string mMethodName;
+    public bool oneShot = false;
+    Callback mCallback;
+
+    public EventDelegate() { }
+    public EventDelegate(Callback call) { mCallback = call; }
+    public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
+
+    public MonoBehaviour target { get => mTarget; set { mTarget = value; mCallback = null; } }
+    public string methodName { get => mMethodName; set { mMethodName = value; mCallback = null; } }
+    public bool isValid => mCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName));
+    public bool isEnabled => mCallback != null || (mTarget != null && mTarget.enabled);
+
+    // Runs the callback; false when there is nothing to call (no delegate, destroyed target or no such method).
+    public bool Execute()
+    {
+        if (mCallback != null) { mCallback(); return true; }
+        if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
+        for (System.Type t = mTarget.GetType(); t != null; t = t.BaseType)
+        {
+            MethodInfo m = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public |
+                BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+            if (m != null) { m.Invoke(m.IsStatic ? null : mTarget, null); return true; }
+        }
+        Debug.LogError("EventDelegate: " + mTarget.GetType() + " has no method " + mMethodName + "()");
+        return false;
+    }
+
+    public override bool Equals(object obj)
+    {
+        if (obj is Callback cb) return mCallback != null && mCallback.Equals(cb);
+        if (!(obj is EventDelegate d)) return false;
+        if (mCallback != null || d.mCallback != null) return mCallback != null && mCallback.Equals(d.mCallback);
+        return mTarget == d.mTarget && mMethodName == d.mMethodName;
+    }
+
+    public override int GetHashCode() => mCallback != null ? mCallback.GetHashCode() : (mMethodName ?? "").GetHashCode();
+
+    public override string ToString() => mCallback != null ? mCallback.Method.Name : (mTarget != null ? mTarget.GetType() + "/" + mMethodName : "[delegate]");
+
+    // Runs every delegate in order; one-shot ones are removed after running. A delegate may change the list while it runs.
+    public static void Execute(List<EventDelegate> list)
+    {
+        if (list == null) return;
+        for (int i = 0; i < list.Count;)
+        {
+            EventDelegate del = list[i];
+            if (del != null)
+            {
+                del.Execute();
+                if (i >= list.Count) break;
+                if (list[i] != del) continue;
+                if (del.oneShot) { list.RemoveAt(i); continue; }
+            }
+            ++i;
+        }
+    }
+
+    public static bool IsValid(List<EventDelegate> list)
+    {
+        if (list != null) foreach (var d in list) if (d != null && d.isValid) return true;
+        return false;
+    }
+
+    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
+    {
+        if (list == null) return null;
+        var d = new EventDelegate(callback);
+        list.Clear(); list.Add(d);
+        return d;
+    }
+
+    public static void Set(List<EventDelegate> list, EventDelegate del) { if (list != null) { list.Clear(); list.Add(del); } }
+
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback) => Add(list, callback, false);
+
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
+    {
+        if (list == null) return null;
+        foreach (var d in list) if (d != null && d.Equals(callback)) return d;
+        var nd = new EventDelegate(callback) { oneShot = oneShot };
+        list.Add(nd);
+        return nd;
+    }
+
+    public static void Add(List<EventDelegate> list, EventDelegate ev) => Add(list, ev, ev != null && ev.oneShot);
+
+    // An equal delegate already in the list is not added twice.
+    public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
+    {
+        if (list == null || ev == null) return;
+        foreach (var d in list) if (d != null && d.Equals(ev)) return;
+        var copy = new EventDelegate { mTarget = ev.mTarget, mMethodName = ev.mMethodName, mCallback = ev.mCallback, oneShot = oneShot };
+        list.Add(copy);
+    }
+
+    public static bool Remove(List<EventDelegate> list, Callback callback)
+    {
+        if (list == null) return false;
+        for (int i = 0; i < list.Count; ++i) if (list[i] != null && list[i].Equals(callback)) { list.RemoveAt(i); return true; }
+        return false;
+    }
+
+    public static bool Remove(List<EventDelegate> list, EventDelegate ev)
+    {
+        if (list == null) return false;
+        for (int i = 0; i < list.Count; ++i) if (list[i] != null && list[i].Equals(ev)) { list.RemoveAt(i); return true; }
+        return false;
+    }
+}

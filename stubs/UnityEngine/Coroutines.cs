@@ -1,0 +1,67 @@
+// Stand-in for Unity's coroutine types: Coroutine, YieldInstruction and its waits, CustomYieldInstruction, AsyncOperation.
+// The host loop (EngineHost) resumes a routine according to what it yielded.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class YieldInstruction { }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal EngineHost.Routine routine;
+        internal Coroutine() { }
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current => null;
+        public bool MoveNext() => keepWaiting;
+        public virtual void Reset() { }
+    }
+
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        float until;
+        public float waitTime { get; set; }
+        public WaitForSecondsRealtime(float time) { waitTime = time; until = Time.realtimeSinceStartup + time; }
+        public override bool keepWaiting => Time.realtimeSinceStartup < until - 1e-5f;
+    }
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting => !predicate();
+    }
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting => predicate();
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        bool done;
+        bool allow = true;                 // a scene load waits while this is false
+        public bool isDone => done;
+        public float progress => done ? 1f : (allow ? 0f : 0.9f);
+        public int priority { get; set; }
+        public bool allowSceneActivation { get => allow; set => allow = value; }
+        public event Action<AsyncOperation> completed;
+        public AsyncOperation() { }
+        internal void HostComplete() { if (done) return; done = true; completed?.Invoke(this); }
+        // Done at the start of the next frame.
+        internal void HostCompleteNextFrame() => EngineHost.CompleteNextFrame(this);
+        internal static AsyncOperation HostDone() { var a = new AsyncOperation(); a.done = true; return a; }
+    }
+}
