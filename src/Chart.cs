@@ -403,6 +403,7 @@ public class Chart :MonoBehaviour {
             "y", -1000,
             "time", 1.75f,
             "easeType", "easeInOutQuad",
+            "oncompletetarget", gameObject,
             "oncomplete", "PageTransitionComplete"));
     }
 

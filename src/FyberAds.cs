@@ -115,7 +115,7 @@ public class FyberAds : MonoBehaviour
 
         print(appIdIOS);
 
-        settings = Fyber.With(appIdAndroid)
+        settings = FyberPlugin.Fyber.With(appIdAndroid)
 					.WithSecurityToken(androidSecurityToken)
 					.Start();
 

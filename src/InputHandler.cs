@@ -447,9 +447,6 @@ public class InputHandler : MonoBehaviour {
 				newRot.eulerAngles = eulerAngles;
 				transform.localRotation = newRot;
 
-				dir *= distance;
-				// dir was already scaled by distance, so this offsets by distance squared from the
-				// centre.
 				mousePos =  rotCenter + dir * distance;
 			}
 

@@ -34,9 +34,7 @@ public class PetVetBadgeSwapper : MonoBehaviour
 	{
 		if(title != 0 || useBeginner)
 		{
-			// The range check uses title-1 even when useBeginner is set, so with beginner title 4
-			// passes it but indexes past the array.
-			if((int)title - 1 < spriteNames.Length)
+			if((int)title - (useBeginner ? 0 : 1) < spriteNames.Length)
 			{
 				currentTitle = title;
 				//index is equal to title enum minus one

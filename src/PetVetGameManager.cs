@@ -243,15 +243,16 @@ public class PetVetGameManager : CSMonoBehaviour
         SceneDataTransfer.Instance.Destroy();
 
         // Without hand-off data the pet is always "Herberto" and the two required decorations come
-        // from two separate random draws.
+        // from one random draw of two different props.
         if (currentPet == null)
         {
             List<PetData> petData = PetDataCatalog.Instance.petData;
             int num = UnityEngine.Random.Range(0, petData.Count);
             currentPet = petData.Find(x => x.petName == "Herberto");
 
-            req1 = PetPropCatalog.GetRandomDecoration()[0];
-            req2 = PetPropCatalog.GetRandomDecoration()[1];
+            List<PetProp> reqs = PetPropCatalog.GetRandomDecoration();
+            req1 = reqs[0];
+            req2 = reqs[1];
         }
         // Diagnosis has to be rolled before the first step so treatment routing has findings to
         // use.

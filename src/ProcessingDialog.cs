@@ -82,8 +82,8 @@ public class ProcessingDialog : MonoBehaviour
         Debug.Log("Processing Dialog: Fail");
         label.text = I2.Loc.ScriptLocalization.Get(onFailText) + "\n" + reason;
         sprite.GetComponent<UITexture>().mainTexture = onFailTexture;
-        sprite.GetComponent<UITexture>().width = onSuccessTexture.width;
-        sprite.GetComponent<UITexture>().height = onSuccessTexture.height;
+        sprite.GetComponent<UITexture>().width = onFailTexture.width;
+        sprite.GetComponent<UITexture>().height = onFailTexture.height;
         iTween.PunchScale(sprite, iTween.Hash(
                 "amount", Vector3.one * 1.5f,
                 "time", 1.5f,

@@ -112,7 +112,7 @@ public class RecipePopupController : MonoBehaviour
             int c2 = c;
             bool itemState = false;
 
-            if (Singleton<GameSessionManager>.Instance.itemStates.ContainsKey(item) && (Singleton<GameSessionManager>.Instance.itemStates[item] != ItemStates.NOT_USED))
+            if (Singleton<GameSessionManager>.Instance.itemStates.ContainsKey(item) && (Singleton<GameSessionManager>.Instance.itemStates[item] != ItemStates.NOTUSED))
             {
                 itemState = Singleton<GameSessionManager>.Instance.itemStates[item] == ItemStates.USED_CORRECT;
 

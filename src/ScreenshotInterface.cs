@@ -92,8 +92,8 @@ public class ScreenshotInterface : MonoBehaviour {
 		
 		// This reuses the fileName from the last SaveButtonPressed call, so that call must happen
 		// first.
-		ScreenshotManager.SaveImage(loadedScreenshot, fileName
-			, "MyImages", "jpg");
+		StartCoroutine(ScreenshotManager.SaveImage(loadedScreenshot, fileName
+			, "MyImages", "jpg"));
 	}
 	
 	public void GoBackButtonPressed()

@@ -34,9 +34,8 @@ public class SideSelectionDialogCakeFondant : BaseDialog , InputListener
 		{
 				UIPanel scrollViewPanel = transform.FindChild ("Scroll View").GetComponent<UIPanel> ();
 				// Sets the clip width to the screen width less 80 pixels, so on a 1024 pixel wide
-				// screen the clip is 944 wide. The fourth component reuses the old z value rather
-				// than w.
-				scrollViewPanel.baseClipRegion = new Vector4 (scrollViewPanel.baseClipRegion.x, scrollViewPanel.baseClipRegion.y, (UnityEngine.Screen.width - 80), scrollViewPanel.baseClipRegion.z);
+				// screen the clip is 944 wide. The height is kept.
+				scrollViewPanel.baseClipRegion = new Vector4 (scrollViewPanel.baseClipRegion.x, scrollViewPanel.baseClipRegion.y, (UnityEngine.Screen.width - 80), scrollViewPanel.baseClipRegion.w);
 
 				//adjust panel size for the aspect ratio
 				if (ResolutionManager.CalculatedAspectRatio == ResolutionManager.CSAspectRatio.ThreeByTwo) {

@@ -105,7 +105,7 @@ public class UnlockItemPopup : CSMonoBehaviour
 
         // Coins are deducted only when the item is not already unlocked. The lock visuals are
         // cleared and the popup closes in both cases.
-        bool isItemUnlocked = Reward.Instance.CheckItemUnlocked(pastryItem.toolType.ToString());
+        bool isItemUnlocked = Reward.Instance.CheckItemUnlocked(pastryItem.GetLockID());
         if (!isItemUnlocked)
         {
             Reward.Instance.UnlockItem(pastryItem.GetLockID(), Constants.Career.PastryChef, unlockType);
@@ -135,7 +135,7 @@ public class UnlockItemPopup : CSMonoBehaviour
         MyTreasureDataPlugin.Instance.TD_Event_content_unlocked(pet.petName, playtype, CareerNames.PetVet,
             SceneNames.PetExamRoom, GetToolName(petVetToolItem.toolType.ToString(), false), type);
 
-        // Unlike the pastry path, this check uses the lock ID, which is the same key passed to
+        // As on the pastry path, this check uses the lock ID, which is the same key passed to
         // UnlockItem.
         bool isItemUnlocked = Reward.Instance.CheckItemUnlocked(petVetToolItem.GetLockID());
         if (!isItemUnlocked)

@@ -98,7 +98,7 @@ public class XRaySFX : CSMonoBehaviour
 
     void OnMeterDone(Dictionary<string, object> parms)
     {
-        StopCoroutine(PlaySlow());
+        StopAllCoroutines();
         if (fantasySource)
         {
             fantasySource.Stop();

@@ -23,19 +23,23 @@ namespace UnityEngine
         bool playing;
         float oneShotsEnd = float.NegativeInfinity;   // when the last one-shot ends
 
+        // Host hook (the start program's prints): called with the source and clip whenever a clip starts (Play, PlayOneShot).
+        public static Action<AudioSource, AudioClip> HostPlayed;
+
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool mute { get; set; }
 
+        bool Live => enabled && gameObject != null && gameObject.activeInHierarchy;
         float Duration => clip == null ? 0f : clip.length / Math.Max(Math.Abs(pitch), 1e-6f);
 
         public bool isPlaying
         {
             get
             {
-                if (!isActiveAndEnabled) return false;
+                if (!Live) return false;
                 return Now < oneShotsEnd || MainPlaying;
             }
         }
@@ -59,8 +63,9 @@ namespace UnityEngine
 
         public void Play()
         {
-            if (!isActiveAndEnabled) { Debug.LogWarning("Can not play a disabled audio source"); return; }
+            if (!Live) { Debug.LogWarning("Can not play a disabled audio source"); return; }
             playing = true; pausedAt = -1f; startedAt = Now;
+            HostPlayed?.Invoke(this, clip);
         }
         public void PlayDelayed(float delay) { Play(); if (playing) startedAt = Now + delay; }
         public void Stop() { playing = false; pausedAt = -1f; oneShotsEnd = float.NegativeInfinity; }
@@ -69,8 +74,9 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
-            if (clip == null || !isActiveAndEnabled) return;
+            if (clip == null || !Live) return;
             oneShotsEnd = Math.Max(oneShotsEnd, Now + clip.length / Math.Max(Math.Abs(pitch), 1e-6f));
+            HostPlayed?.Invoke(this, clip);
         }
     }
 

@@ -22,7 +22,7 @@ namespace UnityEngine
         public float aspect => pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f;
 
         // Enabled cameras on active objects, by depth.
-        public static Camera[] allCameras => FindObjectsOfType<Camera>().Where(c => c.isActiveAndEnabled).OrderBy(c => c.depth).ToArray();
+        public static Camera[] allCameras => FindObjectsOfType<Camera>().Where(c => c.enabled && c.gameObject.activeInHierarchy).OrderBy(c => c.depth).ToArray();
         public static int allCamerasCount => allCameras.Length;
         // The first enabled camera tagged "MainCamera".
         public static Camera main => allCameras.FirstOrDefault(c => c.CompareTag("MainCamera"));

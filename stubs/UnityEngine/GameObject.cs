@@ -90,7 +90,8 @@ namespace UnityEngine
         }
         public Component GetComponent(Type type) => components.FirstOrDefault(c => Live(c) && type.IsInstanceOfType(c));
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component GetComponent(string type) => components.FirstOrDefault(c => Live(c) && (c.GetType().Name == type || c.GetType().FullName == type));
+        public Component GetComponent(string type) => components.FirstOrDefault(c => Live(c) && IsNamed(c.GetType(), type));
+        static bool IsNamed(Type t, string name) { for (; t != null; t = t.BaseType) if (t.Name == name || t.FullName == name) return true; return false; }
         public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public Component[] GetComponents(Type type) => Typed(type, components.Where(c => Live(c) && type.IsInstanceOfType(c)));
         public T[] GetComponents<T>() => components.Where(c => Live(c) && c is T).Cast<T>().ToArray();

@@ -2,7 +2,6 @@
 // system keeps its play state (stopped until Play, as if playOnAwake were off), its time on the scaled engine
 // clock, and its settings. Play/Stop/Pause(withChildren) reach the child systems too. A non-looping system
 // stops playing after its duration.
-using System.Linq;
 
 namespace UnityEngine
 {

@@ -132,7 +132,7 @@ namespace UnityEngine
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
         internal virtual Vector2 Size => Vector2.zero;
-        internal bool Live => isActiveAndEnabled;
+        internal bool Live => enabled && gameObject.activeInHierarchy;
         // The box through the transform, flat in z.
         public Bounds bounds
         {
