@@ -12,11 +12,12 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using TheChef;
 
-static class Program
+public static class Program
 {
-    static readonly TextWriter Out = Console.Out;
-    static MenuUIController menu;
-    static GameObject popup;
+    // The town's MenuUIController and download popup, as the last BuildTown made them (tests may use BuildTown too).
+    public static MenuUIController Menu;
+    public static GameObject Popup;
+    static TextWriter Out;
     static int tdShown;
     static string watched = "";
 
@@ -24,6 +25,7 @@ static class Program
 
     static int Main()
     {
+        Out = Console.Out;
         // The game's own log (Debug.Log) goes to player.log in the data folder, as a device keeps one; a few lines echo.
         string dataDir = Path.GetDirectoryName(Application.persistentDataPath);
         string logPath = Path.Combine(dataDir, "player.log");
@@ -36,8 +38,12 @@ static class Program
         AssetBundlesConfig.Instance.CDNServerURL = cdn;
         Say($"data folder {dataDir}\n          content server {cdn}\n          game log {logPath}");
 
+        string music = null;   // a looping track replays each time it ends; it is told once
         AudioSource.HostPlayed = (src, clip) =>
-            Say((src.GetComponent<NewMusicManager>() ? "music: " : "sound: ") + (clip ? clip.name : "(none)") + " on " + src.name);
+        {
+            if (!src.GetComponent<NewMusicManager>()) Say("sound: " + clip.name + " on " + src.name);
+            else if (clip.name != music) Say("music: " + (music = clip.name));
+        };
         SceneManager.sceneLoaded += (scene, mode) => Say("scene loaded: " + scene.name);
         EngineHost.SceneNames.AddRange(new[] { SceneNames.TownScene, "loading", SceneNames.BakingJobSelect });
         EngineHost.Scenes[SceneNames.TownScene] = BuildTown;
@@ -45,25 +51,27 @@ static class Program
         SceneManager.LoadScene(SceneNames.TownScene);
         Run(2f);
         Say("tap: pastry chef career (intro still running)");
-        menu.GoToCareer(Constants.Career.PastryChef.ToString());
+        Menu.GoToCareer(Constants.Career.PastryChef.ToString());
         Run(0.1f);
-        Say(popup.activeSelf || EngineHost.ActiveScene != SceneNames.TownScene ? "the tap was acted on" : "the tap was ignored");
+        Say(Popup.activeSelf || EngineHost.ActiveScene != SceneNames.TownScene ? "the tap was acted on" : "the tap was ignored");
 
-        if (!Run(15f, () => menu.townDragControllers.enabled)) Say("input never enabled");
-        Run(15f, () => !menu.ClickBlocker.activeSelf);
-        Say("daily reward checked: " + (menu.rewardScreen.gameObject.activeSelf ? "reward screen open" : "nothing to claim"));
-        if (menu.rewardScreen.gameObject.activeSelf)
+        if (!Run(15f, () => Menu.townDragControllers.enabled)) Say("input never enabled");
+        Run(15f, () => !Menu.ClickBlocker.activeSelf);
+        Say("daily reward checked: " + (Menu.rewardScreen.gameObject.activeSelf ? "reward screen open" : "nothing to claim"));
+        if (Menu.rewardScreen.gameObject.activeSelf)
         {
             Run(0.1f);
-            GameObject claim = menu.rewardScreen.RewardGrid.Select(d => d.transform.Find("ClaimButton").gameObject).FirstOrDefault(b => b.activeSelf);
-            if (claim != null) { Say("tap: claim " + claim.transform.parent.name); menu.rewardScreen.DoClaimReward(claim); Run(2.5f); }
-            Say("tap: close reward screen"); menu.rewardScreen.Close();
+            GameObject claim = Menu.rewardScreen.RewardGrid.Select(d => d.transform.Find("ClaimButton").gameObject).FirstOrDefault(b => b.activeSelf);
+            if (claim != null) { Say("tap: claim " + claim.transform.parent.name); Menu.rewardScreen.DoClaimReward(claim); Run(2.5f); }
+            Say("tap: close reward screen"); Menu.rewardScreen.Close();
             Run(0.5f);
         }
 
         Say("tap: pastry chef career");
-        menu.GoToCareer(Constants.Career.PastryChef.ToString());
+        Menu.GoToCareer(Constants.Career.PastryChef.ToString());
+        Watch();
         bool reached = Run(30f, () => EngineHost.ActiveScene == SceneNames.BakingJobSelect);
+        if (reached) Say("sound effects for " + SceneNames.BakingJobSelect + ": " + string.Join(", ", SoundManager.Instance.SFX.Select(c => c.name)));
         Run(1f);
 
         Say("the player closes the app");
@@ -73,6 +81,7 @@ static class Program
         Say("save files:");
         foreach (string f in Directory.GetFiles(dataDir, "*", SearchOption.AllDirectories).Where(f => f != logPath).OrderBy(f => f))
             Out.WriteLine($"          {Path.GetRelativePath(dataDir, f)} ({new FileInfo(f).Length} bytes)");
+        Out.WriteLine("          playerprefs.json: " + System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(Path.Combine(dataDir, "playerprefs.json")), @"\s+", " "));
         Say($"exceptions: {EngineHost.Exceptions.Count}, logged errors: {log.Errors}");
         foreach (Exception e in EngineHost.Exceptions) Out.WriteLine("          " + e.GetType().Name + ": " + e.Message);
         log.Flush();
@@ -99,18 +108,18 @@ static class Program
         for (; td != null && tdShown < td.Pending.Count; tdShown++)
             Say("analytics (TreasureData): " + string.Join(", ", td.Pending[tdShown].Record
                 .Where(kv => !kv.Key.StartsWith("td_") && kv.Key != "record_uuid").Select(kv => kv.Key + "=" + kv.Value)));
-        bool town = menu && EngineHost.ActiveScene == SceneNames.TownScene;
+        bool town = Menu && EngineHost.ActiveScene == SceneNames.TownScene;
         string state = $"FirstRun = {PlayerPrefs.GetInt("FirstRun", 0)}" +
-            (town && menu.townDragControllers.enabled ? "|input enabled" : "") +
-            (town && menu.rewardScreen.gameObject.activeSelf ? "|reward screen shown" : "") +
-            (town && popup.activeSelf ? "|download popup shown" : "");
+            (town && Menu.townDragControllers.enabled ? "|input enabled" : "") +
+            (town && Menu.rewardScreen.gameObject.activeSelf ? "|reward screen shown" : "") +
+            (town && Popup.activeSelf ? "|download popup shown" : "");
         foreach (string s in state.Split('|').Except(watched.Split('|'))) Say(s);
         watched = state;
     }
 
     // ---- What the town scene holds. Objects are built inactive with their inspector fields set, then woken root by root
     // (managers first), as a scene load wakes its objects.
-    static void BuildTown()
+    public static void BuildTown()
     {
         var roots = new List<GameObject>();
         GameObject Root(string name) { var g = new GameObject(name); g.SetActive(false); roots.Add(g); return g; }
@@ -127,41 +136,41 @@ static class Program
         GameObject ui = Root("UI Root");
         ui.AddComponent<UIRoot>(); ui.AddComponent<UIPanel>();
         GameObject townObj = Obj("Town", ui);
-        menu = townObj.AddComponent<MenuUIController>();
-        menu.townDragControllers = Obj("TownDragControllers", townObj).AddComponent<BoxCollider>();
-        menu.townBackgroundObj = Widget<UITexture>("TownBackground", townObj).gameObject;
-        menu.sparkleOne = Obj("SparkleOne", menu.townBackgroundObj);
-        menu.sparkleTwo = Obj("SparkleTwo", menu.townBackgroundObj, false);
-        menu.cloudsList = new List<GameObject> { Widget<UITexture>("CloudLeft", townObj).gameObject, Widget<UITexture>("CloudRight", townObj).gameObject };
-        menu.ralvovikFigure = Widget<UITexture>("RalvovikFigure", townObj).gameObject;
-        menu.eyeAnim = Obj("Eyes", menu.ralvovikFigure).AddComponent<RalvovikEyesMove>();
-        menu.mouthAnim = Obj("Mouth", menu.ralvovikFigure).AddComponent<RalvovikMouthMove>();
-        var vo = menu.ralvovikFigure.AddComponent<QuickVOPlayer>();
+        Menu = townObj.AddComponent<MenuUIController>();
+        Menu.townDragControllers = Obj("TownDragControllers", townObj).AddComponent<BoxCollider>();
+        Menu.townBackgroundObj = Widget<UITexture>("TownBackground", townObj).gameObject;
+        Menu.sparkleOne = Obj("SparkleOne", Menu.townBackgroundObj);
+        Menu.sparkleTwo = Obj("SparkleTwo", Menu.townBackgroundObj, false);
+        Menu.cloudsList = new List<GameObject> { Widget<UITexture>("CloudLeft", townObj).gameObject, Widget<UITexture>("CloudRight", townObj).gameObject };
+        Menu.ralvovikFigure = Widget<UITexture>("RalvovikFigure", townObj).gameObject;
+        Menu.eyeAnim = Obj("Eyes", Menu.ralvovikFigure).AddComponent<RalvovikEyesMove>();
+        Menu.mouthAnim = Obj("Mouth", Menu.ralvovikFigure).AddComponent<RalvovikMouthMove>();
+        var vo = Menu.ralvovikFigure.AddComponent<QuickVOPlayer>();
         vo.PlayRalvovikIntro = true; vo.startDelay = 0.5f;
-        vo.speechBubble = Widget<UISprite>("SpeechBubble", menu.ralvovikFigure).gameObject;
+        vo.speechBubble = Widget<UISprite>("SpeechBubble", Menu.ralvovikFigure).gameObject;
         vo.speechBubble.transform.localScale = Vector3.zero;
         vo.welcomeClip = Resources.Load<AudioClip>("Sound/VO/" + VONames.WelcomeToRalvovik);
-        menu.ralvovikLogo = Widget<UITexture>("RalvovikLogo", townObj).gameObject;
-        menu.loading = Widget<UILabel>("Loading", townObj).gameObject;
-        menu.calvirelLogo = Widget<UITexture>("CalvirelLogo", townObj, false).gameObject;
-        menu.uiWidget = menu.calvirelLogo.GetComponent<UITexture>();
-        menu.ycbaLogo = Widget<UITexture>("YCBALogo", townObj, false).gameObject;
-        menu.shoppingBag = Widget<UISprite>("ShoppingBag", townObj).gameObject;
-        menu.shoppingBag.transform.localScale = Vector3.zero;
-        menu.versionLabel = Widget<UILabel>("VersionLabel", townObj);
-        menu.rewardScreen = BuildRewardScreen(townObj);
-        menu.ClickBlocker = Widget<UIWidget>("ClickBlocker", townObj).gameObject;
-        menu.ClickBlocker.AddComponent<BoxCollider>();
+        Menu.ralvovikLogo = Widget<UITexture>("RalvovikLogo", townObj).gameObject;
+        Menu.loading = Widget<UILabel>("Loading", townObj).gameObject;
+        Menu.calvirelLogo = Widget<UITexture>("CalvirelLogo", townObj, false).gameObject;
+        Menu.uiWidget = Menu.calvirelLogo.GetComponent<UITexture>();
+        Menu.ycbaLogo = Widget<UITexture>("YCBALogo", townObj, false).gameObject;
+        Menu.shoppingBag = Widget<UISprite>("ShoppingBag", townObj).gameObject;
+        Menu.shoppingBag.transform.localScale = Vector3.zero;
+        Menu.versionLabel = Widget<UILabel>("VersionLabel", townObj);
+        Menu.rewardScreen = BuildRewardScreen(townObj);
+        Menu.ClickBlocker = Widget<UIWidget>("ClickBlocker", townObj).gameObject;
+        Menu.ClickBlocker.AddComponent<BoxCollider>();
 
         var downloads = Obj("DownloadManager", townObj).AddComponent<DownloadManager>();
-        popup = downloads.DownloadContentPopup = Obj("DownloadContentPopup", townObj, false);
-        var p = popup.AddComponent<DownloadContentPopup>();
-        p.slider = Obj("Slider", popup).AddComponent<UISlider>();
-        p.startButton = Widget<UISprite>("StartButton", popup).gameObject;
-        p.DowmloadButton = Widget<UISprite>("DownloadButton", popup).gameObject;
-        p.Title = Widget<UILabel>("Title", popup);
-        p.downloading = Widget<UILabel>("Downloading", popup);
-        p.CharTexture = Widget<UITexture>("Character", popup);
+        Popup = downloads.DownloadContentPopup = Obj("DownloadContentPopup", townObj, false);
+        var p = Popup.AddComponent<DownloadContentPopup>();
+        p.slider = Obj("Slider", Popup).AddComponent<UISlider>();
+        p.startButton = Widget<UISprite>("StartButton", Popup).gameObject;
+        p.DowmloadButton = Widget<UISprite>("DownloadButton", Popup).gameObject;
+        p.Title = Widget<UILabel>("Title", Popup);
+        p.downloading = Widget<UILabel>("Downloading", Popup);
+        p.CharTexture = Widget<UITexture>("Character", Popup);
         p.Nikki = Resources.Load<Texture>("Textures/Characters/Nikki");
         p.Ralvovik = Resources.Load<Texture>("Textures/Characters/Ralvovik");
 

@@ -56,7 +56,7 @@ namespace UnityEngine
                     if (o != null) return o;
                 }
             // Art and sound need no file: a blank placeholder named after the asset.
-            return AssetData.IsArt(want) ? AssetData.Cached(cache, key + "|" + AssetData.ArtClass(want).FullName, () => AssetData.Placeholder(want, Path.GetFileName(key))) : null;
+            return AssetData.IsArt(want) ? AssetData.Cached(cache, key + "|" + AssetData.ArtClass(want).FullName, () => AssetData.Placeholder(want, Path.GetFileName(path.Trim().Trim('/')))) : null;
         }
 
         static Object LoadFile(string file, Type want) =>
