@@ -15,7 +15,7 @@ public class ScreenFlowTests
 {
     // A fresh start of the app: a new data folder, and the game's plain singletons (the user save, the event bus)
     // made again, as a new process would (EngineHost.Reset destroys objects without OnDestroy, so nothing unsubscribes).
-    static void Reset()
+    internal static void Reset()
     {
         EngineHost.Reset();
         foreach (Type t in new[] { typeof(User), typeof(NotificationCenter) })
