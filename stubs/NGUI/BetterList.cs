@@ -22,7 +22,6 @@ public class BetterList<T>
     }
 
     public void Clear() { size = 0; }
-    public void Release() { size = 0; buffer = null; }
     public void Add(T item) { if (buffer == null || size == buffer.Length) Grow(); buffer[size++] = item; }
 
     public void Insert(int index, T item)

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's EventDelegate: a callback given as a delegate or as target + method name (any access, found by
-// reflection), and the list helpers Execute/Add/Set/Remove/IsValid that widgets use for onClick, onChange, onFinished.
+// reflection), and the list helpers Execute/Add/IsValid that widgets use for onClick, onChange, onFinished.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -74,27 +74,6 @@ public class EventDelegate
         return false;
     }
 
-    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null) return null;
-        var d = new EventDelegate(callback);
-        list.Clear(); list.Add(d);
-        return d;
-    }
-
-    public static void Set(List<EventDelegate> list, EventDelegate del) { if (list != null) { list.Clear(); list.Add(del); } }
-
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback) => Add(list, callback, false);
-
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
-    {
-        if (list == null) return null;
-        foreach (var d in list) if (d != null && d.Equals(callback)) return d;
-        var nd = new EventDelegate(callback) { oneShot = oneShot };
-        list.Add(nd);
-        return nd;
-    }
-
     public static void Add(List<EventDelegate> list, EventDelegate ev) => Add(list, ev, ev != null && ev.oneShot);
 
     // An equal delegate already in the list is not added twice.
@@ -104,19 +83,5 @@ public class EventDelegate
         foreach (var d in list) if (d != null && d.Equals(ev)) return;
         var copy = new EventDelegate { mTarget = ev.mTarget, mMethodName = ev.mMethodName, mCallback = ev.mCallback, oneShot = oneShot };
         list.Add(copy);
-    }
-
-    public static bool Remove(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null) return false;
-        for (int i = 0; i < list.Count; ++i) if (list[i] != null && list[i].Equals(callback)) { list.RemoveAt(i); return true; }
-        return false;
-    }
-
-    public static bool Remove(List<EventDelegate> list, EventDelegate ev)
-    {
-        if (list == null) return false;
-        for (int i = 0; i < list.Count; ++i) if (list[i] != null && list[i].Equals(ev)) { list.RemoveAt(i); return true; }
-        return false;
     }
 }

@@ -25,10 +25,8 @@ public class InvGameItem
     public int itemLevel = 1;
     [System.NonSerialized] InvBaseItem mBaseItem;
 
-    public InvGameItem(int id) { mBaseItemID = id; }
     public InvGameItem(int id, InvBaseItem bi) { mBaseItemID = id; mBaseItem = bi; }
 
-    public int baseItemID => mBaseItemID;
     public InvBaseItem baseItem { get { if (mBaseItem == null) mBaseItem = InvDatabase.FindByID(mBaseItemID); return mBaseItem; } }
 }
 

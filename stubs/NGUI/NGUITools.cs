@@ -4,13 +4,6 @@ using UnityEngine;
 
 public static class NGUITools
 {
-    public static GameObject AddChild(GameObject parent)
-    {
-        var go = new GameObject();
-        if (parent != null) Attach(go, parent);
-        return go;
-    }
-
     // A copy of the prefab under parent, at the parent's origin with unit scale and the parent's layer.
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {

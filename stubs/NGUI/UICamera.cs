@@ -1,38 +1,24 @@
 // Stand-in for NGUI's UICamera: the event state that NGUI's input pass keeps — the current touch (position, delta,
-// total delta, pressed and dragged objects), its id, the hovered/selected objects and the event camera. The host sets
+// total delta, pressed and dragged objects), its id, the hovered object and the event camera. The host sets
 // these and sends the messages (OnPress, OnClick, OnDrag...) itself; Notify sends one as NGUI does.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-    public enum ClickNotification { None, Always, BasedOnDelta }
-
     public class MouseOrTouch
     {
         public Vector2 pos;
-        public Vector2 lastPos;
         public Vector2 delta;
         public Vector2 totalDelta;
-        public Camera pressedCam;
-        public GameObject last;
-        public GameObject current;
         public GameObject pressed;
         public GameObject dragged;
-        public float pressTime = 0f;
-        public float clickTime = 0f;
-        public ClickNotification clickNotification = ClickNotification.Always;
-        public bool touchBegan = true;
-        public bool pressStarted = false;
-        public bool dragStarted = false;
-        public float deltaTime => RealTime.time - pressTime;
     }
 
     public static readonly List<UICamera> list = new List<UICamera>();
     public static MouseOrTouch currentTouch = new MouseOrTouch();
     public static int currentTouchID = -1;
     public static GameObject hoveredObject;
-    public static GameObject selectedObject;
     public static Camera currentCamera;
     public static UICamera current;
     public static bool isDragging = false;

@@ -68,8 +68,6 @@ public class UIGrid : MonoBehaviour
         return index < list.size ? list[index] : null;
     }
 
-    public int GetIndex(Transform trans) => GetChildList().IndexOf(trans);
-
     public void AddChild(Transform trans) => AddChild(trans, true);
 
     // Parents trans under the grid and lays the children out again.

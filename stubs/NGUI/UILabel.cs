@@ -16,7 +16,6 @@ public class UILabel : UIWidget
 
     public string text { get => mText; set => mText = value ?? ""; }
     public int fontSize { get => mFontSize; set => mFontSize = Mathf.Clamp(value, 0, 256); }
-    public Overflow overflowMethod { get => mOverflow; set => mOverflow = value; }
     public override Material material { get => mMat; set { mMat = value; drawCall = null; } }
 
     float cellWidth => mFontSize * 0.5f + spacingX;

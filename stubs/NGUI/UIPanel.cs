@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIPanel: depth, sortingOrder, alpha (multiplies into its widgets' finalAlpha), clipping region
+// Stand-in for NGUI's UIPanel: depth, sortingOrder, alpha, clipping region
 // and offset, and the draw calls of its widgets, built in LateUpdate for every enabled widget whose panel it is.
 using UnityEngine;
 
@@ -16,7 +16,6 @@ public class UIPanel : UIRect
     public int depth { get => mDepth; set => mDepth = value; }
     public int sortingOrder { get => mSortingOrder; set => mSortingOrder = value; }
     public UIDrawCall.Clipping clipping { get => mClipping; set => mClipping = value; }
-    public bool hasClipping => mClipping == UIDrawCall.Clipping.SoftClip || mClipping == UIDrawCall.Clipping.TextureMask;
 
     // Centre x, y and size z, w of the clip area in the panel's space, before the offset.
     public Vector4 baseClipRegion { get => mClipRange; set => mClipRange = value; }
@@ -55,10 +54,6 @@ public class UIPanel : UIRect
     // Panels are placed by their own transform; their anchors are kept but not applied.
     public override bool canBeAnchored => false;
     protected override void OnAnchor() { }
-
-    // Forgets the draw calls, so they are rebuilt at the next LateUpdate.
-    public void Refresh() { foreach (UIWidget w in GetComponentsInChildren<UIWidget>(true)) if (w.panel == this) w.drawCall = null; }
-    public void RebuildAllDrawCalls() => Refresh();
 
     void LateUpdate()
     {

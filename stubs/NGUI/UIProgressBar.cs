@@ -20,8 +20,6 @@ public class UIProgressBar : MonoBehaviour
 
     [System.NonSerialized] protected bool mStarted = false;
 
-    public UIWidget foregroundWidget { get => mFG; set { mFG = value; ForceUpdate(); } }
-    public UIWidget backgroundWidget { get => mBG; set => mBG = value; }
     public FillDirection fillDirection { get => mFill; set { mFill = value; ForceUpdate(); } }
 
     public float value

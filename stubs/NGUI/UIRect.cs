@@ -1,5 +1,5 @@
-// Stand-in for NGUI's UIRect: the base of widgets and panels — alpha and finalAlpha (multiplied down from the parent
-// rect), the parent rect, world corners/sides, and the four edge anchors (target, relative, absolute) that are applied
+// Stand-in for NGUI's UIRect: the base of widgets and panels — alpha, the parent rect,
+// world corners/sides, and the four edge anchors (target, relative, absolute) that are applied
 // every Update while a target is set.
 using UnityEngine;
 
@@ -21,8 +21,6 @@ public abstract class UIRect : MonoBehaviour
             this.absolute = Mathf.FloorToInt(absolute + 0.5f);
         }
 
-        public void Set(Transform target, float relative, float absolute) { this.target = target; Set(relative, absolute); }
-
         // The target's sides (left, top, right, bottom centres) in relativeTo's space; null when it is no rect.
         public Vector3[] GetSides(Transform relativeTo)
         {
@@ -41,9 +39,6 @@ public abstract class UIRect : MonoBehaviour
     [System.NonSerialized] bool mParentFound;
 
     public abstract float alpha { get; set; }
-
-    // alpha times every parent rect's alpha.
-    public virtual float finalAlpha => alpha * (parent != null ? parent.finalAlpha : 1f);
 
     // Corners bottom-left, top-left, top-right, bottom-right, in world space.
     public abstract Vector3[] worldCorners { get; }

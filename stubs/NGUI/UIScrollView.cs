@@ -17,7 +17,7 @@ public class UIScrollView : MonoBehaviour
     public float momentumAmount = 35f;
     public Vector2 customMovement = new Vector2(1f, 0f);
     public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
-    public OnDragNotification onDragStarted, onDragFinished, onMomentumMove, onStoppedMoving;
+    public OnDragNotification onDragStarted, onDragFinished;
 
     [System.NonSerialized] public bool isDragging = false;
     [System.NonSerialized] protected UIPanel mPanel;
@@ -40,8 +40,6 @@ public class UIScrollView : MonoBehaviour
         }
     }
 
-    public void InvalidateBounds() { }
-    public void UpdatePosition() => SetDragAmount(0f, 0f, false);
     public virtual void UpdateScrollbars(bool recalculateBounds) { }   // no scroll bars are modelled
 
     // x, y in 0..1: 0 shows the content's left / top edge, 1 its right / bottom edge.

@@ -32,8 +32,6 @@ public class UITexture : UIBasicSprite
         }
     }
 
-    public Rect uvRect { get => mRect; set => mRect = value; }
-
     public override void MakePixelPerfect()
     {
         base.MakePixelPerfect();

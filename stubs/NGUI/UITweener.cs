@@ -41,8 +41,6 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    public float tweenFactor { get => mFactor; set => mFactor = Mathf.Clamp01(value); }
-
     void Update()
     {
         float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;

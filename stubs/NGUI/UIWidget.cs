@@ -43,8 +43,6 @@ public class UIWidget : UIRect
         set { if (keepAspectRatio == AspectRatioSource.BasedOnWidth) return; SetDimensions(mWidth, Mathf.Max(value, minHeight)); }
     }
 
-    public Vector2 localSize => new Vector2(mWidth, mHeight);
-
     // The fraction of the rectangle that is drawn (x0, y0, x1, y1 in 0..1); progress bars shrink it.
     public Vector4 drawRegion { get => mDrawRegion; set => mDrawRegion = value; }
 

@@ -10,7 +10,6 @@ public class RemoteWebCamDevice
 	public RemoteWebCamDevice(WebCamDevice device) { this.device = device; }
 
 	public string name { get { return device.name; } }
-	public bool isStreaming { get { return texture != null && texture.isPlaying; } }
 
 	public void StartStream(int width, int height, int fps)
 	{

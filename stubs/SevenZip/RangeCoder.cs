@@ -19,28 +19,9 @@ namespace SevenZip.Compression.RangeCoder
 			for (int i = 0; i < 5; i++) Code = (Code << 8) | (byte)Stream.ReadByte();
 		}
 
-		public void ReleaseStream() { Stream = null; }
-		public void CloseStream() { Stream.Close(); }
-
 		public void Normalize()
 		{
 			while (Range < kTopValue) { Code = (Code << 8) | (byte)Stream.ReadByte(); Range <<= 8; }
-		}
-
-		public uint DecodeDirectBits(int numTotalBits)
-		{
-			uint range = Range, code = Code, result = 0;
-			for (int i = numTotalBits; i > 0; i--)
-			{
-				range >>= 1;
-				uint t = (code - range) >> 31;   // 1 when code < range
-				code -= range & (t - 1);
-				result = (result << 1) | (1 - t);
-				if (range < kTopValue) { code = (code << 8) | (byte)Stream.ReadByte(); range <<= 8; }
-			}
-			Range = range;
-			Code = code;
-			return result;
 		}
 	}
 

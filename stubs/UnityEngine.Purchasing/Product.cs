@@ -21,10 +21,7 @@ namespace UnityEngine.Purchasing
 	public class ProductMetadata
 	{
 		public string localizedPriceString { get; internal set; } = "";
-		public string localizedTitle { get; internal set; } = "";
 		public string localizedDescription { get; internal set; } = "";
-		public string isoCurrencyCode { get; internal set; } = "";
-		public decimal localizedPrice { get; internal set; }
 	}
 
 	public class Product

@@ -1,6 +1,6 @@
 // Stand-in for Unity's Animator (+AnimatorStateInfo, RuntimeAnimatorController, StateMachineBehaviour) and
 // AnimationClip: no controller graph is run. The Animator keeps its parameters (bool/trigger, float, int, by name
-// hash) and, per layer, the state last asked for with Play/CrossFade, whose normalized time runs with the engine
+// hash) and, per layer, the state last asked for with Play, whose normalized time runs with the engine
 // clock and speed; a trigger stays set until ResetTrigger, as no transition consumes it. A new controller resets it all.
 using System.Collections.Generic;
 using System.Text;
@@ -12,19 +12,10 @@ namespace UnityEngine
     public sealed class AnimationClip : Object
     {
         public float length => 1f;   // placeholder clips last one second
-        public float frameRate { get; set; } = 60f;
         public WrapMode wrapMode { get; set; }
     }
 
-    public struct AnimatorStateInfo
-    {
-        internal int shortHash, fullHash; internal float normTime, len;
-        public int shortNameHash => shortHash;
-        public int fullPathHash => fullHash;
-        public float normalizedTime => normTime;
-        public float length => len;
-        public bool IsName(string name) { int h = Animator.StringToHash(name); return h == fullHash || h == shortHash; }
-    }
+    public struct AnimatorStateInfo { }
 
     public class Animator : Behaviour
     {
@@ -50,34 +41,22 @@ namespace UnityEngine
         public void ResetTrigger(int id) => bools[id] = false;
         public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
         public void SetBool(int id, bool value) => bools[id] = value;
-        public bool GetBool(string name) => GetBool(StringToHash(name));
-        public bool GetBool(int id) => bools.TryGetValue(id, out bool v) && v;
         public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
         public void SetFloat(int id, float value) => floats[id] = value;
         public float GetFloat(string name) => GetFloat(StringToHash(name));
         public float GetFloat(int id) => floats.TryGetValue(id, out float v) ? v : 0f;
         public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
         public void SetInteger(int id, int value) => ints[id] = value;
-        public int GetInteger(string name) => GetInteger(StringToHash(name));
-        public int GetInteger(int id) => ints.TryGetValue(id, out int v) ? v : 0;
 
         // layer -1 means the base layer; normalizedTime -infinity means from the start.
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) =>
             Enter(StringToHash(stateName), StringToHash((layer <= 0 ? "Base Layer" : "Layer " + layer) + "." + stateName), layer, normalizedTime);
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) => Enter(stateNameHash, stateNameHash, layer, normalizedTime);
-        public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) => Play(stateName, layer, normalizedTime);
         void Enter(int shortHash, int fullHash, int layer, float normalizedTime) =>
             states[layer < 0 ? 0 : layer] = (shortHash, fullHash, Time.time, float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime);
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            if (!states.TryGetValue(layerIndex, out var s)) return new AnimatorStateInfo { len = 1f };
-            return new AnimatorStateInfo { shortHash = s.shortHash, fullHash = s.fullHash, len = 1f, normTime = s.startNorm + (Time.time - s.startedAt) * speed };
-        }
-
         // Obsolete: stops the animator's recording playback mode, which is never on here.
         public void Stop() { }
-        public void StopPlayback() { }
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject

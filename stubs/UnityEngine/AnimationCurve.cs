@@ -41,15 +41,6 @@ namespace UnityEngine
         public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) =>
             new AnimationCurve(new Keyframe(t0, v0, 0f, 0f), new Keyframe(t1, v1, 0f, 0f));
 
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value)); // flat tangents
-        public int AddKey(Keyframe key)
-        {
-            if (m_Curve.Exists(k => k.time == key.time)) return -1;
-            int i = 0;
-            while (i < m_Curve.Count && m_Curve[i].time < key.time) i++;
-            m_Curve.Insert(i, key);
-            return i;
-        }
 
         public float Evaluate(float time)
         {

@@ -41,11 +41,7 @@ namespace UnityEngine
         public static string streamingAssetsPath => Path.Combine(DataDir, "StreamingAssets");
 
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
         public static string version => "1.0";
-        public static string identifier => "com.game.player";
-        public static string bundleIdentifier => identifier;
 
         // Set by the host (tests) to model a device without a connection.
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;

@@ -30,7 +30,6 @@ namespace UnityEngine
         public static AssetBundleCreateRequest LoadFromFileAsync(string path) => new AssetBundleCreateRequest(LoadFromFile(path));
 
         public static AssetBundle LoadFromMemory(byte[] binary) => Open(null, "", () => new MemoryStream(binary ?? new byte[0]));
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) => new AssetBundleCreateRequest(LoadFromMemory(binary));
 
         static AssetBundle Open(string source, string name, Func<Stream> open)
         {
@@ -84,7 +83,6 @@ namespace UnityEngine
         public T[] LoadAllAssets<T>() where T : Object => LoadAllAssets(typeof(T)).Cast<T>().ToArray();
         public Object[] LoadAllAssets(Type type) => order.Select(e => LoadEntry(e, type)).Where(o => o != null).Distinct().ToArray();
 
-        public string[] GetAllAssetNames() => order.Select(e => e.ToLowerInvariant()).ToArray();
         public bool Contains(string name) => Matches(name).Any();
 
         // Frees the bundle so it can be loaded again; with true, the assets taken from it are destroyed as well.

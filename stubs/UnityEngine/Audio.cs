@@ -30,7 +30,6 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
 
         bool Live => enabled && gameObject != null && gameObject.activeInHierarchy;
         float Duration => clip == null ? 0f : clip.length / Math.Max(Math.Abs(pitch), 1e-6f);
@@ -67,10 +66,8 @@ namespace UnityEngine
             playing = true; pausedAt = -1f; startedAt = Now;
             HostPlayed?.Invoke(this, clip);
         }
-        public void PlayDelayed(float delay) { Play(); if (playing) startedAt = Now + delay; }
         public void Stop() { playing = false; pausedAt = -1f; oneShotsEnd = float.NegativeInfinity; }
         public void Pause() { if (MainPlaying) pausedAt = Now - startedAt; }
-        public void UnPause() { if (pausedAt >= 0f) { startedAt = Now - pausedAt; pausedAt = -1f; } }
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {

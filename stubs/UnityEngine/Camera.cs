@@ -12,7 +12,6 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
@@ -23,7 +22,6 @@ namespace UnityEngine
 
         // Enabled cameras on active objects, by depth.
         public static Camera[] allCameras => FindObjectsOfType<Camera>().Where(c => c.enabled && c.gameObject.activeInHierarchy).OrderBy(c => c.depth).ToArray();
-        public static int allCamerasCount => allCameras.Length;
         // The first enabled camera tagged "MainCamera".
         public static Camera main => allCameras.FirstOrDefault(c => c.CompareTag("MainCamera"));
 
@@ -36,17 +34,8 @@ namespace UnityEngine
             var local = new Vector3((v.x * 2f - 1f) * hx, (v.y * 2f - 1f) * hy, v.z);
             return transform.position + transform.rotation * local;
         }
-        public Vector3 WorldToViewportPoint(Vector3 w)
-        {
-            Vector3 local = Quaternion.Inverse(transform.rotation) * (w - transform.position);
-            float hy = HalfHeight(local.z), hx = hy * aspect;
-            if (hy == 0f) return new Vector3(0.5f, 0.5f, local.z);
-            return new Vector3((local.x / hx + 1f) * 0.5f, (local.y / hy + 1f) * 0.5f, local.z);
-        }
         public Vector3 ScreenToViewportPoint(Vector3 s) { Rect p = pixelRect; return new Vector3((s.x - p.x) / p.width, (s.y - p.y) / p.height, s.z); }
-        public Vector3 ViewportToScreenPoint(Vector3 v) { Rect p = pixelRect; return new Vector3(p.x + v.x * p.width, p.y + v.y * p.height, v.z); }
         public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(ScreenToViewportPoint(s));
-        public Vector3 WorldToScreenPoint(Vector3 w) => ViewportToScreenPoint(WorldToViewportPoint(w));
 
         // From the near plane through the point: along the view for orthographic, away from the eye for perspective.
         public Ray ViewportPointToRay(Vector3 v)

@@ -8,7 +8,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild => true;
 
         static void Write(LogType type, object message, Object context)
         {

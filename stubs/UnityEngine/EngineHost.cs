@@ -345,8 +345,6 @@ namespace UnityEngine
             timers.Add(new Timer { owner = owner, name = name, at = Time.t + time, rate = rate });
         internal static void CancelInvokes(MonoBehaviour owner, string name) =>
             timers.RemoveAll(t => t.owner == (object)owner && (name == null || t.name == name));
-        internal static bool IsInvoking(MonoBehaviour owner, string name) =>
-            timers.Any(t => t.owner == (object)owner && (name == null || t.name == name));
         static void RunTimers()
         {
             foreach (var t in timers.ToArray())
@@ -365,7 +363,6 @@ namespace UnityEngine
         // ---------- scenes ----------
         sealed class Load { internal string name; internal LoadSceneMode mode; internal AsyncOperation op; }
         static readonly List<Load> pendingLoads = new List<Load>();
-        internal static bool LoadPending => pendingLoads.Count > 0;
         internal static string NameOf(int index) => index >= 0 && index < SceneNames.Count ? SceneNames[index] : "#" + index;
         internal static AsyncOperation RequestLoad(string name, LoadSceneMode mode, AsyncOperation op)
         {

@@ -53,7 +53,6 @@ namespace UnityEngine
             if (!was && now) EngineHost.Activate(this);
             else if (was && !now) EngineHost.Deactivate(this);
         }
-        [Obsolete] public void SetActiveRecursively(bool state) { foreach (var t in m_transform.Tree()) t.gameObject.SetActive(state); }
 
         internal void SetSceneTree(string scene) { foreach (var t in m_transform.Tree()) t.gameObject.sceneName = scene; }
 
@@ -92,7 +91,6 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(string type) => components.FirstOrDefault(c => Live(c) && IsNamed(c.GetType(), type));
         static bool IsNamed(Type t, string name) { for (; t != null; t = t.BaseType) if (t.Name == name || t.FullName == name) return true; return false; }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public Component[] GetComponents(Type type) => Typed(type, components.Where(c => Live(c) && type.IsInstanceOfType(c)));
         public T[] GetComponents<T>() => components.Where(c => Live(c) && c is T).Cast<T>().ToArray();
         public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
@@ -119,9 +117,6 @@ namespace UnityEngine
         }
         public Component GetComponentInParent(Type type) => InParent(type, false).FirstOrDefault();
         public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
-        public T[] GetComponentsInParent<T>(bool includeInactive) => InParent(typeof(T), includeInactive).Cast<T>().ToArray();
-        public void GetComponentsInParent<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInParent<T>(includeInactive)); }
 
         // Messages
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
@@ -134,15 +129,6 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) =>
             EngineHost.Message(m_transform.Tree(t => t.gameObject.activeInHierarchy).Select(t => t.gameObject).ToArray(), methodName, parameter, options);
-        public void SendMessageUpwards(string methodName) => SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessageUpwards(string methodName, object value) => SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) => SendMessageUpwards(methodName, null, options);
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            var list = new List<GameObject>();
-            for (var t = m_transform; t is not null; t = t.parent) list.Add(t.gameObject);
-            EngineHost.Message(list.ToArray(), methodName, value, options);
-        }
 
         // Find (active scene objects only)
         public static GameObject Find(string name)
@@ -160,7 +146,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             EngineHost.liveObjects.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();

@@ -23,11 +23,9 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -35,10 +33,7 @@ namespace UnityEngine
     {
         public bool enabled { get; set; }
         public Quaternion attitude { get; set; } = Quaternion.identity;
-        public Vector3 rotationRate { get; set; }
         public Vector3 gravity { get; set; }
-        public Vector3 userAcceleration { get; set; }
-        public float updateInterval { get; set; } = 1f / 60f;
     }
 
     public sealed class Input

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; } = true;
         public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartRoutine(this, routine, null);
@@ -21,17 +20,11 @@ namespace UnityEngine
             var e = (IEnumerator)EngineHost.Invoke(this, m, value, true);
             return e == null ? null : EngineHost.StartRoutine(this, e, methodName);
         }
-        [System.Obsolete] public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
         public void StopCoroutine(IEnumerator routine) => EngineHost.StopRoutines(this, r => r.root == routine);
         public void StopCoroutine(Coroutine routine) => EngineHost.StopRoutines(this, r => r.handle == routine);
         public void StopCoroutine(string methodName) => EngineHost.StopRoutines(this, r => r.method == methodName);
         public void StopAllCoroutines() => EngineHost.StopRoutines(this, r => true);
 
         public void Invoke(string methodName, float time) => EngineHost.AddInvoke(this, methodName, time, -1f);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineHost.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => EngineHost.CancelInvokes(this, null);
-        public void CancelInvoke(string methodName) => EngineHost.CancelInvokes(this, methodName);
-        public bool IsInvoking() => EngineHost.IsInvoking(this, null);
-        public bool IsInvoking(string methodName) => EngineHost.IsInvoking(this, methodName);
     }
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
         internal virtual Bounds LocalBox => default;
         internal bool Live => enabled && gameObject.activeInHierarchy;
         // Empty when the collider is disabled or its object inactive, as in Unity.
@@ -56,7 +55,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
     }
 
     public class Collision
@@ -129,7 +127,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
         internal virtual Vector2 Size => Vector2.zero;
         internal bool Live => enabled && gameObject.activeInHierarchy;

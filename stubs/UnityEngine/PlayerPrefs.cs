@@ -34,7 +34,6 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
-        public static void DeleteKey(string key) => Prefs.Remove(key);
         public static void DeleteAll() => Prefs.Clear();
 
         public static void SetInt(string key, int value) => Prefs[key] = value;

@@ -10,7 +10,6 @@ namespace UnityEngine
         Material[] mats = new Material[0];
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
 
         public Material sharedMaterial { get => mats.Length > 0 ? mats[0] : null; set { if (mats.Length == 0) mats = new Material[1]; mats[0] = value; } }
         public Material[] sharedMaterials { get => (Material[])mats.Clone(); set => mats = value == null ? new Material[0] : (Material[])value.Clone(); }
@@ -40,14 +39,11 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 
     public sealed class LineRenderer : Renderer
     {
         Vector3[] points = new Vector3[0];
-        public bool useWorldSpace { get; set; } = true;
         public int positionCount { get => points.Length; set => System.Array.Resize(ref points, System.Math.Max(0, value)); }
         public void SetVertexCount(int count) => positionCount = count;
         public void SetPosition(int index, Vector3 position)
@@ -82,7 +78,6 @@ namespace UnityEngine
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 
-        public bool HasProperty(string name) => floats.ContainsKey(name) || vectors.ContainsKey(name) || textures.ContainsKey(name);
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
         public void SetInt(string name, int value) => floats[name] = value;
@@ -90,7 +85,6 @@ namespace UnityEngine
         public void SetColor(string name, Color value) => vectors[name] = value;
         public Color GetColor(string name) => vectors.TryGetValue(name, out Vector4 v) ? (Color)v : default;
         public void SetVector(string name, Vector4 value) => vectors[name] = value;
-        public Vector4 GetVector(string name) => vectors.TryGetValue(name, out Vector4 v) ? v : default;
         public void SetTexture(string name, Texture value) => textures[name] = value;
         public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture t) ? t : null;
     }
@@ -99,7 +93,6 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
         public int renderQueue => 2000;
-        public bool isSupported => true;
         // Every shader is taken to be in the build: the same Shader object per name.
         public static Shader Find(string name)
         {

@@ -11,14 +11,10 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        // The folder read; null = <AppContext.BaseDirectory>/Resources. The host may point it elsewhere.
-        public static string HostFolder { get => hostFolder; set { hostFolder = value; HostReset(); } }
-        static string hostFolder;
-
         static Dictionary<string, List<string>> index;                   // lower-case path without extension -> files
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-        static string Root => hostFolder ?? Path.Combine(AppContext.BaseDirectory, "Resources");
+        static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
 
         static Dictionary<string, List<string>> Index
         {

@@ -15,13 +15,6 @@ namespace UnityEngine.SceneManagement
         public string path => string.IsNullOrEmpty(m_name) ? "" : "Assets/Scenes/" + m_name + ".unity";
         public int buildIndex => EngineHost.SceneNames.IndexOf(name);
         public bool IsValid() => !string.IsNullOrEmpty(m_name);
-        public bool isLoaded => IsValid() && (EngineHost.loadedScenes.Contains(m_name) || m_name == EngineHost.DontDestroyScene);
-        public int rootCount => GetRootGameObjects().Length;
-        public GameObject[] GetRootGameObjects()
-        {
-            string n = name;
-            return EngineHost.liveObjects.Where(g => g.transform.parent is null && g.sceneName == n).ToArray();
-        }
         public static bool operator ==(Scene a, Scene b) => a.name == b.name;
         public static bool operator !=(Scene a, Scene b) => a.name != b.name;
         public override bool Equals(object o) => o is Scene s && s == this;
@@ -33,12 +26,8 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static event UnityAction<Scene> sceneUnloaded;
         public static event UnityAction<Scene, Scene> activeSceneChanged;
-        public static int sceneCount => EngineHost.loadedScenes.Count;
-        public static int sceneCountInBuildSettings => EngineHost.SceneNames.Count;
 
         public static Scene GetActiveScene() => new Scene(EngineHost.ActiveScene);
-        public static Scene GetSceneByName(string name) => new Scene(EngineHost.loadedScenes.Contains(name) ? name : null);
-        public static Scene GetSceneByBuildIndex(int index) => new Scene(index >= 0 && index < EngineHost.SceneNames.Count ? EngineHost.SceneNames[index] : null);
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
         public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
         public static void LoadScene(string sceneName, LoadSceneMode mode) => EngineHost.RequestLoad(sceneName, mode, null);

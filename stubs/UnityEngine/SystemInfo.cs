@@ -4,9 +4,7 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceModel { get; set; } = "Generic Android Phone";
-        public static string deviceUniqueIdentifier { get; set; } = "00000000000000000000000000000000";
         public static string operatingSystem { get; set; } = "Android OS 8.0.0 / API-26";
-        public static int systemMemorySize { get; set; } = 2048;
     }
 }
 

@@ -11,14 +11,12 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
         public virtual Material material { get; set; }
         public RectTransform rectTransform => GetComponent<RectTransform>();
     }
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable { get; set; } = true;
     }
 
     public class Text : MaskableGraphic
@@ -44,7 +42,6 @@ namespace UnityEngine.UI
             return lines;
         }
         public float preferredHeight => Lines(out _) * fontSize * lineSpacing;
-        public float preferredWidth { get { Lines(out int longest); return longest * fontSize * 0.5f; } }
     }
 
     public class Image : MaskableGraphic
