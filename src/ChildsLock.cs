@@ -13,8 +13,8 @@ public class ChildsLock : MonoBehaviour
 	public UILabel questionLabel;
 	public UIButton[] answerButtons;
 	public UIButton closeButton;
-	/// <summary>The address a calling object's GoToURL gets once the gate is passed.</summary>
-	public string url;
+	/// <summary>The address a calling object's GoToURL gets once the gate is passed: the privacy page, which both link openers show.</summary>
+	public string url = CalvirelURLs.PrivacyPolicy;
 
 	/// <summary>Opened from the main menu: the calling object stayed visible, so it is not re-shown.</summary>
 	public bool MainMenuAccess = false;

@@ -13,7 +13,6 @@ public class Android_CAPlugin
 
 	public bool galleryPermission;
 	public bool allowOnRequest = true;
-	public int permissionRequests;
 
 	public int GetAPILevel()
 	{
@@ -25,7 +24,6 @@ public class Android_CAPlugin
 
 	public static void GrantPermission(AndroidPermission permission)
 	{
-		instance.permissionRequests++;
 		if (instance.allowOnRequest) instance.galleryPermission = true;
 	}
 }

@@ -6,20 +6,13 @@ namespace FyberPlugin
 {
 	public enum AdFormat { OFFER_WALL, REWARDED_VIDEO, INTERSTITIAL, BANNER }
 
-	public class Settings
-	{
-		public string AppId { get; internal set; }
-		public string SecurityToken { get; internal set; }
-	}
+	public class Settings { }
 
 	public class Fyber
 	{
-		readonly Settings settings = new Settings();
-		public static Settings Current { get; private set; }
-
-		public static Fyber With(string appId) { var f = new Fyber(); f.settings.AppId = appId; return f; }
-		public Fyber WithSecurityToken(string securityToken) { settings.SecurityToken = securityToken; return this; }
-		public Settings Start() { Current = settings; return settings; }
+		public static Fyber With(string appId) { return new Fyber(); }
+		public Fyber WithSecurityToken(string securityToken) { return this; }
+		public Settings Start() { return new Settings(); }
 	}
 
 	public static class FyberLogger

@@ -9,13 +9,7 @@ namespace I2.Loc
 		public string mTerm;
 		string shownTerm, shownLanguage;
 
-		public string Term { get { return mTerm; } set { SetTerm(value); } }
-
-		public void SetTerm(string primary)
-		{
-			mTerm = primary;
-			OnLocalize(true);
-		}
+		public string Term { get { return mTerm; } set { mTerm = value; OnLocalize(true); } }
 
 		void OnEnable() { OnLocalize(); }
 

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's BetterList<T>: a growable array list (buffer + size) with foreach, Sort and the usual list calls.
+// Stand-in for NGUI's BetterList<T>: a growable array list (buffer + size) with foreach, Add, Remove, Contains and Sort.
 using System.Collections.Generic;
 
 public class BetterList<T>
@@ -21,16 +21,7 @@ public class BetterList<T>
         buffer = b;
     }
 
-    public void Clear() { size = 0; }
     public void Add(T item) { if (buffer == null || size == buffer.Length) Grow(); buffer[size++] = item; }
-
-    public void Insert(int index, T item)
-    {
-        if (buffer == null || size == buffer.Length) Grow();
-        if (index < 0 || index >= size) { Add(item); return; }
-        System.Array.Copy(buffer, index, buffer, index + 1, size - index);
-        buffer[index] = item; ++size;
-    }
 
     public int IndexOf(T item)
     {
@@ -56,10 +47,6 @@ public class BetterList<T>
         System.Array.Copy(buffer, index + 1, buffer, index, size - index);
         buffer[size] = default(T);
     }
-
-    public T Pop() { if (size == 0) return default(T); T t = buffer[--size]; buffer[size] = default(T); return t; }
-
-    public T[] ToArray() { T[] a = new T[size]; if (size > 0) System.Array.Copy(buffer, a, size); return a; }
 
     // Stable insertion sort, as NGUI's (keeps the order of equal items).
     public void Sort(CompareFunc comparer)

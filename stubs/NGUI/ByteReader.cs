@@ -1,7 +1,6 @@
 // Stand-in for NGUI's ByteReader: reads UTF-8 text line by line; ReadDictionary turns "key = value" lines into a dictionary.
 using System.Collections.Generic;
 using System.Text;
-using UnityEngine;
 
 public class ByteReader
 {
@@ -9,7 +8,6 @@ public class ByteReader
     int mOffset = 0;
 
     public ByteReader(byte[] bytes) { mBuffer = bytes; }
-    public ByteReader(TextAsset asset) { mBuffer = asset != null ? asset.bytes : null; }
 
     public bool canRead => mBuffer != null && mOffset < mBuffer.Length;
 

@@ -18,10 +18,7 @@ public class EventDelegate
     public EventDelegate(Callback call) { mCallback = call; }
     public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
 
-    public MonoBehaviour target { get => mTarget; set { mTarget = value; mCallback = null; } }
-    public string methodName { get => mMethodName; set { mMethodName = value; mCallback = null; } }
     public bool isValid => mCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName));
-    public bool isEnabled => mCallback != null || (mTarget != null && mTarget.enabled);
 
     // Runs the callback; false when there is nothing to call (no delegate, destroyed target or no such method).
     public bool Execute()
@@ -40,15 +37,12 @@ public class EventDelegate
 
     public override bool Equals(object obj)
     {
-        if (obj is Callback cb) return mCallback != null && mCallback.Equals(cb);
         if (!(obj is EventDelegate d)) return false;
         if (mCallback != null || d.mCallback != null) return mCallback != null && mCallback.Equals(d.mCallback);
         return mTarget == d.mTarget && mMethodName == d.mMethodName;
     }
 
     public override int GetHashCode() => mCallback != null ? mCallback.GetHashCode() : (mMethodName ?? "").GetHashCode();
-
-    public override string ToString() => mCallback != null ? mCallback.Method.Name : (mTarget != null ? mTarget.GetType() + "/" + mMethodName : "[delegate]");
 
     // Runs every delegate in order; one-shot ones are removed after running. A delegate may change the list while it runs.
     public static void Execute(List<EventDelegate> list)

@@ -27,7 +27,6 @@ public static class NGUITools
 
     public static bool GetActive(GameObject go) => go != null && go.activeInHierarchy;
     public static bool GetActive(Behaviour mb) => mb != null && mb.enabled && mb.gameObject.activeInHierarchy;
-    public static void SetActive(GameObject go, bool state) { if (go != null) go.SetActive(state); }
 
     public static T FindInParents<T>(GameObject go) where T : Component => go != null ? FindInParents<T>(go.transform) : null;
 

@@ -4,14 +4,8 @@ using UnityEngine;
 
 public class UIDragObject : MonoBehaviour
 {
-    public enum DragEffect { None, Momentum, MomentumAndSpring }
-
     public Transform target;
     public Vector3 dragMovement = Vector3.one;
-    public bool restrictWithinPanel = false;
-    public UIRect contentRect = null;
-    public DragEffect dragEffect = DragEffect.MomentumAndSpring;
-    public float momentumAmount = 35f;
 
     [System.NonSerialized] bool mPressed = false;
     [System.NonSerialized] int mTouchID = 0;

@@ -17,7 +17,6 @@ public class UIGrid : MonoBehaviour
     public float cellHeight = 200f;
     public bool animateSmoothly = false;
     public bool hideInactive = true;
-    public bool keepWithinPanel = false;
     public OnReposition onReposition;
     public System.Comparison<Transform> onCustomSort;
 

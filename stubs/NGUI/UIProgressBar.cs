@@ -10,7 +10,6 @@ public class UIProgressBar : MonoBehaviour
 
     public static UIProgressBar current;
 
-    public Transform thumb;
     [SerializeField] protected UIWidget mBG;
     [SerializeField] protected UIWidget mFG;
     [SerializeField] protected float mValue = 1f;

@@ -17,7 +17,6 @@ public class UIWidget : UIRect
     public bool autoResizeBoxCollider = false;
     public AspectRatioSource keepAspectRatio = AspectRatioSource.Free;
     public float aspectRatio = 1f;
-    public bool hideIfOffScreen = false;
 
     [System.NonSerialized] public UIDrawCall drawCall;
     [System.NonSerialized] UIPanel mPanel;

@@ -7,16 +7,12 @@ using UnityEngine;
 
 public class ScreenshotManager
 {
-	/// <summary>The full path of the last picture saved.</summary>
-	public static string LastSavedPath { get; private set; }
-
 	public static IEnumerator SaveImage(Texture2D texture, string fileName, string albumName = "MyScreenshots", string fileType = "jpg")
 	{
 		string folder = Path.Combine(Application.persistentDataPath, "Gallery", albumName);
 		Directory.CreateDirectory(folder);
 		string path = Path.Combine(folder, Path.GetFileNameWithoutExtension(fileName) + ".png");
 		File.WriteAllBytes(path, texture.EncodeToPNG());
-		LastSavedPath = path;
 		yield return null;
 	}
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
     public struct Keyframe
     {
         [SerializeField] float m_Time, m_Value, m_InTangent, m_OutTangent;
-        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
         public Keyframe(float time, float value, float inTangent, float outTangent)
         { m_Time = time; m_Value = value; m_InTangent = inTangent; m_OutTangent = outTangent; }
         public float time { get => m_Time; set => m_Time = value; }
@@ -21,7 +20,6 @@ namespace UnityEngine
     public class AnimationCurve
     {
         [SerializeField] List<Keyframe> m_Curve = new List<Keyframe>();
-        public WrapMode preWrapMode = WrapMode.ClampForever, postWrapMode = WrapMode.ClampForever;
 
         public AnimationCurve() { }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
@@ -31,7 +29,6 @@ namespace UnityEngine
             get => m_Curve.ToArray();
             set { m_Curve = new List<Keyframe>(value ?? Array.Empty<Keyframe>()); m_Curve.Sort((a, b) => a.time.CompareTo(b.time)); }
         }
-        public int length => m_Curve.Count;
 
         public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
         {
@@ -41,19 +38,13 @@ namespace UnityEngine
         public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) =>
             new AnimationCurve(new Keyframe(t0, v0, 0f, 0f), new Keyframe(t1, v1, 0f, 0f));
 
-
         public float Evaluate(float time)
         {
             int n = m_Curve.Count;
             if (n == 0) return 0f;
             if (n == 1) return m_Curve[0].value;
-            float t0 = m_Curve[0].time, t1 = m_Curve[n - 1].time, span = t1 - t0;
-            if (span > 0f && (time < t0 || time > t1))
-            {
-                WrapMode w = time < t0 ? preWrapMode : postWrapMode;
-                if (w == WrapMode.Loop) time = t0 + Mathf.Repeat(time - t0, span);
-                else if (w == WrapMode.PingPong) time = t0 + Mathf.PingPong(time - t0, span);
-            }
+            // Outside the keys the curve holds its end values.
+            float t0 = m_Curve[0].time, t1 = m_Curve[n - 1].time;
             if (time <= t0) return m_Curve[0].value;
             if (time >= t1) return m_Curve[n - 1].value;
             int i = 1;

@@ -47,22 +47,13 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
 
         // Every URL the game asked the device to open, in order (the host reads it).
         public static readonly List<string> HostOpenedURLs = new List<string>();
         public static void OpenURL(string url) { HostOpenedURLs.Add(url); }
 
-        // The player quits: OnApplicationQuit to every behaviour and PlayerPrefs saved (EngineHost.Quit), then quitting.
-        // HostQuitRequested tells the host loop to end the run.
-        public static event Action quitting;
-        public static bool HostQuitRequested { get; private set; }
-        public static void Quit()
-        {
-            HostQuitRequested = true;
-            EngineHost.Quit();
-            quitting?.Invoke();
-        }
+        // The player quits: OnApplicationQuit to every behaviour and PlayerPrefs saved (EngineHost.Quit).
+        public static void Quit() => EngineHost.Quit();
 
         // Writes the screen (nothing is rendered: opaque black) as a PNG; a bare file name goes under persistentDataPath, as on a phone.
         public static void CaptureScreenshot(string filename)
@@ -85,9 +76,7 @@ namespace UnityEngine
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             systemLanguage = SystemLanguage.English;
             targetFrameRate = -1;
-            runInBackground = false;
             HostOpenedURLs.Clear();
-            HostQuitRequested = false;
         }
     }
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         public static void LoadLevel(string name) => SceneManager.LoadScene(name);
         public static void LoadLevel(int index) => SceneManager.LoadScene(index);
-        public static AsyncOperation LoadLevelAsync(string name) => SceneManager.LoadSceneAsync(name);
         public static AsyncOperation LoadLevelAsync(int index) => SceneManager.LoadSceneAsync(index);
         public static string loadedLevelName => SceneManager.GetActiveScene().name;
     }

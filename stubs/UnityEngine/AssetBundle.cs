@@ -71,19 +71,14 @@ namespace UnityEngine
         Object LoadEntry(string entry, Type type) =>
             AssetData.Load(entry, () => entries[entry], type ?? typeof(Object), cache, (p, t) => LoadAsset(p, t) ?? Resources.Load(p, t));
 
-        public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
         public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
         public Object LoadAsset(string name, Type type) => Matches(name).Select(e => LoadEntry(e, type)).FirstOrDefault(o => o != null);
 
-        public AssetBundleRequest LoadAssetAsync(string name) => LoadAssetAsync(name, typeof(Object));
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => LoadAssetAsync(name, typeof(T));
-        public AssetBundleRequest LoadAssetAsync(string name, Type type) { Object o = LoadAsset(name, type); return new AssetBundleRequest(o, o != null ? new[] { o } : new Object[0]); }
+        public AssetBundleRequest LoadAssetAsync(string name, Type type) => new AssetBundleRequest(LoadAsset(name, type));
 
-        public Object[] LoadAllAssets() => LoadAllAssets(typeof(Object));
         public T[] LoadAllAssets<T>() where T : Object => LoadAllAssets(typeof(T)).Cast<T>().ToArray();
         public Object[] LoadAllAssets(Type type) => order.Select(e => LoadEntry(e, type)).Where(o => o != null).Distinct().ToArray();
-
-        public bool Contains(string name) => Matches(name).Any();
 
         // Frees the bundle so it can be loaded again; with true, the assets taken from it are destroyed as well.
         public void Unload(bool unloadAllLoadedObjects)
@@ -106,7 +101,6 @@ namespace UnityEngine
     public class AssetBundleRequest : AsyncOperation
     {
         public Object asset { get; }
-        public Object[] allAssets { get; }
-        internal AssetBundleRequest(Object asset, Object[] all) { this.asset = asset; allAssets = all; HostCompleteNextFrame(); }
+        internal AssetBundleRequest(Object asset) { this.asset = asset; HostCompleteNextFrame(); }
     }
 }

@@ -8,7 +8,7 @@
 //       "children":[ ...same shape... ]}
 //      field values as JsonUtility reads them; "@path[:Type]" = an object inside the prefab ("@" = the root),
 //      "$path" = another asset (Resources.Load, or the bundle's own asset first).
-//   .png .jpg .wav .mp3 .ogg .mat .shader .ttf .anim .controller .fbx ... -> blank placeholder of the matching art type.
+//   .png .jpg .wav .mp3 .ogg .mat .shader .ttf .controller .fbx ... -> blank placeholder of the matching art type.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,8 +26,7 @@ namespace UnityEngine
             [".png"] = "Texture2D", [".jpg"] = "Texture2D", [".jpeg"] = "Texture2D", [".psd"] = "Texture2D", [".tga"] = "Texture2D",
             [".wav"] = "AudioClip", [".mp3"] = "AudioClip", [".ogg"] = "AudioClip", [".aif"] = "AudioClip",
             [".mat"] = "Material", [".shader"] = "Shader", [".ttf"] = "Font", [".otf"] = "Font",
-            [".controller"] = "RuntimeAnimatorController", [".overridecontroller"] = "AnimatorOverrideController",
-            [".anim"] = "AnimationClip", [".fbx"] = "Mesh", [".obj"] = "Mesh",
+            [".controller"] = "RuntimeAnimatorController", [".fbx"] = "Mesh", [".obj"] = "Mesh",
         };
 
         internal static string Ext(string path) => Path.GetExtension(path).ToLowerInvariant();

@@ -41,7 +41,7 @@ namespace UnityEngine
             var go = new GameObject(src.m_name);
             if (parent is null) go.SetActive(false); // the root stays inactive until the copy is placed
             else { go.transform.SetParent(parent.transform, false); go.SetActive(src.activeSelf); }
-            go.tag = src.tag; go.layer = src.layer; go.hideFlags = src.hideFlags; go.isStatic = src.isStatic;
+            go.tag = src.tag; go.layer = src.layer;
             map[src] = go;
             foreach (var c in src.components.ToArray())
             {

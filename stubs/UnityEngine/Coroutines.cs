@@ -19,7 +19,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -29,37 +28,19 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float until;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting => Time.realtimeSinceStartup < until - 1e-5f;
-    }
     public sealed class WaitUntil : CustomYieldInstruction
     {
         readonly Func<bool> predicate;
         public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
         public override bool keepWaiting => !predicate();
     }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
 
     public class AsyncOperation : YieldInstruction
     {
         bool done;
-        bool allow = true;                 // a scene load waits while this is false
         public bool isDone => done;
-        public float progress => done ? 1f : (allow ? 0f : 0.9f);
-        public int priority { get; set; }
-        public bool allowSceneActivation { get => allow; set => allow = value; }
-        public event Action<AsyncOperation> completed;
-        public AsyncOperation() { }
-        internal void HostComplete() { if (done) return; done = true; completed?.Invoke(this); }
+        public float progress => done ? 1f : 0f;
+        internal void HostComplete() => done = true;
         // Done at the start of the next frame.
         internal void HostCompleteNextFrame() => EngineHost.CompleteNextFrame(this);
         internal static AsyncOperation HostDone() { var a = new AsyncOperation(); a.done = true; return a; }

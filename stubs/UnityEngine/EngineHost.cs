@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         internal const string DontDestroyScene = "DontDestroyOnLoad";
         internal static readonly List<GameObject> liveObjects = new List<GameObject>();
-        internal static readonly List<string> loadedScenes = new List<string>();
         // Builders of the scenes: run when that scene loads, they create the objects the scene holds.
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
         // Build settings: index = build index.
@@ -54,7 +53,7 @@ namespace UnityEngine
             Debug.LogException(e);
         }
 
-        internal static object Invoke(object target, MethodInfo m, object arg, bool withArg = true)
+        internal static object Invoke(object target, MethodInfo m, object arg)
         {
             try
             {
@@ -239,7 +238,7 @@ namespace UnityEngine
         }
 
         // ---------- coroutines ----------
-        internal enum Wait { None, Frame, Seconds, EndOfFrame, Fixed, Poll, Routine }
+        internal enum Wait { None, Frame, Seconds, EndOfFrame, Poll, Routine }
         internal sealed class Routine
         {
             internal MonoBehaviour owner; internal IEnumerator root; internal string method; internal Coroutine handle;
@@ -293,7 +292,6 @@ namespace UnityEngine
             {
                 case WaitForSeconds w: r.wait = Wait.Seconds; r.at = Time.t + w.seconds; return true;
                 case WaitForEndOfFrame: r.wait = Wait.EndOfFrame; return true;
-                case WaitForFixedUpdate: r.wait = Wait.Fixed; return true;
                 case Coroutine c:
                     if (c.routine == null || c.routine.done) return false;
                     r.wait = Wait.Routine; c.routine.waiters.Add(r); return true;
@@ -361,44 +359,32 @@ namespace UnityEngine
         }
 
         // ---------- scenes ----------
-        sealed class Load { internal string name; internal LoadSceneMode mode; internal AsyncOperation op; }
-        static readonly List<Load> pendingLoads = new List<Load>();
+        static readonly List<(string name, AsyncOperation op)> pendingLoads = new List<(string, AsyncOperation)>();
         internal static string NameOf(int index) => index >= 0 && index < SceneNames.Count ? SceneNames[index] : "#" + index;
-        internal static AsyncOperation RequestLoad(string name, LoadSceneMode mode, AsyncOperation op)
+        internal static AsyncOperation RequestLoad(string name, AsyncOperation op)
         {
             if (name == null || !(SceneNames.Contains(name) || Scenes.ContainsKey(name)))
             {
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
                 return null;
             }
-            pendingLoads.Add(new Load { name = name, mode = mode, op = op });
+            pendingLoads.Add((name, op));
             return op;
         }
         static void DoLoads()
         {
             foreach (var l in pendingLoads.ToArray())
             {
-                if (l.op != null && !l.op.allowSceneActivation) continue;
                 pendingLoads.Remove(l);
-                var old = new Scene(ActiveScene);
-                if (l.mode == LoadSceneMode.Single)
-                {
-                    foreach (var go in liveObjects.ToArray())
-                        if (go.transform.parent is null && go.sceneName != DontDestroyScene) DestroyNow(go);
-                    foreach (var s in loadedScenes.ToArray()) Guard(() => SceneManager.RaiseUnloaded(new Scene(s)));
-                    loadedScenes.Clear();
-                    ActiveScene = l.name;
-                    Time.levelT = 0;
-                }
-                if (!loadedScenes.Contains(l.name)) loadedScenes.Add(l.name);
+                foreach (var go in liveObjects.ToArray())
+                    if (go.transform.parent is null && go.sceneName != DontDestroyScene) DestroyNow(go);
+                ActiveScene = l.name;
+                Time.levelT = 0;
                 SceneLoads.Add(l.name);
                 buildingScene = l.name;
                 try { if (Scenes.TryGetValue(l.name, out var build)) Guard(build); }
                 finally { buildingScene = null; }
-                var scene = new Scene(l.name);
-                if (l.mode == LoadSceneMode.Single) Guard(() => SceneManager.RaiseActiveChanged(old, scene));
-                Guard(() => SceneManager.RaiseLoaded(scene, l.mode));
-                SendToAll("OnLevelWasLoaded", scene.buildIndex);
+                Guard(() => SceneManager.RaiseLoaded(new Scene(l.name), LoadSceneMode.Single));
                 l.op?.HostComplete();
             }
         }
@@ -424,7 +410,6 @@ namespace UnityEngine
                 Time.deltaTime = dt * Time.timeScale;
                 Time.t += Time.deltaTime;
                 Time.levelT += Time.deltaTime;
-                Time.smoothDeltaTime = Time.frameCount == 1 ? Time.deltaTime : Time.smoothDeltaTime * 0.8f + Time.deltaTime * 0.2f;
                 var ops = completeNext.ToArray(); completeNext.Clear();
                 foreach (var op in ops) Guard(op.HostComplete);
                 DoLoads();
@@ -436,12 +421,8 @@ namespace UnityEngine
                 for (int n = 0; n < 10 && fixedAccum >= Time.fixedDeltaTime - 1e-6 && Time.fixedDeltaTime > 0f; n++)
                 {
                     fixedAccum -= Time.fixedDeltaTime;
-                    Time.fixedT += Time.fixedDeltaTime;
                     Time.deltaTime = Time.fixedDeltaTime;
-                    Time.inFixedTimeStep = true;
                     foreach (var c in AllComponents()) if (Runs(c, false)) CallMessage(c, "FixedUpdate");
-                    RunRoutines(Wait.Fixed);
-                    Time.inFixedTimeStep = false;
                     Time.deltaTime = frameDt;
                 }
                 if (fixedAccum > Time.fixedDeltaTime) fixedAccum = 0;
@@ -490,7 +471,7 @@ namespace UnityEngine
                 go.m_destroyed = true;
             }
             liveObjects.Clear(); routines.Clear(); timers.Clear(); pendingDestroy.Clear(); pendingLoads.Clear(); completeNext.Clear();
-            loadedScenes.Clear(); SceneLoads.Clear(); Scenes.Clear(); SceneNames.Clear(); Exceptions.Clear();
+            SceneLoads.Clear(); Scenes.Clear(); SceneNames.Clear(); Exceptions.Clear();
             ActiveScene = ""; buildingScene = null; fixedAccum = 0; InFrame = false;
             Time.Reset();
             SceneManager.HostReset();

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -15,14 +14,9 @@ namespace UnityEngine
         Transform m_transform;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool isStatic { get; set; }
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
         GameObject(string name, bool asset)
         {
             m_name = name;
@@ -37,9 +31,7 @@ namespace UnityEngine
 
         public Transform transform => m_transform;
         public GameObject gameObject => this;
-        public Scene scene => new Scene(m_transform.root.gameObject.sceneName ?? "");
         public bool activeSelf => m_active;
-        [Obsolete] public bool active { get => activeInHierarchy; set => SetActive(value); }
         internal bool ActiveChain => m_active && (m_transform.parent is null || m_transform.parent.gameObject.ActiveChain);
         public bool activeInHierarchy => !isAsset && !m_destroyed && ActiveChain;
         public bool CompareTag(string tag) => this.tag == tag;
@@ -91,23 +83,18 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(string type) => components.FirstOrDefault(c => Live(c) && IsNamed(c.GetType(), type));
         static bool IsNamed(Type t, string name) { for (; t != null; t = t.BaseType) if (t.Name == name || t.FullName == name) return true; return false; }
-        public Component[] GetComponents(Type type) => Typed(type, components.Where(c => Live(c) && type.IsInstanceOfType(c)));
         public T[] GetComponents<T>() => components.Where(c => Live(c) && c is T).Cast<T>().ToArray();
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 
         IEnumerable<Component> InChildren(Type type, bool includeInactive) =>
             (includeInactive ? m_transform.Tree() : m_transform.Tree(t => t.gameObject.m_active))
             .Where(t => includeInactive || t.gameObject.ActiveChain)
             .SelectMany(t => t.gameObject.components).Where(c => Live(c) && type.IsInstanceOfType(c));
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
         public Component GetComponentInChildren(Type type, bool includeInactive) => InChildren(type, includeInactive).FirstOrDefault();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => Typed(type, InChildren(type, includeInactive));
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => InChildren(typeof(T), includeInactive).Cast<T>().ToArray();
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
-        public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
 
         IEnumerable<Component> InParent(Type type, bool includeInactive)
         {
@@ -125,8 +112,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options) =>
             EngineHost.Message(new[] { this }, methodName, value, options);
         public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) =>
             EngineHost.Message(m_transform.Tree(t => t.gameObject.activeInHierarchy).Select(t => t.gameObject).ToArray(), methodName, parameter, options);
 

@@ -1,6 +1,6 @@
-// Stand-in for Unity's Input (+KeyCode, Touch, TouchPhase, Gyroscope, DeviceOrientation): answers what the host or
-// a test sets through the host setters below (SetKey, SetMouseButton, SetMousePosition, SetTouches,
-// SetAcceleration, SetDeviceOrientation; Input.gyro's values are settable). A key or button pressed (released)
+// Stand-in for Unity's Input (+KeyCode, Touch, TouchPhase, Gyroscope): answers what the host or a test sets through
+// the host setters below (SetKey, SetMouseButton, SetMousePosition, SetTouches, SetAcceleration; Input.gyro's
+// attitude is settable). A key or button pressed (released)
 // between frames is "down" ("up") for the next frame only; after each frame ended touches go away and
 // began/moved ones become stationary.
 using System.Collections.Generic;
@@ -19,21 +19,16 @@ namespace UnityEngine
 
     public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
 
-    public enum DeviceOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, FaceUp = 5, FaceDown = 6 }
-
     public struct Touch
     {
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
         public TouchPhase phase { get; set; }
     }
 
     public class Gyroscope
     {
-        public bool enabled { get; set; }
         public Quaternion attitude { get; set; } = Quaternion.identity;
-        public Vector3 gravity { get; set; }
     }
 
     public sealed class Input
@@ -43,7 +38,6 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; private set; }
         public static Vector3 acceleration { get; private set; }
-        public static DeviceOrientation deviceOrientation { get; private set; }
         public static Gyroscope gyro { get; private set; } = new Gyroscope();
         public static bool multiTouchEnabled { get; set; } = true;
 
@@ -73,21 +67,20 @@ namespace UnityEngine
         public static void SetMousePosition(Vector3 position) => mousePosition = position;
         public static void SetTouches(params Touch[] current) => touchList = current == null ? new List<Touch>() : current.ToList();
         public static void SetAcceleration(Vector3 value) => acceleration = value;
-        public static void SetDeviceOrientation(DeviceOrientation value) => deviceOrientation = value;
 
         // Called by EngineHost at the end of every frame.
         internal static void EndFrame()
         {
             down.Clear(); up.Clear();
             touchList = touchList.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
-                .Select(t => { if (t.phase != TouchPhase.Stationary) { t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; } return t; }).ToList();
+                .Select(t => { t.phase = TouchPhase.Stationary; return t; }).ToList();
         }
 
         // Called by EngineHost.Reset: nothing pressed, no touches, default device state (and the default screen).
         internal static void HostReset()
         {
             held.Clear(); down.Clear(); up.Clear(); touchList = new List<Touch>();
-            mousePosition = Vector3.zero; acceleration = Vector3.zero; deviceOrientation = DeviceOrientation.Unknown;
+            mousePosition = Vector3.zero; acceleration = Vector3.zero;
             gyro = new Gyroscope(); multiTouchEnabled = true;
             Screen.HostReset();
         }

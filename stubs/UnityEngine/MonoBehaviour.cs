@@ -8,16 +8,15 @@ namespace UnityEngine
         public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartRoutine(this, routine, null);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
-            var m = EngineHost.FindMethod(GetType(), methodName, value != null ? 1 : 0);
+            var m = EngineHost.FindMethod(GetType(), methodName, 0);
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            var e = (IEnumerator)EngineHost.Invoke(this, m, value, true);
+            var e = (IEnumerator)EngineHost.Invoke(this, m, null);
             return e == null ? null : EngineHost.StartRoutine(this, e, methodName);
         }
         public void StopCoroutine(IEnumerator routine) => EngineHost.StopRoutines(this, r => r.root == routine);

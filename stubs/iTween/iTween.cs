@@ -19,7 +19,7 @@ public class iTween : MonoBehaviour
 	}
 	public enum LoopType { none, loop, pingPong }
 
-	public string type, method, _name;
+	public string type, method;
 	public float time, delay;
 	public EaseType easeType;
 	public LoopType loopType;
@@ -88,7 +88,6 @@ public class iTween : MonoBehaviour
 		var a = args as Dictionary<string, object> ?? Clean(args);
 		var t = target.AddComponent<iTween>();
 		t.type = type; t.method = method; t.args = a;
-		t._name = a.TryGetValue("name", out var n) ? n as string : null;
 		t.time = a.TryGetValue("time", out var tm) ? Convert.ToSingle(tm) : 1f;
 		t.delay = a.TryGetValue("delay", out var dl) ? Convert.ToSingle(dl) : 0f;
 		t.isLocal = a.TryGetValue("islocal", out var il) && (bool)il;
@@ -135,7 +134,7 @@ public class iTween : MonoBehaviour
 				if (method == "by")
 				{
 					to = AsVector(Get("amount"), Vector3.zero, false, "rotation");
-					foreach (var axis in new[] { "x", "y", "z" }) if (args.ContainsKey(axis)) to[Axis(axis)] = Convert.ToSingle(args[axis]);
+					Axes(false);
 					to = from + to * 360f;
 				}
 				else
@@ -152,7 +151,7 @@ public class iTween : MonoBehaviour
 				break;
 			case "punch":
 				to = AsVector(Get("amount"), Vector3.zero, false, "position");
-				foreach (var axis in new[] { "x", "y", "z" }) if (args.ContainsKey(axis)) to[Axis(axis)] = Convert.ToSingle(args[axis]);
+				Axes(false);
 				lastOffset = Vector3.zero;
 				break;
 			case "value":
