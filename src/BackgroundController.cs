@@ -26,7 +26,7 @@ public class BackgroundController : MonoBehaviour
         }
 
         // Names are matched exactly. Any other pet keeps whatever texture Window already has.
-        if (theCurrentPet.name == "Hurberto")
+        if (theCurrentPet.name == "Herberto")
         {
             Window.mainTexture = (Texture)Singleton<AssetManager>.Instance.GetAssetFromBundle("petvet/office/Window_Wispy_1");
         }

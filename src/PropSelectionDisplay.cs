@@ -260,6 +260,7 @@ public class PropSelectionDisplay : MonoBehaviour, InputListener
 
 			temp.GetComponent<UITexture>().mainTexture = obj.GetComponent<UITexture>().mainTexture;
 			temp.GetComponent<PropPlacement>().petProp = obj.GetComponent<PetPropSelectionObject>().petProp;
+			temp.GetComponent<PropPlacement>().propSelection = this;
 			SetLayer(temp);
 			// SetLayer is empty, so the oncomplete call only finishes the move into place.
 			iTween.MoveTo(temp, iTween.Hash("position", decoEntry, "time", 1f, 

@@ -42,7 +42,7 @@ public class ThermometerDisplay : CSMonoBehaviour {
                 case "Locksley":
                     temperatureDisplay.spriteName = "Thermometer_temperature_locksley";
                     break;
-                case "Strawbeary":
+                case "Strawberry":
                     temperatureDisplay.spriteName = "Thermometer_temperature_Strawbeary";
                     break;
                 case "Sunshine":
