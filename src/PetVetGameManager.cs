@@ -365,7 +365,9 @@ public class PetVetGameManager : CSMonoBehaviour
             MenuManager.LoadMenu("ScreenshotInterface");
             GameScreenshot();
 
-            if (isPetManiaTask)
+            if (isPetManiaTask && CheckRequirementsMet())
+                PetManiaTasksController.CompleteTask(taskId);
+            else if (isPetManiaTask)
                 PetManiaTasksController.PetCompleted(taskId);
             else
                 CheckPetCompleted();

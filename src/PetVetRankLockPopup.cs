@@ -21,7 +21,7 @@ public class PetVetRankLockPopup : MonoBehaviour
         string bundle = ScriptLocalization.Get("LOC_KEY_IAP_Tools_PV");
         // The localized string must contain the [TITLE] and [BUNDLE] tokens, or those parts stay
         // as written.
-        label = label.Replace("[TITLE]", PetVetCareerSettings.GetStringForTitle(rank));
+        label = label.Replace("[TITLE]", ScriptLocalization.Get(PetVetCareerSettings.GetStringForTitle(rank)));
         label = label.Replace("[BUNDLE]", bundle);
         this.label.text = label;
     }
