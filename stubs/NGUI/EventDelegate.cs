@@ -1,5 +1,7 @@
 // Stand-in for NGUI's EventDelegate: a callback given as a delegate or as target + method name (any access, found by
-// reflection), and the list helpers Execute/Add/IsValid that widgets use for onClick, onChange, onFinished.
+// reflection) with at most one argument, and the list helpers Execute/Add/IsValid that widgets use for onClick,
+// onChange, onFinished. In a prefab: {"mTarget":"@Path:Class","mMethodName":"M","mParam":"text or number"} or
+// "mParamObject":"@Path" (a GameObject, or "@Path:Class" a component) for a method that takes an object.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -11,12 +13,19 @@ public class EventDelegate
 
     [SerializeField] MonoBehaviour mTarget;
     [SerializeField] string mMethodName;
+    // The one argument: an object reference, else a string or number written as text.
+    [SerializeField] Object mParamObject;
+    [SerializeField] string mParam;
     public bool oneShot = false;
     Callback mCallback;
 
     public EventDelegate() { }
     public EventDelegate(Callback call) { mCallback = call; }
     public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
+    public EventDelegate(MonoBehaviour target, string methodName, object parameter) : this(target, methodName)
+    {
+        if (parameter is Object o) mParamObject = o; else mParam = System.Convert.ToString(parameter, System.Globalization.CultureInfo.InvariantCulture);
+    }
 
     public bool isValid => mCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName));
 
@@ -27,11 +36,17 @@ public class EventDelegate
         if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
         for (System.Type t = mTarget.GetType(); t != null; t = t.BaseType)
         {
-            MethodInfo m = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public |
-                BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-            if (m != null) { m.Invoke(m.IsStatic ? null : mTarget, null); return true; }
+            MethodInfo m = System.Array.Find(t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public |
+                BindingFlags.NonPublic | BindingFlags.DeclaredOnly), x => x.Name == mMethodName && x.GetParameters().Length <= 1);
+            if (m == null) continue;
+            ParameterInfo[] ps = m.GetParameters();
+            System.Type pt = ps.Length == 1 ? ps[0].ParameterType : null;
+            object arg = pt == null ? null : typeof(Object).IsAssignableFrom(pt) ? mParamObject
+                : System.Convert.ChangeType(mParam, pt, System.Globalization.CultureInfo.InvariantCulture);
+            m.Invoke(m.IsStatic ? null : mTarget, pt == null ? null : new[] { arg });
+            return true;
         }
-        Debug.LogError("EventDelegate: " + mTarget.GetType() + " has no method " + mMethodName + "()");
+        Debug.LogError("EventDelegate: " + mTarget.GetType() + " has no method " + mMethodName);
         return false;
     }
 
@@ -39,7 +54,7 @@ public class EventDelegate
     {
         if (!(obj is EventDelegate d)) return false;
         if (mCallback != null || d.mCallback != null) return mCallback != null && mCallback.Equals(d.mCallback);
-        return mTarget == d.mTarget && mMethodName == d.mMethodName;
+        return mTarget == d.mTarget && mMethodName == d.mMethodName && mParam == d.mParam && mParamObject == d.mParamObject;
     }
 
     public override int GetHashCode() => mCallback != null ? mCallback.GetHashCode() : (mMethodName ?? "").GetHashCode();
@@ -75,7 +90,7 @@ public class EventDelegate
     {
         if (list == null || ev == null) return;
         foreach (var d in list) if (d != null && d.Equals(ev)) return;
-        var copy = new EventDelegate { mTarget = ev.mTarget, mMethodName = ev.mMethodName, mCallback = ev.mCallback, oneShot = oneShot };
+        var copy = new EventDelegate { mTarget = ev.mTarget, mMethodName = ev.mMethodName, mParamObject = ev.mParamObject, mParam = ev.mParam, mCallback = ev.mCallback, oneShot = oneShot };
         list.Add(copy);
     }
 }
