@@ -396,7 +396,7 @@ namespace UnityEngine
         // ---------- frames ----------
         static double fixedAccum;
 
-        // One frame: scene loads, Start, FixedUpdate, Update, Invokes and coroutines, LateUpdate, end-of-frame
+        // One frame: scene loads, Start, FixedUpdate, trigger messages, Update, Invokes and coroutines, LateUpdate, end-of-frame
         // coroutines, pending Destroys. Time advances at the frame's start (Update sees this frame's deltaTime).
         public static void Step(float dt = 1f / 60f)
         {
@@ -426,6 +426,7 @@ namespace UnityEngine
                     Time.deltaTime = frameDt;
                 }
                 if (fixedAccum > Time.fixedDeltaTime) fixedAccum = 0;
+                Guard(Physics.SendTriggers);
 
                 foreach (var c in AllComponents())
                 {

@@ -1,7 +1,9 @@
 // Stand-in for Unity's colliders, Rigidbody, Collision, RaycastHit(2D), Physics and Physics2D: no simulation.
 // A collider's bounds are its box (or sphere) put through its transform; the queries test rays, points and
 // spheres against the world bounds (axis-aligned boxes) of the enabled colliders on active objects in the scene.
-// Collision messages are the host's to send (new Collision(collider)).
+// Each frame (EngineHost.Step) the trigger messages go out as in Unity: a pair of live colliders, one a trigger and
+// one with a Rigidbody (not the same one), whose bounds overlap gets OnTriggerEnter, then OnTriggerStay each frame,
+// then OnTriggerExit when they part, on both objects, with the other collider. Collision messages are not sent.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,6 +13,7 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
         internal virtual Bounds LocalBox => default;
         internal bool Live => enabled && gameObject.activeInHierarchy;
         // Empty when the collider is disabled or its object inactive, as in Unity.
@@ -120,6 +123,24 @@ namespace UnityEngine
             var all = RaycastAll(ray, maxDistance, layerMask);
             hitInfo = all.Length > 0 ? all[0] : default;
             return all.Length > 0;
+        }
+        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        internal static void SendTriggers()
+        {
+            var live = Colliders(AllLayers).OrderBy(c => c.GetInstanceID()).Select(c => (c, b: c.WorldBounds(), r: c.attachedRigidbody)).ToArray();
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < live.Length; i++)
+                for (int j = i + 1; j < live.Length; j++)
+                    if ((live[i].c.isTrigger || live[j].c.isTrigger) && live[i].r != live[j].r && live[i].b.Intersects(live[j].b)) now.Add((live[i].c, live[j].c));
+            var was = touching;
+            touching = now;   // a pair whose collider is disabled or gone leaves without a message, as in Unity
+            foreach (var p in now) Trigger(p, was.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
+            foreach (var p in was) if (!now.Contains(p) && p.Item1.Live && p.Item2.Live) Trigger(p, "OnTriggerExit");
+        }
+        static void Trigger((Collider a, Collider b) p, string message)
+        {
+            p.a.gameObject.SendMessage(message, p.b, SendMessageOptions.DontRequireReceiver);
+            p.b.gameObject.SendMessage(message, p.a, SendMessageOptions.DontRequireReceiver);
         }
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) =>
             Colliders(layerMask).Where(c => c.WorldBounds().SqrDistance(position) <= radius * radius).ToArray();
