@@ -1,7 +1,9 @@
 // Stand-in for Unity's ParticleSystem (+MainModule) and ParticleSystemRenderer: no particles are simulated; the
 // system keeps its play state (stopped until Play, as if playOnAwake were off), its time on the scaled engine
 // clock, and its settings. Play/Stop/Pause(withChildren) reach the child systems too. A non-looping system
-// stops playing after its duration.
+// stops playing after its duration. A playing system whose collision module is enabled reaches what overlaps the
+// collider on its object (or above it): each frame those colliders' objects get OnParticleCollision(its GameObject).
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -22,6 +24,22 @@ namespace UnityEngine
             public bool loop { get => ps.looping; set => ps.looping = value; }
         }
         public MainModule main => new MainModule(this);
+        bool collides;
+        public struct CollisionModule
+        {
+            readonly ParticleSystem ps;
+            internal CollisionModule(ParticleSystem ps) { this.ps = ps; }
+            public bool enabled { get => ps.collides; set => ps.collides = value; }
+        }
+        public CollisionModule collision => new CollisionModule(this);
+        internal override void EngineUpdate()
+        {
+            Collider water = collides && isPlaying ? GetComponentInParent<Collider>() : null;
+            if (water == null || !water.Live) return;
+            Bounds b = water.WorldBounds();
+            foreach (var c in Physics.Colliders(Physics.AllLayers).Where(c => c != water && c.WorldBounds().Intersects(b)).ToArray())
+                c.gameObject.SendMessage("OnParticleCollision", gameObject, SendMessageOptions.DontRequireReceiver);
+        }
 
         public Color startColor { get; set; } = Color.white;
         public bool isPlaying => state == State.Playing && (looping || Time.time - startedAt < duration);
