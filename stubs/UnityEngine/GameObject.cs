@@ -65,6 +65,7 @@ namespace UnityEngine
             try { c = (Component)Activator.CreateInstance(type, true); }
             finally { Component.constructingFor = null; }
             c.gameObject = this;
+            if (c is MonoBehaviour) Serial.Defaults(c);   // as the serializer gives a scene's or prefab's component
             components.Add(c);
             if (activeInHierarchy) EngineHost.AwakeAndEnable(c);
             return c;

@@ -75,6 +75,20 @@ namespace UnityEngine
             return RuntimeHelpers.GetUninitializedObject(t);
         }
 
+        // Unity's serializer leaves no serialized string, array, List<T> or [Serializable] class null: "", empty or a new
+        // instance (its own fields likewise, a few levels deep). What the class's initialisers set is kept.
+        internal static void Defaults(object o, int depth = 0)
+        {
+            foreach (FieldInfo f in Fields(o.GetType()))
+            {
+                Type t = f.FieldType;
+                if (f.GetValue(o) != null || typeof(Object).IsAssignableFrom(t) || t.IsValueType) continue;
+                object v = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : New(t);
+                if (depth < 7 && IsComposite(t)) Defaults(v, depth + 1);
+                f.SetValue(o, v);
+            }
+        }
+
         static bool IsEngineObjectType(Type t) => t.Assembly == typeof(Object).Assembly && typeof(Object).IsAssignableFrom(t);
 
         // Serialized fields in Unity's order: base class first, declaration order; stops at the engine's own classes.
