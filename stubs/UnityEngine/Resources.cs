@@ -1,7 +1,7 @@
 // Stand-in for Unity's Resources: assets from the files under <AppContext.BaseDirectory>/Resources (Unity's
 // Assets/Resources), looked up case-insensitively by path without extension. TextAsset from .json/.txt/.bytes/.xml/.csv,
 // ScriptableObject from .asset (JSON of its serialized fields), GameObject (or one of its components) from .prefab
-// (JSON tree, see AssetData.BuildPrefab); art and sound are blank placeholders, with or without a file.
+// (JSON tree, see AssetData.BuildPrefab); art and sound are blank placeholders, with or without a file (see Load).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -51,8 +51,9 @@ namespace UnityEngine
                     Object o = LoadFile(file, want);
                     if (o != null) return o;
                 }
-            // Art and sound need no file: a blank placeholder named after the asset.
-            return AssetData.IsArt(want) ? AssetData.Cached(cache, key + "|" + AssetData.ArtClass(want).FullName, () => AssetData.Placeholder(want, Path.GetFileName(path.Trim().Trim('/')))) : null;
+            // Art and sound need no file: a blank placeholder named after the asset, for a typed load or an untyped one
+            // under Textures/ (where the code loads textures untyped); any other untyped load of no file is null.
+            return AssetData.IsArt(want) && (want != typeof(Object) || key.StartsWith("textures/")) ? AssetData.Cached(cache, key + "|" + AssetData.ArtClass(want).FullName, () => AssetData.Placeholder(want, Path.GetFileName(path.Trim().Trim('/')))) : null;
         }
 
         static Object LoadFile(string file, Type want) =>
