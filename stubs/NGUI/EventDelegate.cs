@@ -43,7 +43,7 @@ public class EventDelegate
             System.Type pt = ps.Length == 1 ? ps[0].ParameterType : null;
             object arg = pt == null ? null : typeof(Object).IsAssignableFrom(pt) ? mParamObject
                 : System.Convert.ChangeType(mParam, pt, System.Globalization.CultureInfo.InvariantCulture);
-            m.Invoke(m.IsStatic ? null : mTarget, pt == null ? null : new[] { arg });
+            m.Invoke(m.IsStatic ? null : mTarget, BindingFlags.DoNotWrapExceptions, null, pt == null ? null : new[] { arg }, null);
             return true;
         }
         Debug.LogError("EventDelegate: " + mTarget.GetType() + " has no method " + mMethodName);
