@@ -8,7 +8,8 @@
 //       "children":[ ...same shape... ]}
 //      field values as JsonUtility reads them; "@path[:Type]" = an object inside the prefab ("@" = the root),
 //      "$path" = another asset (Resources.Load, or the bundle's own asset first).
-//   .png .jpg .wav .mp3 .ogg .mat .shader .ttf .controller .fbx ... -> blank placeholder of the matching art type.
+//   .png .jpg .wav .mp3 .ogg .mat .shader .ttf .controller .fbx ... -> blank placeholder of the matching art type
+//                                       (a texture: 256x256 opaque white, named after the file).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -61,10 +62,11 @@ namespace UnityEngine
         {
             t = ArtClass(t);
             var ctor = t.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).OrderBy(c => c.GetParameters().Length).First();
-            // A constructor with arguments (e.g. Texture2D(width, height)) gets 1 for each number.
-            object[] args = ctor.GetParameters().Select(p => p.ParameterType == typeof(int) || p.ParameterType == typeof(float) ? Convert.ChangeType(1, p.ParameterType)
+            // A constructor with arguments (e.g. Texture2D(width, height)) gets 256 for each number; a texture is opaque white.
+            object[] args = ctor.GetParameters().Select(p => p.ParameterType == typeof(int) || p.ParameterType == typeof(float) ? Convert.ChangeType(256, p.ParameterType)
                 : p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray();
             var o = (Object)ctor.Invoke(args);
+            if (o is Texture2D tex) tex.SetPixels(Enumerable.Repeat(Color.white, tex.width * tex.height).ToArray());
             o.name = name;
             return o;
         }
