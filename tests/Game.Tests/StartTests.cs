@@ -1,66 +1,56 @@
 using System;
 using System.IO;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
-// Issue 5: the start's town (player/Program.BuildTown) launched as the engine would, first and regular, and a career tap.
+// The start (player/): the town launched as the engine would, first and regular, and played with typed commands.
 public class StartTests
 {
-    static void Launch()
-    {
-        ScreenFlowTests.Reset();
-        Constants.skipSplashScreen = false;
-        AssetBundlesConfig.Instance.CDNServerURL = "file://" + Path.Combine(AppContext.BaseDirectory, "content");
-        EngineHost.SceneNames.AddRange(new[] { SceneNames.TownScene, "loading", SceneNames.BakingJobSelect });
-        EngineHost.Scenes[SceneNames.TownScene] = Program.BuildTown;
-        SceneManager.LoadScene(SceneNames.TownScene);
-        EngineHost.Run(1.2f);
-    }
-
     [Fact]
     public void FirstLaunchThenARegularLaunchOnTheSameDataFolder()
     {
         string dir = Path.Combine(Path.GetTempPath(), "start-test-" + Guid.NewGuid().ToString("N"));
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
         try
         {
-            Launch();
-            Assert.Equal(1, PlayerPrefs.GetInt("FirstRun"));
-            Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "savedData.json")));
-            EngineHost.Quit();
-
-            Launch();
-            Assert.Equal(2, PlayerPrefs.GetInt("FirstRun"));
-            EngineHost.Quit();
-            EngineHost.Reset();
-            Assert.Equal(2, PlayerPrefs.GetInt("FirstRun"));   // read back from playerprefs.json
+            using (var play = new Play(dir)) { play.Type("wait 1"); Assert.Equal(1, PlayerPrefs.GetInt("FirstRun")); }
+            Assert.Equal(1, PlayerPrefs.GetInt("NumberOfTimesLaunched"));
+            Assert.True(File.Exists(Path.Combine(dir, "persistent", "savedData.json")));
+            using (var play = new Play(dir)) { play.Type("wait 1"); Assert.Equal(2, PlayerPrefs.GetInt("FirstRun")); }
             Assert.Empty(EngineHost.Exceptions);
         }
         finally
         {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
             EngineHost.Reset();
             Directory.Delete(dir, true);
         }
     }
 
+    // The README's session: a career tap during the intro is blocked, the day's reward is claimed, the pastry chef tap
+    // reaches main_baking through loading, and back returns to the town.
     [Fact]
-    public void ACareerTapIsIgnoredDuringTheIntroAndAfterItLoadsBakingThroughLoading()
+    public void TheTypedSessionClaimsTheRewardAndGoesToBakingAndBack()
     {
-        Launch();
-        EngineHost.Run(0.8f);
-        Program.Menu.GoToCareer(Constants.Career.PastryChef.ToString());
-        EngineHost.Run(0.2f);
-        Assert.False(Program.Popup.activeSelf);
+        using var play = new Play();
+        Assert.Contains("taken by UI Root/Town/ClickBlocker", play.Type("tap PastryChef"));
         Assert.Equal(new[] { SceneNames.TownScene }, EngineHost.SceneLoads);
 
-        Assert.True(EngineHost.RunUntil(() => Program.Menu.townDragControllers.enabled, 15f));
-        Assert.True(Constants.skipSplashScreen);
-        Program.Menu.GoToCareer(Constants.Career.PastryChef.ToString());
-        Assert.True(EngineHost.RunUntil(() => EngineHost.ActiveScene == SceneNames.BakingJobSelect, 30f));
+        play.Type("wait 8", "tap ClaimButton", "tap CloseButton", "tap PastryChef", "wait 2");
+        Assert.Contains("\"currency\":10", File.ReadAllText(Path.Combine(Application.persistentDataPath, "userRewardData.json")));
         Assert.Equal(new[] { SceneNames.TownScene, "loading", SceneNames.BakingJobSelect }, EngineHost.SceneLoads);
-        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "AssetBundles/LoadedBundles/pastrychef/sound/sfx.unity3d")));
+        play.Type("back");
+        Assert.Equal(SceneNames.TownScene, EngineHost.ActiveScene);
         Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // A popup's click blocker shown in front of the town takes the tap meant for the career under it.
+    [Fact]
+    public void ATapGoesToTheColliderInFront()
+    {
+        using var play = new Play();
+        play.Type("wait 9", "tap CloseButton");
+        GameObject.FindGameObjectWithTag("PopupClickBlocker").GetComponent<ClickBlocker>()
+            .DisplayBehindTarget(GameObject.FindGameObjectWithTag("PopupMenuPanel").GetComponent<UIPanel>());
+        Assert.Contains("taken by UI Root/PopupClickBlocker", play.Type("tap PastryChef"));
+        Assert.Equal(new[] { SceneNames.TownScene }, EngineHost.SceneLoads);
     }
 }
