@@ -31,8 +31,8 @@ public static partial class Program
         TextReader input = Console.In;
         Console.SetOut(log); Console.SetError(log);
 
-        Launch();
         Say($"data folder {dataDir}\n          game log {logPath}");
+        Launch();
         bool typed = false;
         for (string line; (line = input.ReadLine()) != null;) typed |= Command(line);
         // Started with no input: the intro runs to its end.
