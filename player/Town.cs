@@ -55,13 +55,12 @@ public static partial class Program
         Menu.ClickBlocker = Widget<UIWidget>("ClickBlocker", townObj).gameObject;
         Menu.ClickBlocker.GetComponent<UIWidget>().depth = 10;
         Tappable(Menu.ClickBlocker, 0f, 0f, 2048f, 1536f);
-        MenuUIController menu = Menu;
         foreach (var (career, x) in new[] { (Constants.Career.PastryChef, -500f), (Constants.Career.PetVet, 500f) })
         {
             GameObject button = Widget<UISprite>(career.ToString(), Menu.townBackgroundObj).gameObject;
             button.GetComponent<UISprite>().depth = 2;
             Tappable(button, x, -150f, 400f, 400f);
-            button.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => menu.GoToCareer(career.ToString())));
+            button.AddComponent<UIButton>().onClick.Add(new EventDelegate(Menu, "GoToCareer", career.ToString()));
         }
 
         var downloads = Obj("DownloadManager", townObj).AddComponent<DownloadManager>();
@@ -94,7 +93,7 @@ public static partial class Program
             Widget<UITexture>("Reward", tile);
             tile.transform.localPosition = new Vector3(-780f + 260f * day, 0f, 0f);
             Tappable(claim, 0f, -180f, 220f, 90f);
-            claim.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => r.DoClaimReward(claim)));
+            claim.AddComponent<UIButton>().onClick.Add(new EventDelegate(r, "DoClaimReward", claim));
             r.RewardGrid.Add(tile);
         }
         r.sparkle = Obj("Sparkle", go).transform;

@@ -47,7 +47,7 @@ public class StartTests
     public void ATapGoesToTheColliderInFront()
     {
         using var play = new Play();
-        play.Type("wait 8");
+        play.Type("wait 9");
         GameObject.FindGameObjectWithTag("PopupClickBlocker").GetComponent<ClickBlocker>()
             .DisplayBehindTarget(GameObject.FindGameObjectWithTag("PopupMenuPanel").GetComponent<UIPanel>());
         Assert.Contains("taken by UI Root/PopupClickBlocker", play.Type("tap PastryChef"));
