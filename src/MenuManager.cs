@@ -53,6 +53,8 @@ public class MenuManager
 	{		
 		InGameManager.Instance().GameDestroy(menusLoaded[currentMenuIndex]);
 		menusLoaded.RemoveAt(currentMenuIndex);
+		currentMenuIndex = menusLoaded.Count-1;
+		previousMenuIndex = menusLoaded.Count-2;
 	}
 
 	public static void RemovePreviousMenu()

@@ -48,14 +48,12 @@ public class PetVetMenuLoader
         return null;
     }
 
-    /// <summary>
-    /// Indices are not recalculated after removal; currentMenuIndex still points past the shortened
-    /// list.
-    /// </summary>
     public static void RemoveCurrentMenu()
     {
         InGameManager.Instance().GameDestroy(menusLoaded[currentMenuIndex]);
         menusLoaded.RemoveAt(currentMenuIndex);
+        currentMenuIndex = (menusLoaded.Count - 1);
+        previousMenuIndex = (menusLoaded.Count - 2);
     }
 
     public static void RemovePreviousMenu()

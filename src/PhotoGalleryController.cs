@@ -72,6 +72,8 @@ public class PhotoGalleryController : MonoBehaviour
     {
         clickBlocker = GameObject.FindGameObjectWithTag("PopupClickBlocker").GetComponent<ClickBlocker>();
         clickBlocker.DisplayBehindTarget(null);
+        // The menu is loaded at scale 0: it grows in once the blocker is up, as ShrinkDestroy shrinks it out.
+        Show();
     }
 
     IEnumerator Init()
