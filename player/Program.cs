@@ -97,7 +97,8 @@ public static partial class Program
         string state = $"FirstRun = {PlayerPrefs.GetInt("FirstRun", 0)}" +
             (town && Menu.townDragControllers.enabled ? "|input enabled" : "") +
             (town && Menu.rewardScreen.gameObject.activeSelf ? "|reward screen shown" : "") +
-            (town && Popup.activeSelf ? "|download popup shown" : "");
+            (town && Popup.activeSelf ? "|download popup shown" : "") +
+            string.Concat(Application.HostOpenedURLs.Select((url, i) => $"|opened {url} ({i + 1})"));   // issue-10
         foreach (string s in state.Split('|').Except(watched.Split('|'))) Say(s);
         watched = state;
     }

@@ -50,6 +50,7 @@ public static partial class Program
         Tappable(blocker, 0f, 0f, 4096f, 4096f).enabled = false;
         sprite.enabled = false;
         blocker.AddComponent<ClickBlocker>();
+        NGUITools.AddChild(ui, Resources.Load<GameObject>("Prefabs/Common/DialogsManager"));   // issue-10: the dialogs, in front
         return ui;
     }
 

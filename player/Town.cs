@@ -25,6 +25,7 @@ public static partial class Program
         bundles.AddComponent<BundleManager>();
         bundles.AddComponent<BundleController>();
 
+        Root(roots, "SubtitleController").AddComponent<SubtitleController>();
         Root(roots, "RateAppController").AddComponent<RateAppController>().sceneToCheck = SceneNames.TownScene;
 
         GameObject ui = SharedParts(roots);
@@ -63,6 +64,26 @@ public static partial class Program
             button.AddComponent<UIButton>().onClick.Add(new EventDelegate(Menu, "GoToCareer", career.ToString()));
         }
 
+        // The settings and photo gallery buttons: MenuController.ButtonPressed with the button's name.
+        foreach (var (name, x) in new[] { ("SettingsMenuButton", -880f), ("PhotoGalleryButton", -700f) })
+        {
+            GameObject button = Widget<UISprite>(name, townObj).gameObject;
+            button.GetComponent<UISprite>().depth = 3;
+            Tappable(button, x, 620f, 140f, 140f);
+            var menu = button.AddComponent<MenuController>();
+            UIButton ub = button.AddComponent<UIButton>();
+            ub.onClick.Add(new EventDelegate(menu, "ButtonPressed", name));
+            if (name == "PhotoGalleryButton") menu.photoGalleryButton = ub;
+        }
+        // The shared message popup (DownloadManager and DownloadContentPopup show it), in front of the town.
+        var handler = Obj("PopupsHandler", townObj).AddComponent<PopupsHandler>();
+        handler.msgPopup = Obj("MessagePopup", handler.gameObject, false).AddComponent<MessagePopup>();
+        handler.msgPopup.gameObject.AddComponent<UIPanel>().depth = 30;
+        Widget<UILabel>("Label", handler.msgPopup.gameObject);
+        GameObject ok = Widget<UISprite>("OkButton", handler.msgPopup.gameObject).gameObject;
+        Tappable(ok, 0f, -150f, 240f, 90f);
+        ok.AddComponent<UIButton>().onClick.Add(new EventDelegate(handler.msgPopup, "Hide"));
+
         var downloads = Obj("DownloadManager", townObj).AddComponent<DownloadManager>();
         Popup = downloads.DownloadContentPopup = Obj("DownloadContentPopup", townObj, false);
         var p = Popup.AddComponent<DownloadContentPopup>();
@@ -88,7 +109,8 @@ public static partial class Program
         for (int day = 1; day <= 7; day++)
         {
             GameObject tile = Obj("Day" + day, grid);
-            Widget<UILabel>("DayLabel", tile); Widget<UISprite>("CheckBox", tile);
+            Widget<UILabel>("DayLabel", tile).gameObject.AddComponent<I2.Loc.Localize>().mTerm = "LOC_KEY_General_DayReward_" + day;
+            Widget<UISprite>("CheckBox", tile);
             GameObject claim = Widget<UISprite>("ClaimButton", tile, false).gameObject;
             Widget<UITexture>("Reward", tile);
             tile.transform.localPosition = new Vector3(-780f + 260f * day, 0f, 0f);

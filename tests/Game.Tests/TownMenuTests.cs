@@ -1,0 +1,111 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The town's menus, played with typed commands from the start: settings (volumes, subtitles, language, the gated
+// links), the photo gallery, and the back key.
+public class TownMenuTests
+{
+    static string Text(string path) => Program.Named(path).GetComponent<UILabel>().text;
+
+    // After the intro, with the day's reward screen still open.
+    static Play Town()
+    {
+        var play = new Play();
+        play.Type("wait 9");
+        return play;
+    }
+
+    [Fact]
+    public void SettingsSaveTheVolumesAndSubtitlesShowWithVoiceOver()
+    {
+        using var play = Town();
+        play.Type("tap SettingsMenuButton", "drag Bar_SoundVolumen by -100 0", "drag Bar_MusicVolumen by 100 0", "tap Subtitles");
+        Assert.InRange(PlayerPrefs.GetFloat("SFXVolume", 1f), 0.3f, 0.9f);
+        Assert.InRange(PlayerPrefs.GetFloat("MusicVolume", 0.5f), 0.55f, 1f);
+        Assert.Equal(1, PlayerPrefs.GetInt("Subtitles"));
+
+        SoundManager.Instance.PlayVO(Resources.Load<AudioClip>("Sound/VO/CAR_PV_INFO_002"));
+        play.Type("wait 0.5");
+        Assert.Contains("label \"Pick a pet to treat.\"", play.Type("show"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // A wrong answer opens nothing; the right one opens the privacy page, from the settings' link and the policy's own.
+    [Fact]
+    public void ALinkOpensOnlyPastTheParentalGate()
+    {
+        using var play = Town();
+        play.Type("tap SettingsMenuButton", "tap PrivacyLinkButton");
+        play.Type("tap " + Answer(false));
+        Assert.Empty(Application.HostOpenedURLs);
+        play.Type("tap PrivacyLinkButton");
+        Assert.Contains("opened " + CalvirelURLs.PrivacyPolicy, play.Type("tap " + Answer(true)));
+
+        play.Type("tap LegalButton", "tap PrivacyButton", "tap PrivacyPolicy/Text");
+        play.Type("tap " + Answer(true));
+        Assert.Equal(2, Application.HostOpenedURLs.Count);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // The gate's answer button that shows the product asked (or one that does not).
+    static string Answer(bool right)
+    {
+        int[] q = Text("ChildsLock(Clone)/Question").Split(' ').Take(3).Where(s => s != "x").Select(int.Parse).ToArray();
+        return new[] { "Answer0", "Answer1", "Answer2" }.First(a => (Text(a + "/Label") == (q[0] * q[1]).ToString()) == right);
+    }
+
+    [Fact]
+    public void TheLanguageSwitchRelabelsTheRewardScreenAndSettings()
+    {
+        using var play = Town();
+        play.Type("tap SettingsMenuButton", "tap French");
+        Assert.Equal("Jour 1", Text("Day1/DayLabel"));
+        Assert.Equal("Réglages", Text("Options/Title"));
+        Assert.Equal("French", PlayerPrefs.GetString("I2 Language"));
+        play.Type("tap English");
+        Assert.Equal("Day 1", Text("Day1/DayLabel"));
+    }
+
+    // Photos saved as the kitchen saves them (ScreenshotInterface), four a page; one viewed and deleted.
+    [Fact]
+    public void TheGalleryListsPagesAndDeletesPhotos()
+    {
+        using var play = Town();
+        play.Type("tap ClaimButton", "tap CloseButton");
+        Singleton<GameSessionManager>.Instance.currentProduct = new Product { Customer = "Ann" };
+        var shots = MenuManager.LoadMenu("ScreenshotInterface").GetComponent<ScreenshotInterface>();
+        shots.textureBytesToSave = new byte[] { 1, 2, 3 };
+        for (int i = 0; i < 5; i++) shots.SaveButtonPressed();
+        Object.Destroy(shots.gameObject);
+
+        play.Type("tap PhotoGalleryButton", "wait 1");
+        Assert.Equal(4, GameObject.FindObjectsOfType<GalleryObject>().Length);
+        Assert.Equal("1/2", Text("PageFrame/PageNumbers"));
+        play.Type("tap NextButton", "wait 1");
+        Assert.Equal("2/2", Text("PageFrame/PageNumbers"));
+        Assert.Contains("label \"Ann\"", play.Type("tap PhotoPreview(Clone)", "show"));
+        play.Type("tap DeleteButton", "tap YesButton", "wait 2");
+        Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "Pastry Screenshot5")));
+        Assert.Equal(4, GalleryRollController.Instance.photoData.Count);
+        Assert.DoesNotContain("Screenshot5", File.ReadAllText(Path.Combine(Application.persistentDataPath, "GalleryData.json")));
+        play.Type("tap CloseButton", "wait 1");
+        Assert.Null(GameObject.FindGameObjectWithTag("PopupGallery"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // Back closes the popup on top, else goes back a scene.
+    [Fact]
+    public void BackClosesTheTopPopupElseGoesToThePreviousScene()
+    {
+        using var play = Town();
+        play.Type("tap ClaimButton", "tap CloseButton", "tap SettingsMenuButton", "tap PrivacyLinkButton", "back");
+        Assert.Null(GameObject.Find("ChildsLock(Clone)"));
+        play.Type("back");
+        Assert.Null(GameObject.FindGameObjectWithTag("PopupSettings"));
+        play.Type("tap PhotoGalleryButton", "back");
+        Assert.Null(GameObject.FindGameObjectWithTag("PopupGallery"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+}
