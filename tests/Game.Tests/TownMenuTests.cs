@@ -22,8 +22,8 @@ public class TownMenuTests
     {
         using var play = Town();
         play.Type("tap SettingsMenuButton", "drag Bar_SoundVolumen by -100 0", "drag Bar_MusicVolumen by 100 0", "tap Subtitles");
-        Assert.InRange(PlayerPrefs.GetFloat("SFXVolume", 1f), 0.3f, 0.9f);
-        Assert.InRange(PlayerPrefs.GetFloat("MusicVolume", 0.5f), 0.55f, 1f);
+        Assert.Equal(0.25f, PlayerPrefs.GetFloat("SFXVolume", 1f), 2);
+        Assert.Equal(0.75f, PlayerPrefs.GetFloat("MusicVolume", 0.5f), 2);
         Assert.Equal(1, PlayerPrefs.GetInt("Subtitles"));
 
         SoundManager.Instance.PlayVO(Resources.Load<AudioClip>("Sound/VO/CAR_PV_INFO_002"));
