@@ -20,6 +20,7 @@ public static partial class Program
         background.AddComponent<UIWidget>();
         GameObject game = Obj("Game_PVInGame", ui);
         GameObject play = Obj("PlayArea", game);
+        play.AddComponent<InputEvents>();   // the pet's touches (petting) reach the pet controller through it
         GameObject tools = Obj("ToolSelector", ui, false);
         tools.transform.localPosition = new Vector3(-1f, 500f, 0f);
         tools.AddComponent<UIPanel>().depth = 1;
@@ -28,8 +29,6 @@ public static partial class Program
         selector.thermometerSelection = ToolGroup(tools, "ThermometerSelection", PetVetTools.Thermometer, "Thermometer");
         selector.stethoscopeSelection = ToolGroup(tools, "StethoscopeSelection", PetVetTools.Stethoscope, "Stethoscope");
         selector.iceBagSelection = ToolGroup(tools, "IceBagSelection", PetVetTools.XRay);
-        selector.dryerSelection = ToolGroup(tools, "DryerSelection", PetVetTools.Dryer);
-        selector.brushSelection = ToolGroup(tools, "BrushSelection", PetVetTools.Brush);
         selector.shampooTools = ToolGroup(tools, "ShampooTools", PetVetTools.Bubble);
         selector.rinseTools = ToolGroup(tools, "RinseTools", PetVetTools.ShowerHead);
         Grid(ui, "ToolHoldingGrid", -1300f, 0f);
@@ -76,7 +75,6 @@ public static partial class Program
         fade.objectToMessage = managerObj;
         fade.messageToSend = "BeginGameSession";
         Root(roots, "MeterManager").AddComponent<MeterManager>();
-        Root(roots, "InputEvents").AddComponent<InputEvents>();
 
         // The timeline: each step kind with its controller.
         GameObject steps = Root(roots, "Steps");
@@ -92,10 +90,203 @@ public static partial class Program
         Diagnosis(manager, steps, "GenericSequence - XRAY", Steps.XRay, selector.xRaySelection, "XRay", "PlayArea");
         Diagnosis(manager, steps, "GenericSequence - THERMOMETER", Steps.Thermosmeter, selector.thermometerSelection, "Thermometer", "HeadPoint");
         Diagnosis(manager, steps, "GenericSequence - STETHOSCOPE", Steps.Stethoscope, selector.stethoscopeSelection, "Stethoscope", "ChestPoint");
-        foreach (Steps s in new[] { Steps.Bandage, Steps.Ice, Steps.VitaminPills, Steps.Shampoo, Steps.Rinse, Steps.Dry,
-                                    Steps.Brush, Steps.Petting, Steps.Popup, Steps.Dressup })
-            Step<PetVetGameStepBase>(manager, steps, s.ToString(), s);
+        Treatments(manager, ui, steps, selector);
         Wake(roots);
+    }
+
+    // The treatments the findings bring (bandage, ice, pills), the grooming (shampoo, rinse, dry, brush), the petting,
+    // the requests popup and the dress-up.
+    static void Treatments(PetVetGameManager manager, GameObject ui, GameObject steps, PetVetToolSelector selector)
+    {
+        var bandage = Step<TreatmentSequence>(manager, steps, "TreatmentSequence", Steps.Bandage);
+        bandage.bandageSelection = Selection(ui, "BandageSelection", "Bandage");
+
+        var ice = Step<GenericSequence>(manager, steps, "GenericSequence - ICE", Steps.Ice);
+        ice.ToolsMenu = Selection(ui, "IcePackSelection", "Ice").gameObject;
+        ice.ToolPrefabs = new List<GameObject> { Resources.Load<GameObject>("Prefabs/PetVet/Tools/IceBag") };
+        ice.SequenceSpawnObjects = new List<SequenceSpawn> { new SequenceSpawn { Prefab = Obj("HeadPoint", ice.gameObject, false), alreadyExisting = true } };
+        ice.finishSFX = ice.finishFantasySFX = "";
+
+        // The pills: the bottle (dragged over the pet, then tilted) with its pill effect.
+        var pills = Step<MedicationSequence>(manager, steps, "MedicationSequence", Steps.VitaminPills);
+        pills.PillSelection = Selection(ui, "PillSelection", "Pill");
+        var bottle = Widget<UITexture>("MedicineBottle", ui);
+        InFront(Tappable(bottle.gameObject, 1300f, -125f, 160f, 240f));
+        bottle.gameObject.AddComponent<UIDragObject>().target = bottle.transform;
+        var bottleDrag = bottle.gameObject.AddComponent<DragItemOverCollider>();
+        bottleDrag.intersectionCollider = bottle.GetComponent<Collider>();
+        bottle.gameObject.AddComponent<GyroTiltController>();
+        var effect = Widget<ParticleSystem>("PillEffect", bottle.gameObject);
+        effect.GetComponent<ParticleSystemRenderer>().sharedMaterial = new Material(Shader.Find("Particles/Alpha Blended"));
+        var tilt = Widget<UITexture>("TiltIndicator", bottle.gameObject, false);
+        tilt.gameObject.AddComponent<TweenRotation>().enabled = false;
+        var med = bottle.gameObject.AddComponent<MedicationObject>();
+        med.dragItem = bottleDrag;
+        med.PillEffect = effect;
+        med.tiltObject = tilt;
+        med.BottleLocation = Obj("BottleLocation", ui).transform;
+        med.BottleLocation.localPosition = new Vector3(0f, 380f, 0f);
+        pills.medicineBottle = med;
+        pills.particlesTexture = new Texture[] { Resources.Load<Texture>("PetVet/Textures/Pill/Pill_1"), Resources.Load<Texture>("PetVet/Textures/Pill/Pill_2") };
+
+        // Shampoo: the bubbles lathered where the pet's body is pressed and dragged, up to the fill meter.
+        var shampoo = Widget<ShampooSequence>("ShampooSequence", ui);
+        shampoo.stepName = Steps.Shampoo;
+        manager.gameSteps.Add(new GameStep { stepController = shampoo, steps = Steps.Shampoo });
+        shampoo.shampooSelection = Selection(ui, "ShampooSelection", "Shampoo");
+        shampoo.bubblePrefabs = new[] { Bubble(shampoo.gameObject, "Shampoo_Blue"), Bubble(shampoo.gameObject, "Shampoo_Pink") };
+        var meter = Widget<UIWidget>("ShampooMeter", ui, false).gameObject.AddComponent<FillMeter>();
+        meter.transform.localPosition = new Vector3(650f, 400f, 0f);
+        meter.mainWidget = meter.GetComponent<UIWidget>();
+        meter.foreground = Widget<UISprite>("Fill", meter.gameObject);
+
+        // Rinse: the shower's water pops the bubbles it reaches.
+        var rinse = Step<RinseSequence>(manager, steps, "RinseSequence", Steps.Rinse);
+        shampoo.rinseSequenceRef = rinse;
+        shampoo.fillMeter = meter;
+        var shower = Widget<UITexture>("ShowerHead", ui);
+        InFront(Tappable(shower.gameObject, 1300f, 450f, 160f, 160f)).enabled = false;
+        shower.gameObject.AddComponent<UIDragObject>().target = shower.transform;
+        GameObject water = Obj("Water", shower.gameObject);
+        Tappable(water, 0f, -300f, 400f, 400f).isTrigger = true;
+        var waterEffect = water.AddComponent<ParticleSystem>();
+        var waterMain = waterEffect.main;
+        waterMain.loop = true;
+        var waterCollision = waterEffect.collision;
+        waterCollision.enabled = true;
+        rinse.showerhead = shower.gameObject.AddComponent<ShowerHead>();
+        rinse.showerhead.waterCollider = water.GetComponent<Collider>();
+        rinse.showerhead.waterEffect = waterEffect;
+
+        var dry = Step<DrySequence>(manager, steps, "DrySequence", Steps.Dry);
+        dry.dryers = new List<DryerObject> { Groomer<DryerObject>(ui, "Dryer", false), Groomer<DryerObject>(ui, "DryerMagic", true) };
+        selector.dryerSelection = ToolGroup(selector.gameObject, "DryerSelection", PetVetTools.Dryer, "Dryer");
+        var brush = Step<BrushSequence>(manager, steps, "BrushSequence", Steps.Brush);
+        brush.brushes = new List<BrushObject> { Groomer<BrushObject>(ui, "Brush", false), Groomer<BrushObject>(ui, "BrushMagic", true) };
+        selector.brushSelection = ToolGroup(selector.gameObject, "BrushSelection", PetVetTools.Brush, "Brush");
+
+        // Petting, then Next.
+        var petting = Step<PreDecorationSequence>(manager, steps, "PreDecorationSequence", Steps.Petting);
+        petting.congratsLabel = Widget<UILabel>("CongratsLabel", ui, false).gameObject;
+        petting.bottomRightReference = Obj("BottomRight", ui).transform;
+        petting.bottomRightReference.localPosition = new Vector3(800f, -600f, 0f);
+        petting.NextStepButton = Button(ui, "NextButton", petting.gameObject, "NextClicked", 800f, -300f);
+        petting.NextStepButton.SetActive(false);
+
+        // The requests popup: the two requested props; its button closes it.
+        var popup = Step<PopupSequence>(manager, steps, "PopupSequence", Steps.Popup);
+        popup.popup = Obj("RequestsPopup", ui, false);
+        popup.popup.AddComponent<UIPanel>().depth = 4;
+        popup.popup.transform.localPosition = new Vector3(0f, -1000f, 0f);
+        popup.Requirement0 = Widget<UITexture>("Requirement0", popup.popup);
+        popup.Requirement1 = Widget<UITexture>("Requirement1", popup.popup);
+        Button(popup.popup, "OkButton", popup.gameObject, "Close", 0f, -250f);
+
+        DressUp(manager, ui);
+    }
+
+    // The dress-up: the decoration sequence holds the prop display (tabs by category, the grid in its scroll view,
+    // Undo, Done, where props come from and go to); the props land on the DecorPanel.
+    static void DressUp(PetVetGameManager manager, GameObject ui)
+    {
+        GameObject decor = Obj("DecorPanel", ui);
+        decor.tag = "DecorPanel";
+        decor.AddComponent<UIPanel>().depth = 2;
+        var seq = Widget<DecorationSequence>("DecorationSequence", ui);
+        seq.stepName = Steps.Dressup;
+        manager.gameSteps.Add(new GameStep { stepController = seq, steps = Steps.Dressup });
+        seq.requirementsButton = Widget<UISprite>("RequirementsButton", ui, false).gameObject;
+        seq.requirementsButton.transform.localPosition = new Vector3(345f, 500f, 0f);
+
+        var display = Widget<PropSelectionDisplay>("PropSelectionDisplay", seq.gameObject);
+        display.gameObject.AddComponent<UIPanel>().depth = 3;
+        display.transform.localPosition = new Vector3(0f, -400f, 0f);
+        seq.decorationDisplay = display;
+        display.decorationDisplay = true;
+        var scroll = Widget<UIScrollView>("ScrollView", display.gameObject);
+        scroll.transform.localPosition = new Vector3(-300f, -550f, 0f);
+        display.scrollView = scroll;
+        display.gridToPopulate = Grid(scroll);
+        display.decoHolding = Obj("DecoHolding", display.gameObject).transform;
+        display.decoHolding.localPosition = new Vector3(0f, -500f, 0f);
+        display.decoEntry = Obj("DecoEntry", ui).transform;
+        display.decoEntry.localPosition = new Vector3(0f, 100f, 0f);
+        display.undoButton = Button(display.gameObject, "UndoButton", display.gameObject, "Undo", -800f, -300f);
+        Button(display.gameObject, "DoneButton", display.gameObject, "Hide", 800f, -300f);
+        float x = -600f;
+        foreach (string category in new[] { "Hat", "Glasses", "Bow" })
+        {
+            GameObject tab = Widget<UIWidget>(category, display.gameObject).gameObject;
+            tab.transform.localPosition = new Vector3(x += 300f, -330f, 0f);
+            var sprite = Widget<UISprite>("Tab", tab);
+            Tappable(sprite.gameObject, 0f, 0f, 260f, 80f);
+            var b = sprite.gameObject.AddComponent<UIButton>();
+            b.onClick.Add(new EventDelegate(display, "PopulateList", category));
+            b.onClick.Add(new EventDelegate(display, "TabSelected", sprite.gameObject));
+            display.Tabs.Add(sprite);
+        }
+    }
+
+    // A tool menu of props of one category (bandages, ice bags, pills, shampoos), shown from below.
+    static GenericItemSelectionDisplay Selection(GameObject ui, string name, string category)
+    {
+        var g = Widget<GenericItemSelectionDisplay>(name, ui);
+        g.gameObject.AddComponent<UIPanel>().depth = 3;
+        g.transform.localPosition = new Vector3(0f, -400f, 0f);
+        g.category = category;
+        g.scrollView = Widget<UIScrollView>("ScrollView", g.gameObject);
+        g.scrollView.transform.localPosition = new Vector3(-200f, -550f, 0f);
+        g.gridToPopulate = Grid(g.scrollView);
+        return g;
+    }
+
+    // A scroll view's grid, one row of cells; the view's clip region starts at the first cell.
+    static UIGrid Grid(UIScrollView scroll)
+    {
+        UIPanel panel = scroll.GetComponent<UIPanel>();
+        panel.clipping = UIDrawCall.Clipping.SoftClip;
+        panel.baseClipRegion = new Vector4(520f, 0f, 1200f, 200f);
+        return Widget<UIGrid>("Grid", scroll.gameObject);
+    }
+
+    // A shampoo's bubble, kept inactive: the lathering clones it onto the pet.
+    static GameObject Bubble(GameObject parent, string style)
+    {
+        var b = Widget<UISprite>(style, parent, false).gameObject;
+        Tappable(b, 0f, 0f, 60f, 60f);
+        b.AddComponent<BubbleScript>();
+        return b;
+    }
+
+    // A dryer or brush, waiting off screen until its tool item is tapped; it counts while dragged over the pet.
+    static T Groomer<T>(GameObject ui, string name, bool premium) where T : TreatmentObject
+    {
+        var tool = Widget<UITexture>(name, ui);
+        InFront(Tappable(tool.gameObject, 1300f, -100f, 160f, 160f));
+        tool.gameObject.AddComponent<UIDragObject>().target = tool.transform;
+        var drag = tool.gameObject.AddComponent<DragItemOverCollider>();
+        drag.intersectionCollider = tool.GetComponent<Collider>();
+        var t = tool.gameObject.AddComponent<T>();
+        t.dragItem = drag;
+        t.isPremium = premium;
+        return t;
+    }
+
+    // A tool's box reaches in front of the pet's (so a touch finds the tool first) and into it (where they overlap).
+    static BoxCollider InFront(BoxCollider box)
+    {
+        box.center = new Vector3(0f, 0f, -3f);
+        box.size = new Vector3(box.size.x, box.size.y, 6f);
+        return box;
+    }
+
+    static GameObject Button(GameObject parent, string name, GameObject target, string method, float x, float y)
+    {
+        var b = Widget<UISprite>(name, parent).gameObject.AddComponent<MessageOnClick>();
+        b.objectToMessage = target;
+        b.methodName = method;
+        Tappable(b.gameObject, x, y, 200f, 100f);
+        return b.gameObject;
     }
 
     static T Step<T>(PetVetGameManager manager, GameObject steps, string name, Steps kind) where T : PetVetGameStepBase
@@ -154,17 +345,9 @@ public static partial class Program
         p.tempUnlockLabel = Widget<UILabel>("TempUnlock", p.gameObject);
         p.coinCostLabel = Widget<UILabel>("CoinCost", p.gameObject);
         p.NoEnoughCurrencyMsg = Widget<UILabel>("NoEnoughCurrency", p.gameObject, false).gameObject;
-        PopupButton(p.gameObject, "UnlockButton", "UnlockItemCoins", -250f);
-        PopupButton(p.gameObject, "StoreButton", "StorePetVet", 0f);
-        PopupButton(p.gameObject, "CloseButton", "Close", 250f);
+        Button(p.gameObject, "UnlockButton", p.gameObject, "UnlockItemCoins", -250f, -250f);
+        Button(p.gameObject, "StoreButton", p.gameObject, "StorePetVet", 0f, -250f);
+        Button(p.gameObject, "CloseButton", p.gameObject, "Close", 250f, -250f);
         return p.gameObject;
-    }
-
-    static void PopupButton(GameObject popup, string name, string method, float x)
-    {
-        var b = Widget<UISprite>(name, popup).gameObject.AddComponent<MessageOnClick>();
-        b.objectToMessage = popup;
-        b.methodName = method;
-        Tappable(b.gameObject, x, -250f, 200f, 100f);
     }
 }

@@ -32,14 +32,14 @@ namespace UnityEngine
         {
             if (!Live) { Debug.LogWarning("Can not play a disabled audio source"); return; }
             playing = true; startedAt = Now;
-            HostPlayed?.Invoke(this, clip);
+            if (clip != null) HostPlayed?.Invoke(this, clip);
         }
         public void Stop() { playing = false; oneShotsEnd = float.NegativeInfinity; }
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
             if (clip == null || !Live) return;
             oneShotsEnd = Math.Max(oneShotsEnd, Now + clip.length);
-            HostPlayed?.Invoke(this, clip);
+            if (clip != null) HostPlayed?.Invoke(this, clip);
         }
     }
 }
