@@ -11,12 +11,9 @@ public class PetSelectionTests
     // A fresh launch; the day's reward claimed (10 coins), `stars` pets completed, then the pet vet career's tap.
     static Play ToPetSelection(int stars = 0)
     {
-        // The reward and pet vet saves, the pet mania tasks and the town's first reward are read once a process; each
-        // launch here is a new app on its own data folder.
-        foreach (var (type, field) in new[] { (typeof(UserRewardData), "_instance"), (typeof(PetVetUserData), "instance"),
-            (typeof(PetManiaTasksController), "currentTaskList") })
+        // The pet vet save and the pet mania tasks are read once a process; each launch here has its own data folder.
+        foreach (var (type, field) in new[] { (typeof(PetVetUserData), "instance"), (typeof(PetManiaTasksController), "currentTaskList") })
             type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        typeof(MenuUIController).GetField("firstRun", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
         SceneDataTransfer.Instance.Destroy();
         var play = new Play();
         play.Type("wait 9", "tap ClaimButton", "tap CloseButton");
