@@ -18,6 +18,7 @@ public static partial class Program
         GameObject background = Obj("BackgroundPanel", ui);
         background.tag = "BackgroundPanel";
         background.AddComponent<UIWidget>();
+        Tappable(background, 0f, 0f, 2048f, 1536f).center = Vector3.forward * 10f;   // the office, behind all: a touch always finds something
         GameObject game = Obj("Game_PVInGame", ui);
         GameObject play = Obj("PlayArea", game);
         play.AddComponent<InputEvents>();   // the pet's touches (petting) reach the pet controller through it
