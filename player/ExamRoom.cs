@@ -201,7 +201,7 @@ public static partial class Program
 
         var display = Widget<PropSelectionDisplay>("PropSelectionDisplay", seq.gameObject);
         display.gameObject.AddComponent<UIPanel>().depth = 3;
-        display.transform.localPosition = new Vector3(0f, -400f, 0f);
+        display.transform.localPosition = new Vector3(0f, -1200f, 0f);   // below the screen until shown
         seq.decorationDisplay = display;
         display.decorationDisplay = true;
         var scroll = Widget<UIScrollView>("ScrollView", display.gameObject);

@@ -77,6 +77,7 @@ public class ExamRoomTests
         Assert.Null(Object.FindObjectOfType<Chart>());
         Assert.Equal(Steps.XRay, Manager.currentGameStep.steps);
         Assert.True(Find("ToolSelector/XRaySelection/XRay").activeInHierarchy);
+        Assert.NotEqual(Color.white, Find("BackgroundPanel").GetComponent<UIWidget>().color);   // the tutorial tints it behind the toolbar
         Assert.Empty(EngineHost.Exceptions);
     }
 
