@@ -198,9 +198,6 @@ public class GameSessionManager : Singleton<GameSessionManager> {
 	// End Phase
 	public void EndPhase()
 	{
-		// Post Phase End Analytics
-		NotificationCenter.Instance.PostEvent(NotificationNames.SessionEndPhase, this, null);
-
 		// DO Phase Edn here Analytics
 		if(currentProduct.DisplayName.Contains("TutorialCake") || currentProduct.DisplayName.Contains("TutorialCupcake"))
 		{
@@ -233,6 +230,9 @@ public class GameSessionManager : Singleton<GameSessionManager> {
 		
 		// Move to next state
 		gameState = gameState + 1;
+
+		// Posted once the state has moved on, so listeners (StarBarLogic) see the phase that follows.
+		NotificationCenter.Instance.PostEvent(NotificationNames.SessionEndPhase, this, null);
 		
 		// Done with phase
 		phaseInprogress = false;
@@ -898,6 +898,11 @@ public class GameSessionManager : Singleton<GameSessionManager> {
 
 	public void AddKeyIngredient(string item) {
 		currentProductItemChoices.Add(item);
+		// The product's item of the chosen kind is now used, right or wrong (the star count and the recipe popup read it).
+		Ingredient chosen = IngredientCatalog.Instance.GetByID(item);
+		foreach (Ingredient ing in currentProduct.ItemsList)
+			if (ing.Id == item) itemStates[ing.Id] = ItemStates.USED_CORRECT;
+			else if (chosen != null && ing.GeneralType == chosen.GeneralType && !itemStates.ContainsKey(ing.Id)) itemStates[ing.Id] = ItemStates.USED_WRONG;
 		NotificationCenter.Instance.PostEvent(NotificationNames.KeyIngredientAdded, this, new Dictionary<string, object>(){{"nameId", item}});
 	}
 

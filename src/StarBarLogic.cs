@@ -19,7 +19,7 @@ public class StarBarLogic : CSMonoBehaviour {
 	void Start ()
 	{
         NotificationCenter.Instance.SubscribeToEvent(NotificationNames.SessionEndPhase, this, AwardStarHandler);
-        NotificationCenter.Instance.SubscribeToEvent(NotificationNames.KeyIngredientAddedCheck, this, AwardStarHandler);
+        NotificationCenter.Instance.SubscribeToEvent(NotificationNames.KeyIngredientAdded, this, AwardStarHandler);
 
         starTargets = new List<Transform> ();
 		SetupStars ();
