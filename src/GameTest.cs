@@ -36,9 +36,9 @@ public class GameTest : MonoBehaviour
 		Singleton<SoundManager>.Instance.StopAudio ();
 		NewMusicManager.Instance.stopAllMusic ();
 		NewMusicManager.Instance.playMusicByName ("MT_CAR_PC_01_d2");
-		// Destroys the session manager's GameObject when present.
+		// Ends the last baking session: the session manager goes, and the next bake starts a new one.
 		if (Singleton<GameSessionManager>.Instance.gameObject != null) {
-			Destroy (Singleton<GameSessionManager>.Instance.gameObject);
+			Singleton<GameSessionManager>.Instance.EndSession ();
 		}
 
 		// Restricts input to a single touch.

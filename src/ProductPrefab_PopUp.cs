@@ -241,7 +241,7 @@ public class ProductPrefab_PopUp : MonoBehaviour
 
     public void PressedTheButton(GameObject obj)
     {
-        Singleton<GameSessionManager>.Instance.currentProduct = product;
+        Singleton<GameSessionManager>.Instance.StartSession(product);
         Singleton<SoundManager>.Instance.StopAudio();
         Singleton<SoundManager>.Instance.PlayFX(SFXNames.GeneralCompletionFX);
 
