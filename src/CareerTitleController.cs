@@ -76,7 +76,7 @@ public class CareerTitleController : MonoBehaviour
 		titleLabel.text = PastryCareerSettings.Instance.DisplayStringForTitle(User.Instance.Title);
 		
 		starCount.text = string.Empty+startCount;
-		starsToNextLabel.text = "8";
+		starsToNextLabel.text = string.Empty + toGoStartCount;
 		
 		if(nextTitleLabel != null) { 
 			nextTitleLabel.text = PastryCareerSettings.Instance.DisplayStringForTitle(nextTitle,true);
@@ -115,8 +115,7 @@ public class CareerTitleController : MonoBehaviour
 			int toGoCount = toGoStartCount-i-1;
 			if(toGoCount<0) toGoCount=0;
 			
-			PastryTitle nextTitle= PastryCareerSettings.Instance.GetNextTitle(User.Instance.Title);
-			starsToNextLabel.text = string.Empty + PastryCareerSettings.Instance.StarsForTitle(nextTitle);
+			starsToNextLabel.text = string.Empty + toGoCount;
 			
 			yield return new WaitForSeconds(0.15f);
 		}

@@ -317,9 +317,9 @@ public class FreePlayPastryController
 		Ingredient flavor = IngredientCatalog.Instance.GetRandomIngredientForCategory(IngredientCatalog.IngredientType.FLAVOR, true);
 		Ingredient frosting = IngredientCatalog.Instance.GetRandomIngredientForCategory(IngredientCatalog.IngredientType.FROSTING, true);
 		Ingredient pan = IngredientCatalog.Instance.GetRandomIngredientForCategory(IngredientCatalog.IngredientType.PAN, true);
-		// The fondant is chosen after the pan and is passed its id, so it must come after the pan
-		// pick.
-		Ingredient fondant = IngredientCatalog.Instance.GetRandomIngredientForCategory(IngredientCatalog.IngredientType.FONDANT, true, pan.Id);
+		// The fondant is chosen after the pan and is passed its shape ("CakePan_Round" gives
+		// "Round", which fondants name as their subType), so it must come after the pan pick.
+		Ingredient fondant = IngredientCatalog.Instance.GetRandomIngredientForCategory(IngredientCatalog.IngredientType.FONDANT, true, pan.Id.Replace("CakePan_", ""));
 		if(flavor!=null) jitems.Add(flavor.Id);
 		if(fondant!=null) jitems.Add(fondant.Id);
 		if(frosting!=null) jitems.Add(frosting.Id);

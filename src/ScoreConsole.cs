@@ -188,6 +188,7 @@ public class ScoreConsole : MonoBehaviour {
 			string currentBundle = p.DisplayName;
 			
 			Debug.Log("Current product bundle: " + currentBundle);
+			int starsBefore = User.Instance.Stars;
 			
 			if(BundleNames.Exists(currentBundle)){
 				
@@ -203,6 +204,8 @@ public class ScoreConsole : MonoBehaviour {
 				User.Instance.FinishedSeasonal.Add(p.Id.ToString());
 				
 			}
+			// The career page counts these up on return (CareerTitleController).
+			User.Instance.StarsEarnedLastRound = User.Instance.Stars - starsBefore;
 			
 			User.Instance.SaveUserData();
 			Singleton<SoundManager>.Instance.PlayVO(VONames.StarEarned);
