@@ -107,7 +107,7 @@ public static partial class Program
         // The unlock popup a locked tool opens: coins for a timed unlock, or the store.
         var handler = Obj("PopupsHandler", ui).AddComponent<PopupsHandler>();
         GameObject pop = Obj("UnlockItemPopup", handler.gameObject, false);
-        At(Widget<UISprite>("PopupBlocker", pop).gameObject, 0, 0, 2048, 1536).GetComponent<UISprite>().depth = 80;
+        UISprite blocker = At(Widget<UISprite>("PopupBlocker", pop).gameObject, 0, 0, 2048, 1536).GetComponent<UISprite>();
         var unlock = pop.AddComponent<UnlockItemPopup>();
         handler.unlockItemMsg = pop;
         unlock.itemImage_PastryChef = Widget<UITexture>("ItemImage", pop);
@@ -121,6 +121,7 @@ public static partial class Program
         Button("StoreButton", pop, unlock, "Store", 250, -200);
         Button("CloseButton", pop, unlock, "Close", 500, 300);
         Button("NotEnoughCoinsClose", unlock.NoEnoughCurrencyMsg, unlock, "CloseNoCurrencyMSg", 0, 0);
-        foreach (UIWidget w in pop.GetComponentsInChildren<UIWidget>(true)) w.depth = Math.Max(w.depth, 81);
+        foreach (UIWidget w in pop.GetComponentsInChildren<UIWidget>(true)) w.depth = 81;
+        blocker.depth = 80;
     }
 }

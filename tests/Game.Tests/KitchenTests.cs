@@ -8,14 +8,12 @@ public class KitchenTests
 {
     readonly ITestOutputHelper o; public KitchenTests(ITestOutputHelper o) { this.o = o; }
 
-    // The launch, then the first career product handed over as the career page's bake tap hands it.
+    // The launch, the day's reward, the pastry chef career, the first card's recipe and its Bake: the kitchen's dry phase.
     static Play Kitchen()
     {
         var play = new Play();
-        play.Type("wait 10", "tap ClaimButton", "tap CloseButton", "tap PastryChef", "wait 2");
-        ProductLibrary.Instance.CreateCareerProductList();
-        GameSessionManager.Instance.StartSession(ProductLibrary.Instance.GetProduct(0));
-        BufferSceneController.Instance().LoadSceneWithBuffer(SceneNames.BakingScene);
+        play.Type("wait 10", "tap ClaimButton", "tap CloseButton", "tap PastryChef", "wait 2",
+            "tap PastryTaskItem(Clone)", "tap BakeButton", "wait 2");
         return play;
     }
 
@@ -25,26 +23,84 @@ public class KitchenTests
         "drag SugarCup to SugarContainer", "drag SugarCup to DryBowl", "wait 3",
         "drag SugarCup to SugarContainer", "drag SugarCup to DryBowl", "wait 3",
         "drag Baking_PowderSpoon to Baking_PowderContainer", "drag Baking_PowderSpoon to DryBowl", "wait 3",
-        "drag SaltShaker to DryBowl", "wait 3", "show",
+        "drag SaltShaker to DryBowl", "wait 3",
         "tap PastryToolItem(Clone)", "drag DrySpoon by 200 0", "drag DrySpoon by 200 0", "drag DrySpoon by 200 0", "wait 4" };
     internal static readonly string[] Wet = {
         "drag Egg1 to WetBowl", "drag Egg2 to WetBowl", "drag Egg3 to WetBowl", "drag Egg4 to WetBowl",
         "drag Butter1/ButterItem to WetBowl", "drag Butter2/ButterItem to WetBowl", "drag Vanilla to WetBowl", "wait 3",
-        "drag Milk to WetBowl", "tilt -0.5", "wait 4", "tilt 0", "wait 2", "show",
+        "drag Milk to WetBowl", "tilt -0.5", "wait 4", "tilt 0", "wait 2",
         "tap PastryToolItem(Clone)", "drag WetWhisk by 200 0", "drag WetWhisk by 200 0", "drag WetWhisk by 200 0", "wait 4" };
     internal static readonly string[] Flavour = {
-        "wait 3", "tilt -0.5", "wait 4", "tilt 0", "wait 3", "show", "drag Flavor_Strawberry to DryBowl", "wait 4",
+        "wait 3", "tilt -0.5", "wait 4", "tilt 0", "wait 3", "tap CloseButton", "drag Flavor_Strawberry to DryBowl", "wait 4",
         "tap PastryToolItem(Clone)", "drag DryWhisk by 200 0", "drag DryWhisk by 200 0", "drag DryWhisk by 200 0", "wait 4",
-        "show", "tap CupcakeLiner_standard", "wait 2", "tilt -0.5", "wait 8", "tilt 0", "wait 3" };
-    internal static readonly string[] Oven = { "tap PastryToolItem(Clone)", "show", "drag Gauge by -300 0", "wait 20", "show" };
+        "tap CupcakeLiner_standard", "wait 2", "tilt -0.5", "wait 8", "tilt 0", "wait 3" };
+    internal static readonly string[] Oven = { "tap PastryToolItem(Clone)", "drag Gauge by -300 0", "wait 20" };
+
+    static GameSessionManager Session => GameSessionManager.Instance;
 
     [Fact]
-    public void Scratch()
+    public void DryPhaseTakesEachScoopAndAWrongOneAndMixesOnceTheRecipesAreIn()
     {
         using var play = Kitchen();
-        play.Type("wait 2"); play.Type(Dry); play.Type(Wet); play.Type(Flavour); play.Type(Oven);
-        o.WriteLine(play.Printed);
-        o.WriteLine(GameSessionManager.Instance.gameState + " " + string.Join(",", GameSessionManager.Instance.currentIngredients));
-        o.WriteLine(string.Join("\n", EngineHost.Exceptions.Select(e => e.ToString())));
+        Session.currentPhaseIngredientList.Remove("salt");   // a recipe without salt: the shaker is a wrong ingredient
+        play.Type("drag SaltShaker to DryBowl", "wait 5");
+        Assert.Equal(new[] { "salt" }, Session.currentIngredients);
+        Assert.Equal(GameStates.DryPhase, Session.gameState);
+        Assert.Null(GameObject.Find("SaltShaker"));
+        play.Type(Dry.Take(15).ToArray());
+        Assert.True(GameObject.Find("MixingTools").activeSelf);
+        play.Type(Dry.Skip(17).ToArray());
+        Assert.Equal(GameStates.WetPhase, Session.gameState);
+        Assert.Equal(new[] { "salt", "flour", "flour", "sugar", "sugar", "baking_powder" }, Session.currentIngredients);
+        Assert.NotNull(GameObject.Find("WetSetup"));
+    }
+
+    [Fact]
+    public void WetPhaseTakesEggsButterVanillaAndPouredMilkThenMixes()
+    {
+        using var play = Kitchen();
+        play.Type(Dry);
+        play.Type(Wet);
+        Assert.Equal(GameStates.FlavorPhase, Session.gameState);
+        Assert.Equal(new[] { "egg", "egg", "egg", "egg", "butter", "butter", "vanilla", "milk" }, Session.currentIngredients.Skip(6));
+    }
+
+    [Fact]
+    public void FlavourAndLinerAreRecordedAgainstTheRecipeAndTheBatterPoured()
+    {
+        using var play = Kitchen();
+        play.Type(Dry); play.Type(Wet); play.Type(Flavour);
+        Assert.Equal(GameStates.BakingPhase, Session.gameState);
+        Assert.Equal(new[] { "Flavor_Strawberry", "CupcakeLiner_standard" }, Session.currentProductItemChoices);
+        Assert.Equal(ItemStates.USED_CORRECT, Session.itemStates["Flavor_Strawberry"]);
+        Assert.NotNull(GameObject.Find("BakeSetup"));
+    }
+
+    [Fact]
+    public void TheOvenTakesTheGaugeInItsBandCountsDownAndEndsThePhase()
+    {
+        using var play = Kitchen();
+        play.Type(Dry); play.Type(Wet); play.Type(Flavour);
+        play.Type(Oven.Take(2).ToArray());
+        var bake = GameObject.Find("BakeSetup").GetComponent<BakingSequence>();
+        Assert.Equal(2, bake.currentStep);
+        Assert.True(bake.ovenPopUp.activeSelf);
+        play.Type("wait 20");
+        Assert.Equal(GameStates.FrostingPhase, Session.gameState);
+    }
+
+    [Fact]
+    public void ALockedToolOpensTheUnlockPopupAndStaysLocked()
+    {
+        using var play = Kitchen();
+        play.Type(Dry.Take(17).ToArray());
+        Assert.Contains("taken by UI Root/PastryToolbar/PastryToolItem(Clone)", play.Type("tap ToolLock"));
+        GameObject popup = GameObject.Find("UnlockItemPopup");
+        Assert.NotNull(popup);
+        play.Type("tap UnlockItemPopup/CloseButton");
+        Assert.False(popup.activeSelf);
+        Assert.True(Object.FindObjectsOfType<PastryToolItem>().Single(t => t.toolType == PastryTools.ElectricMixer).isLocked);
+        Assert.False(GameObject.Find("MixingTools").transform.Find("DryMixer").gameObject.activeSelf);
+        Assert.Equal(GameStates.DryPhase, Session.gameState);
     }
 }
