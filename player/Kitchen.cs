@@ -27,10 +27,10 @@ public static partial class Program
             return t.gameObject;
         }
         GameObject At(GameObject g, float x, float y, float w, float h) { Tappable(g, x, y, w, h); return g; }
-        UIButton Button(string name, GameObject parent, MonoBehaviour target, string method, float x, float y)
+        UIButton Button(string name, GameObject parent, MonoBehaviour target, string method, float x, float y, bool self = false)
         {
             var b = At(Widget<UISprite>(name, parent).gameObject, x, y, 200, 80).AddComponent<UIButton>();
-            b.onClick.Add(new EventDelegate(target, method));
+            b.onClick.Add(self ? new EventDelegate(target, method, b.gameObject) : new EventDelegate(target, method));
             return b;
         }
 
@@ -40,7 +40,7 @@ public static partial class Program
         Obj("GameController", ui).AddComponent<GameControllerV2>();
         GameObject play = Obj("PlayArea", ui);
         play.tag = "PlayArea";
-        Obj("DecorSetup", ui).AddComponent<DecorSequence>();
+        var decor = Obj("DecorSetup", ui).AddComponent<DecorSequence>();
         Widget<UITexture>("Game_PastryInGame", ui);
         Widget<UISprite>("ScreenMask", ui).alpha = 0;
         At(Widget<UISprite>("WalletButton", ui).gameObject, 900, 700, 120, 80).AddComponent<WalletButton>();
@@ -71,6 +71,11 @@ public static partial class Program
         Template(menu.gridCake).AddComponent<KeyItemSelect>();
         menu.gridCupCake = Grid("GridCupCake");
         Template(menu.gridCupCake).AddComponent<KeyItemSelect>();
+        menu.gridCakeFrosting = Grid("GridCakeFrosting");
+        Template(menu.gridCakeFrosting).AddComponent<FrostingSelection>();
+        menu.gridCupCakeFrosting = Grid("GridCupCakeFrosting");
+        Template(menu.gridCupCakeFrosting).AddComponent<FrostingSelection>();
+        menu.gridCupCakeDip = Grid("GridCupCakeDip");
         menu.gridFlavors = Grid("GridFlavors");
         gss.gridToPopulate = menu.gridFlavors.GetComponent<UIGrid>();
         var flavours = menu.gridFlavors.AddComponent<FlavorSequence>();
@@ -85,6 +90,47 @@ public static partial class Program
         flavours.flavors = all.ToArray();
         flavours.cupcakeOnlyFlavors = new[] { all[4] };
         flavours.cakeOnlyFlavors = new GameObject[0];
+
+        // The fondant dialog (a cake tier's fondant by tabs, then Done) and the decoration dialog (decorations by tabs,
+        // Undo, Done); both slide up from below when their phase shows them. Their tiles load from
+        // Prefabs/PastryChef/pastryChef_decorationTemplate.
+        GameObject Dialog(string name, out UIGrid grid, out UIScrollView scroll, out GameObject back)
+        {
+            GameObject d = Obj(name, panel, false);
+            d.transform.localPosition = new Vector3(0, -400, 0);
+            back = Tex(name + "Background", d, 1800, 300, 70);
+            back.transform.localPosition = new Vector3(0, -560, 0);
+            GameObject v = Obj("ScrollView", d);
+            v.transform.localPosition = new Vector3(-500, -560, 0);
+            scroll = v.AddComponent<UIScrollView>();
+            grid = Obj("Grid", v).AddComponent<UIGrid>();
+            grid.cellWidth = 220;
+            return d;
+        }
+        var fondant = Dialog("FondantSelector", out UIGrid fGrid, out UIScrollView fScroll, out GameObject fBack).AddComponent<SideSelectionDialogCakeFondant_v2>();
+        (fondant.gridToPopulate, fondant.scrollView, fondant.containerTexture) = (fGrid, fScroll, fBack);
+        fondant.arrowObj = Widget<UISprite>("Arrow", fondant.gameObject).gameObject;
+        fondant.tabTypes = new[] { Ingredient.typesOf.FONDANT_PLAIN, Ingredient.typesOf.FONDANT_FANCY, Ingredient.typesOf.FONDANT_ANIMAL, Ingredient.typesOf.FONDANT_PILLOW, Ingredient.typesOf.FONDANT_STRIPES };
+        fondant.tabs = new GameObject[5];
+        for (int i = 0; i < 5; i++)
+        {
+            fondant.tabs[i] = Button("FondantTab" + (i + 1), fondant.gameObject, fondant, "showTab" + (i + 1), -800 + 220 * i, -360, true).gameObject;
+            fondant.tabs[i].AddComponent<UITexture>().depth = 71;
+        }
+        Button("FondantDone", fondant.gameObject, fondant, "Hide", 800, -360);
+        menu.fondantSelector = fondant.gameObject;
+
+        var deco = Dialog("ScrollableSelector_master", out UIGrid dGrid, out UIScrollView dScroll, out GameObject dBack).AddComponent<SideSelectionDialogDecoration>();
+        (deco.gridToPopulate, deco.scrollView, deco.containerTexture) = (dGrid, dScroll, dBack);
+        deco.tabTypes = new[] { Ingredient.typesOf.CANDY, Ingredient.typesOf.FRUIT, Ingredient.typesOf.GENERAL, Ingredient.typesOf.SPRINKLES, Ingredient.typesOf.TOPPING, Ingredient.typesOf.PACK };
+        deco.tabs = new GameObject[6];
+        for (int i = 0; i < 6; i++) deco.tabs[i] = Button("DecorTab" + deco.tabTypes[i], deco.gameObject, deco, "ShowTab", -800 + 220 * i, -360, true).gameObject;
+        deco.undoButton = Button("Undo", deco.gameObject, deco, "undo", 560, -360).gameObject;
+        Button("DecorDone", deco.gameObject, deco, "Hide", 800, -360);
+        deco.decorSpawnTransform = Obj("DecorSpawn", deco.gameObject).transform;
+        deco.decorSpawnTransform.localPosition = new Vector3(0, 150, 0);
+        menu.decorationSelector = deco.gameObject;
+        decor.scrollSelect = deco;
 
         // The tool bar (top of the screen) builds its two tool buttons on SelectTools.
         GameObject bar = Obj("PastryToolbar", ui);

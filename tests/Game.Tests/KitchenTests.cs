@@ -36,6 +36,19 @@ public class KitchenTests
         "tap CupcakeLiner_standard", "wait 2", "tilt -0.5", "wait 8", "tilt 0", "wait 3" };
     internal static readonly string[] Oven = { "tap PastryToolItem(Clone)", "drag Gauge by -300 0", "wait 20" };
 
+    internal static readonly string[] Frosting = { "tap CloseButton", "tap CupcakeFrosting_Strawberry", "wait 2", "tap PastryToolItem(Clone)", "wait 1",
+        "drag Spatula by 600 0", "wait 2", "tap pastryChef_dipTemplate(Clone)", "wait 3" };
+
+    [Fact]
+    public void Scratch()
+    {
+        using var play = Kitchen();
+        play.Type(Dry); play.Type(Wet); play.Type(Flavour); play.Type(Oven); play.Type("show"); play.Type(Frosting); play.Type("show", "tap DecorDone", "wait 10", "show");
+        o.WriteLine(play.Printed.Substring(play.Printed.IndexOf("drag Gauge")));
+        o.WriteLine(Session.gameState + " " + string.Join(",", Session.currentProductItemChoices));
+        o.WriteLine(string.Join("\n", EngineHost.Exceptions.Select(e => e.ToString())));
+    }
+
     static GameSessionManager Session => GameSessionManager.Instance;
 
     [Fact]
