@@ -43,9 +43,10 @@ public class KitchenTests
     public void Scratch()
     {
         using var play = Kitchen();
-        play.Type(Dry); play.Type(Wet); play.Type(Flavour); play.Type(Oven); play.Type("show"); play.Type(Frosting); play.Type("show", "tap DecorDone", "wait 10", "show");
+        play.Type(Dry); play.Type(Wet); play.Type(Flavour); play.Type(Oven); play.Type("show"); play.Type(Frosting); play.Type("tap DecorDone", "wait 14", "show", "tap ResetButton", "wait 4", "show");
         o.WriteLine(play.Printed.Substring(play.Printed.IndexOf("drag Gauge")));
-        o.WriteLine(Session.gameState + " " + string.Join(",", Session.currentProductItemChoices));
+        o.WriteLine(Session.gameState + " " + PlayerPrefs.GetInt("ScreenshotNumber") + " " + string.Join(",", System.IO.Directory.GetFiles(System.IO.Path.GetDirectoryName(Application.persistentDataPath), "*", System.IO.SearchOption.AllDirectories)));
+        o.WriteLine(System.IO.File.ReadAllText(System.IO.Directory.GetFiles(System.IO.Path.GetDirectoryName(Application.persistentDataPath), "GalleryData.json", System.IO.SearchOption.AllDirectories).FirstOrDefault() ?? "/dev/null"));
         o.WriteLine(string.Join("\n", EngineHost.Exceptions.Select(e => e.ToString())));
     }
 
