@@ -34,21 +34,9 @@ public class KitchenTests
         "wait 3", "tilt -0.5", "wait 4", "tilt 0", "wait 3", "tap CloseButton", "drag Flavor_Strawberry to DryBowl", "wait 4",
         "tap PastryToolItem(Clone)", "drag DryWhisk by 200 0", "drag DryWhisk by 200 0", "drag DryWhisk by 200 0", "wait 4",
         "tap CupcakeLiner_standard", "wait 2", "tilt -0.5", "wait 8", "tilt 0", "wait 3" };
-    internal static readonly string[] Oven = { "tap PastryToolItem(Clone)", "drag Gauge by -300 0", "wait 20" };
-
     internal static readonly string[] Frosting = { "tap CloseButton", "tap CupcakeFrosting_Strawberry", "wait 2", "tap PastryToolItem(Clone)", "wait 1",
         "drag Spatula by 600 0", "wait 2", "tap pastryChef_dipTemplate(Clone)", "wait 3" };
-
-    [Fact]
-    public void Scratch()
-    {
-        using var play = Kitchen();
-        play.Type(Dry); play.Type(Wet); play.Type(Flavour); play.Type(Oven); play.Type("show"); play.Type(Frosting); play.Type("tap DecorDone", "wait 14", "show", "tap ResetButton", "wait 4", "show");
-        o.WriteLine(play.Printed.Substring(play.Printed.IndexOf("drag Gauge")));
-        o.WriteLine(Session.gameState + " " + PlayerPrefs.GetInt("ScreenshotNumber") + " " + string.Join(",", System.IO.Directory.GetFiles(System.IO.Path.GetDirectoryName(Application.persistentDataPath), "*", System.IO.SearchOption.AllDirectories)));
-        o.WriteLine(System.IO.File.ReadAllText(System.IO.Directory.GetFiles(System.IO.Path.GetDirectoryName(Application.persistentDataPath), "GalleryData.json", System.IO.SearchOption.AllDirectories).FirstOrDefault() ?? "/dev/null"));
-        o.WriteLine(string.Join("\n", EngineHost.Exceptions.Select(e => e.ToString())));
-    }
+    internal static readonly string[] Oven = { "tap PastryToolItem(Clone)", "drag Gauge by -300 0", "wait 20" };
 
     static GameSessionManager Session => GameSessionManager.Instance;
 
@@ -116,5 +104,57 @@ public class KitchenTests
         Assert.True(Object.FindObjectsOfType<PastryToolItem>().Single(t => t.toolType == PastryTools.ElectricMixer).isLocked);
         Assert.False(GameObject.Find("MixingTools").transform.Find("DryMixer").gameObject.activeSelf);
         Assert.Equal(GameStates.DryPhase, Session.gameState);
+    }
+
+    [Fact]
+    public void ACupcakeTakesAFrostingSpreadByTheSpatulaAndADip()
+    {
+        using var play = Kitchen();
+        play.Type(Dry); play.Type(Wet); play.Type(Flavour); play.Type(Oven);
+        play.Type(Frosting.Take(4).ToArray());
+        Assert.True(GameObject.Find("Spatula").activeSelf);
+        play.Type(Frosting.Skip(4).ToArray());
+        Assert.Equal(GameStates.DecorPhase, Session.gameState);
+        Assert.Equal(new[] { "CupcakeFrosting_Strawberry", "CupcakeDips_Strawberry" }, Session.currentProductItemChoices.Skip(2));
+        Assert.NotNull(GameObject.Find("ScrollableSelector_master"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // The first card made with a wrong frosting: the win popup without its check, no star; then made as asked: the star.
+    [Fact]
+    public void TheWinPopupScoresTheChoicesAgainstTheRecipeAndAStarFollowsOnlyARightJob()
+    {
+        using var play = Kitchen();
+        play.Type(Dry); play.Type(Wet); play.Type(Flavour); play.Type(Oven);
+        play.Type(Frosting.Select(c => c.Replace("CupcakeFrosting_Strawberry", "CupcakeFrosting_Vanilla")).ToArray());
+        play.Type("tap DecorDone", "wait 14");
+        Assert.False(GameObject.Find("PastryChef_PopUpWin(Clone)").transform.Find("CheckMark").gameObject.activeSelf);
+        Assert.Equal(ItemStates.USED_WRONG, Session.itemStates["CupcakeFrosting_Strawberry"]);
+        Assert.Equal(1, PlayerPrefs.GetInt("ScreenshotNumber"));
+        Assert.Contains("Pastry Screenshot1", System.IO.File.ReadAllText(System.IO.Path.Combine(Application.persistentDataPath, "GalleryData.json")));
+        play.Type("tap ResetButton", "wait 3");
+        Assert.Equal(SceneNames.BakingJobSelect, EngineHost.ActiveScene);
+        Assert.False(User.Instance.FinishedProducts[0]);
+
+        play.Type("tap PastryTaskItem(Clone)", "tap BakeButton", "wait 2");
+        play.Type(Dry); play.Type(Wet); play.Type(Flavour); play.Type(Oven); play.Type(Frosting);
+        play.Type("tap DecorDone", "wait 14");
+        Assert.True(GameObject.Find("PastryChef_PopUpWin(Clone)").transform.Find("CheckMark").gameObject.activeSelf);
+        play.Type("tap ResetButton", "wait 3");
+        Assert.True(User.Instance.FinishedProducts[0]);
+        Assert.True(Object.FindObjectsOfType<ProductPrefab>().First().transform.Find("Star").gameObject.activeSelf);   // the card's star
+    }
+
+    // In certificate mode the pointer goes over the tagged targets from 4 s and stops once the first ingredient is in.
+    [Fact]
+    public void TheTutorialPointerLoopsOverItsTargetsUntilTheFirstIngredientIsIn()
+    {
+        using var play = Kitchen();
+        Assert.False(GameObject.Find("TutorialPointer"));
+        play.Type("wait 4");
+        Assert.True(GameObject.Find("TutorialPointer"));
+        play.Type(Dry.Take(3).ToArray());
+        Assert.Equal(new[] { "flour" }, Session.currentIngredients);
+        Assert.False(GameObject.Find("TutorialPointer"));
     }
 }
