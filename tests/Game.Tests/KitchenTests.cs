@@ -157,4 +157,27 @@ public class KitchenTests
         Assert.Equal(new[] { "flour" }, Session.currentIngredients);
         Assert.False(GameObject.Find("TutorialPointer"));
     }
+
+    // The second card, a one-tier cake: a fondant (tab's tile, Done) and a frosting spread on the tier.
+    [Fact]
+    public void ACakeTierTakesAFondantThenAFrosting()
+    {
+        using var play = new Play();
+        play.Type("wait 10", "tap ClaimButton", "tap CloseButton", "tap PastryChef", "wait 2");
+        UICamera.Notify(Object.FindObjectsOfType<ProductPrefab>()[1].gameObject, "OnClick", null);
+        play.Type("wait 1", "tap BakeButton", "wait 2");
+        play.Type(Dry.Take(3).Concat(Dry.Skip(6).Take(3)).Concat(Dry.Skip(12)).ToArray());
+        play.Type("drag Egg1 to WetBowl", "drag Egg2 to WetBowl", "drag Butter1/ButterItem to WetBowl", "drag Vanilla to WetBowl", "wait 3");
+        play.Type(Wet.Skip(8).ToArray());
+        play.Type(Flavour.Select(c => c.Replace("Strawberry", "Lemon").Replace("CupcakeLiner_standard", "CakePan_Round")).ToArray());
+        play.Type("tap CloseButton"); play.Type(Oven);
+        play.Type("tap 0_FondantOption", "tap FondantDone", "wait 2", "tap CakeFrosting_Vanilla", "wait 2", "tap PastryToolItem(Clone)", "wait 1");
+        Assert.True(GameObject.Find("Painter1"));
+        play.Type("drag Spatula by 600 0", "wait 3");
+        Assert.Equal(new[] { "Flavor_Lemon", "CakePan_Round", "Fondant_WhiteRound", "CakeFrosting_Vanilla" }, Session.currentProductItemChoices);
+        Assert.Equal(GameStates.DecorPhase, Session.gameState);
+        play.Type("tap DecorDone", "wait 14");
+        Assert.True(GameObject.Find("PastryChef_PopUpWin(Clone)").transform.Find("CheckMark").gameObject.activeSelf);
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
