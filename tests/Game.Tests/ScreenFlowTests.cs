@@ -20,6 +20,9 @@ public class ScreenFlowTests
         EngineHost.Reset();
         foreach (Type t in new[] { typeof(User), typeof(NotificationCenter) })
             t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        // The town offers the day's reward once a process, from the reward data the process loaded.
+        typeof(MenuUIController).GetField("firstRun", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+        typeof(UserRewardData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     static void Tap(GameObject go) => UICamera.Notify(go, "OnClick", null);
