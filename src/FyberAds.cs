@@ -123,6 +123,7 @@ public class FyberAds : MonoBehaviour
     }
 
 	void Start(){
+		StartCoroutine (FSM ());
 	}
 	
 	/// <summary>

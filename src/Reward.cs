@@ -142,8 +142,7 @@ public class Reward : Singleton<Reward>
     }
 
     /// <summary>
-    /// Every save stamps LastDay with the current time, so any currency change also moves the day
-    /// marker.
+    /// Stamps LastDay with the current time; only a claim moves the day marker.
     /// </summary>
     void SaveLastDay()
     {
@@ -174,7 +173,7 @@ public class Reward : Singleton<Reward>
     /// </summary>
     public void ClaimDailyReward()
     {
-        userRewardData.LastDay = LastDay.ToString();
+        SaveLastDay();
         
         // The reward is read before the counter advances, so it pays for the current day.
         int reward = GetDayTokenReward();
@@ -229,12 +228,11 @@ public class Reward : Singleton<Reward>
     }
 
     /// <summary>
-    /// Counter, day and currency are copied into userRewardData before the single file write.
+    /// Counter and currency are copied into userRewardData before the single file write.
     /// </summary>
     void SaveState()
     {
         SaveCounter();
-        SaveLastDay();
         SaveCurrency();
         userRewardData.SaveToFile();
     }

@@ -18,6 +18,7 @@ public class StoreFunnelPopup : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        StartCoroutine(PickRandomProduct());
     }
 
     public void GoToStore()
