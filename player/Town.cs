@@ -75,6 +75,7 @@ public static partial class Program
         p.Nikki = Resources.Load<Texture>("Textures/Characters/Nikki");
         p.Ralvovik = Resources.Load<Texture>("Textures/Characters/Ralvovik");
 
+        BuildStore(roots, Menu.shoppingBag);
         Wake(roots);
     }
 
