@@ -5,21 +5,20 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Issue 4's own classes through their callers: scene moves through the "loading" scene and back, the parental gate
-// in front of a purchase, and the locks on the ingredient picker's tiles.
+// Issue 4's own classes through their callers: scene moves through the "loading" scene and back, and the locks on the
+// ingredient picker's tiles (the parental gate in front of a purchase is in StoreTests, through the game's store).
 public class ScreenFlowTests
 {
-    // A fresh start of the app: a new data folder, and the game's plain singletons (the user save, the event bus)
+    // A fresh start of the app: a new data folder, and the game's plain singletons (the saves, the event bus)
     // made again, as a new process would (EngineHost.Reset destroys objects without OnDestroy, so nothing unsubscribes).
     internal static void Reset()
     {
         EngineHost.Reset();
-        foreach (Type t in new[] { typeof(User), typeof(NotificationCenter) })
-            t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        foreach (var (t, field) in new[] { (typeof(User), "instance"), (typeof(NotificationCenter), "instance"), (typeof(PetVetUserData), "instance"), (typeof(UserRewardData), "_instance") })
+            t.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     static void Tap(GameObject go) => UICamera.Notify(go, "OnClick", null);
@@ -77,118 +76,6 @@ public class ScreenFlowTests
 
         Assert.Equal(new[] { SceneNames.TownScene, "loading", SceneNames.BakingJobSelect, "loading", SceneNames.TownScene },
             EngineHost.SceneLoads);
-        Assert.Empty(EngineHost.Exceptions);
-    }
-
-    const string HalloweenID = "bbje_pc_dcp_04";
-
-    // What the store holds: billing with the pastry packs, the IAP manager with its processing dialog, the popup panel,
-    // and the Halloween pack's item on the pastry store front. billing records every answer billing gives.
-    static StoreItemPrefabController BuildStore(List<string> billing)
-    {
-        var db = ScriptableObject.CreateInstance<IAPDatabase>();
-        db.CreatePestryChefItems();
-        new GameObject("IAPController").AddComponent<IAPController>().productDatabase = db;
-        new GameObject("PopupMenuPanel").tag = "PopupMenuPanel";
-
-        var iapObj = new GameObject("IAPManager");
-        iapObj.SetActive(false);
-        var iap = iapObj.AddComponent<IAPManager>();
-        iap.nonConsumableIAPs = new List<IAPItem>();
-        iap.Restorebutton = new GameObject("RestoreButton");
-        iap.storeCloseBttn = new GameObject("CloseButton");
-        var dialog = new GameObject("ProcessingDialog");
-        dialog.SetActive(false);
-        iap.processDialog = dialog.AddComponent<ProcessingDialog>();
-        iap.processDialog.label = Child<UILabel>(dialog, "Label");
-        iap.processDialog.sprite = Child<UITexture>(dialog, "Icon").gameObject;
-        iap.processDialog.startTexture = new Texture2D(103, 128);
-        iap.processDialog.onSuccessTexture = new Texture2D(128, 128);
-        iap.processDialog.onFailTexture = new Texture2D(128, 128);
-        iapObj.SetActive(true);
-
-        var front = new GameObject("StoreFront");
-        front.SetActive(false);
-        front.AddComponent<StoreFront>().careerType = Constants.eCareer.PASTRY;
-        var itemObj = new GameObject("HalloweenPack");
-        itemObj.transform.SetParent(front.transform);
-        itemObj.AddComponent<BoxCollider>();
-        var item = itemObj.AddComponent<StoreItemPrefabController>();
-        item.itemID = HalloweenID;
-        item.bannerGraphic = Child<UITexture>(itemObj, "Banner");
-        item.priceStatusLabel = Child<UILabel>(itemObj, "Price");
-        item.itemName = Child<UILabel>(itemObj, "Name");
-        item.infoButtonSprite = Child<UISprite>(itemObj, "Info");
-        item.priceStickerSprite = Child<UISprite>(itemObj, "Sticker");
-        front.SetActive(true);
-
-        EngineHost.Step();                             // IAPManager starts billing
-        IAPController.Instance.OnPurchaseFail += reason => billing.Add(reason.ToString());
-        IAPController.Instance.OnPurchaseSuccess += id => billing.Add("paid " + id);
-        EngineHost.Run(0.1f);
-        return item;
-    }
-
-    static ChildsLock Gate() => UnityEngine.Object.FindObjectOfType<ChildsLock>();
-
-    // The grown-up reads "a x b = ?" and taps the button showing the product (right) or another one (wrong).
-    static void Answer(bool right)
-    {
-        int[] ab = Gate().questionLabel.text.Split(new[] { " x ", " = ?" }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
-        string product = (ab[0] * ab[1]).ToString();
-        Tap(Gate().answerButtons.First(b => (b.GetComponentInChildren<UILabel>().text == product) == right).gameObject);
-    }
-
-    [Fact]
-    public void APurchaseGoesToBillingOnlyAfterTheGateIsPassed()
-    {
-        Reset();
-        var billing = new List<string>();
-        var item = BuildStore(billing);
-
-        Tap(item.gameObject);
-        EngineHost.Run(2f);
-        Assert.True(Gate() != null);
-        Assert.Empty(billing);                         // the gate holds the purchase back
-        Answer(right: true);
-        EngineHost.Run(2f);
-        Assert.True(Gate() == null);
-        Assert.Equal(new[] { "PaymentDeclined" }, billing);
-        Assert.False(User.Instance.HasIAP("Halloween_Pack"));
-        Assert.False(IAPManager.Instance.isProcessing);
-
-        StandardPurchasingModule.TestApprovesNextPurchase();
-        Tap(item.gameObject);
-        EngineHost.Run(1f);
-        Assert.Single(billing);
-        Answer(right: true);
-        EngineHost.Run(2f);
-        Assert.Equal("paid " + HalloweenID, billing[1]);
-        Assert.True(User.Instance.HasIAP("Halloween_Pack"));
-        Assert.False(IAPManager.Instance.isProcessing);
-        Assert.Empty(EngineHost.Exceptions);
-    }
-
-    [Fact]
-    public void AWrongAnswerTheCloseButtonOrTheBackKeyCancelThePurchase()
-    {
-        Reset();
-        var billing = new List<string>();
-        var item = BuildStore(billing);
-        new GameObject("ControllerAndroidInput").AddComponent<ControllerAndroidInput>();
-
-        foreach (Action close in new Action[] { () => Answer(right: false), () => Tap(Gate().closeButton.gameObject), PressBack })
-        {
-            Tap(item.gameObject);
-            EngineHost.Step();
-            Assert.True(Gate() != null && IAPManager.Instance.isProcessing);
-            close();
-            EngineHost.Run(2f);
-            Assert.True(Gate() == null);
-            Assert.False(IAPManager.Instance.isProcessing);
-        }
-        Assert.Empty(billing);
-        Assert.False(User.Instance.HasIAP("Halloween_Pack"));
         Assert.Empty(EngineHost.Exceptions);
     }
 
