@@ -109,4 +109,111 @@ public class StoreTests
         }
         finally { EngineHost.Reset(); Directory.Delete(dir, true); }
     }
+
+    static T Child<T>(GameObject parent, string name) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform);
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
+    }
+
+    // The kitchen's locked tool and its coin unlock popup (PopupsHandler), as bakingScene_v3 holds them, on the coins the
+    // town's daily reward gave: the tool's tap opens the popup, its coin button unlocks the tool for the reward data's hours.
+    [Fact]
+    public void TheDailyRewardsCoinsPayForATimedUnlockOfALockedToolShownWithItsTimeLeft()
+    {
+        using var play = ClaimedTown();
+        Assert.True(10 == Reward.Instance.currency, play.Printed);
+        GameSessionManager.Instance.currentProduct = new Product { DisplayName = "Cupcake", Type = "cupcake" };
+        var handler = new GameObject("PopupsHandler").AddComponent<PopupsHandler>();
+        GameObject pop = handler.unlockItemMsg = Child<Transform>(handler.gameObject, "UnlockItemPopup").gameObject;
+        pop.SetActive(false);
+        var popup = pop.AddComponent<UnlockItemPopup>();
+        popup.itemImage_PastryChef = Child<UITexture>(pop, "PastryImage");
+        popup.itemImage_PetVet = Child<UISprite>(pop, "PetVetImage");
+        popup.msg = Child<UILabel>(pop, "Message");
+        popup.totalReward = Child<UILabel>(pop, "TotalReward");
+        popup.tempUnlockLabel = Child<UILabel>(pop, "UnlockHours");
+        popup.coinCostLabel = Child<UILabel>(pop, "CoinCost");
+        popup.NoEnoughCurrencyMsg = Child<Transform>(pop, "NotEnoughCoins").gameObject;
+        var tool = new GameObject("ElectricMixer").AddComponent<PastryToolItem>();
+        tool.toolType = PastryTools.ElectricMixer;
+        tool.itemImg = Child<UITexture>(tool.gameObject, "Image");
+        tool.lockItem = Child<Transform>(tool.gameObject, "Lock").gameObject;
+        tool.UpdateGraphic();                          // locked: the equipment pack is not owned
+
+        UICamera.Notify(tool.gameObject, "OnClick", null);
+        Assert.True(pop.activeSelf);
+        Assert.Equal("You have 10 Coins", popup.totalReward.text);
+        popup.UnlockItemCoins();
+        play.Type("wait 1");
+        Assert.Equal(5, Reward.Instance.currency);
+        Assert.True(Reward.Instance.CheckItemUnlocked("PastryTool_ElectricMixer"));
+        Assert.False(pop.activeSelf || tool.isLocked || tool.lockItem.activeSelf);
+        Assert.StartsWith("23:59:", Object.FindObjectOfType<Timer>().timeLabel.text);   // 24 hours (Data/RewardData)
+        Assert.Contains("\"currency\":5", File.ReadAllText(Path.Combine(Application.persistentDataPath, "userRewardData.json")));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // The exam room's special offer (a rewarded video through FyberAds, from the store's root) and the settings and
+    // credits interstitials (ChartboostHandler): no ad is available, and the game says so.
+    [Fact]
+    public void TheAdPathsRunToNoAdAvailable()
+    {
+        using var play = ClaimedTown();
+        play.Type("wait 5");                           // FyberAds warms up for 15 s
+        ChartboostHandler.Instance.ShowAd("Settings", 0f);
+        ChartboostHandler.Instance.ShowAd("Credits", 0.5f);
+        GameObject offer = new GameObject("SpecialOfferPopup");
+        offer.SetActive(false);
+        var popup = offer.AddComponent<SpecialOfferPopup>();
+        popup.adButton = Child<Transform>(offer, "AdButton").gameObject;
+        popup.NoAdAvailable = Child<Transform>(offer, "NoAdAvailable").gameObject;
+        Child<UILabel>(popup.NoAdAvailable, "Label");
+        offer.SetActive(true);
+        Assert.Equal("No Ad Available", popup.NoAdAvailable.GetComponentInChildren<UILabel>().text);
+        Assert.False(popup.adButton.activeSelf);
+
+        popup.UnlockItem();
+        play.Type("wait 11");
+        Assert.Equal("Sorry, ad not available. Try again later.", Object.FindObjectOfType<MessagePrompt>().messageLabel.text);
+        Assert.True(offer.activeSelf);                 // nothing unlocked: the popup stays
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // Coins and a permanent prop unlock (UnlockPropPopup), the pastry progress (User) and a treated pet (PetVetUserData)
+    // are saved, and the next launch on the same data folder reads them back.
+    [Fact]
+    public void CoinsUnlocksAndProgressAreReadBackOnTheNextLaunch()
+    {
+        string dir = NewFolder();
+        var prop = new PetProp { Category = "Hats", FileName = "Crown", ID = 7, coinCost = 3, unlocktype = ItemDatabase.ItemUnlockType.coins };
+        var pet = ScriptableObject.CreateInstance<PetData>();
+        pet.ID = 4;
+        try
+        {
+            using (ClaimedTown(dir))
+            {
+                var popup = new GameObject("UnlockPropPopup").AddComponent<UnlockPropPopup>();
+                popup.image = Child<UITexture>(popup.gameObject, "Image");
+                popup.coinButton = Child<Transform>(popup.gameObject, "CoinButton").gameObject;
+                popup.adButton = Child<Transform>(popup.gameObject, "AdButton").gameObject;
+                popup.coinCostLabel = Child<UILabel>(popup.gameObject, "CoinCost");
+                popup.SetPetProp(prop);
+                popup.UnlockItem();
+                User.Instance.IncreaseProgressionScore(1);
+                User.Instance.SaveUserData();
+                PetVetUserData.Instance.MarkPetComplete(pet);
+            }
+            using (new Play(dir))
+            {
+                Assert.Equal(7, Reward.Instance.currency);
+                Assert.True(Reward.Instance.CheckItemUnlocked(prop.GetLockID()));
+                Assert.Equal(1, User.Instance.ProgressionScore[1]);
+                Assert.True(PetVetUserData.Instance.DidCompletePet(pet));
+                Assert.Empty(EngineHost.Exceptions);
+            }
+        }
+        finally { EngineHost.Reset(); Directory.Delete(dir, true); }
+    }
 }
