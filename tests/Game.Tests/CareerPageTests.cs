@@ -1,7 +1,10 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Xunit;
+using Object = UnityEngine.Object;
 
 // The pastry chef career page (main_baking) played from the start with typed commands: the cards and their locks,
 // a job's bake reaching the kitchen, free play behind its pack, stars, title and the career graph.
@@ -19,6 +22,19 @@ public class CareerPageTests
 
     static ProductPrefab[] Cards(string list) => GameObject.Find(list + "/Grid").GetComponentsInChildren<ProductPrefab>();
 
+    const string Featured = "PastryChefFront/Featured/StoreItem(Clone)";
+
+    // The store opened on the pack: its item is featured, and a tap on it asks the parental gate, answered right.
+    static void BuyFeatured(Play play, string pack)
+    {
+        Assert.Equal("PopupStore", IAPManager.Instance.tag);
+        Assert.Equal(pack, GameObject.Find(Featured).GetComponent<UITexture>().mainTexture.name);
+        play.Type("tap " + Featured);
+        ChildsLock gate = Object.FindObjectOfType<ChildsLock>();
+        int[] ab = gate.questionLabel.text.Split(new[] { " x ", " = ?" }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
+        play.Type("tap ChildsLock(Clone)/" + gate.answerButtons.First(b => b.GetComponentInChildren<UILabel>().text == (ab[0] * ab[1]).ToString()).name, "wait 3");
+    }
+
     [Fact]
     public void ArrivalShowsTenCardsWithTheFirstPackOpenAndALockedCardTakesTheTapOnItsLock()
     {
@@ -29,8 +45,11 @@ public class CareerPageTests
             cards.Where(c => !c.productLock.activeSelf).Select(c => c.name));
         Assert.DoesNotContain(cards, c => c.stars[0].activeSelf);
 
-        Assert.Matches("taken by .*CareerTaskList/Grid/PastryTaskItem\\(Clone\\)/Lock\n", play.Type("tap Lock"));
+        Assert.Matches("taken by .*CareerTaskList/Grid/PastryTaskItem\\(Clone\\)/Lock\n", play.Type("tap Lock", "wait 1"));
         Assert.Null(GameObject.Find("CupCakePopUp2(Clone)"));
+        BuyFeatured(play, BundleNames.FancyFlower);
+        Assert.False(User.Instance.HasIAP(BundleNames.FancyFlower));   // billing answers unpaid
+        Assert.Equal(8, Cards("CareerTaskList").Count(c => c.productLock.activeSelf));
     }
 
     [Fact]
@@ -53,8 +72,9 @@ public class CareerPageTests
         Assert.Null(Object.FindObjectOfType<GameSessionManager>());
     }
 
+    // Locked without its pack; once a purchase of it goes through, its orders take taps and one reaches the kitchen.
     [Fact]
-    public void FreePlayIsLockedWithoutItsPack()
+    public void FreePlayIsLockedWithoutItsPackAndListsItsOrdersOnceBought()
     {
         using var play = ToCareerPage();
         play.Type("tap FreePlayButton", "wait 3");
@@ -62,7 +82,17 @@ public class CareerPageTests
         Assert.Equal(FreePlayPastryController.NumPerRound, orders.Length);
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "ProductList0.json")));
         Assert.All(orders, o => Assert.False(o.GetComponent<Collider>().enabled));
-        Assert.Contains("taken by UI Root/PopupMenuPanel/PastryChef_CareerPagev2(Clone)/FreePlayParent/FreePlayLock\n", play.Type("tap FreePlayLock"));
+        Assert.Contains("taken by UI Root/PopupMenuPanel/PastryChef_CareerPagev2(Clone)/FreePlayParent/FreePlayLock\n", play.Type("tap FreePlayLock", "wait 1"));
+
+        StandardPurchasingModule.TestApprovesNextPurchase();
+        BuyFeatured(play, BundleNames.FreePlay);
+        play.Type("tap StoreCloseButton", "wait 1");
+        Assert.True(User.Instance.HasIAP(BundleNames.FreePlay));
+        Assert.Null(GameObject.Find("FreePlayLock"));
+        Assert.All(orders, o => Assert.True(o.GetComponent<Collider>().enabled));
+        play.Type("tap FreePlayTaskList/Grid/PastryTaskItem(Clone)", "tap BakeButton", "wait 2");
+        Assert.Equal(SceneNames.BakingScene, EngineHost.ActiveScene);
+        Assert.True(Singleton<GameSessionManager>.Instance.currentProduct.isFreePlay);
     }
 
     // The first pack finished in the kitchen (as ScoreConsole leaves it): its cards show their stars, the count rises
