@@ -1,0 +1,160 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+// Issues 13 and 14: the kitchen (bakingScene_v3) through the start's builders and typed commands.
+public class KitchenTests
+{
+    readonly ITestOutputHelper o; public KitchenTests(ITestOutputHelper o) { this.o = o; }
+
+    // The launch, the day's reward, the pastry chef career, the first card's recipe and its Bake: the kitchen's dry phase.
+    static Play Kitchen()
+    {
+        var play = new Play();
+        play.Type("wait 10", "tap ClaimButton", "tap CloseButton", "tap PastryChef", "wait 2",
+            "tap PastryTaskItem(Clone)", "tap BakeButton", "wait 2");
+        return play;
+    }
+
+    internal static readonly string[] Dry = {
+        "drag FlourCup to FlourContainer", "drag FlourCup to DryBowl", "wait 3",
+        "drag FlourCup to FlourContainer", "drag FlourCup to DryBowl", "wait 3",
+        "drag SugarCup to SugarContainer", "drag SugarCup to DryBowl", "wait 3",
+        "drag SugarCup to SugarContainer", "drag SugarCup to DryBowl", "wait 3",
+        "drag Baking_PowderSpoon to Baking_PowderContainer", "drag Baking_PowderSpoon to DryBowl", "wait 3",
+        "drag SaltShaker to DryBowl", "wait 3",
+        "tap PastryToolItem(Clone)", "drag DrySpoon by 200 0", "drag DrySpoon by 200 0", "drag DrySpoon by 200 0", "wait 4" };
+    internal static readonly string[] Wet = {
+        "drag Egg1 to WetBowl", "drag Egg2 to WetBowl", "drag Egg3 to WetBowl", "drag Egg4 to WetBowl",
+        "drag Butter1/ButterItem to WetBowl", "drag Butter2/ButterItem to WetBowl", "drag Vanilla to WetBowl", "wait 3",
+        "drag Milk to WetBowl", "tilt -0.5", "wait 4", "tilt 0", "wait 2",
+        "tap PastryToolItem(Clone)", "drag WetWhisk by 200 0", "drag WetWhisk by 200 0", "drag WetWhisk by 200 0", "wait 4" };
+    internal static readonly string[] Flavour = {
+        "wait 3", "tilt -0.5", "wait 4", "tilt 0", "wait 3", "tap CloseButton", "drag Flavor_Strawberry to DryBowl", "wait 4",
+        "tap PastryToolItem(Clone)", "drag DryWhisk by 200 0", "drag DryWhisk by 200 0", "drag DryWhisk by 200 0", "wait 4",
+        "tap CupcakeLiner_standard", "wait 2", "tilt -0.5", "wait 8", "tilt 0", "wait 3" };
+    internal static readonly string[] Frosting = { "tap CloseButton", "tap CupcakeFrosting_Strawberry", "wait 2", "tap PastryToolItem(Clone)", "wait 1",
+        "drag Spatula by 600 0", "wait 2", "tap pastryChef_dipTemplate(Clone)", "wait 3" };
+    internal static readonly string[] Oven = { "tap PastryToolItem(Clone)", "drag Gauge by -300 0", "wait 20" };
+
+    static GameSessionManager Session => GameSessionManager.Instance;
+
+    [Fact]
+    public void DryPhaseTakesEachScoopAndAWrongOneAndMixesOnceTheRecipesAreIn()
+    {
+        using var play = Kitchen();
+        Session.currentPhaseIngredientList.Remove("salt");   // a recipe without salt: the shaker is a wrong ingredient
+        play.Type("drag SaltShaker to DryBowl", "wait 5");
+        Assert.Equal(new[] { "salt" }, Session.currentIngredients);
+        Assert.Equal(GameStates.DryPhase, Session.gameState);
+        Assert.Null(GameObject.Find("SaltShaker"));
+        play.Type(Dry.Take(15).ToArray());
+        Assert.True(GameObject.Find("MixingTools").activeSelf);
+        play.Type(Dry.Skip(17).ToArray());
+        Assert.Equal(GameStates.WetPhase, Session.gameState);
+        Assert.Equal(new[] { "salt", "flour", "flour", "sugar", "sugar", "baking_powder" }, Session.currentIngredients);
+        Assert.NotNull(GameObject.Find("WetSetup"));
+    }
+
+    [Fact]
+    public void WetPhaseTakesEggsButterVanillaAndPouredMilkThenMixes()
+    {
+        using var play = Kitchen();
+        play.Type(Dry);
+        play.Type(Wet);
+        Assert.Equal(GameStates.FlavorPhase, Session.gameState);
+        Assert.Equal(new[] { "egg", "egg", "egg", "egg", "butter", "butter", "vanilla", "milk" }, Session.currentIngredients.Skip(6));
+    }
+
+    [Fact]
+    public void FlavourAndLinerAreRecordedAgainstTheRecipeAndTheBatterPoured()
+    {
+        using var play = Kitchen();
+        play.Type(Dry); play.Type(Wet); play.Type(Flavour);
+        Assert.Equal(GameStates.BakingPhase, Session.gameState);
+        Assert.Equal(new[] { "Flavor_Strawberry", "CupcakeLiner_standard" }, Session.currentProductItemChoices);
+        Assert.Equal(ItemStates.USED_CORRECT, Session.itemStates["Flavor_Strawberry"]);
+        Assert.NotNull(GameObject.Find("BakeSetup"));
+    }
+
+    [Fact]
+    public void TheOvenTakesTheGaugeInItsBandCountsDownAndEndsThePhase()
+    {
+        using var play = Kitchen();
+        play.Type(Dry); play.Type(Wet); play.Type(Flavour);
+        play.Type(Oven.Take(2).ToArray());
+        var bake = GameObject.Find("BakeSetup").GetComponent<BakingSequence>();
+        Assert.Equal(2, bake.currentStep);
+        Assert.True(bake.ovenPopUp.activeSelf);
+        play.Type("wait 20");
+        Assert.Equal(GameStates.FrostingPhase, Session.gameState);
+    }
+
+    [Fact]
+    public void ALockedToolOpensTheUnlockPopupAndStaysLocked()
+    {
+        using var play = Kitchen();
+        play.Type(Dry.Take(17).ToArray());
+        Assert.Contains("taken by UI Root/PastryToolbar/PastryToolItem(Clone)", play.Type("tap ToolLock"));
+        GameObject popup = GameObject.Find("UnlockItemPopup");
+        Assert.NotNull(popup);
+        play.Type("tap UnlockItemPopup/CloseButton");
+        Assert.False(popup.activeSelf);
+        Assert.True(Object.FindObjectsOfType<PastryToolItem>().Single(t => t.toolType == PastryTools.ElectricMixer).isLocked);
+        Assert.False(GameObject.Find("MixingTools").transform.Find("DryMixer").gameObject.activeSelf);
+        Assert.Equal(GameStates.DryPhase, Session.gameState);
+    }
+
+    [Fact]
+    public void ACupcakeTakesAFrostingSpreadByTheSpatulaAndADip()
+    {
+        using var play = Kitchen();
+        play.Type(Dry); play.Type(Wet); play.Type(Flavour); play.Type(Oven);
+        play.Type(Frosting.Take(4).ToArray());
+        Assert.True(GameObject.Find("Spatula").activeSelf);
+        play.Type(Frosting.Skip(4).ToArray());
+        Assert.Equal(GameStates.DecorPhase, Session.gameState);
+        Assert.Equal(new[] { "CupcakeFrosting_Strawberry", "CupcakeDips_Strawberry" }, Session.currentProductItemChoices.Skip(2));
+        Assert.NotNull(GameObject.Find("ScrollableSelector_master"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // The first card made with a wrong frosting: the win popup without its check, no star; then made as asked: the star.
+    [Fact]
+    public void TheWinPopupScoresTheChoicesAgainstTheRecipeAndAStarFollowsOnlyARightJob()
+    {
+        using var play = Kitchen();
+        play.Type(Dry); play.Type(Wet); play.Type(Flavour); play.Type(Oven);
+        play.Type(Frosting.Select(c => c.Replace("CupcakeFrosting_Strawberry", "CupcakeFrosting_Vanilla")).ToArray());
+        play.Type("tap DecorDone", "wait 14");
+        Assert.False(GameObject.Find("PastryChef_PopUpWin(Clone)").transform.Find("CheckMark").gameObject.activeSelf);
+        Assert.Equal(ItemStates.USED_WRONG, Session.itemStates["CupcakeFrosting_Strawberry"]);
+        Assert.Equal(1, PlayerPrefs.GetInt("ScreenshotNumber"));
+        Assert.Contains("Pastry Screenshot1", System.IO.File.ReadAllText(System.IO.Path.Combine(Application.persistentDataPath, "GalleryData.json")));
+        play.Type("tap ResetButton", "wait 3");
+        Assert.Equal(SceneNames.BakingJobSelect, EngineHost.ActiveScene);
+        Assert.False(User.Instance.FinishedProducts[0]);
+
+        play.Type("tap PastryTaskItem(Clone)", "tap BakeButton", "wait 2");
+        play.Type(Dry); play.Type(Wet); play.Type(Flavour); play.Type(Oven); play.Type(Frosting);
+        play.Type("tap DecorDone", "wait 14");
+        Assert.True(GameObject.Find("PastryChef_PopUpWin(Clone)").transform.Find("CheckMark").gameObject.activeSelf);
+        play.Type("tap ResetButton", "wait 3");
+        Assert.True(User.Instance.FinishedProducts[0]);
+        Assert.True(Object.FindObjectsOfType<ProductPrefab>().First().transform.Find("Star").gameObject.activeSelf);   // the card's star
+    }
+
+    // In certificate mode the pointer goes over the tagged targets from 4 s and stops once the first ingredient is in.
+    [Fact]
+    public void TheTutorialPointerLoopsOverItsTargetsUntilTheFirstIngredientIsIn()
+    {
+        using var play = Kitchen();
+        Assert.False(GameObject.Find("TutorialPointer"));
+        play.Type("wait 4");
+        Assert.True(GameObject.Find("TutorialPointer"));
+        play.Type(Dry.Take(3).ToArray());
+        Assert.Equal(new[] { "flour" }, Session.currentIngredients);
+        Assert.False(GameObject.Find("TutorialPointer"));
+    }
+}
