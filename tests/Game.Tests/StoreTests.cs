@@ -182,7 +182,8 @@ public class StoreTests
     }
 
     // Coins and a permanent prop unlock (UnlockPropPopup), the pastry progress (User) and a treated pet (PetVetUserData)
-    // are saved, and the next launch on the same data folder reads them back.
+    // are saved, and the next launch on the same data folder reads them back. The day's reward was claimed yesterday
+    // and the app stayed open past midnight: a coin spend does not count as today's claim, so the next launch offers it.
     [Fact]
     public void CoinsUnlocksAndProgressAreReadBackOnTheNextLaunch()
     {
@@ -199,14 +200,17 @@ public class StoreTests
                 popup.coinButton = Child<Transform>(popup.gameObject, "CoinButton").gameObject;
                 popup.adButton = Child<Transform>(popup.gameObject, "AdButton").gameObject;
                 popup.coinCostLabel = Child<UILabel>(popup.gameObject, "CoinCost");
+                UserRewardData.instance.LastDay = DateTime.Now.AddDays(-1).ToString();
                 popup.SetPetProp(prop);
                 popup.UnlockItem();
                 User.Instance.IncreaseProgressionScore(1);
                 User.Instance.SaveUserData();
                 PetVetUserData.Instance.MarkPetComplete(pet);
             }
-            using (new Play(dir))
+            using (var play = new Play(dir))
             {
+                play.Type("wait 9");
+                Assert.True(Program.Menu.rewardScreen.RewardGrid[1].transform.Find("ClaimButton").gameObject.activeSelf);
                 Assert.Equal(7, Reward.Instance.currency);
                 Assert.True(Reward.Instance.CheckItemUnlocked(prop.GetLockID()));
                 Assert.Equal(1, User.Instance.ProgressionScore[1]);
