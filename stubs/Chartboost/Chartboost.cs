@@ -1,5 +1,5 @@
 // Stand-in for the Chartboost Unity SDK (namespace ChartboostSDK): named locations and interstitials. Ads are not
-// rebuilt and no caller listens for the SDK's ad events, so showInterstitial shows nothing.
+// rebuilt and no caller listens for the SDK's ad events, so showInterstitial shows nothing and logs that no ad is there.
 using UnityEngine;
 
 namespace ChartboostSDK
@@ -15,6 +15,6 @@ namespace ChartboostSDK
 
 	public class Chartboost : MonoBehaviour
 	{
-		public static void showInterstitial(CBLocation location) { }
+		public static void showInterstitial(CBLocation location) { Debug.Log("Chartboost: no interstitial available at " + location); }
 	}
 }
