@@ -101,7 +101,7 @@ public static partial class Program
             back = Tex(name + "Background", d, 1800, 300, 70);
             back.transform.localPosition = new Vector3(0, -560, 0);
             GameObject v = Obj("ScrollView", d);
-            v.transform.localPosition = new Vector3(-500, -560, 0);
+            v.transform.localPosition = new Vector3(0, -560, 0);
             scroll = v.AddComponent<UIScrollView>();
             grid = Obj("Grid", v).AddComponent<UIGrid>();
             grid.cellWidth = 220;
