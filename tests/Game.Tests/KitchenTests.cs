@@ -180,4 +180,28 @@ public class KitchenTests
         Assert.True(GameObject.Find("PastryChef_PopUpWin(Clone)").transform.Find("CheckMark").gameObject.activeSelf);
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    // The tabs list the decorations of their type (the fruit locked); a tap places one in DecorPanel, a drag moves it,
+    // a drop below the cake removes it, Undo takes back the last one, Done ends the phase. (The topper textures are
+    // the career bundles' and the content server holds none: DecorDragDrop.Start throws reading their names.)
+    [Fact]
+    public void DecorationsArePlacedMovedRemovedAndUndone()
+    {
+        using var play = Kitchen();
+        play.Type(Dry); play.Type(Wet); play.Type(Flavour); play.Type(Oven); play.Type(Frosting);
+        var deco = GameObject.Find("ScrollableSelector_master").GetComponent<SideSelectionDialogDecoration>();
+        Assert.Contains("pastryChef_decorationLock(Clone): sprite Icon_Lock", play.Type("tap DecorTabFRUIT", "wait 1", "show"));
+        play.Type("tap DecorTabSPRINKLES", "wait 1", "tap pastryChef_decorationTemplate(Clone)", "wait 2");
+        GameObject placed = Assert.Single(deco.decorations);
+        Assert.Equal("DecorPanel", placed.transform.parent.name);
+        play.Type("drag pastryChef_decorationTemplateChild(Clone) by 100 50");
+        Assert.Equal(new Vector3(100, 200, 0), placed.transform.localPosition);
+        play.Type("drag pastryChef_decorationTemplateChild(Clone) by 0 -500");
+        Assert.Empty(deco.decorations);
+        Assert.False(placed);
+        play.Type("tap pastryChef_decorationTemplate(Clone)", "wait 2", "tap Undo", "wait 1");
+        Assert.Empty(deco.decorations);
+        play.Type("tap DecorDone", "wait 2");
+        Assert.Equal(GameStates.CompletedPhase, Session.gameState);
+    }
 }
