@@ -1,13 +1,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 // Issues 13 and 14: the kitchen (bakingScene_v3) through the start's builders and typed commands.
 public class KitchenTests
 {
-    readonly ITestOutputHelper o; public KitchenTests(ITestOutputHelper o) { this.o = o; }
-
     // The launch, the day's reward, the pastry chef career, the first card's recipe and its Bake: the kitchen's dry phase.
     static Play Kitchen()
     {
@@ -34,9 +31,9 @@ public class KitchenTests
         "wait 3", "tilt -0.5", "wait 4", "tilt 0", "wait 3", "tap CloseButton", "drag Flavor_Strawberry to DryBowl", "wait 4",
         "tap PastryToolItem(Clone)", "drag DryWhisk by 200 0", "drag DryWhisk by 200 0", "drag DryWhisk by 200 0", "wait 4",
         "tap CupcakeLiner_standard", "wait 2", "tilt -0.5", "wait 8", "tilt 0", "wait 3" };
-    internal static readonly string[] Frosting = { "tap CloseButton", "tap CupcakeFrosting_Strawberry", "wait 2", "tap PastryToolItem(Clone)", "wait 1",
-        "drag Spatula by 600 0", "wait 2", "tap pastryChef_dipTemplate(Clone)", "wait 3" };
     internal static readonly string[] Oven = { "tap PastryToolItem(Clone)", "drag Gauge by -300 0", "wait 20" };
+    internal static readonly string[] Frosting = { "tap CloseButton", "tap CupcakeFrosting_Strawberry", "wait 2", "tap PastryToolItem(Clone)",
+        "wait 1", "drag Spatula by 600 0", "wait 2", "tap pastryChef_dipTemplate(Clone)", "wait 3" };
 
     static GameSessionManager Session => GameSessionManager.Instance;
 
