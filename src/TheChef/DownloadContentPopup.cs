@@ -20,12 +20,11 @@ namespace TheChef
         private int currentDownloadCounter;
 
         /// <summary>
-        /// Setting a career also starts its download right away.
+        /// DownloadManager sets the career and then starts its download, reporting to UpdateSlider.
         /// </summary>
         public void SetCareer(string career)
         {
             selectedCareer = career;
-            GoToCareer();
         }
 
         /// <summary>
