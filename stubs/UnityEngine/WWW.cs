@@ -1,6 +1,6 @@
 // Stand-in for Unity's WWW: file:// URLs and plain paths are read from disk; http(s) reaches only this machine
-// (127.0.0.1 / localhost), anything else fails with .error set. The request is done when constructed, so a coroutine
-// that yields it resumes on the next frame.
+// (127.0.0.1 / localhost), anything else fails with .error set. The request is read when constructed and is done,
+// as in Unity, no sooner than the next frame: a coroutine that yields it resumes then.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -14,6 +14,7 @@ namespace UnityEngine
         AssetBundle bundle;
         Texture2D tex;
 
+        readonly int madeInFrame = Time.frameCount;
         public WWW(string url)
         {
             this.url = url;
@@ -51,9 +52,9 @@ namespace UnityEngine
 
         public string url { get; }
         public string error { get; private set; }
-        public bool isDone => true;
-        public float progress => 1f;
-        public override bool keepWaiting => false;
+        public bool isDone => Time.frameCount > madeInFrame;
+        public float progress => isDone ? 1f : 0f;
+        public override bool keepWaiting => !isDone;
         public byte[] bytes => data;
         public string text => TextAsset.DecodeText(data);
         public AssetBundle assetBundle => bundle ??= AssetBundle.LoadFromMemory(data);
