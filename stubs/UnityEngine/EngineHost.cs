@@ -396,7 +396,7 @@ namespace UnityEngine
         // ---------- frames ----------
         static double fixedAccum;
 
-        // One frame: scene loads, Start, FixedUpdate, trigger messages, Update, Invokes and coroutines, LateUpdate, end-of-frame
+        // One frame: scene loads, Start, FixedUpdate, trigger messages, Update, Invokes and coroutines, LateUpdate, OnGUI, end-of-frame
         // coroutines, pending Destroys. Time advances at the frame's start (Update sees this frame's deltaTime).
         public static void Step(float dt = 1f / 60f)
         {
@@ -437,6 +437,8 @@ namespace UnityEngine
                 RunTimers();
                 RunRoutines(Wait.Frame);
                 foreach (var c in AllComponents()) if (Runs(c, false)) CallMessage(c, "LateUpdate");
+                GUI.Labels.Clear();
+                foreach (var c in AllComponents()) if (Runs(c, false)) CallMessage(c, "OnGUI");
                 RunRoutines(Wait.EndOfFrame);
                 ProcessDestroys();
                 Input.EndFrame();   // (E4) keys/buttons pressed this frame stop being "down"
