@@ -217,7 +217,8 @@ public static partial class Program
 
     static string PathOf(GameObject go) => go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
 
-    // What is on screen: the active objects that draw something or take touches, indented by depth.
+    // What is on screen: the active objects that draw something or take touches, indented by depth, then the text
+    // the last frame's OnGUI drew.
     static void Show()
     {
         // The lines of t and below; an object whose part shows nothing still names itself above what does.
@@ -245,5 +246,6 @@ public static partial class Program
         Say("on screen in " + EngineHost.ActiveScene + ":");
         foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null))
             foreach (string line in Walk(root, 0)) Out.WriteLine(line);
+        foreach (string text in GUI.Labels) Out.WriteLine("          OnGUI label \"" + text + "\"");
     }
 }
