@@ -25,7 +25,7 @@ public static partial class Program
         GameObject root = Root(roots, "IAPManager");
         root.layer = UILayer;
         root.AddComponent<UIRoot>();
-        root.AddComponent<UIPanel>().depth = 5;
+        root.AddComponent<UIPanel>().depth = 20;
         var iap = root.AddComponent<IAPManager>();
         iap.nonConsumableIAPs = new List<IAPItem>();
 
