@@ -48,9 +48,10 @@ public class PetSelectionTests
     }
 
     // A coin pet dearer than the wallet shows the no-coins dialog and costs nothing; one the day's reward pays for is
-    // bought: the coins go, the pet is unlocked for good, and its next tap opens its task popup.
+    // bought: the coins go, the pet is unlocked for good, and its next tap opens its task popup. A locked pet without
+    // a coin cost opens the store.
     [Fact]
-    public void ACoinPetIsBoughtWithEnoughCoinsAndRefusedWithout()
+    public void ACoinPetIsBoughtWithEnoughCoinsAndRefusedWithoutAndAPackPetOpensTheStore()
     {
         using var play = ToPetSelection();
         play.Type("tap Strawberry(Clone)");
@@ -64,6 +65,10 @@ public class PetSelectionTests
         Assert.Null(Object.FindObjectOfType<PetVetTaskPopup>());
         play.Type("tap Sunshine(Clone)");
         Assert.NotNull(Object.FindObjectOfType<PetVetTaskPopup>());
+
+        Assert.NotEqual("PopupStore", IAPManager.Instance.tag);
+        play.Type("tap Locksley(Clone)", "wait 1");
+        Assert.Equal("PopupStore", IAPManager.Instance.tag);
         Assert.Empty(EngineHost.Exceptions);
     }
 
