@@ -11,18 +11,11 @@ public class ExamRoomTests
     static PetVetGameManager Manager => PetVetGameManager.Instance;
     static GameObject Find(string name) => GameObject.Find(name);
 
-    // Tiki with the requests the selection's task popup drew; with `requests` (file names), those are handed over
-    // instead, as the selection's Treat would hand them (a test needs to know which props to place).
-    static Play ToExamRoom(params string[] requests)
+    // Tiki, whose selection card requests Cap and Star_Glasses, treated.
+    static Play ToExamRoom()
     {
         var play = new Play();
-        play.Type("wait 9", "tap ClaimButton", "tap CloseButton", "tap PetVet", "wait 3", "tap Tiki(Clone)", "wait 1", "tap TreatButton");
-        if (requests.Length == 2)
-        {
-            SceneDataTransfer.Instance.req1 = PetPropCatalog.Instance.propData.Find(p => p.FileName == requests[0]);
-            SceneDataTransfer.Instance.req2 = PetPropCatalog.Instance.propData.Find(p => p.FileName == requests[1]);
-        }
-        play.Type("wait 7");
+        play.Type("wait 9", "tap ClaimButton", "tap CloseButton", "tap PetVet", "wait 3", "tap Tiki(Clone)", "wait 1", "tap TreatButton", "wait 7");
         return play;
     }
 
@@ -207,7 +200,7 @@ public class ExamRoomTests
     [Fact]
     public void TheDressUpWithBothRequestsCompletesThePet()
     {
-        using var play = ToExamRoom("Cap", "Star_Glasses");
+        using var play = ToExamRoom();
         Diagnose(play, false, false, true);
         Pills(play);
         ShampooAndRinse(play);
@@ -233,6 +226,24 @@ public class ExamRoomTests
         Assert.Contains("Pet Screenshot1", File.ReadAllText(Path.Combine(Application.persistentDataPath, "GalleryData.json")));
         play.Type("tap FinishedButton", "wait 3");
         Assert.Equal(SceneNames.PetSelection, EngineHost.ActiveScene);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // A pet mania task's Glam goes straight to the requests and the dress-up; with both requests placed the photo goes
+    // to the gallery unasked, balloons fly, and the task counts as a treated pet.
+    [Fact]
+    public void APetManiaGlamTaskEndsWithBalloons()
+    {
+        using var play = new Play();
+        play.Type("wait 9", "tap ClaimButton", "tap CloseButton", "tap PetVet", "wait 3", "tap Tiki(Clone)", "wait 1", "tap TreatButton");
+        SceneDataTransfer.Instance.taskId = 0;
+        SceneDataTransfer.Instance.customStep = Steps.Popup;
+        play.Type("wait 7", "tap OkButton", "wait 3", "tap petVetDecorationTemplate(Clone)", "wait 2", "tap Glasses/Tab", "wait 1",
+                  "tap petVetDecorationTemplate(Clone)", "wait 2", "tap DoneButton", "wait 14");
+        Assert.True(Manager.isPetManiaTask);
+        Assert.NotEmpty(Object.FindObjectsOfType<Balloon>());
+        Assert.True(Find("PetVetCompletionPopup(Clone)/ShotSavedPopup").activeSelf);
+        Assert.Equal(1, PetManiaTasksController.GetTreatedPets());
         Assert.Empty(EngineHost.Exceptions);
     }
 }
