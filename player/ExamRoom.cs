@@ -26,6 +26,7 @@ public static partial class Program
         tools.transform.localPosition = new Vector3(-1f, 500f, 0f);
         tools.AddComponent<UIPanel>().depth = 1;
         var selector = tools.AddComponent<PetVetToolSelector>();
+        selector.fantasyToolsAtlas = Resources.Load<UIAtlas>("Atlases/PetVetAtlases/FantasyToolAtlas");   // for fantasy pets
         selector.xRaySelection = ToolGroup(tools, "XRaySelection", PetVetTools.XRay, "XRay");
         selector.thermometerSelection = ToolGroup(tools, "ThermometerSelection", PetVetTools.Thermometer, "Thermometer");
         selector.stethoscopeSelection = ToolGroup(tools, "StethoscopeSelection", PetVetTools.Stethoscope, "Stethoscope");
@@ -324,6 +325,7 @@ public static partial class Program
             item.toolType = type;
             item.isPremium = i == 1;
             item.lockItem = Widget<UISprite>("Lock", item.gameObject, false).gameObject;
+            item.itemImg.atlas = item.lockItem.GetComponent<UISprite>().atlas = Resources.Load<UIAtlas>("Atlases/PetVetAtlases/ToolAtlas");
         }
         return group;
     }
