@@ -27,12 +27,13 @@ public static partial class Program
         tools.AddComponent<UIPanel>().depth = 1;
         var selector = tools.AddComponent<PetVetToolSelector>();
         selector.fantasyToolsAtlas = Resources.Load<UIAtlas>("Atlases/PetVetAtlases/FantasyToolAtlas");   // for fantasy pets
-        selector.xRaySelection = ToolGroup(tools, "XRaySelection", PetVetTools.XRay, "XRay");
-        selector.thermometerSelection = ToolGroup(tools, "ThermometerSelection", PetVetTools.Thermometer, "Thermometer");
-        selector.stethoscopeSelection = ToolGroup(tools, "StethoscopeSelection", PetVetTools.Stethoscope, "Stethoscope");
-        selector.iceBagSelection = ToolGroup(tools, "IceBagSelection", PetVetTools.XRay);
-        selector.shampooTools = ToolGroup(tools, "ShampooTools", PetVetTools.Bubble);
-        selector.rinseTools = ToolGroup(tools, "RinseTools", PetVetTools.ShowerHead);
+        selector.xRaySelection = ToolGroup(tools, "XRaySelection", "XRay", PetVetTools.XRay);
+        selector.thermometerSelection = ToolGroup(tools, "ThermometerSelection", "Thermometer", PetVetTools.Thermometer);
+        selector.stethoscopeSelection = ToolGroup(tools, "StethoscopeSelection", "Stethoscope", PetVetTools.Stethoscope);
+        // The ice bags, shampoos and shower come from their own menus; these groups stay empty.
+        selector.iceBagSelection = ToolGroup(tools, "IceBagSelection");
+        selector.shampooTools = ToolGroup(tools, "ShampooTools");
+        selector.rinseTools = ToolGroup(tools, "RinseTools");
         Grid(ui, "ToolHoldingGrid", -1300f, 0f);
         Grid(ui, "ToolEntryPointGrid", -650f, -250f);
         Grid(ui, "MeterGrid", 650f, 400f);
@@ -162,10 +163,10 @@ public static partial class Program
 
         var dry = Step<DrySequence>(manager, steps, "DrySequence", Steps.Dry);
         dry.dryers = new List<DryerObject> { Groomer<DryerObject>(ui, "Dryer", false), Groomer<DryerObject>(ui, "DryerMagic", true) };
-        selector.dryerSelection = ToolGroup(selector.gameObject, "DryerSelection", PetVetTools.Dryer, "Dryer");
+        selector.dryerSelection = ToolGroup(selector.gameObject, "DryerSelection", "Dryer", PetVetTools.Dryer);
         var brush = Step<BrushSequence>(manager, steps, "BrushSequence", Steps.Brush);
         brush.brushes = new List<BrushObject> { Groomer<BrushObject>(ui, "Brush", false), Groomer<BrushObject>(ui, "BrushMagic", true) };
-        selector.brushSelection = ToolGroup(selector.gameObject, "BrushSelection", PetVetTools.Brush, "Brush");
+        selector.brushSelection = ToolGroup(selector.gameObject, "BrushSelection", "Brush", PetVetTools.Brush);
 
         // Petting, then Next.
         var petting = Step<PreDecorationSequence>(manager, steps, "PreDecorationSequence", Steps.Petting);
@@ -313,7 +314,7 @@ public static partial class Program
     }
 
     // One group of the tool menu: the tool and its premium version ("Magic", locked without the pack), side by side.
-    static GameObject ToolGroup(GameObject tools, string name, PetVetTools type, string tool = null)
+    static GameObject ToolGroup(GameObject tools, string name, string tool = null, PetVetTools type = PetVetTools.XRay)
     {
         GameObject group = Obj(name, tools);
         if (tool == null) return group;
