@@ -93,13 +93,13 @@ public static partial class Program
         Diagnosis(manager, steps, "GenericSequence - XRAY", Steps.XRay, selector.xRaySelection, "XRay", "PlayArea");
         Diagnosis(manager, steps, "GenericSequence - THERMOMETER", Steps.Thermosmeter, selector.thermometerSelection, "Thermometer", "HeadPoint");
         Diagnosis(manager, steps, "GenericSequence - STETHOSCOPE", Steps.Stethoscope, selector.stethoscopeSelection, "Stethoscope", "ChestPoint");
-        Treatments(manager, ui, steps, selector);
+        Treatments(manager, ui, steps, selector, popups);
         Wake(roots);
     }
 
     // The treatments the findings bring (bandage, ice, pills), the grooming (shampoo, rinse, dry, brush), the petting,
     // the requests popup and the dress-up.
-    static void Treatments(PetVetGameManager manager, GameObject ui, GameObject steps, PetVetToolSelector selector)
+    static void Treatments(PetVetGameManager manager, GameObject ui, GameObject steps, PetVetToolSelector selector, PopupsHandler popups)
     {
         var bandage = Step<TreatmentSequence>(manager, steps, "TreatmentSequence", Steps.Bandage);
         bandage.bandageSelection = Selection(ui, "BandageSelection", "Bandage");
@@ -185,12 +185,12 @@ public static partial class Program
         popup.Requirement1 = Widget<UITexture>("Requirement1", popup.popup);
         Button(popup.popup, "OkButton", popup.gameObject, "Close", 0f, -250f);
 
-        DressUp(manager, ui);
+        DressUp(manager, ui, popups);
     }
 
     // The dress-up: the decoration sequence holds the prop display (tabs by category, the grid in its scroll view,
     // Undo, Done, where props come from and go to); the props land on the DecorPanel.
-    static void DressUp(PetVetGameManager manager, GameObject ui)
+    static void DressUp(PetVetGameManager manager, GameObject ui, PopupsHandler popups)
     {
         GameObject decor = Obj("DecorPanel", ui);
         decor.tag = "DecorPanel";
@@ -198,8 +198,17 @@ public static partial class Program
         var seq = Widget<DecorationSequence>("DecorationSequence", ui);
         seq.stepName = Steps.Dressup;
         manager.gameSteps.Add(new GameStep { stepController = seq, steps = Steps.Dressup });
-        seq.requirementsButton = Widget<UISprite>("RequirementsButton", ui, false).gameObject;
-        seq.requirementsButton.transform.localPosition = new Vector3(345f, 500f, 0f);
+        // The requests again during the dress-up: the button opens PopupsHandler's requests popup.
+        seq.requirementsButton = Button(ui, "RequirementsButton", null, "OpenReqPopup", 345f, 500f);
+        seq.requirementsButton.AddComponent<ReqButton>();
+        seq.requirementsButton.GetComponent<MessageOnClick>().objectToMessage = seq.requirementsButton;
+        seq.requirementsButton.SetActive(false);
+        var req = Widget<ReqPopup>("ReqPopup", popups.gameObject, false);
+        req.transform.localPosition = new Vector3(0f, -800f, 0f);
+        req.Requirement0 = Widget<UITexture>("Requirement0", req.gameObject);
+        req.Requirement1 = Widget<UITexture>("Requirement1", req.gameObject);
+        Button(req.gameObject, "CloseButton", req.gameObject, "Close", 0f, -250f);
+        popups.reqPopup = req;
 
         var display = Widget<PropSelectionDisplay>("PropSelectionDisplay", seq.gameObject);
         display.gameObject.AddComponent<UIPanel>().depth = 3;
