@@ -14,8 +14,8 @@ public sealed class Play : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
         ScreenFlowTests.Reset();
         // A launch is a new process: the statics the town's first launch reads start afresh (issue-10).
-        foreach (var (type, field, value) in new (Type, string, object)[] { (typeof(MenuUIController), "firstRun", true), (typeof(GalleryRollController), "instance", null), (typeof(UserRewardData), "_instance", null) })
-            type.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
+        foreach (var (type, field, value) in new (Type, string, object)[] { (typeof(MenuUIController), "firstRun", true), (typeof(GalleryRollController), "instance", null), (typeof(UserRewardData), "_instance", null), (typeof(SoundManager), "VOPlaying", false) })
+            type.GetField(field, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
         Constants.skipSplashScreen = false;
         Program.Out = printed;
         Program.Launch();

@@ -106,6 +106,15 @@ public class TownMenuTests
         Assert.Null(GameObject.FindGameObjectWithTag("PopupSettings"));
         play.Type("tap PhotoGalleryButton", "back");
         Assert.Null(GameObject.FindGameObjectWithTag("PopupGallery"));
+
+        play.Type("tap PastryChef", "wait 2");
+        DialogsManager.instance.ShowAlert("main_baking's alert");
+        play.Type("back");
+        Assert.False(DialogsManager.instance.isOpened());
+        Assert.Equal(SceneNames.BakingJobSelect, EngineHost.ActiveScene);
+        play.Type("back");
+        Assert.Equal(SceneNames.TownScene, EngineHost.ActiveScene);
+
         Assert.Empty(EngineHost.Exceptions);
     }
 }
