@@ -95,6 +95,29 @@ public class TownMenuTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    // Offline, the career's download says so in the message popup; menus loaded in turn are removed in turn.
+    [Fact]
+    public void TheMessagePopupShowsOfflineAndMenusAreRemovedInTurn()
+    {
+        using var play = Town();
+        play.Type("tap ClaimButton", "tap CloseButton");
+        Application.internetReachability = NetworkReachability.NotReachable;
+        play.Type("tap PetVet");
+        Assert.Contains("Wi-fi", Text("MessagePopup/Label"));
+        play.Type("tap OkButton");
+        Assert.False(Program.Menu.GetComponentInChildren<PopupsHandler>().msgPopup.gameObject.activeSelf);
+
+        int open = MenuManager.menusLoaded.Count;
+        MenuManager.LoadMenu("Game_SettingsNew");
+        MenuManager.LoadMenu(StringConstants.MenuNames.GalleryPopup, 0);
+        MenuManager.RemoveCurrentMenu();
+        MenuManager.RemoveCurrentMenu();
+        play.Type("wait 0.1");
+        Assert.Equal(open, MenuManager.menusLoaded.Count);
+        Assert.Null(GameObject.FindGameObjectWithTag("PopupSettings"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     // Back closes the popup on top, else goes back a scene.
     [Fact]
     public void BackClosesTheTopPopupElseGoesToThePreviousScene()
