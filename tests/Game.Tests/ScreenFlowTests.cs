@@ -12,14 +12,16 @@ using Xunit;
 // ingredient picker's tiles (the parental gate in front of a purchase is in StoreTests, through the game's store).
 public class ScreenFlowTests
 {
-    // A fresh start of the app: a new data folder, and the game's plain singletons (the saves, the event bus) and the
-    // town's once-a-launch reward check made again, as a new process would (EngineHost.Reset destroys objects without OnDestroy, so nothing unsubscribes).
+    // A fresh start of the app: a new data folder, and the game's plain singletons (the saves, the event bus), the
+    // town's once-a-launch reward check and the voice-over's playing flag made again, as a new process would
+    // (EngineHost.Reset destroys objects without OnDestroy, so nothing unsubscribes).
     internal static void Reset()
     {
         EngineHost.Reset();
         foreach (var (t, field) in new[] { (typeof(User), "instance"), (typeof(NotificationCenter), "instance"), (typeof(PetVetUserData), "instance"), (typeof(UserRewardData), "_instance") })
             t.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(MenuUIController).GetField("firstRun", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+        SoundManager.VOPlaying = false;
     }
 
     static void Tap(GameObject go) => UICamera.Notify(go, "OnClick", null);
