@@ -130,12 +130,20 @@ public class TownMenuTests
         play.Type("tap PhotoGalleryButton", "back");
         Assert.Null(GameObject.FindGameObjectWithTag("PopupGallery"));
 
-        play.Type("tap PastryChef", "wait 2");
-        DialogsManager.instance.ShowAlert("main_baking's alert");
+        play.Type("tap PastryChef", "wait 4", "tap PastryTaskItem(Clone)");
+        Assert.NotNull(GameObject.FindGameObjectWithTag("PopupRecipe"));
+        play.Type("back");
+        Assert.Null(GameObject.FindGameObjectWithTag("PopupRecipe"));
+        Assert.Equal(SceneNames.BakingJobSelect, EngineHost.ActiveScene);
+        play.Type("back", "wait 2");
+        Assert.Equal(SceneNames.TownScene, EngineHost.ActiveScene);
+
+        play.Type("tap PetVet", "wait 3", "tap Strawberry(Clone)");
+        Assert.True(DialogsManager.instance.isOpened());
         play.Type("back");
         Assert.False(DialogsManager.instance.isOpened());
-        Assert.Equal(SceneNames.BakingJobSelect, EngineHost.ActiveScene);
-        play.Type("back");
+        Assert.Equal(SceneNames.PetSelection, EngineHost.ActiveScene);
+        play.Type("back", "wait 2");
         Assert.Equal(SceneNames.TownScene, EngineHost.ActiveScene);
 
         Assert.Empty(EngineHost.Exceptions);
