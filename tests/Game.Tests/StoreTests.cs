@@ -117,40 +117,21 @@ public class StoreTests
         return go.GetComponent<T>() ?? go.AddComponent<T>();
     }
 
-    // The kitchen's locked tool and its coin unlock popup (PopupsHandler), as bakingScene_v3 holds them, on the coins the
-    // town's daily reward gave: the tool's tap opens the popup, its coin button unlocks the tool for the reward data's hours.
+    // The day's reward (10 coins), then in the kitchen's dry phase the locked mixer's lock opens the unlock popup, whose
+    // coin button unlocks the tool for the reward data's hours (24) at 5 coins; its timer shows the time left.
     [Fact]
-    public void TheDailyRewardsCoinsPayForATimedUnlockOfALockedToolShownWithItsTimeLeft()
+    public void TheDailyRewardsCoinsPayForATimedUnlockOfTheKitchensLockedToolShownWithItsTimeLeft()
     {
-        using var play = ClaimedTown();
-        Assert.True(10 == Reward.Instance.currency, play.Printed);
-        GameSessionManager.Instance.currentProduct = new Product { DisplayName = "Cupcake", Type = "cupcake" };
-        var handler = new GameObject("PopupsHandler").AddComponent<PopupsHandler>();
-        GameObject pop = handler.unlockItemMsg = Child<Transform>(handler.gameObject, "UnlockItemPopup").gameObject;
-        pop.SetActive(false);
-        var popup = pop.AddComponent<UnlockItemPopup>();
-        popup.itemImage_PastryChef = Child<UITexture>(pop, "PastryImage");
-        popup.itemImage_PetVet = Child<UISprite>(pop, "PetVetImage");
-        popup.msg = Child<UILabel>(pop, "Message");
-        popup.totalReward = Child<UILabel>(pop, "TotalReward");
-        popup.tempUnlockLabel = Child<UILabel>(pop, "UnlockHours");
-        popup.coinCostLabel = Child<UILabel>(pop, "CoinCost");
-        popup.NoEnoughCurrencyMsg = Child<Transform>(pop, "NotEnoughCoins").gameObject;
-        var tool = new GameObject("ElectricMixer").AddComponent<PastryToolItem>();
-        tool.toolType = PastryTools.ElectricMixer;
-        tool.itemImg = Child<UITexture>(tool.gameObject, "Image");
-        tool.lockItem = Child<Transform>(tool.gameObject, "Lock").gameObject;
-        tool.UpdateGraphic();                          // locked: the equipment pack is not owned
-
-        UICamera.Notify(tool.gameObject, "OnClick", null);
-        Assert.True(pop.activeSelf);
-        Assert.Equal("You have 10 Coins", popup.totalReward.text);
-        popup.UnlockItemCoins();
-        play.Type("wait 1");
+        using var play = new Play();
+        play.Type("wait 10", "tap ClaimButton", "tap CloseButton", "tap PastryChef", "wait 2", "tap PastryTaskItem(Clone)", "tap BakeButton", "wait 2");
+        play.Type(KitchenTests.Dry.Take(17).ToArray());
+        play.Type("tap ToolLock");
+        Assert.Contains("label \"You have 10 Coins\"", play.Type("show"));
+        play.Type("tap UnlockWithCoins", "wait 1");
         Assert.Equal(5, Reward.Instance.currency);
         Assert.True(Reward.Instance.CheckItemUnlocked("PastryTool_ElectricMixer"));
-        Assert.False(pop.activeSelf || tool.isLocked || tool.lockItem.activeSelf);
-        Assert.StartsWith("23:59:", Object.FindObjectOfType<Timer>().timeLabel.text);   // 24 hours (Data/RewardData)
+        Assert.False(Object.FindObjectsOfType<PastryToolItem>().Single(t => t.toolType == PastryTools.ElectricMixer).isLocked);
+        Assert.Contains("label \"23:59:", play.Type("show"));
         Assert.Contains("\"currency\":5", File.ReadAllText(Path.Combine(Application.persistentDataPath, "userRewardData.json")));
         Assert.Empty(EngineHost.Exceptions);
     }
