@@ -43,7 +43,7 @@ public static partial class Program
         var decor = Obj("DecorSetup", ui).AddComponent<DecorSequence>();
         Widget<UITexture>("Game_PastryInGame", ui);
         Widget<UISprite>("ScreenMask", ui).alpha = 0;
-        At(Widget<UISprite>("WalletButton", ui).gameObject, 900, 700, 120, 80).AddComponent<WalletButton>();
+        Wallet(At(Widget<UISprite>("WalletButton", ui).gameObject, 900, 700, 120, 80).AddComponent<WalletButton>());
         Obj("WinSetup", ui).AddComponent<WinSequence>();
 
         // The menu panel: one sliding selector whose grids (flavours, pans, liners, frostings, dips) show by turns;

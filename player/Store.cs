@@ -98,6 +98,13 @@ public static partial class Program
         Button("OfferCloseButton", graphics, popup, "ClosePopup", 450f, 350f, 120f, true);
     }
 
+    // The wallet a scene holds (WalletButton): its tap opens the reward screen, the prefab Prefabs/Reward/RewardScreen.
+    public static void Wallet(WalletButton wallet)
+    {
+        wallet.prefab = Resources.Load<GameObject>("Prefabs/Reward/RewardScreen");
+        wallet.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(wallet, "OpenRewardScreen"));
+    }
+
     // A sprite button whose click runs target's method.
     static GameObject Button(string name, GameObject parent, MonoBehaviour target, string method, float x, float y, float size, bool active)
     {

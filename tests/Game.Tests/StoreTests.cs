@@ -118,7 +118,8 @@ public class StoreTests
     }
 
     // The day's reward (10 coins), then in the kitchen's dry phase the locked mixer's lock opens the unlock popup, whose
-    // coin button unlocks the tool for the reward data's hours (24) at 5 coins; its timer shows the time left.
+    // coin button unlocks the tool for the reward data's hours (24) at 5 coins; its timer shows the time left; the
+    // wallet shows the coins left.
     [Fact]
     public void TheDailyRewardsCoinsPayForATimedUnlockOfTheKitchensLockedToolShownWithItsTimeLeft()
     {
@@ -133,6 +134,8 @@ public class StoreTests
         Assert.False(Object.FindObjectsOfType<PastryToolItem>().Single(t => t.toolType == PastryTools.ElectricMixer).isLocked);
         Assert.Contains("label \"23:59:", play.Type("show"));
         Assert.Contains("\"currency\":5", File.ReadAllText(Path.Combine(Application.persistentDataPath, "userRewardData.json")));
+        play.Type("tap WalletButton");                 // the wallet opens the reward screen with the coins left
+        Assert.Equal("5", GameObject.Find("RewardScreen(Clone)/WalletLabel").GetComponent<UILabel>().text);
         Assert.Empty(EngineHost.Exceptions);
     }
 
