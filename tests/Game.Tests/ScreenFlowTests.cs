@@ -12,16 +12,14 @@ using Xunit;
 // ingredient picker's tiles (the parental gate in front of a purchase is in StoreTests, through the game's store).
 public class ScreenFlowTests
 {
-    // A fresh start of the app: a new data folder, and the game's plain singletons (the saves, the event bus), the
-    // town's once-a-launch reward check and the voice-over's playing flag made again, as a new process would
-    // (EngineHost.Reset destroys objects without OnDestroy, so nothing unsubscribes).
+    // A fresh start of the app: a new data folder, and the game's plain singletons (the saves, the event bus) made again,
+    // as a new process would (EngineHost.Reset destroys objects without OnDestroy, so nothing unsubscribes). Play also
+    // starts afresh the statics the town's first launch reads.
     internal static void Reset()
     {
         EngineHost.Reset();
-        foreach (var (t, field) in new[] { (typeof(User), "instance"), (typeof(NotificationCenter), "instance"), (typeof(PetVetUserData), "instance"), (typeof(UserRewardData), "_instance") })
-            t.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        typeof(MenuUIController).GetField("firstRun", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
-        SoundManager.VOPlaying = false;
+        foreach (Type t in new[] { typeof(User), typeof(NotificationCenter), typeof(PetVetUserData) })
+            t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     static void Tap(GameObject go) => UICamera.Notify(go, "OnClick", null);
