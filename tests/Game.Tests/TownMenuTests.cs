@@ -123,11 +123,16 @@ public class TownMenuTests
     public void BackClosesTheTopPopupElseGoesToThePreviousScene()
     {
         using var play = Town();
-        play.Type("tap ClaimButton", "tap CloseButton", "tap SettingsMenuButton", "tap PrivacyLinkButton", "back");
+        play.Type("tap ClaimButton", "tap CloseButton", "tap SettingsMenuButton", "tap PrivacyLinkButton");
+        Assert.NotNull(GameObject.Find("ChildsLock(Clone)"));
+        play.Type("back");
         Assert.Null(GameObject.Find("ChildsLock(Clone)"));
+        Assert.NotNull(GameObject.FindGameObjectWithTag("PopupSettings"));
         play.Type("back");
         Assert.Null(GameObject.FindGameObjectWithTag("PopupSettings"));
-        play.Type("tap PhotoGalleryButton", "back");
+        play.Type("tap PhotoGalleryButton");
+        Assert.NotNull(GameObject.FindGameObjectWithTag("PopupGallery"));
+        play.Type("back");
         Assert.Null(GameObject.FindGameObjectWithTag("PopupGallery"));
 
         play.Type("tap PastryChef", "wait 4", "tap PastryTaskItem(Clone)");
