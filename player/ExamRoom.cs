@@ -39,7 +39,8 @@ public static partial class Program
         Grid(ui, "MeterGrid", 650f, 400f);
 
         Tappable(Widget<UISprite>("HomeButton", ui).gameObject, -900f, 650f, 120f, 120f);
-        Tappable(Widget<UISprite>("SettingsMenuButton", ui).gameObject, 900f, 650f, 120f, 120f);
+        GameObject settings = Tappable(Widget<UISprite>("SettingsMenuButton", ui).gameObject, 900f, 650f, 120f, 120f).gameObject;
+        settings.AddComponent<UIButton>().onClick.Add(new EventDelegate(settings.AddComponent<MenuController>(), "ButtonPressed", "SettingsMenuButton"));
         Wallet(Tappable(Widget<UISprite>("WalletButton", ui).gameObject, 600f, 650f, 200f, 100f).gameObject.AddComponent<WalletButton>());
         Widget<UISprite>("ScreenMask", ui).alpha = 0f;
         var photo = Widget<PhotoPreview>("PhotoPreview", ui, false);
