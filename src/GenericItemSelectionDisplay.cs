@@ -130,6 +130,7 @@ public class GenericItemSelectionDisplay : MonoBehaviour, InputListener
 					if(proc != null)
 					{
 						proc.Init(allProps[i]);
+						temp.GetComponentInChildren<AdCoinLockControls>(true).Init();
 					}
 
 					propSelections.Add(temp);

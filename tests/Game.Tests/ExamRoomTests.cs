@@ -109,6 +109,22 @@ public class ExamRoomTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    // A treatment prop behind the magical tools pack keeps its lock: its badge opens the store on the pack, the badge
+    // stays and no ice bag comes out.
+    [Fact]
+    public void ALockedTreatmentPropsBadgeOpensTheStore()
+    {
+        using var play = ToExamRoom();
+        Diagnose(play, false, true, false);
+        play.Type("tap FinishButton(Clone)", "wait 3", "tap Ice_Star/IAPLock", "wait 1");
+        Assert.Equal("PopupStore", IAPManager.Instance.tag);
+        Assert.Equal("Magical Tools Bundle", Find("PetVetFront/Featured/StoreItem(Clone)/Name").GetComponent<UILabel>().text);
+        Assert.True(Find("Ice_Star/IAPLock").activeSelf);
+        Assert.Equal(Steps.Ice, Manager.currentGameStep.steps);
+        Assert.Null(Find("IceBag(Clone)"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     // The x-ray's pain point brings the bandage: a bandage picked, its area rubbed three times; with no other finding
     // the treatment chart follows.
     [Fact]
