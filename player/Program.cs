@@ -3,7 +3,7 @@
 // (Commands.cs: tap, drag, tilt, back, wait, show) printed with the game time, and what happens is printed as it
 // happens (scenes, music and sounds, analytics, saves). At the end of input one more second runs and the app closes.
 // Settings: GAME_DATA_DIR = the data folder (run twice on one folder: a first launch, then a regular one);
-// GAME_CDN_URL = the content server (default file://<this program's folder>/content).
+// GAME_CDN_URL = the content server (default file://<this program's folder>/content); GAME_NETWORK = off or mobile.
 using System;
 using System.IO;
 using System.Linq;
@@ -61,6 +61,8 @@ public static partial class Program
         string cdn = Environment.GetEnvironmentVariable("GAME_CDN_URL");
         if (string.IsNullOrEmpty(cdn)) cdn = "file://" + Path.Combine(AppContext.BaseDirectory, "content");
         AssetBundlesConfig.Instance.CDNServerURL = cdn;
+        // issue-18: GAME_NETWORK=off (no network) or mobile (a carrier connection: the downloads ask for Wi-Fi).
+        Application.internetReachability = Environment.GetEnvironmentVariable("GAME_NETWORK") switch { "off" => NetworkReachability.NotReachable, "mobile" => NetworkReachability.ReachableViaCarrierDataNetwork, _ => NetworkReachability.ReachableViaLocalAreaNetwork };
         Say("launch; content server " + cdn);
         AudioSource.HostPlayed = (src, clip) =>
         {
@@ -109,7 +111,7 @@ class GameLog : StreamWriter
 {
     static readonly (string prefix, string label)[] Echo = { ("Sending Custom Event -> ", "analytics (Upsight): "),
         ("----CheckCompleted ", "content check, update needed: "), ("-----CheckCompleted ", "content check, update needed: "),
-        ("Downloaded bundle ", "downloaded ") };
+        ("Downloaded bundle ", "downloaded "), ("------------------- UpdateSlider called", "download popup's progress (total, done): ") };
     public int Errors;
     public GameLog(string path) : base(path, false) { AutoFlush = true; }
     public override void WriteLine(string line)

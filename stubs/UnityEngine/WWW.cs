@@ -1,6 +1,6 @@
 // Stand-in for Unity's WWW: file:// URLs and plain paths are read from disk; http(s) reaches only this machine
-// (127.0.0.1 / localhost), anything else fails with .error set. The request is done when constructed, so a coroutine
-// that yields it resumes on the next frame.
+// (127.0.0.1 / localhost), anything else fails with .error set. The answer is read when constructed; the request is
+// done from the next frame on, so a coroutine that yields it resumes on the next frame.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -51,9 +51,10 @@ namespace UnityEngine
 
         public string url { get; }
         public string error { get; private set; }
-        public bool isDone => true;
+        readonly int frame = Time.frameCount;
+        public bool isDone => Time.frameCount > frame;
         public float progress => 1f;
-        public override bool keepWaiting => false;
+        public override bool keepWaiting => !isDone;
         public byte[] bytes => data;
         public string text => TextAsset.DecodeText(data);
         public AssetBundle assetBundle => bundle ??= AssetBundle.LoadFromMemory(data);
