@@ -53,6 +53,7 @@ public class AppConfig : ScriptableObject
     public bool ChangedCDNServerURL
 	{
 		get { return _changedCDNServerURL; }
+		set { _changedCDNServerURL = value; }
 	}
     #endregion
 

@@ -138,6 +138,7 @@ public class BundleManager : MonoBehaviour
 			{
 				File.Delete (config.GetlocalDownloadedBundlesManifestPath (group));
 			}
+			AppConfig.Instance.ChangedCDNServerURL = false; // the manifests live in that directory too: one clearing a change
 		}
 		// Assets path and manifest
 		var bundlesLocalDir = new DirectoryInfo(config.LocalBundlesDirectory);

@@ -66,6 +66,7 @@ public class MenuUIController : MonoBehaviour {
       // the town jumps straight to the final layout.
       if( !Constants.skipSplashScreen ) {
         MyTreasureDataPlugin.Instance.TD_Event_enter("TownScene", string.Empty);
+        StartCoroutine(AppConfig.Instance.UpdateConfig());
         // Career taps stay blocked until the scroll intro finishes and EnableUserInteraction turns
         // the drag colliders back on.
         townDragControllers.enabled = false;
