@@ -37,6 +37,7 @@ public static partial class Program
         GameObject ui = Root(roots, "UI Root");
         ui.layer = UILayer;
         ui.AddComponent<UIRoot>(); ui.AddComponent<UIPanel>();
+        ui.AddComponent<ResolutionController>();   // issue-18
         // The UI camera as NGUI makes it: orthographic, size 1, clipping from -10 to 10 around the root.
         Camera cam = Obj("Camera", ui).AddComponent<Camera>();
         cam.orthographic = true; cam.orthographicSize = 1f; cam.nearClipPlane = -10f; cam.cullingMask = 1 << UILayer;

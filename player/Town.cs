@@ -27,6 +27,7 @@ public static partial class Program
 
         Root(roots, "SubtitleController").AddComponent<SubtitleController>();
         Root(roots, "RateAppController").AddComponent<RateAppController>().sceneToCheck = SceneNames.TownScene;
+        Root(roots, "ResolutionManager").AddComponent<ResolutionManager>();   // issue-18
 
         GameObject ui = SharedParts(roots);
         GameObject townObj = Obj("Town", ui);

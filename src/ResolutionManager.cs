@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// All state is static. This isn't a MonoBehaviour, so Start runs only when some code calls it.
+/// All state is static; Start, run on the scene object that holds it, fills the calculated values.
 /// </summary>
-public class ResolutionManager{
+public class ResolutionManager : MonoBehaviour {
 	public enum CSAspectRatio {SixteenNine,FourByThree,ThreeByTwo, Default};
 	public enum CSResolutionType {SuperHD, HD, SD};
 

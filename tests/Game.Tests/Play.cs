@@ -17,6 +17,7 @@ public sealed class Play : IDisposable
         foreach (var (type, field, value) in new (Type, string, object)[] { (typeof(MenuUIController), "firstRun", true), (typeof(GalleryRollController), "instance", null), (typeof(UserRewardData), "_instance", null) })
             type.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
         Constants.skipSplashScreen = false;
+        SoundManager.VOPlaying = false;   // issue-18: a voice line cut off by the last test's end no longer blocks this one's
         Program.Out = printed;
         Program.Launch();
     }
