@@ -22,8 +22,9 @@ public static partial class Program
 
     public static void Say(string text) => Out.WriteLine($"[{Time.time,6:0.00}s] {text}");
 
-    static int Main()
+    static int Main(string[] args)
     {
+        if (args.Length > 0 && args[0] == "examples") return Examples();   // issue-18: player/Examples.cs
         Out = Console.Out;
         // The game's own log (Debug.Log) goes to player.log in the data folder, as a device keeps one; a few lines echo.
         string dataDir = Path.GetDirectoryName(Application.persistentDataPath);

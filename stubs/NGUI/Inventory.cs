@@ -50,7 +50,7 @@ public class InvDatabase : MonoBehaviour
 
 public class InvEquipment : MonoBehaviour
 {
-    [SerializeField] InvGameItem[] mItems;
+    InvGameItem[] mItems;
 
     // Puts the item in its base item's slot; returns what was there (or the item itself when it has no slot).
     public InvGameItem Equip(InvGameItem item)
@@ -58,6 +58,8 @@ public class InvEquipment : MonoBehaviour
         if (item == null || item.baseItem == null) return item;
         return Replace(item.baseItem.slot, item);
     }
+
+    public InvGameItem GetItem(InvBaseItem.Slot slot) => slot == InvBaseItem.Slot.None || mItems == null ? null : mItems[(int)slot - 1];
 
     public InvGameItem Replace(InvBaseItem.Slot slot, InvGameItem item)
     {

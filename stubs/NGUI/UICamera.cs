@@ -26,7 +26,7 @@ public class UICamera : MonoBehaviour
     public Camera cachedCamera => GetComponent<Camera>();
 
     // The first enabled UICamera (NGUI's event handler) and its camera.
-    public static UICamera eventHandler => list.Count > 0 ? list[0] : null;
+    public static UICamera eventHandler => list.Find(c => c != null);   // the first live one (a host reset sends no OnDisable)
     public static Camera mainCamera => eventHandler != null ? eventHandler.cachedCamera : null;
 
     // The ray from the event camera through the current touch.

@@ -189,8 +189,8 @@ namespace UnityEngine
 
     public class WebCamTexture : Texture
     {
-        // No cameras are attached to this machine.
-        public static WebCamDevice[] devices => new WebCamDevice[0];
+        // No camera is attached to this machine: one stand-in camera is listed, whose frames are a test pattern.
+        public static WebCamDevice[] devices => new[] { new WebCamDevice { name = "Test Camera" } };
         public string deviceName { get; set; }
         public int requestedWidth { get; set; }
         public int requestedHeight { get; set; }
@@ -199,8 +199,17 @@ namespace UnityEngine
         public WebCamTexture() { }
         public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS)
         { this.deviceName = deviceName; this.requestedWidth = requestedWidth; this.requestedHeight = requestedHeight; this.requestedFPS = requestedFPS; }
-        // Plays only a device that exists; there are none.
+        // Plays only a device that exists.
         public void Play() { isPlaying = Array.Exists(devices, d => d.name == deviceName); }
+        public override int width { get => isPlaying ? requestedWidth : 16; set { } }
+        public override int height { get => isPlaying ? requestedHeight : 16; set { } }
+        // The frame: eight vertical colour bars (white, yellow, magenta, red, cyan, green, blue, black); black when stopped.
+        public Color GetPixel(int x, int y)
+        {
+            if (!isPlaying) return Color.black;
+            int bar = 7 - Math.Min(7, Math.Max(0, x) * 8 / width);
+            return new Color(bar >> 2 & 1, bar >> 1 & 1, bar & 1);
+        }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
     }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using I2.Loc;
+using SevenZip.Compression.RangeCoder;
 using UnityEngine;
 using Xunit;
 
@@ -88,5 +89,84 @@ public class ContentTests
             Assert.Equal(SceneNames.BakingJobSelect, EngineHost.ActiveScene);
         });
         File.Delete(config);
+    }
+
+    // texturePainter on a mesh under a touch held at the screen's centre: the brush's 13 pixels turn white around the
+    // touched texel of its black 64x32 guide; and MaskEraserScript blacks the mask's texel under a touch.
+    [Fact]
+    public void ATouchPaintsTheBrushIntoTheGuideAndErasesTheMaskUnderIt()
+    {
+        EngineHost.Reset();
+        Camera cam = new GameObject("Camera").AddComponent<Camera>();
+        cam.orthographic = true; cam.transform.position = new Vector3(0f, 0f, -10f);
+        var canvas = new GameObject("Canvas");
+        canvas.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+        canvas.AddComponent<MeshCollider>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(2f, 1f, 0.1f)) };
+        var painter = canvas.AddComponent<texturePainter>();
+        painter.cameraToUse = cam;
+        EngineHost.Step();
+        Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f)); Input.SetMouseButton(0, true);
+        EngineHost.Step();
+        Color[] px = painter.texture.GetPixels();
+        Assert.Equal(13, px.Count(p => p == Color.white));
+        Assert.Equal(Color.white, painter.texture.GetPixel(34, 16));
+        Assert.Equal(Color.black, painter.texture.GetPixel(34, 17));
+
+        UnityEngine.Object.DestroyImmediate(canvas);
+        cam.gameObject.AddComponent<UICamera>();
+        var masked = new GameObject("Masked"); masked.SetActive(false);
+        var tex = masked.AddComponent<UITexture>();
+        tex.material = new Material((Shader)null); tex.width = 100; tex.height = 100;
+        masked.AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 0f);
+        var eraser = masked.AddComponent<MaskEraserScript>();
+        eraser.mask = new Texture2D(8, 8);
+        masked.SetActive(true);
+        Input.SetMousePosition(new Vector3(Screen.width / 2f + 1f, Screen.height / 2f + 1f));
+        EngineHost.Step();
+        Assert.Equal(new[] { 4 * 8 + 4 }, eraser.mask.GetPixels().Select((p, i) => (p, i)).Where(t => t.p == Color.black).Select(t => t.i));
+        Input.SetMouseButton(0, false);
+        EngineHost.Reset();
+    }
+
+    // LZMA's bit-tree decoder reads back, from the range coder's stream, the symbols coded into it, most significant
+    // bit first (Decode) and least significant first (ReverseDecode).
+    [Fact]
+    public void TheBitTreeDecoderReadsBackTheCodedSymbolsInBothBitOrders()
+    {
+        uint[] symbols = { 5, 0, 7, 3, 6, 1, 2, 4, 5, 5 };
+        foreach (bool reverse in new[] { false, true })
+        {
+            var rc = new Decoder();
+            rc.Init(new MemoryStream(Program.Encode(3, symbols, reverse)));
+            var tree = new BitTreeDecoder(3);
+            tree.Init();
+            Assert.Equal(symbols, symbols.Select(_ => reverse ? tree.ReverseDecode(rc) : tree.Decode(rc)).ToArray());
+        }
+    }
+
+    // EquipItems equips the database's items by id on start (an unknown id is skipped) and leaves; EquipRandomItem's
+    // click equips one of the first database's items in its slot.
+    [Fact]
+    public void ItemsAreEquippedByIdOnStartAndAtRandomOnAClick()
+    {
+        EngineHost.Reset();
+        var db = new GameObject("Items").AddComponent<InvDatabase>();
+        db.databaseID = 1;
+        db.items.Add(new InvBaseItem { id16 = 1, name = "Sword", slot = InvBaseItem.Slot.Weapon, minItemLevel = 5, maxItemLevel = 10 });
+        db.items.Add(new InvBaseItem { id16 = 2, name = "Boots", slot = InvBaseItem.Slot.Boots });
+        var hero = new GameObject("Hero");
+        hero.AddComponent<EquipItems>().itemIDs = new[] { 1 << 16 | 1, 1 << 16 | 7 };
+        EngineHost.Step();
+        var gear = hero.GetComponent<InvEquipment>();
+        InvGameItem sword = gear.GetItem(InvBaseItem.Slot.Weapon);
+        Assert.Equal("Sword", sword.baseItem.name);
+        Assert.InRange(sword.itemLevel, 5, 10);
+        Assert.Null(gear.GetItem(InvBaseItem.Slot.Boots));
+        Assert.Null(hero.GetComponent<EquipItems>());
+        var button = new GameObject("Equip");
+        button.AddComponent<EquipRandomItem>().equipment = gear;
+        for (int i = 0; i < 20 && gear.GetItem(InvBaseItem.Slot.Boots) == null; i++) button.SendMessage("OnClick");
+        Assert.Equal("Boots", gear.GetItem(InvBaseItem.Slot.Boots).baseItem.name);
+        EngineHost.Reset();
     }
 }

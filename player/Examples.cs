@@ -1,0 +1,198 @@
+// `dotnet run --project player -- examples` (issue-18): the parts no scene of the game holds, placed on objects as a
+// scene would hold them, frames stepped, and what each computes printed, one group a heading.
+using System;
+using System.IO;
+using System.Linq;
+using SevenZip.Compression.RangeCoder;
+using UnityEngine;
+
+public static partial class Program
+{
+    static int Examples()
+    {
+        var log = new StringWriter();
+        Out = Console.Out; TextWriter error = Console.Error;
+        Console.SetOut(log); Console.SetError(log);   // the game's own log lines, shown where a part only logs
+        Out.WriteLine("Screen (2048x1536):");
+        var res = new GameObject("ResolutionManager").AddComponent<ResolutionManager>();
+        GameObject ui = new GameObject("UI Root");
+        UIRoot root = ui.AddComponent<UIRoot>();
+        ResolutionManager.useSimulatedAspectRatio = true; ResolutionManager.SimulatedAspectRatio = ResolutionManager.CSAspectRatio.SixteenNine;
+        ui.AddComponent<ResolutionController>();
+        var shown = Obj("ResolutionDisplayer", ui, false).AddComponent<ResolutionDisplayer>();
+        shown.label = Widget<UILabel>("Label", ui); shown.root = root; shown.gameObject.SetActive(true);
+        var back = Widget<UITexture>("Background", ui).gameObject.AddComponent<ResolutionSwitchingUITexture>();
+        back.isBackground = true; back.filePath = "Textures/Town/TownBackground_HD";
+        EngineHost.Step();
+        ResolutionManager.useSimulatedAspectRatio = false;
+        Out.WriteLine($"  ResolutionManager: aspect {ResolutionManager.CalculatedAspectRatio}, resolution {ResolutionManager.CalculatedResolutionType}");
+        Out.WriteLine($"  ResolutionController (simulated 16:9): UI Root's manualHeight {root.manualHeight}");
+        Out.WriteLine("  ResolutionDisplayer: " + shown.label.text.Replace("\n", " | "));
+        UITexture backTex = back.GetComponent<UITexture>();
+        Out.WriteLine($"  ResolutionSwitchingUITexture: {backTex.mainTexture.name}, {backTex.width}x{backTex.height}");
+
+        Out.WriteLine("Inventory:");
+        var db = new GameObject("ItemDatabase").AddComponent<InvDatabase>();
+        db.items.Add(new InvBaseItem { id16 = 1, name = "Sword", slot = InvBaseItem.Slot.Weapon, minItemLevel = 5, maxItemLevel = 10 });
+        db.items.Add(new InvBaseItem { id16 = 2, name = "Shield", slot = InvBaseItem.Slot.Shield });
+        db.items.Add(new InvBaseItem { id16 = 3, name = "Boots", slot = InvBaseItem.Slot.Boots });
+        var hero = new GameObject("Hero");
+        hero.AddComponent<EquipItems>().itemIDs = new[] { 1, 2, 9 };
+        EngineHost.Step();
+        var gear = hero.GetComponent<InvEquipment>();
+        Out.WriteLine("  EquipItems {1, 2, 9}: " + Gear(gear) + Logged(log));
+        var button = new GameObject("EquipButton");
+        button.AddComponent<EquipRandomItem>().equipment = gear;
+        button.SendMessage("OnClick");
+        Out.WriteLine("  EquipRandomItem, one click: " + Gear(gear));
+
+        Out.WriteLine("Painting:");
+        Camera cam = new GameObject("Camera").AddComponent<Camera>();
+        cam.orthographic = true; cam.orthographicSize = 1f; cam.transform.position = new Vector3(0f, 0f, -10f);
+        var canvas = new GameObject("Canvas");
+        canvas.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+        canvas.AddComponent<MeshCollider>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(2f, 1f, 0.1f)) };
+        var painter = canvas.AddComponent<texturePainter>();
+        painter.cameraToUse = cam;
+        EngineHost.Step();
+        Input.SetMousePosition(new Vector3(1024f, 768f)); Input.SetMouseButton(0, true);
+        EngineHost.Step();
+        Input.SetMouseButton(0, false);
+        Out.WriteLine($"  texturePainter, a touch at the screen's centre: {Count(painter.texture, Color.white)} of 64x32 pixels white (a brush), the centre (32,16) {painter.texture.GetPixel(32, 16)}");
+        var fade = Widget<UITexture>("Fading", ui);
+        fade.mainTexture = new Texture2D(4, 4);
+        fade.gameObject.AddComponent<TextureEraser>();
+        EngineHost.Step();
+        Color first = ((Texture2D)fade.mainTexture).GetPixel(0, 0);
+        EngineHost.Step();
+        Out.WriteLine($"  TextureEraser: pixel (0,0) {first} after a frame, {((Texture2D)fade.mainTexture).GetPixel(0, 0)} after the next");
+        UnityEngine.Object.DestroyImmediate(canvas);
+        var panel = new GameObject("Panel");   // under no UIRoot, so a widget's pixels are world units
+        Camera uiCam = Obj("UI Camera", panel).AddComponent<Camera>();
+        uiCam.orthographic = true; uiCam.transform.localPosition = new Vector3(0f, 0f, -10f); uiCam.gameObject.AddComponent<UICamera>();
+        var masked = Widget<UITexture>("Masked", panel, false);
+        masked.mainTexture = new Texture2D(64, 64); masked.material = new Material((Shader)null);
+        Tappable(masked.gameObject, 0f, 0f, 100f, 100f);
+        var mask = masked.gameObject.AddComponent<MaskEraserScript>();
+        mask.mask = new Texture2D(8, 8);
+        masked.gameObject.SetActive(true);
+        Input.SetMousePosition(new Vector3(1024f, 768f)); Input.SetMouseButton(0, true);
+        EngineHost.Step();
+        Input.SetMouseButton(0, false);
+        Out.WriteLine($"  MaskEraserScript, a touch at its centre: {Count(mask.mask, Color.black)} mask pixel black, at ({Find(mask.mask, Color.black)})");
+
+        var overlay = Widget<UITexture>("Overlay", panel, false);
+        Tappable(overlay.gameObject, 0f, 0f, 1024f, 768f);
+        var eraser = overlay.gameObject.AddComponent<ScreenshotEraser>();
+        eraser.textureToReveal = Widget<UITexture>("Revealed", panel).gameObject;
+        eraser.paintBrush = Obj("PaintBrush", panel, false);
+        overlay.gameObject.SetActive(true);
+        EngineHost.Run(1f);
+        var brush = eraser.paintBrush.AddComponent<SphereCollider>();
+        brush.isTrigger = true; eraser.paintBrush.AddComponent<Rigidbody>();
+        eraser.paintBrush.transform.localPosition = new Vector3(0f, 0f, -0.2f);
+        eraser.paintBrush.SetActive(true);
+        EngineHost.Run(0.1f);
+        var shot = (Texture2D)overlay.mainTexture;
+        Out.WriteLine($"  ScreenshotEraser: the screen captured and shown ({shot.width}x{shot.height}); the brush over its centre erased {eraser.numberOfPixelsWhite} pixels, (512,384) now {shot.GetPixel(512, 384)}");
+        Out.WriteLine("Web cam:");
+        var cams = new WebCamStreamer();
+        string camName = cams.Devices[0].name;
+        bool started = cams.StartStream(camName, 64, 48, 30);
+        WebCamTexture frame = cams.Devices[0].texture;
+        Out.WriteLine($"  WebCamStreamer: devices {string.Join(", ", cams.Devices.Select(d => d.name))}; StartStream {started}, playing {frame.isPlaying}, {frame.width}x{frame.height}");
+        Out.WriteLine("  first frame, row 0 across: " + string.Join(" ", Enumerable.Range(0, 8).Select(i => Hex(frame.GetPixel(i * 8, 0)))));
+        cams.OnDisconnect();
+
+        Out.WriteLine("LZMA (BitTreeDecoder, 3 bit levels):");
+        uint[] symbols = { 5, 3, 6, 1 };
+        byte[] stream = Encode(3, symbols, false);
+        Out.WriteLine($"  symbols {string.Join(" ", symbols)} range-coded into {BitConverter.ToString(stream)}");
+        Out.WriteLine("  Decode: " + string.Join(" ", Decode(3, stream, symbols.Length, false)) +
+            "; ReverseDecode of the reversed coding: " + string.Join(" ", Decode(3, Encode(3, symbols, true), symbols.Length, true)));
+
+        Out.WriteLine("Debug overlay and testers:");
+        var fps = new GameObject("FPS").AddComponent<FPSDisplayScript>();
+        EngineHost.Run(2.5f, 1f / 30f);
+        Out.WriteLine($"  FPSDisplayScript, 2.5 s at 30 frames a second: lastFPS {fps.lastFPS}");
+        var word = new GameObject("Fibonacci");
+        word.AddComponent<LineRenderer>();
+        word.SetActive(false);
+        var fib = word.AddComponent<FibonacciWord>();
+        fib.numIterations = 6; fib.line = word.GetComponent<LineRenderer>();
+        word.SetActive(true);
+        Out.WriteLine($"  FibonacciWord, 6 iterations: {fib.line.positionCount} vertices, the last at {fib.line.GetPosition(fib.line.positionCount - 1)}");
+        new GameObject("CatalogLoader").AddComponent<CatalogLoader>();
+        EngineHost.Step();
+        Out.WriteLine("  CatalogLoader logs: " + Logged(log, 6));
+        // SM_tester in a career scene, as a scene would hold it: the town launched, the pastry chef's content downloaded.
+        TextWriter console = Out; Out = TextWriter.Null;
+        int exceptions = EngineHost.Exceptions.Count;
+        EngineHost.Reset(); Launch(); Run(9f);
+        foreach (string line in new[] { "tap ClaimButton", "tap CloseButton", "tap PastryChef", "wait 2" }) Command(line);
+        Out = console;
+        Say("  SM_tester placed in " + EngineHost.ActiveScene + "; the voice lines it queues play:");
+        new GameObject("SM_tester").AddComponent<SM_tester>();
+        Run(12f);
+        Out.WriteLine("exceptions: " + (exceptions + EngineHost.Exceptions.Count));
+        Console.SetOut(Out); Console.SetError(error);
+        return 0;
+    }
+
+    static string Gear(InvEquipment eq) => string.Join(", ", new[] { InvBaseItem.Slot.Weapon, InvBaseItem.Slot.Shield, InvBaseItem.Slot.Boots }
+        .Select(s => eq.GetItem(s)).Where(i => i != null).Select(i => $"{i.baseItem.name} ({i.baseItem.slot}, {i.quality}, level {i.itemLevel})"));
+    static int Count(Texture2D t, Color c) => t.GetPixels().Count(p => p == c);
+    static string Find(Texture2D t, Color c) { int i = Array.IndexOf(t.GetPixels(), c); return i < 0 ? "none" : $"{i % t.width},{i / t.width}"; }
+    static string Hex(Color c) => $"{(int)(c.r * 255):X2}{(int)(c.g * 255):X2}{(int)(c.b * 255):X2}";
+    static string Logged(StringWriter log, int lines = 9)
+    {
+        var sb = log.GetStringBuilder();
+        string[] l = sb.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Where(x => !x.StartsWith(" trying") && !x.StartsWith("Manifest")).ToArray();
+        sb.Clear();
+        return (lines == 9 ? "; " : "") + string.Join(" | ", l.Take(lines).Select(x => x.Trim()));
+    }
+
+    public static uint[] Decode(int levels, byte[] stream, int count, bool reverse)
+    {
+        var rc = new Decoder();
+        rc.Init(new MemoryStream(stream));
+        var tree = new BitTreeDecoder(levels);
+        tree.Init();
+        return Enumerable.Range(0, count).Select(_ => reverse ? tree.ReverseDecode(rc) : tree.Decode(rc)).ToArray();
+    }
+
+    // The LZMA range coder's encoding side (the public-domain algorithm), to give the decoder a stream: each symbol's
+    // bits through the same adaptive bit models, most significant first (or least, reversed).
+    public static byte[] Encode(int levels, uint[] symbols, bool reverse)
+    {
+        var output = new MemoryStream();
+        ulong low = 0; uint range = 0xFFFFFFFF; byte cache = 0; long cacheSize = 1;
+        var probs = Enumerable.Repeat(1024u, 1 << levels).ToArray();
+        void ShiftLow()
+        {
+            if ((uint)low < 0xFF000000u || (uint)(low >> 32) == 1)
+            {
+                byte temp = cache;
+                do { output.WriteByte((byte)(temp + (low >> 32))); temp = 0xFF; } while (--cacheSize != 0);
+                cache = (byte)((uint)low >> 24);
+            }
+            cacheSize++;
+            low = (low & 0x00FFFFFF) << 8;
+        }
+        foreach (uint symbol in symbols)
+        {
+            uint m = 1;
+            for (int i = 0; i < levels; i++)
+            {
+                uint bit = reverse ? (symbol >> i) & 1 : (symbol >> (levels - 1 - i)) & 1;
+                uint bound = (range >> 11) * probs[m];
+                if (bit == 0) { range = bound; probs[m] += (2048 - probs[m]) >> 5; }
+                else { low += bound; range -= bound; probs[m] -= probs[m] >> 5; }
+                while (range < (1u << 24)) { range <<= 8; ShiftLow(); }
+                m = (m << 1) + bit;
+            }
+        }
+        for (int i = 0; i < 5; i++) ShiftLow();
+        return output.ToArray();
+    }
+}
