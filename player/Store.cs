@@ -25,7 +25,7 @@ public static partial class Program
         GameObject root = Root(roots, "IAPManager");
         root.layer = UILayer;
         root.AddComponent<UIRoot>();
-        root.AddComponent<UIPanel>().depth = 5;
+        root.AddComponent<UIPanel>().depth = 20;
         var iap = root.AddComponent<IAPManager>();
         iap.nonConsumableIAPs = new List<IAPItem>();
 
@@ -96,6 +96,13 @@ public static partial class Program
         popup.itemDescription = Widget<UILabel>("ItemDescription", graphics);
         Button("OfferStoreButton", graphics, popup, "GoToStore", 0f, -300f, 300f, true);
         Button("OfferCloseButton", graphics, popup, "ClosePopup", 450f, 350f, 120f, true);
+    }
+
+    // The wallet a scene holds (WalletButton): its tap opens the reward screen, the prefab Prefabs/Reward/RewardScreen.
+    public static void Wallet(WalletButton wallet)
+    {
+        wallet.prefab = Resources.Load<GameObject>("Prefabs/Reward/RewardScreen");
+        wallet.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(wallet, "OpenRewardScreen"));
     }
 
     // A sprite button whose click runs target's method.

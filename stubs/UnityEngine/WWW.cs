@@ -1,6 +1,6 @@
 // Stand-in for Unity's WWW: file:// URLs and plain paths are read from disk; http(s) reaches only this machine
-// (127.0.0.1 / localhost), anything else fails with .error set. The answer is read when constructed; the request is
-// done from the next frame on, so a coroutine that yields it resumes on the next frame.
+// (127.0.0.1 / localhost), anything else fails with .error set. The request is read when constructed and is done,
+// as in Unity, no sooner than the next frame: a coroutine that yields it resumes then.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -14,6 +14,7 @@ namespace UnityEngine
         AssetBundle bundle;
         Texture2D tex;
 
+        readonly int madeInFrame = Time.frameCount;
         public WWW(string url)
         {
             this.url = url;
@@ -51,9 +52,8 @@ namespace UnityEngine
 
         public string url { get; }
         public string error { get; private set; }
-        readonly int frame = Time.frameCount;
-        public bool isDone => Time.frameCount > frame;
-        public float progress => 1f;
+        public bool isDone => Time.frameCount > madeInFrame;
+        public float progress => isDone ? 1f : 0f;
         public override bool keepWaiting => !isDone;
         public byte[] bytes => data;
         public string text => TextAsset.DecodeText(data);

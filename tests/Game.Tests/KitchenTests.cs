@@ -1,13 +1,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 // Issues 13 and 14: the kitchen (bakingScene_v3) through the start's builders and typed commands.
 public class KitchenTests
 {
-    readonly ITestOutputHelper o; public KitchenTests(ITestOutputHelper o) { this.o = o; }
-
     // The launch, the day's reward, the pastry chef career, the first card's recipe and its Bake: the kitchen's dry phase.
     static Play Kitchen()
     {
@@ -34,9 +31,9 @@ public class KitchenTests
         "wait 3", "tilt -0.5", "wait 4", "tilt 0", "wait 3", "tap CloseButton", "drag Flavor_Strawberry to DryBowl", "wait 4",
         "tap PastryToolItem(Clone)", "drag DryWhisk by 200 0", "drag DryWhisk by 200 0", "drag DryWhisk by 200 0", "wait 4",
         "tap CupcakeLiner_standard", "wait 2", "tilt -0.5", "wait 8", "tilt 0", "wait 3" };
-    internal static readonly string[] Frosting = { "tap CloseButton", "tap CupcakeFrosting_Strawberry", "wait 2", "tap PastryToolItem(Clone)", "wait 1",
-        "drag Spatula by 600 0", "wait 2", "tap pastryChef_dipTemplate(Clone)", "wait 3" };
     internal static readonly string[] Oven = { "tap PastryToolItem(Clone)", "drag Gauge by -300 0", "wait 20" };
+    internal static readonly string[] Frosting = { "tap CloseButton", "tap CupcakeFrosting_Strawberry", "wait 2", "tap PastryToolItem(Clone)",
+        "wait 1", "drag Spatula by 600 0", "wait 2", "tap pastryChef_dipTemplate(Clone)", "wait 3" };
 
     static GameSessionManager Session => GameSessionManager.Instance;
 
@@ -179,5 +176,29 @@ public class KitchenTests
         play.Type("tap DecorDone", "wait 14");
         Assert.True(GameObject.Find("PastryChef_PopUpWin(Clone)").transform.Find("CheckMark").gameObject.activeSelf);
         Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // The tabs list the decorations of their type (the fruit locked); a tap places one in DecorPanel, a drag moves it,
+    // a drop below the cake removes it, Undo takes back the last one, Done ends the phase. (The topper textures are
+    // the career bundles' and the content server holds none: DecorDragDrop.Start throws reading their names.)
+    [Fact]
+    public void DecorationsArePlacedMovedRemovedAndUndone()
+    {
+        using var play = Kitchen();
+        play.Type(Dry); play.Type(Wet); play.Type(Flavour); play.Type(Oven); play.Type(Frosting);
+        var deco = GameObject.Find("ScrollableSelector_master").GetComponent<SideSelectionDialogDecoration>();
+        Assert.Contains("pastryChef_decorationLock(Clone): sprite Icon_Lock", play.Type("tap DecorTabFRUIT", "wait 1", "show"));
+        play.Type("tap DecorTabSPRINKLES", "wait 1", "tap pastryChef_decorationTemplate(Clone)", "wait 2");
+        GameObject placed = Assert.Single(deco.decorations);
+        Assert.Equal("DecorPanel", placed.transform.parent.name);
+        play.Type("drag pastryChef_decorationTemplateChild(Clone) by 100 50");
+        Assert.Equal(new Vector3(100, 200, 0), placed.transform.localPosition);
+        play.Type("drag pastryChef_decorationTemplateChild(Clone) by 0 -500");
+        Assert.Empty(deco.decorations);
+        Assert.False(placed);
+        play.Type("tap pastryChef_decorationTemplate(Clone)", "wait 2", "tap Undo", "wait 1");
+        Assert.Empty(deco.decorations);
+        play.Type("tap DecorDone", "wait 2");
+        Assert.Equal(GameStates.CompletedPhase, Session.gameState);
     }
 }
