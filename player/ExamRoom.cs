@@ -38,7 +38,7 @@ public static partial class Program
 
         Tappable(Widget<UISprite>("HomeButton", ui).gameObject, -900f, 650f, 120f, 120f);
         Tappable(Widget<UISprite>("SettingsMenuButton", ui).gameObject, 900f, 650f, 120f, 120f);
-        Tappable(Widget<UISprite>("WalletButton", ui).gameObject, 600f, 650f, 200f, 100f).gameObject.AddComponent<WalletButton>();
+        Wallet(Tappable(Widget<UISprite>("WalletButton", ui).gameObject, 600f, 650f, 200f, 100f).gameObject.AddComponent<WalletButton>());
         Widget<UISprite>("ScreenMask", ui).alpha = 0f;
         var photo = Widget<PhotoPreview>("PhotoPreview", ui, false);
         photo.photoHolder = Widget<UITexture>("PhotoHolder", photo.gameObject);
