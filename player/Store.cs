@@ -27,7 +27,6 @@ public static partial class Program
         root.AddComponent<UIRoot>();
         root.AddComponent<UIPanel>().depth = 20;
         var iap = root.AddComponent<IAPManager>();
-        iap.nonConsumableIAPs = new List<IAPItem>();
 
         GameObject store = iap.store = Obj("StorePanel", root);
         store.transform.localPosition = new Vector3(0f, -3000f, 0f);
@@ -36,7 +35,6 @@ public static partial class Program
         iap.Restorebutton = Button("RestoreButton", store, iap, "LockTransactionRestore", -850f, 650f, 200f, true);
 
         var fronts = iap.storeFrontsController = Obj("StoreFronts", store).AddComponent<StoreFrontsController>();
-        fronts.storeFronts = new List<StoreFront>();
         var toggle = Obj("CareerTabs", store).AddComponent<ToggleButton>();
         toggle.toggleSprites = new UISprite[2];
         toggle.activeSpriteNames = new[] { "Tab_PastryChef_On", "Tab_PetVet_On" };
