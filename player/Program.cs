@@ -109,7 +109,8 @@ class GameLog : StreamWriter
 {
     static readonly (string prefix, string label)[] Echo = { ("Sending Custom Event -> ", "analytics (Upsight): "),
         ("----CheckCompleted ", "content check, update needed: "), ("-----CheckCompleted ", "content check, update needed: "),
-        ("Downloaded bundle ", "downloaded ") };
+        ("Downloaded bundle ", "downloaded "),
+        ("IAPManager - Purchase ~> ", "billing asked for "), ("IAPManager - Failed purchase for ", "billing answered: failed, ") };
     public int Errors;
     public GameLog(string path) : base(path, false) { AutoFlush = true; }
     public override void WriteLine(string line)
