@@ -26,12 +26,14 @@ public static partial class Program
         tools.transform.localPosition = new Vector3(-1f, 500f, 0f);
         tools.AddComponent<UIPanel>().depth = 1;
         var selector = tools.AddComponent<PetVetToolSelector>();
-        selector.xRaySelection = ToolGroup(tools, "XRaySelection", PetVetTools.XRay, "XRay");
-        selector.thermometerSelection = ToolGroup(tools, "ThermometerSelection", PetVetTools.Thermometer, "Thermometer");
-        selector.stethoscopeSelection = ToolGroup(tools, "StethoscopeSelection", PetVetTools.Stethoscope, "Stethoscope");
-        selector.iceBagSelection = ToolGroup(tools, "IceBagSelection", PetVetTools.XRay);
-        selector.shampooTools = ToolGroup(tools, "ShampooTools", PetVetTools.Bubble);
-        selector.rinseTools = ToolGroup(tools, "RinseTools", PetVetTools.ShowerHead);
+        selector.fantasyToolsAtlas = Resources.Load<UIAtlas>("Atlases/PetVetAtlases/FantasyToolAtlas");   // for fantasy pets
+        selector.xRaySelection = ToolGroup(tools, "XRaySelection", "XRay", PetVetTools.XRay);
+        selector.thermometerSelection = ToolGroup(tools, "ThermometerSelection", "Thermometer", PetVetTools.Thermometer);
+        selector.stethoscopeSelection = ToolGroup(tools, "StethoscopeSelection", "Stethoscope", PetVetTools.Stethoscope);
+        // The ice bags, shampoos and shower come from their own menus; these groups stay empty.
+        selector.iceBagSelection = ToolGroup(tools, "IceBagSelection");
+        selector.shampooTools = ToolGroup(tools, "ShampooTools");
+        selector.rinseTools = ToolGroup(tools, "RinseTools");
         Grid(ui, "ToolHoldingGrid", -1300f, 0f);
         Grid(ui, "ToolEntryPointGrid", -650f, -250f);
         Grid(ui, "MeterGrid", 650f, 400f);
@@ -91,13 +93,13 @@ public static partial class Program
         Diagnosis(manager, steps, "GenericSequence - XRAY", Steps.XRay, selector.xRaySelection, "XRay", "PlayArea");
         Diagnosis(manager, steps, "GenericSequence - THERMOMETER", Steps.Thermosmeter, selector.thermometerSelection, "Thermometer", "HeadPoint");
         Diagnosis(manager, steps, "GenericSequence - STETHOSCOPE", Steps.Stethoscope, selector.stethoscopeSelection, "Stethoscope", "ChestPoint");
-        Treatments(manager, ui, steps, selector);
+        Treatments(manager, ui, steps, selector, popups);
         Wake(roots);
     }
 
     // The treatments the findings bring (bandage, ice, pills), the grooming (shampoo, rinse, dry, brush), the petting,
     // the requests popup and the dress-up.
-    static void Treatments(PetVetGameManager manager, GameObject ui, GameObject steps, PetVetToolSelector selector)
+    static void Treatments(PetVetGameManager manager, GameObject ui, GameObject steps, PetVetToolSelector selector, PopupsHandler popups)
     {
         var bandage = Step<TreatmentSequence>(manager, steps, "TreatmentSequence", Steps.Bandage);
         bandage.bandageSelection = Selection(ui, "BandageSelection", "Bandage");
@@ -161,10 +163,10 @@ public static partial class Program
 
         var dry = Step<DrySequence>(manager, steps, "DrySequence", Steps.Dry);
         dry.dryers = new List<DryerObject> { Groomer<DryerObject>(ui, "Dryer", false), Groomer<DryerObject>(ui, "DryerMagic", true) };
-        selector.dryerSelection = ToolGroup(selector.gameObject, "DryerSelection", PetVetTools.Dryer, "Dryer");
+        selector.dryerSelection = ToolGroup(selector.gameObject, "DryerSelection", "Dryer", PetVetTools.Dryer);
         var brush = Step<BrushSequence>(manager, steps, "BrushSequence", Steps.Brush);
         brush.brushes = new List<BrushObject> { Groomer<BrushObject>(ui, "Brush", false), Groomer<BrushObject>(ui, "BrushMagic", true) };
-        selector.brushSelection = ToolGroup(selector.gameObject, "BrushSelection", PetVetTools.Brush, "Brush");
+        selector.brushSelection = ToolGroup(selector.gameObject, "BrushSelection", "Brush", PetVetTools.Brush);
 
         // Petting, then Next.
         var petting = Step<PreDecorationSequence>(manager, steps, "PreDecorationSequence", Steps.Petting);
@@ -183,12 +185,12 @@ public static partial class Program
         popup.Requirement1 = Widget<UITexture>("Requirement1", popup.popup);
         Button(popup.popup, "OkButton", popup.gameObject, "Close", 0f, -250f);
 
-        DressUp(manager, ui);
+        DressUp(manager, ui, popups);
     }
 
     // The dress-up: the decoration sequence holds the prop display (tabs by category, the grid in its scroll view,
     // Undo, Done, where props come from and go to); the props land on the DecorPanel.
-    static void DressUp(PetVetGameManager manager, GameObject ui)
+    static void DressUp(PetVetGameManager manager, GameObject ui, PopupsHandler popups)
     {
         GameObject decor = Obj("DecorPanel", ui);
         decor.tag = "DecorPanel";
@@ -196,12 +198,21 @@ public static partial class Program
         var seq = Widget<DecorationSequence>("DecorationSequence", ui);
         seq.stepName = Steps.Dressup;
         manager.gameSteps.Add(new GameStep { stepController = seq, steps = Steps.Dressup });
-        seq.requirementsButton = Widget<UISprite>("RequirementsButton", ui, false).gameObject;
-        seq.requirementsButton.transform.localPosition = new Vector3(345f, 500f, 0f);
+        // The requests again during the dress-up: the button opens PopupsHandler's requests popup.
+        seq.requirementsButton = Button(ui, "RequirementsButton", null, "OpenReqPopup", 345f, 500f);
+        seq.requirementsButton.AddComponent<ReqButton>();
+        seq.requirementsButton.GetComponent<MessageOnClick>().objectToMessage = seq.requirementsButton;
+        seq.requirementsButton.SetActive(false);
+        var req = Widget<ReqPopup>("ReqPopup", popups.gameObject, false);
+        req.transform.localPosition = new Vector3(0f, -800f, 0f);
+        req.Requirement0 = Widget<UITexture>("Requirement0", req.gameObject);
+        req.Requirement1 = Widget<UITexture>("Requirement1", req.gameObject);
+        Button(req.gameObject, "CloseButton", req.gameObject, "Close", 0f, -250f);
+        popups.reqPopup = req;
 
         var display = Widget<PropSelectionDisplay>("PropSelectionDisplay", seq.gameObject);
         display.gameObject.AddComponent<UIPanel>().depth = 3;
-        display.transform.localPosition = new Vector3(0f, -400f, 0f);
+        display.transform.localPosition = new Vector3(0f, -1200f, 0f);   // below the screen until shown
         seq.decorationDisplay = display;
         display.decorationDisplay = true;
         var scroll = Widget<UIScrollView>("ScrollView", display.gameObject);
@@ -312,7 +323,7 @@ public static partial class Program
     }
 
     // One group of the tool menu: the tool and its premium version ("Magic", locked without the pack), side by side.
-    static GameObject ToolGroup(GameObject tools, string name, PetVetTools type, string tool = null)
+    static GameObject ToolGroup(GameObject tools, string name, string tool = null, PetVetTools type = PetVetTools.XRay)
     {
         GameObject group = Obj(name, tools);
         if (tool == null) return group;
@@ -324,6 +335,7 @@ public static partial class Program
             item.toolType = type;
             item.isPremium = i == 1;
             item.lockItem = Widget<UISprite>("Lock", item.gameObject, false).gameObject;
+            item.itemImg.atlas = item.lockItem.GetComponent<UISprite>().atlas = Resources.Load<UIAtlas>("Atlases/PetVetAtlases/ToolAtlas");
         }
         return group;
     }
