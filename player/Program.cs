@@ -3,7 +3,8 @@
 // (Commands.cs: tap, drag, tilt, back, wait, show) printed with the game time, and what happens is printed as it
 // happens (scenes, music and sounds, analytics, saves). At the end of input one more second runs and the app closes.
 // Settings: GAME_DATA_DIR = the data folder (run twice on one folder: a first launch, then a regular one);
-// GAME_CDN_URL = the content server (default file://<this program's folder>/content).
+// GAME_CDN_URL = the content server (default file://<this program's folder>/content); GAME_NETWORK = off or mobile;
+// GAME_CONFIG_URL = the remote app config (default <the content server>/AppConfig.json).
 using System;
 using System.IO;
 using System.Linq;
@@ -21,8 +22,9 @@ public static partial class Program
 
     public static void Say(string text) => Out.WriteLine($"[{Time.time,6:0.00}s] {text}");
 
-    static int Main()
+    static int Main(string[] args)
     {
+        if (args.Length > 0 && args[0] == "examples") return Examples();   // issue-18: player/Examples.cs
         Out = Console.Out;
         // The game's own log (Debug.Log) goes to player.log in the data folder, as a device keeps one; a few lines echo.
         string dataDir = Path.GetDirectoryName(Application.persistentDataPath);
@@ -61,6 +63,9 @@ public static partial class Program
         string cdn = Environment.GetEnvironmentVariable("GAME_CDN_URL");
         if (string.IsNullOrEmpty(cdn)) cdn = "file://" + Path.Combine(AppContext.BaseDirectory, "content");
         AssetBundlesConfig.Instance.CDNServerURL = cdn;
+        AppConfig.Instance.remoteConfigURL = Environment.GetEnvironmentVariable("GAME_CONFIG_URL") ?? cdn + "/AppConfig.json";   // issue-18
+        // issue-18: GAME_NETWORK=off (no network) or mobile (a carrier connection: the downloads ask for Wi-Fi).
+        Application.internetReachability = Environment.GetEnvironmentVariable("GAME_NETWORK") switch { "off" => NetworkReachability.NotReachable, "mobile" => NetworkReachability.ReachableViaCarrierDataNetwork, _ => NetworkReachability.ReachableViaLocalAreaNetwork };
         Say("launch; content server " + cdn);
         AudioSource.HostPlayed = (src, clip) =>
         {
@@ -109,7 +114,8 @@ class GameLog : StreamWriter
 {
     static readonly (string prefix, string label)[] Echo = { ("Sending Custom Event -> ", "analytics (Upsight): "),
         ("----CheckCompleted ", "content check, update needed: "), ("-----CheckCompleted ", "content check, update needed: "),
-        ("Downloaded bundle ", "downloaded ") };
+        ("Downloaded bundle ", "downloaded "), ("------------------- UpdateSlider called", "download popup's progress (total, done): "),
+        ("IAPManager - Purchase ~> ", "billing asked for "), ("IAPManager - Failed purchase for ", "billing answered: failed, ") };
     public int Errors;
     public GameLog(string path) : base(path, false) { AutoFlush = true; }
     public override void WriteLine(string line)
