@@ -179,8 +179,8 @@ public class KitchenTests
     }
 
     // The tabs list the decorations of their type (the fruit locked); a tap places one in DecorPanel, a drag moves it,
-    // a drop below the cake removes it, Undo takes back the last one, Done ends the phase. (The topper textures are
-    // the career bundles' and the content server holds none: DecorDragDrop.Start throws reading their names.)
+    // a tile dragged onto the cake places its clone, a drop below the cake removes one, Undo takes back the last one,
+    // Done ends the phase. The topper textures come from the career's bundles (issue-18).
     [Fact]
     public void DecorationsArePlacedMovedRemovedAndUndone()
     {
@@ -193,12 +193,17 @@ public class KitchenTests
         Assert.Equal("DecorPanel", placed.transform.parent.name);
         play.Type("drag pastryChef_decorationTemplateChild(Clone) by 100 50");
         Assert.Equal(new Vector3(100, 200, 0), placed.transform.localPosition);
+        play.Type("drag pastryChef_decorationTemplate(Clone) to CupcakeStand", "wait 2");
+        GameObject dragged = deco.decorations.Last();
+        Assert.Equal(new[] { "DecorPanel", "DecorPanel" }, deco.decorations.Select(d => d.transform.parent.name));
         play.Type("drag pastryChef_decorationTemplateChild(Clone) by 0 -500");
-        Assert.Empty(deco.decorations);
         Assert.False(placed);
-        play.Type("tap pastryChef_decorationTemplate(Clone)", "wait 2", "tap Undo", "wait 1");
+        Assert.Equal(new[] { dragged }, deco.decorations);
+        play.Type("tap Undo", "wait 1");
         Assert.Empty(deco.decorations);
+        Assert.False(dragged);
         play.Type("tap DecorDone", "wait 2");
         Assert.Equal(GameStates.CompletedPhase, Session.gameState);
+        Assert.Empty(EngineHost.Exceptions);
     }
 }
