@@ -178,6 +178,38 @@ public class KitchenTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    // A free-play order for a two-tier cake (a saved list of two orders; the pack bought by the test's own call): each tier takes
+    // its fondant and its frosting (the frosting is required: the recipe popup shows first), the win marks the order done: its card's check.
+    [Fact]
+    public void AFreePlayTwoTierCakeTakesAFondantAndAFrostingOnEachTierAndTheOrderIsDone()
+    {
+        using var play = new Play();
+        User.Instance.AddIAP(BundleNames.FreePlay);
+        User.Instance.FinishedFreeplayProducts = Enumerable.Repeat(false, FreePlayPastryController.NumPerRound).ToList();
+        System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "ProductList0.json"), "{\"ProductList\":[{\"id\":0,\"type\":\"cake2\"," +
+            "\"displayName\":\"Lemon Vanilla Cake\",\"customer\":\"Ken\",\"items\":[\"Flavor_Lemon\",\"Fondant_White\",\"CakeFrosting_Vanilla\",\"CakePan_Round\"],\"required\":[\"Flavor_Lemon\",\"CakeFrosting_Vanilla\"]}," +
+            "{\"id\":1,\"type\":\"cupcake\",\"displayName\":\"Strawberry Cupcake\",\"customer\":\"Skipper\",\"items\":[\"Flavor_Strawberry\",\"CupcakeFrosting_Strawberry\",\"CupcakeDips_Strawberry\",\"CupcakeLiner_standard\"],\"required\":[\"Flavor_Strawberry\"]}]}");
+        play.Type("wait 10", "tap ClaimButton", "tap CloseButton", "tap PastryChef", "wait 2", "tap FreePlayButton", "wait 3");
+        play.Type("tap FreePlayTaskList/Grid/PastryTaskItem(Clone)", "tap BakeButton", "wait 2");
+        play.Type(Dry); play.Type(Wet);
+        play.Type(Flavour.Select(c => c.Replace("Strawberry", "Lemon").Replace("CupcakeLiner_standard", "CakePan_Round")).ToArray());
+        play.Type("tap CloseButton"); play.Type(Oven);
+        play.Type("tap 0_FondantOption", "tap FondantDone", "wait 2", "tap CloseButton", "tap CakeFrosting_Vanilla", "wait 2", "tap PastryToolItem(Clone)", "wait 1");
+        play.Type("drag Spatula by 600 0", "wait 3");
+        Assert.Equal(2, GameObject.Find("FrostingSetup").GetComponent<FrostingSequence>().currentCakeTier);
+        play.Type("tap 0_FondantOption", "tap FondantDone", "wait 2", "tap CloseButton", "tap CakeFrosting_Vanilla", "wait 2");
+        Assert.Equal("Fondant_WhiteRound_SD", GameObject.Find("Fondant2").GetComponent<UITexture>().mainTexture.name);
+        play.Type("drag Spatula by 600 0", "wait 3");
+        Assert.Equal("FrostingVanillaRound_SD", GameObject.Find("Frosting2").GetComponent<UITexture>().mainTexture.name);
+        Assert.Equal(GameStates.DecorPhase, Session.gameState);
+        play.Type("tap DecorDone", "wait 14");
+        Assert.True(GameObject.Find("PastryChef_PopUpWin(Clone)").transform.Find("CheckMark").gameObject.activeSelf);
+        Assert.Equal(new[] { true, false }, User.Instance.FinishedFreeplayProducts.Take(2));
+        play.Type("tap ResetButton", "wait 3", "tap FreePlayButton", "wait 3");
+        Assert.Equal(new[] { true, false }, GameObject.Find("FreePlayTaskList/Grid").GetComponentsInChildren<ProductPrefab>().Select(c => c.checkmark.activeSelf));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     // The tabs list the decorations of their type (the fruit locked); a tap places one in DecorPanel, a drag moves it,
     // a tile dragged onto the cake places its clone, a drop below the cake removes one, Undo takes back the last one,
     // Done ends the phase. The topper textures come from the career's bundles (issue-18).
