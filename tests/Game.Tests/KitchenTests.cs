@@ -178,29 +178,36 @@ public class KitchenTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // A free-play order for a two-tier cake (a saved list of two orders; the pack bought by the test's own call): each tier takes
-    // its fondant and its frosting (the frosting is required: the recipe popup shows first), the win marks the order done: its card's check.
+    // A free-play order for a three-tier cake (a saved list of two orders; the pack bought by the test's own call): its
+    // recipe's three scoops of flour and sugar, two of baking powder, six eggs and three butters, then each tier takes its
+    // fondant and its frosting; the win marks the order done: its card's check on the free-play page.
     [Fact]
-    public void AFreePlayTwoTierCakeTakesAFondantAndAFrostingOnEachTierAndTheOrderIsDone()
+    public void AFreePlayThreeTierCakeTakesAFondantAndAFrostingOnEachTierAndTheOrderIsDone()
     {
         using var play = new Play();
         User.Instance.AddIAP(BundleNames.FreePlay);
         User.Instance.FinishedFreeplayProducts = Enumerable.Repeat(false, FreePlayPastryController.NumPerRound).ToList();
-        System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "ProductList0.json"), "{\"ProductList\":[{\"id\":0,\"type\":\"cake2\"," +
-            "\"displayName\":\"Lemon Vanilla Cake\",\"customer\":\"Ken\",\"items\":[\"Flavor_Lemon\",\"Fondant_White\",\"CakeFrosting_Vanilla\",\"CakePan_Round\"],\"required\":[\"Flavor_Lemon\",\"CakeFrosting_Vanilla\"]}," +
+        System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "ProductList0.json"), "{\"ProductList\":[{\"id\":0,\"type\":\"cake3\"," +
+            "\"displayName\":\"Lemon Vanilla Cake\",\"customer\":\"Ken\",\"items\":[\"Flavor_Lemon\",\"Fondant_White\",\"CakeFrosting_Vanilla\",\"CakePan_Round\"],\"required\":[\"Flavor_Lemon\",\"CakePan_Round\"]}," +
             "{\"id\":1,\"type\":\"cupcake\",\"displayName\":\"Strawberry Cupcake\",\"customer\":\"Skipper\",\"items\":[\"Flavor_Strawberry\",\"CupcakeFrosting_Strawberry\",\"CupcakeDips_Strawberry\",\"CupcakeLiner_standard\"],\"required\":[\"Flavor_Strawberry\"]}]}");
         play.Type("wait 10", "tap ClaimButton", "tap CloseButton", "tap PastryChef", "wait 2", "tap FreePlayButton", "wait 3");
         play.Type("tap FreePlayTaskList/Grid/PastryTaskItem(Clone)", "tap BakeButton", "wait 2");
-        play.Type(Dry); play.Type(Wet);
+        play.Type(new[] { 0, 0, 0, 6, 6, 6, 12, 12 }.SelectMany(i => Dry.Skip(i).Take(3)).Concat(Dry.Skip(15)).ToArray());
+        play.Type(Enumerable.Range(1, 6).Select(i => $"drag Egg{i} to WetBowl").Concat(Enumerable.Range(1, 3).Select(i => $"drag Butter{i}/ButterItem to WetBowl")).ToArray());
+        play.Type("drag Vanilla to WetBowl", "wait 3"); play.Type(Wet.Skip(8).ToArray());
+        Assert.Equal(GameStates.FlavorPhase, Session.gameState);
         play.Type(Flavour.Select(c => c.Replace("Strawberry", "Lemon").Replace("CupcakeLiner_standard", "CakePan_Round")).ToArray());
         play.Type("tap CloseButton"); play.Type(Oven);
-        play.Type("tap 0_FondantOption", "tap FondantDone", "wait 2", "tap CloseButton", "tap CakeFrosting_Vanilla", "wait 2", "tap PastryToolItem(Clone)", "wait 1");
-        play.Type("drag Spatula by 600 0", "wait 3");
-        Assert.Equal(2, GameObject.Find("FrostingSetup").GetComponent<FrostingSequence>().currentCakeTier);
-        play.Type("tap 0_FondantOption", "tap FondantDone", "wait 2", "tap CloseButton", "tap CakeFrosting_Vanilla", "wait 2");
-        Assert.Equal("Fondant_WhiteRound_SD", GameObject.Find("Fondant2").GetComponent<UITexture>().mainTexture.name);
-        play.Type("drag Spatula by 600 0", "wait 3");
-        Assert.Equal("FrostingVanillaRound_SD", GameObject.Find("Frosting2").GetComponent<UITexture>().mainTexture.name);
+        var frosting = GameObject.Find("FrostingSetup").GetComponent<FrostingSequence>();
+        for (int tier = 1; tier <= 3; tier++)
+        {
+            play.Type("tap 0_FondantOption", "tap FondantDone", "wait 2", "tap CakeFrosting_Vanilla", "wait 2");
+            if (tier == 1) play.Type("tap PastryToolItem(Clone)", "wait 1");
+            Assert.Equal("Fondant_WhiteRound_SD", GameObject.Find("Fondant" + tier).GetComponent<UITexture>().mainTexture.name);
+            Assert.Equal("FrostingVanillaRound_SD", GameObject.Find("Frosting" + tier).GetComponent<UITexture>().mainTexture.name);
+            play.Type("drag Spatula by 600 0", "wait 3");
+            Assert.Equal(tier + 1, frosting.currentCakeTier);
+        }
         Assert.Equal(GameStates.DecorPhase, Session.gameState);
         play.Type("tap DecorDone", "wait 14");
         Assert.True(GameObject.Find("PastryChef_PopUpWin(Clone)").transform.Find("CheckMark").gameObject.activeSelf);
