@@ -34,7 +34,7 @@ public class ContentTests
             Assert.Equal("Whisk_SD", AssetManager.Instance.GetAssetFromBundle("Textures/PastryChef/Tools/Whisk_SD").name);
         }
         string manifest = File.ReadAllText(Path.Combine(Bundles(dir), "DownloadedPastryChefABManifest.json"));
-        Assert.DoesNotContain("\"Downloaded\": false", manifest);
+        Assert.True(!manifest.Contains("\"Downloaded\": false"), manifest);
         var old = new DateTime(2000, 1, 1);
         foreach (string f in Directory.GetFiles(Bundles(dir), "*.unity3d", SearchOption.AllDirectories)) File.SetLastWriteTime(f, old);
 

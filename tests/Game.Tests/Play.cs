@@ -14,10 +14,10 @@ public sealed class Play : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
         ScreenFlowTests.Reset();
         // A launch is a new process: the statics the town's first launch reads start afresh (issue-10).
-        foreach (var (type, field, value) in new (Type, string, object)[] { (typeof(MenuUIController), "firstRun", true), (typeof(GalleryRollController), "instance", null), (typeof(UserRewardData), "_instance", null), (typeof(SoundManager), "VOPlaying", false) })
+        foreach (var (type, field, value) in new (Type, string, object)[] { (typeof(MenuUIController), "firstRun", true), (typeof(GalleryRollController), "instance", null), (typeof(UserRewardData), "_instance", null), (typeof(SoundManager), "VOPlaying", false),
+            (typeof(BundleManager), "config", null), (typeof(BundleManager), "<Instance>k__BackingField", null) })   // issue-18: BundleManager keeps its first instance and settings asset in statics
             type.GetField(field, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
         Constants.skipSplashScreen = false;
-        SoundManager.VOPlaying = false;   // issue-18: a voice line cut off by the last test's end no longer blocks this one's
         Program.Out = printed;
         Program.Launch();
     }
