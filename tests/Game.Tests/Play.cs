@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -13,9 +14,16 @@ public sealed class Play : IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
         ScreenFlowTests.Reset();
-        // A launch is a new process: the statics the town's first launch reads start afresh (issue-10).
-        foreach (var (type, field, value) in new (Type, string, object)[] { (typeof(MenuUIController), "firstRun", true), (typeof(GalleryRollController), "instance", null), (typeof(UserRewardData), "_instance", null), (typeof(SoundManager), "VOPlaying", false) })
+        // A launch is a new process: the statics it would start afresh do (the town's first launch, issue-10), and so do
+        // those a test's end leaves set: a cut-off voice line's flags, BundleManager's first (destroyed) instance that
+        // "Instance ?? this" keeps, destroyed menus and event cameras, counters, timers, task states and ad listeners.
+        foreach (var (type, field, value) in new (Type, string, object)[] { (typeof(MenuUIController), "firstRun", true), (typeof(GalleryRollController), "instance", null), (typeof(UserRewardData), "_instance", null),
+            (typeof(SoundManager), "VOPlaying", false), (typeof(SoundManager), "movingMouth", false), (typeof(SubtitleController), "isShowing", false), (typeof(BundleManager), "<Instance>k__BackingField", null),
+            (typeof(MenuManager), "menusLoaded", new List<GameObject>()), (typeof(PetVetMenuLoader), "menusLoaded", new List<GameObject>()), (typeof(DecorDragDrop), "numClones", 0),
+            (typeof(AnalyticTimer), "timedEvents", new Dictionary<string, DateTime>()), (typeof(PetManiaTasksController), "currentTaskList", null), (typeof(PetVetGameManager), "req1InitState", false), (typeof(PetVetGameManager), "req2InitState", false) })
             type.GetField(field, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
+        foreach (var f in typeof(FyberPlugin.FyberCallback).GetFields()) f.SetValue(null, null);
+        UICamera.list.Clear();
         Constants.skipSplashScreen = false;
         Program.Out = printed;
         Program.Launch();
