@@ -4,7 +4,7 @@
 // happens (scenes, music and sounds, analytics, saves). At the end of input one more second runs and the app closes.
 // Settings: GAME_DATA_DIR = the data folder (run twice on one folder: a first launch, then a regular one);
 // GAME_CDN_URL = the content server (default file://<this program's folder>/content); GAME_NETWORK = off or mobile;
-// GAME_CONFIG_URL = the remote app config (default <the content server>/AppConfig.json).
+// GAME_CONFIG_URL = the remote app config (unset: none, the saved copy is read).
 using System;
 using System.IO;
 using System.Linq;
@@ -63,7 +63,9 @@ public static partial class Program
         string cdn = Environment.GetEnvironmentVariable("GAME_CDN_URL");
         if (string.IsNullOrEmpty(cdn)) cdn = "file://" + Path.Combine(AppContext.BaseDirectory, "content");
         AssetBundlesConfig.Instance.CDNServerURL = cdn;
-        AppConfig.Instance.remoteConfigURL = Environment.GetEnvironmentVariable("GAME_CONFIG_URL") ?? cdn + "/AppConfig.json";   // issue-18
+        // issue-18: the remote app config's address; unset, there is no config server and the app reads its saved copy.
+        string config = Environment.GetEnvironmentVariable("GAME_CONFIG_URL");
+        AppConfig.Instance.updateConfigFromRemote = config != null; AppConfig.Instance.remoteConfigURL = config;
         // issue-18: GAME_NETWORK=off (no network) or mobile (a carrier connection: the downloads ask for Wi-Fi).
         Application.internetReachability = Environment.GetEnvironmentVariable("GAME_NETWORK") switch { "off" => NetworkReachability.NotReachable, "mobile" => NetworkReachability.ReachableViaCarrierDataNetwork, _ => NetworkReachability.ReachableViaLocalAreaNetwork };
         Say("launch; content server " + cdn);
