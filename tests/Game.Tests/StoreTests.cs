@@ -139,15 +139,15 @@ public class StoreTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // The exam room's special offer (a rewarded video through FyberAds, from the store's root) and the settings and
-    // credits interstitials (ChartboostHandler): no ad is available, and the game says so.
+    // The settings and credits interstitials (ChartboostHandler, from the town's settings) and the exam room's special
+    // offer (a rewarded video through FyberAds, from the store's root, warmed up by now): no ad is available, and the
+    // game says so.
     [Fact]
     public void TheAdPathsRunToNoAdAvailable()
     {
         using var play = ClaimedTown();
-        play.Type("wait 5");                           // FyberAds warms up for 15 s
-        ChartboostHandler.Instance.ShowAd("Settings", 0f);
-        ChartboostHandler.Instance.ShowAd("Credits", 0.5f);
+        play.Type("tap SettingsMenuButton", "tap CreditsButton", "tap Game_SettingsNew(Clone)/CloseButton", "wait 2");
+        Assert.Null(GameObject.Find("Game_SettingsNew(Clone)"));
         GameObject offer = new GameObject("SpecialOfferPopup");
         offer.SetActive(false);
         var popup = offer.AddComponent<SpecialOfferPopup>();
