@@ -25,7 +25,7 @@ public class CareerPageTests
     const string Featured = "PastryChefFront/Featured/StoreItem(Clone)";
 
     // The store opened on the pack: its item is featured, and a tap on it asks the parental gate, answered right.
-    static void BuyFeatured(Play play, string pack)
+    internal static void BuyFeatured(Play play, string pack)
     {
         Assert.Equal("PopupStore", IAPManager.Instance.tag);
         Assert.Equal(pack, GameObject.Find(Featured).GetComponent<UITexture>().mainTexture.name);

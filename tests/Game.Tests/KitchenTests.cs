@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine.Purchasing;
 using UnityEngine;
 using Xunit;
 
@@ -178,19 +179,22 @@ public class KitchenTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // A free-play order for a three-tier cake (a saved list of two orders; the pack bought by the test's own call): its
-    // recipe's three scoops of flour and sugar, two of baking powder, six eggs and three butters, then each tier takes its
-    // fondant and its frosting; the win marks the order done: its card's check on the free-play page.
+    // A free-play order for a three-tier cake (a saved list of two orders; the pack bought in the store, billing
+    // approved by the test's own call): its recipe's three scoops of flour and sugar, two of baking powder, six eggs and
+    // three butters, then each tier takes its fondant and its frosting; the win marks the order done: its card's check.
     [Fact]
     public void AFreePlayThreeTierCakeTakesAFondantAndAFrostingOnEachTierAndTheOrderIsDone()
     {
         using var play = new Play();
-        User.Instance.AddIAP(BundleNames.FreePlay);
         User.Instance.FinishedFreeplayProducts = Enumerable.Repeat(false, FreePlayPastryController.NumPerRound).ToList();
         System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "ProductList0.json"), "{\"ProductList\":[{\"id\":0,\"type\":\"cake3\"," +
             "\"displayName\":\"Lemon Vanilla Cake\",\"customer\":\"Ken\",\"items\":[\"Flavor_Lemon\",\"Fondant_White\",\"CakeFrosting_Vanilla\",\"CakePan_Round\"],\"required\":[\"Flavor_Lemon\",\"CakePan_Round\"]}," +
             "{\"id\":1,\"type\":\"cupcake\",\"displayName\":\"Strawberry Cupcake\",\"customer\":\"Skipper\",\"items\":[\"Flavor_Strawberry\",\"CupcakeFrosting_Strawberry\",\"CupcakeDips_Strawberry\",\"CupcakeLiner_standard\"],\"required\":[\"Flavor_Strawberry\"]}]}");
         play.Type("wait 10", "tap ClaimButton", "tap CloseButton", "tap PastryChef", "wait 2", "tap FreePlayButton", "wait 3");
+        play.Type("tap FreePlayLock", "wait 1");
+        StandardPurchasingModule.TestApprovesNextPurchase();
+        CareerPageTests.BuyFeatured(play, BundleNames.FreePlay);
+        play.Type("tap StoreCloseButton", "wait 1");
         play.Type("tap FreePlayTaskList/Grid/PastryTaskItem(Clone)", "tap BakeButton", "wait 2");
         play.Type(new[] { 0, 0, 0, 6, 6, 6, 12, 12 }.SelectMany(i => Dry.Skip(i).Take(3)).Concat(Dry.Skip(15)).ToArray());
         play.Type(Enumerable.Range(1, 6).Select(i => $"drag Egg{i} to WetBowl").Concat(Enumerable.Range(1, 3).Select(i => $"drag Butter{i}/ButterItem to WetBowl")).ToArray());
