@@ -39,7 +39,7 @@ namespace UnityEngine
         {
             if (clip == null || !Live) return;
             oneShotsEnd = Math.Max(oneShotsEnd, Now + clip.length);
-            if (clip != null) HostPlayed?.Invoke(this, clip);
+            HostPlayed?.Invoke(this, clip);
         }
     }
 }
