@@ -105,11 +105,10 @@ public static partial class Program
         cams.OnDisconnect();
 
         Out.WriteLine("LZMA (BitTreeDecoder, 3 bit levels):");
-        uint[] symbols = { 5, 3, 6, 1 };
-        byte[] stream = Encode(3, symbols, false);
-        Out.WriteLine($"  symbols {string.Join(" ", symbols)} range-coded into {BitConverter.ToString(stream)}");
-        Out.WriteLine("  Decode: " + string.Join(" ", Decode(3, stream, symbols.Length, false)) +
-            "; ReverseDecode of the reversed coding: " + string.Join(" ", Decode(3, Encode(3, symbols, true), symbols.Length, true)));
+        // Two range-coded streams of four 3-bit symbols: the bits most significant first, then least significant first.
+        byte[] stream = { 0x00, 0xAE, 0x9E, 0x0D, 0xB8, 0x00 }, reversed = { 0x00, 0xB9, 0xA4, 0x3F, 0xD9, 0x3C };
+        Out.WriteLine($"  Decode of {BitConverter.ToString(stream)}: " + string.Join(" ", Decode(3, stream, 4, false)) +
+            $"; ReverseDecode of {BitConverter.ToString(reversed)}: " + string.Join(" ", Decode(3, reversed, 4, true)));
 
         Out.WriteLine("Debug overlay and testers:");
         var fps = new GameObject("FPS").AddComponent<FPSDisplayScript>();
@@ -159,40 +158,5 @@ public static partial class Program
         var tree = new BitTreeDecoder(levels);
         tree.Init();
         return Enumerable.Range(0, count).Select(_ => reverse ? tree.ReverseDecode(rc) : tree.Decode(rc)).ToArray();
-    }
-
-    // The LZMA range coder's encoding side (the public-domain algorithm), to give the decoder a stream: each symbol's
-    // bits through the same adaptive bit models, most significant first (or least, reversed).
-    public static byte[] Encode(int levels, uint[] symbols, bool reverse)
-    {
-        var output = new MemoryStream();
-        ulong low = 0; uint range = 0xFFFFFFFF; byte cache = 0; long cacheSize = 1;
-        var probs = Enumerable.Repeat(1024u, 1 << levels).ToArray();
-        void ShiftLow()
-        {
-            if ((uint)low < 0xFF000000u || (uint)(low >> 32) == 1)
-            {
-                byte temp = cache;
-                do { output.WriteByte((byte)(temp + (low >> 32))); temp = 0xFF; } while (--cacheSize != 0);
-                cache = (byte)((uint)low >> 24);
-            }
-            cacheSize++;
-            low = (low & 0x00FFFFFF) << 8;
-        }
-        foreach (uint symbol in symbols)
-        {
-            uint m = 1;
-            for (int i = 0; i < levels; i++)
-            {
-                uint bit = reverse ? (symbol >> i) & 1 : (symbol >> (levels - 1 - i)) & 1;
-                uint bound = (range >> 11) * probs[m];
-                if (bit == 0) { range = bound; probs[m] += (2048 - probs[m]) >> 5; }
-                else { low += bound; range -= bound; probs[m] -= probs[m] >> 5; }
-                while (range < (1u << 24)) { range <<= 8; ShiftLow(); }
-                m = (m << 1) + bit;
-            }
-        }
-        for (int i = 0; i < 5; i++) ShiftLow();
-        return output.ToArray();
     }
 }

@@ -128,16 +128,17 @@ public class ContentTests
         EngineHost.Reset();
     }
 
-    // LZMA's bit-tree decoder reads back, from the range coder's stream, the symbols coded into it, most significant
-    // bit first (Decode) and least significant first (ReverseDecode).
+    // LZMA's bit-tree decoder reads back, from a range coder's stream, the symbols coded into it, most significant
+    // bit first (Decode) and least significant first (ReverseDecode): ten 3-bit symbols range-coded each way.
     [Fact]
     public void TheBitTreeDecoderReadsBackTheCodedSymbolsInBothBitOrders()
     {
         uint[] symbols = { 5, 0, 7, 3, 6, 1, 2, 4, 5, 5 };
+        var streams = new[] { new byte[] { 0x00, 0xA3, 0x9E, 0xEA, 0xDB, 0x08, 0x06, 0x1A }, new byte[] { 0x00, 0xA3, 0xC7, 0x42, 0x5C, 0xAB, 0x96, 0x3B } };
         foreach (bool reverse in new[] { false, true })
         {
             var rc = new Decoder();
-            rc.Init(new MemoryStream(Program.Encode(3, symbols, reverse)));
+            rc.Init(new MemoryStream(streams[reverse ? 1 : 0]));
             var tree = new BitTreeDecoder(3);
             tree.Init();
             Assert.Equal(symbols, symbols.Select(_ => reverse ? tree.ReverseDecode(rc) : tree.Decode(rc)).ToArray());
