@@ -5,11 +5,12 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 // Issue 4's own classes through their callers: scene moves through the "loading" scene and back, and the locks on the
-// ingredient picker's tiles (the parental gate in front of a purchase is in StoreTests, through the game's store).
+// ingredient picker's tiles, opened by the pack bought in the town's store (its parental gate is tested in StoreTests).
 public class ScreenFlowTests
 {
     // A fresh start of the app: a new data folder, and the game's plain singletons (the saves, the event bus) made again,
@@ -87,9 +88,11 @@ public class ScreenFlowTests
     [Fact]
     public void PickerTilesOfUnownedPacksAreLockedAndSortedLastUntilThePackIsBought()
     {
-        Reset();
+        using var play = new Play();
+        play.Type("wait 9", "tap ClaimButton", "wait 2", "tap CloseButton");
         GameSessionManager.Instance.currentProduct = new Product { DisplayName = "Cupcake", Type = "cupcake" };
         var selector = new GameObject("ScrollableSelector").AddComponent<GenericScrollableSelector>();
+        selector.containerTexture = new GameObject("Container");   // SideSelectionDialog.Start scales it
         var grid = Child<UIGrid>(selector.gameObject, "Grid");
         Child<BoxCollider>(grid.gameObject, "Template");
         var frostings = new List<Ingredient> { Frosting("Vanilla", "Free"), Frosting("Pumpkin", "Halloween_Pack"),
@@ -102,8 +105,10 @@ public class ScreenFlowTests
         Assert.Equal(new[] { false, false, false, true, true }, tiles.Select(Locked));
         Assert.Equal("Halloween_Pack", tiles[3].GetComponentInChildren<LockControls>().IAPName);
 
-        User.Instance.AddIAP("Halloween_Pack");        // what IAPManager does on a paid purchase
-        NotificationCenter.Instance.PostEvent(NotificationNames.IapPurchased, null, null);
+        StandardPurchasingModule.TestApprovesNextPurchase();   // the pack bought in the town's store, through the gate
+        play.Type("tap ShoppingBag", "wait 1", "tap " + StoreTests.Item);
+        StoreTests.Answer(play, right: true);
+        play.Type("wait 3");
         Assert.All(tiles, t => Assert.True(t.GetComponent<Collider>().enabled && t.GetComponentInChildren<LockControls>() == null));
         Assert.Equal(frostings, IngredientLockController.SortByUnlocked(frostings));   // all unlocked: the order stays
         Assert.Empty(EngineHost.Exceptions);

@@ -11,12 +11,12 @@ using Object = UnityEngine.Object;
 // and the saved progress read back on the next launch.
 public class StoreTests
 {
-    const string Item = "PastryChefFront/Grid/StoreItem(Clone)";   // the pastry grid's first item: the Halloween pack
+    internal const string Item = "PastryChefFront/Grid/StoreItem(Clone)";   // the pastry grid's first item: the Halloween pack
 
     static ChildsLock Gate() => Object.FindObjectOfType<ChildsLock>();
 
     // The grown-up reads "a x b = ?" and taps the answer showing the product (right) or another one (wrong).
-    static void Answer(Play play, bool right)
+    internal static void Answer(Play play, bool right)
     {
         int[] ab = Gate().questionLabel.text.Split(new[] { " x ", " = ?" }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
         string product = (ab[0] * ab[1]).ToString();
