@@ -246,7 +246,7 @@ public class ExamRoomTests
     }
 
     // A pet mania task's Glam goes straight to the requests and the dress-up; with both requests placed the photo goes
-    // to the gallery unasked, balloons fly, and the task counts as a treated pet.
+    // to the gallery unasked, balloons fly, and the task is saved as done and counts as a treated pet.
     [Fact]
     public void APetManiaGlamTaskEndsWithBalloons()
     {
@@ -259,6 +259,7 @@ public class ExamRoomTests
         Assert.True(Manager.isPetManiaTask);
         Assert.NotEmpty(Object.FindObjectsOfType<Balloon>());
         Assert.True(Find("PetVetCompletionPopup(Clone)/ShotSavedPopup").activeSelf);
+        Assert.Matches("\"taskId\":0,[^}]*\"completed\":true", File.ReadAllText(Path.Combine(Application.persistentDataPath, "petManiaTasks.json")));
         Assert.Equal(1, PetManiaTasksController.GetTreatedPets());
         Assert.Empty(EngineHost.Exceptions);
     }

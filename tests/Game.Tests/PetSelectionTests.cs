@@ -73,9 +73,9 @@ public class PetSelectionTests
     }
 
     // Pet mania says it needs two stars; with them it lists the saved tasks (premium pets locked), a task's Groom goes
-    // to the exam room at its step, and the task's completion marks it done and counts a treated pet.
+    // to the exam room at its step (its completion there: ExamRoomTests.APetManiaGlamTaskEndsWithBalloons).
     [Fact]
-    public void PetManiaNeedsTwoStarsThenATaskIsPlayedAndCompleted()
+    public void PetManiaNeedsTwoStarsThenATasksGroomGoesToTheExamRoomAtItsStep()
     {
         using var play = ToPetSelection();
         play.Type("tap PetManiaButton", "wait 1");
@@ -94,10 +94,6 @@ public class PetSelectionTests
         Assert.Equal((0, PetVetGameManager.GameSteps.ChartTreatment), (SceneDataTransfer.Instance.taskId, SceneDataTransfer.Instance.customStep));
         play.Type("wait 3");
         Assert.True(PetVetGameManager.Instance.isPetManiaTask);
-        PetManiaTasksController.CompleteTask(PetVetGameManager.Instance.taskId);
-        Assert.Contains("\"taskId\":0,\"petName\":\"Tiki\",\"req1Name\":", Saved("petManiaTasks.json"));
-        Assert.Matches("\"taskId\":0,[^}]*\"completed\":true", Saved("petManiaTasks.json"));
-        Assert.Equal(1, PetManiaTasksController.GetTreatedPets());
         Assert.Empty(EngineHost.Exceptions);
     }
 
