@@ -61,6 +61,7 @@ public static partial class Program
         var popups = Widget<PopupsHandler>("PopupsHandler", ui);
         popups.gameObject.AddComponent<UIPanel>().depth = 5;
         popups.unlockItemMsg = UnlockPopup(popups.gameObject);
+        popups.unlockPropProp = UnlockPropPopup(popups.gameObject);
 
         // The scene's fade: as it starts to fade, it sends its message to the game manager, which begins the session.
         var fade = Widget<UISprite>("SceneFadeIn", ui).gameObject.AddComponent<SceneFadeIn>();
@@ -363,5 +364,20 @@ public static partial class Program
         Button(p.gameObject, "StoreButton", p.gameObject, "StorePetVet", 0f, -250f);
         Button(p.gameObject, "CloseButton", p.gameObject, "Close", 250f, -250f);
         return p.gameObject;
+    }
+
+    // The popup a coin-locked prop's badge opens (AdCoinLockControls.OpenShop): the prop, its price, pay with coins
+    // (UnlockItem), or close; too few coins show the message, whose button hides it.
+    static UnlockPropPopup UnlockPropPopup(GameObject parent)
+    {
+        var p = Widget<UnlockPropPopup>("UnlockPropPopup", parent, false);
+        p.image = Widget<UITexture>("PropTexture", p.gameObject);
+        p.coinButton = Button(p.gameObject, "CoinButton", p.gameObject, "UnlockItem", -150f, -250f);
+        p.coinCostLabel = Widget<UILabel>("CoinCost", p.coinButton);
+        p.adButton = Widget<UISprite>("AdButton", p.gameObject, false).gameObject;
+        Button(p.gameObject, "CloseButton", p.gameObject, "HidePopup", 150f, -250f);
+        p.NoEnoughCurrencyMsg = Widget<UILabel>("NoEnoughCurrency", p.gameObject, false).gameObject;
+        Button(p.NoEnoughCurrencyMsg, "OkButton", p.gameObject, "CloseNoCurrencyMSg", 0f, 0f);
+        return p;
     }
 }
