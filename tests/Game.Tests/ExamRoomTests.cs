@@ -226,7 +226,7 @@ public class ExamRoomTests
         Assert.Equal(Steps.Dressup, Manager.currentGameStep.steps);
         var display = Object.FindObjectOfType<PropSelectionDisplay>();
         play.Type("tap petVetDecorationTemplate(Clone)", "wait 2", "tap Glasses/Tab", "wait 1", "drag petVetDecorationTemplate(Clone) to Head",
-                  "tap Bow/Tab", "wait 1", "tap petVetDecorationTemplate(Clone)", "wait 2");
+                  "tap Hat/Tab", "wait 1", "tap petVetDecorationTemplate(Clone)", "wait 2");
         Assert.Equal(3, display.decorations.Count);
         play.Type("drag DecorPanel/petVetDecorationTemplateChild(Clone) by 0 -900", "wait 1");
         Assert.Equal(2, display.decorations.Count);

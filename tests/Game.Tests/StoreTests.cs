@@ -165,28 +165,32 @@ public class StoreTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Coins and a permanent prop unlock (UnlockPropPopup), the pastry progress (User) and a treated pet (PetVetUserData)
-    // are saved, and the next launch on the same data folder reads them back. The day's reward was claimed yesterday
-    // and the app stayed open past midnight: a coin spend does not count as today's claim, so the next launch offers it.
+    // Coins and a permanent prop unlock, the pastry progress (User) and a treated pet (PetVetUserData) are saved, and the
+    // next launch on the same data folder reads them back. In the exam room's dress-up (a Glam task's way in) the coin-
+    // locked Pink_Bow's badge opens the unlock popup: without coins it refuses; with the day's reward, claimed from the
+    // wallet, it takes 5 coins and the badge goes. The reward was claimed yesterday and the app stayed open past
+    // midnight: a coin spend does not count as today's claim, so the next launch offers it.
     [Fact]
     public void CoinsUnlocksAndProgressAreReadBackOnTheNextLaunch()
     {
         string dir = NewFolder();
-        var prop = new PetProp { Category = "Hats", FileName = "Crown", ID = 7, coinCost = 3, unlocktype = ItemDatabase.ItemUnlockType.coins };
         var pet = ScriptableObject.CreateInstance<PetData>();
         pet.ID = 4;
         try
         {
-            using (ClaimedTown(dir))
+            using (var play = new Play(dir))
             {
-                var popup = new GameObject("UnlockPropPopup").AddComponent<UnlockPropPopup>();
-                popup.image = Child<UITexture>(popup.gameObject, "Image");
-                popup.coinButton = Child<Transform>(popup.gameObject, "CoinButton").gameObject;
-                popup.adButton = Child<Transform>(popup.gameObject, "AdButton").gameObject;
-                popup.coinCostLabel = Child<UILabel>(popup.gameObject, "CoinCost");
+                play.Type("wait 9", "tap CloseButton", "tap PetVet", "wait 3", "tap Tiki(Clone)", "wait 1", "tap TreatButton");
+                SceneDataTransfer.Instance.taskId = 0;
+                SceneDataTransfer.Instance.customStep = PetVetGameManager.GameSteps.Popup;
+                play.Type("wait 7", "tap OkButton", "wait 3", "tap Bow/Tab", "wait 1", "tap IAPLock", "tap CoinButton");
+                Assert.True(GameObject.Find("UnlockPropPopup/NoEnoughCurrency").activeSelf);
+                play.Type("tap NoEnoughCurrency/OkButton", "tap UnlockPropPopup/CloseButton", "tap WalletButton", "wait 1",
+                          "tap ClaimButton", "wait 3", "tap RewardScreen(Clone)/CloseButton", "tap IAPLock");
                 UserRewardData.instance.LastDay = DateTime.Now.AddDays(-1).ToString();
-                popup.SetPetProp(prop);
-                popup.UnlockItem();
+                play.Type("tap CoinButton", "wait 1");
+                Assert.Equal(5, Reward.Instance.currency);
+                Assert.Null(GameObject.Find("IAPLock"));
                 User.Instance.IncreaseProgressionScore(1);
                 User.Instance.SaveUserData();
                 PetVetUserData.Instance.MarkPetComplete(pet);
@@ -195,8 +199,8 @@ public class StoreTests
             {
                 play.Type("wait 9");
                 Assert.True(Program.Menu.rewardScreen.RewardGrid[1].transform.Find("ClaimButton").gameObject.activeSelf);
-                Assert.Equal(7, Reward.Instance.currency);
-                Assert.True(Reward.Instance.CheckItemUnlocked(prop.GetLockID()));
+                Assert.Equal(5, Reward.Instance.currency);
+                Assert.True(Reward.Instance.CheckItemUnlocked("PetVetDeco_Pink_Bow_4"));
                 Assert.Equal(1, User.Instance.ProgressionScore[1]);
                 Assert.True(PetVetUserData.Instance.DidCompletePet(pet));
                 Assert.Empty(EngineHost.Exceptions);
