@@ -342,11 +342,10 @@ public static partial class Program
         return group;
     }
 
-    static UIGrid Grid(GameObject parent, string name, float x, float y)
+    static void Grid(GameObject parent, string name, float x, float y)
     {
         var grid = Widget<UIGrid>(name, parent);
         grid.transform.localPosition = new Vector3(x, y, 0f);
-        return grid;
     }
 
     // The coin unlock popup a locked tool's tap opens: spend coins (UnlockItemCoins), the store, or close.

@@ -14,7 +14,7 @@ public static partial class Program
         Out = Console.Out; TextWriter error = Console.Error;
         Console.SetOut(log); Console.SetError(log);   // the game's own log lines, shown where a part only logs
         Out.WriteLine("Screen (2048x1536):");
-        var res = new GameObject("ResolutionManager").AddComponent<ResolutionManager>();
+        new GameObject("ResolutionManager").AddComponent<ResolutionManager>();
         GameObject ui = new GameObject("UI Root");
         UIRoot root = ui.AddComponent<UIRoot>();
         ResolutionManager.useSimulatedAspectRatio = true; ResolutionManager.SimulatedAspectRatio = ResolutionManager.CSAspectRatio.SixteenNine;

@@ -19,9 +19,9 @@ public static partial class Program
     // with its selector and grids, the tutorial, the tool bar, the win and photo objects and the unlock popup.
     static void KitchenContent(GameObject ui)
     {
-        GameObject Tex(string name, GameObject parent, int w, int h, int depth, bool active = true)
+        GameObject Tex(string name, GameObject parent, int w, int h, int depth)
         {
-            var t = Widget<UITexture>(name, parent, active);
+            var t = Widget<UITexture>(name, parent);
             t.mainTexture = Resources.Load<Texture>("Textures/PastryChef/Kitchen/" + name);
             t.SetDimensions(w, h); t.depth = depth;
             return t.gameObject;

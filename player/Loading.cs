@@ -7,7 +7,7 @@ public static partial class Program
     public static void BuildLoading()
     {
         var roots = new List<GameObject>();
-        GameObject ui = SharedParts(roots);
+        SharedParts(roots);
         Wake(roots);
     }
 }

@@ -80,17 +80,16 @@ public static partial class Program
         Run(0f);
     }
 
-    // Steps frames (at least one) until `until` holds (true) or the time is up (false), printing what changed.
-    public static bool Run(float seconds, Func<bool> until = null)
+    // Steps frames (at least one) until `until` holds or the time is up, printing what changed.
+    public static void Run(float seconds, Func<bool> until = null)
     {
         float end = Time.unscaledTime + seconds;
         do
         {
             EngineHost.Step();
             Watch();
-            if (until != null && until()) return true;
+            if (until != null && until()) return;
         } while (Time.unscaledTime < end - 1e-4f);
-        return until == null;
     }
 
     static void Watch()

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -30,9 +29,8 @@ public class CareerPageTests
         Assert.Equal("PopupStore", IAPManager.Instance.tag);
         Assert.Equal(pack, GameObject.Find(Featured).GetComponent<UITexture>().mainTexture.name);
         play.Type("tap " + Featured);
-        ChildsLock gate = Object.FindObjectOfType<ChildsLock>();
-        int[] ab = gate.questionLabel.text.Split(new[] { " x ", " = ?" }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
-        play.Type("tap ChildsLock(Clone)/" + gate.answerButtons.First(b => b.GetComponentInChildren<UILabel>().text == (ab[0] * ab[1]).ToString()).name, "wait 3");
+        StoreTests.Answer(play, right: true);
+        play.Type("wait 3");
     }
 
     [Fact]

@@ -11,7 +11,7 @@ using Xunit;
 public class ContentTests
 {
     static readonly string[] ToPastryChef = { "wait 9", "tap ClaimButton", "tap CloseButton", "tap PastryChef", "wait 2" };
-    static string Temp() => Path.Combine(Path.GetTempPath(), "content-test-" + Guid.NewGuid().ToString("N"));
+    internal static string Temp() => Path.Combine(Path.GetTempPath(), "content-test-" + Guid.NewGuid().ToString("N"));
     static string Bundles(string dir) => Path.Combine(dir, "persistent", "AssetBundles", "LoadedBundles");
 
     static void With(string name, string value, Action job)

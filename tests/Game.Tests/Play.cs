@@ -4,11 +4,10 @@ using System.IO;
 using UnityEngine;
 
 // The start as a player meets it: a fresh launch (Program.Launch) on a fresh data folder, or on a given one, then
-// typed commands (Program.Command); Printed holds what the start printed.
+// typed commands (Program.Command).
 public sealed class Play : IDisposable
 {
     readonly StringWriter printed = new StringWriter();
-    public string Printed => printed.ToString();
 
     public Play(string dataDir = null)
     {
@@ -34,7 +33,7 @@ public sealed class Play : IDisposable
     {
         int from = printed.GetStringBuilder().Length;
         foreach (string line in lines) Program.Command(line);
-        return Printed.Substring(from);
+        return printed.ToString().Substring(from);
     }
 
     public void Dispose()

@@ -32,13 +32,6 @@ public class ScreenFlowTests
         Input.SetKey(KeyCode.Escape, false);
     }
 
-    static T Child<T>(GameObject parent, string name) where T : Component
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go.AddComponent<T>();
-    }
-
     // The pastry content a device has downloaded before the town sends it to the job select (its sounds are read there).
     static void CopyPastryContent([CallerFilePath] string here = "")
     {
@@ -93,8 +86,8 @@ public class ScreenFlowTests
         GameSessionManager.Instance.currentProduct = new Product { DisplayName = "Cupcake", Type = "cupcake" };
         var selector = new GameObject("ScrollableSelector").AddComponent<GenericScrollableSelector>();
         selector.containerTexture = new GameObject("Container");   // SideSelectionDialog.Start scales it
-        var grid = Child<UIGrid>(selector.gameObject, "Grid");
-        Child<BoxCollider>(grid.gameObject, "Template");
+        var grid = StoreTests.Child<UIGrid>(selector.gameObject, "Grid");
+        StoreTests.Child<BoxCollider>(grid.gameObject, "Template");
         var frostings = new List<Ingredient> { Frosting("Vanilla", "Free"), Frosting("Pumpkin", "Halloween_Pack"),
             Frosting("Berry", null), Frosting("Ghost", "Halloween_Pack"), Frosting("Lemon", "Fantastic_Fruit_Pack") };
 

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -9,7 +8,7 @@ public class StartTests
     [Fact]
     public void FirstLaunchThenARegularLaunchOnTheSameDataFolder()
     {
-        string dir = Path.Combine(Path.GetTempPath(), "start-test-" + Guid.NewGuid().ToString("N"));
+        string dir = ContentTests.Temp();
         try
         {
             using (var play = new Play(dir)) { play.Type("wait 1"); Assert.Equal(1, PlayerPrefs.GetInt("FirstRun")); }

@@ -15,12 +15,12 @@ public class StoreTests
 
     static ChildsLock Gate() => Object.FindObjectOfType<ChildsLock>();
 
-    // The grown-up reads "a x b = ?" and taps the answer showing the product (right) or another one (wrong).
-    internal static void Answer(Play play, bool right)
+    // The grown-up reads "a x b = ?" and taps the answer showing the product (right) or another one (wrong); returns what the tap printed.
+    internal static string Answer(Play play, bool right)
     {
         int[] ab = Gate().questionLabel.text.Split(new[] { " x ", " = ?" }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
         string product = (ab[0] * ab[1]).ToString();
-        play.Type("tap ChildsLock(Clone)/" + Gate().answerButtons.First(b => (b.GetComponentInChildren<UILabel>().text == product) == right).name);
+        return play.Type("tap ChildsLock(Clone)/" + Gate().answerButtons.First(b => (b.GetComponentInChildren<UILabel>().text == product) == right).name);
     }
 
     // The first launch's day reward is claimed (10 coins), then the town is free to tap.
@@ -30,8 +30,6 @@ public class StoreTests
         play.Type("wait 9", "tap ClaimButton", "wait 2", "tap CloseButton");
         return play;
     }
-
-    static string NewFolder() => Path.Combine(Path.GetTempPath(), "store-test-" + Guid.NewGuid().ToString("N"));
 
     [Fact]
     public void TheBagOpensTheStoreAndAPurchaseGoesThroughTheGateToBillingWhichAnswersUnpaid()
@@ -93,7 +91,7 @@ public class StoreTests
     [Fact]
     public void OnTheThirdLaunchTheFunnelOffersAProductOnMainBakingAndItsButtonOpensTheStore()
     {
-        string dir = NewFolder();
+        string dir = ContentTests.Temp();
         try
         {
             for (int launch = 1; launch <= 2; launch++) using (new Play(dir)) { }
@@ -110,7 +108,7 @@ public class StoreTests
         finally { EngineHost.Reset(); Directory.Delete(dir, true); }
     }
 
-    static T Child<T>(GameObject parent, string name) where T : Component
+    internal static T Child<T>(GameObject parent, string name) where T : Component
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform);
@@ -173,7 +171,7 @@ public class StoreTests
     [Fact]
     public void CoinsUnlocksAndProgressAreReadBackOnTheNextLaunch()
     {
-        string dir = NewFolder();
+        string dir = ContentTests.Temp();
         var pet = ScriptableObject.CreateInstance<PetData>();
         pet.ID = 4;
         try

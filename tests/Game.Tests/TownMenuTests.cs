@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -38,22 +37,15 @@ public class TownMenuTests
     {
         using var play = Town();
         play.Type("tap SettingsMenuButton", "tap PrivacyLinkButton");
-        play.Type("tap " + Answer(false));
+        StoreTests.Answer(play, false);
         Assert.Empty(Application.HostOpenedURLs);
         play.Type("tap PrivacyLinkButton");
-        Assert.Contains("opened " + CalvirelURLs.PrivacyPolicy, play.Type("tap " + Answer(true)));
+        Assert.Contains("opened " + CalvirelURLs.PrivacyPolicy, StoreTests.Answer(play, true));
 
         play.Type("tap LegalButton", "tap PrivacyButton", "tap PrivacyPolicy/Text");
-        play.Type("tap " + Answer(true));
+        StoreTests.Answer(play, true);
         Assert.Equal(2, Application.HostOpenedURLs.Count);
         Assert.Empty(EngineHost.Exceptions);
-    }
-
-    // The gate's answer button that shows the product asked (or one that does not).
-    static string Answer(bool right)
-    {
-        int[] q = Text("ChildsLock(Clone)/Question").Split(' ').Take(3).Where(s => s != "x").Select(int.Parse).ToArray();
-        return new[] { "Answer0", "Answer1", "Answer2" }.First(a => (Text(a + "/Label") == (q[0] * q[1]).ToString()) == right);
     }
 
     [Fact]
