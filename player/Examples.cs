@@ -110,6 +110,53 @@ public static partial class Program
         Out.WriteLine($"  Decode of {BitConverter.ToString(stream)}: " + string.Join(" ", Decode(3, stream, 4, false)) +
             $"; ReverseDecode of {BitConverter.ToString(reversed)}: " + string.Join(" ", Decode(3, reversed, 4, true)));
 
+        Out.WriteLine("Debug tools (issue-25: BundleLoader, RuntimeTools.RDebug, InAppControls):");
+        // As a build for the loader leaves them: two of content/'s bundles, each named after its main asset, and
+        // LoadedABManifest.json listing them.
+        AssetBundlesConfig abc = AssetBundlesConfig.Instance;
+        string server = Path.Combine(AppContext.BaseDirectory, "content", "LoadedBundles", "Android");
+        Directory.CreateDirectory(abc.LocalBundlesDirectory);
+        foreach (var (bundle, main) in new[] { ("petvet/office", "BGNormal"), ("petvet/pets/tiki", "TikiPetDisplay") })
+            File.Copy(Path.Combine(server, bundle + abc.BundleFileExtension), Path.Combine(abc.LocalBundlesDirectory, main + abc.BundleFileExtension));
+        File.WriteAllText(abc.LoadedBundlesManifestPath, $"{{\"{abc.LoadedBundleManifestJSONDataKey}\": [\"BGNormal\", \"TikiPetDisplay\"]}}");
+        var debugUI = new GameObject("DebugCanvas");
+        GameObject logPanel = Obj("LogPanel", debugUI), logContent = Obj("Content", logPanel), logObj = Obj("LogText", logContent);
+        logPanel.AddComponent<RectTransform>(); logContent.AddComponent<RectTransform>(); logObj.AddComponent<RectTransform>();
+        logObj.tag = "RuntimeLog";
+        var logText = logObj.AddComponent<UnityEngine.UI.Text>();
+        GameObject selection = Obj("SelectionContent", debugUI), template = Obj("Template", selection);
+        selection.tag = "LoaderSelection";
+        var outline = template.AddComponent<UnityEngine.UI.Image>();
+        outline.fillCenter = false;
+        template.AddComponent<SelectionBttn>().buttnTex = outline;
+        Obj("Text", template).AddComponent<UnityEngine.UI.Text>();
+        var loader = Obj("BundleLoader", debugUI).AddComponent<BundleLoader>();
+        var controls = Obj("InAppControls", debugUI).AddComponent<InAppControls>();
+        controls.CDNToggle = Obj("CDNToggle", debugUI).AddComponent<UnityEngine.UI.Toggle>();
+        controls.showLogsToggle = Obj("ShowLogsToggle", debugUI).AddComponent<UnityEngine.UI.Toggle>();
+        controls.CDNToggle.onValueChanged.AddListener(_ => controls.OnToggleCDN());
+        controls.showLogsToggle.onValueChanged.AddListener(_ => controls.OnToggleLogs());
+        controls.logs = logPanel;
+        EngineHost.Step(); EngineHost.Step();
+        var buttons = selection.GetComponentsInChildren<SelectionBttn>();
+        Out.WriteLine("  BundleLoader's buttons: " + string.Join(", ", buttons.Select(b => $"{b.name} \"{b.GetComponentInChildren<UnityEngine.UI.Text>().text}\"")));
+        buttons[0].Toggle();
+        loader.LoadBundle();
+        Transform tracker = GameObject.Find("BundleTracker(DO_NOT_DELETE)").transform, asset = tracker.GetChild(0);
+        Out.WriteLine($"  {buttons[0].name} selected (filled {buttons[0].buttnTex.fillCenter}), loaded: {tracker.name}/{asset.name} ({string.Join(", ", asset.GetComponents<Component>().Select(c => c.GetType().Name))}, child {asset.GetChild(0).name})");
+        loader.UnloadBundle();
+        Out.WriteLine($"  UnloadBundle: {Logged(log, 1)}; the tracker " + (GameObject.Find("BundleTracker(DO_NOT_DELETE)") == null ? "gone" : "still there"));
+        RuntimeTools.RDebug.GetPDP(); RuntimeTools.RDebug.GetSAP(); RuntimeTools.RDebug.GetTCP();
+        Out.WriteLine($"  InAppControls at start: CDN toggle {controls.CDNToggle.isOn}, logs toggle {controls.showLogsToggle.isOn}, log panel shown {logPanel.activeSelf}");
+        controls.CDNToggle.OnPointerClick(null);
+        Out.WriteLine($"  CDN toggle tapped: ConnectToCDN {abc.ConnectToCDN}");
+        controls.CDNToggle.OnPointerClick(null);
+        controls.showLogsToggle.OnPointerClick(null);
+        Out.WriteLine($"  CDN toggle tapped again: ConnectToCDN {abc.ConnectToCDN}; logs toggle tapped: ShowLogs {AppConfig.Instance.ShowLogs}, log panel shown {logPanel.activeSelf}");
+        Out.WriteLine("  RDebug's log panel: " + logText.text.TrimEnd().Replace(Environment.NewLine, " | "));
+        controls.OnClearLogs();
+        Out.WriteLine($"  ClearLogs: text \"{logText.text}\", content {((RectTransform)logContent.transform).sizeDelta} at {logContent.transform.localPosition}");
+
         Out.WriteLine("Debug overlay and testers:");
         var fps = new GameObject("FPS").AddComponent<FPSDisplayScript>();
         EngineHost.Run(2.5f, 1f / 30f);

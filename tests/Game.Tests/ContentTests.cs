@@ -58,6 +58,17 @@ public class ContentTests
         Directory.Delete(dir, true); Directory.Delete(server, true);
     }
 
+    // Issue 25: a career entered, the town's AtlasManager points the career's reference atlas at the one in its bundle.
+    [Fact]
+    public void EnteringACareerPointsItsReferenceAtlasAtTheBundlesAtlas()
+    {
+        using var play = new Play();
+        play.Type(ToPastryChef);
+        UIAtlas kitchen = Resources.Load<UIAtlas>("Atlases/PastryChefAtlases/Kitchen");
+        Assert.Same(AssetManager.Instance.GetAssetFromBundle("Atlases/PastryChefAtlases/Kitchen.prefab"), kitchen.replacement.gameObject);
+        Assert.Equal("Kitchen", kitchen.spriteMaterial.name);
+    }
+
     // Offline, the first launch says so, and a career tap shows the server-unavailable alert and stays in the town.
     [Fact]
     public void OfflineTheFirstLaunchAsksForTheInternetAndACareerTapFindsNoServer()
