@@ -200,16 +200,26 @@ public static partial class Program
         return new Vector2(r.x + (l.x / (hy * cam.aspect) + 1f) * 0.5f * r.width, r.y + (l.y / hy + 1f) * 0.5f * r.height);
     }
 
-    // The first active object in the loaded scenes named NAME, or whose path ends in NAME (Parent/Child).
+    // The first active object in the loaded scenes named NAME, or whose path ends in NAME (Parent/Child), in the order
+    // `show` lists them; NAME#N is the N-th of them.
     public static GameObject Named(string name)
     {
-        string[] parts = name.Split('/');
-        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+        int hash = name.LastIndexOf('#'), n = 1;
+        string path = name;
+        if (hash > 0 && int.TryParse(name[(hash + 1)..], out int k) && k > 0) (path, n) = (name[..hash], k);
+        string[] parts = path.Split('/');
+        static IEnumerable<Transform> Tree(Transform t)
+        {
+            yield return t;
+            for (int i = 0; i < t.childCount; i++)
+                if (t.GetChild(i).gameObject.activeSelf) foreach (Transform x in Tree(t.GetChild(i))) yield return x;
+        }
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).SelectMany(Tree))
         {
             Transform x = t;
             int i = parts.Length - 1;
             for (; i >= 0 && x != null && x.name == parts[i]; i--) x = x.parent;
-            if (i < 0) return t.gameObject;
+            if (i < 0 && --n == 0) return t.gameObject;
         }
         Say("no active object named " + name);
         return null;

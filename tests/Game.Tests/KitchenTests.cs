@@ -161,9 +161,7 @@ public class KitchenTests
     public void ACakeTierTakesAFondantThenAFrosting()
     {
         using var play = new Play();
-        play.Type("wait 10", "tap ClaimButton", "tap CloseButton", "tap PastryChef", "wait 2");
-        UICamera.Notify(Object.FindObjectsOfType<ProductPrefab>()[1].gameObject, "OnClick", null);
-        play.Type("wait 1", "tap BakeButton", "wait 2");
+        play.Type("wait 10", "tap ClaimButton", "tap CloseButton", "tap PastryChef", "wait 2", "tap PastryTaskItem(Clone)#2", "tap BakeButton", "wait 2");
         play.Type(Dry.Take(3).Concat(Dry.Skip(6).Take(3)).Concat(Dry.Skip(12)).ToArray());
         play.Type("drag Egg1 to WetBowl", "drag Egg2 to WetBowl", "drag Butter1/ButterItem to WetBowl", "drag Vanilla to WetBowl", "wait 3");
         play.Type(Wet.Skip(8).ToArray());
