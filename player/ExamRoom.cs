@@ -358,7 +358,7 @@ public static partial class Program
         p.totalReward = Widget<UILabel>("TotalReward", p.gameObject);
         p.tempUnlockLabel = Widget<UILabel>("TempUnlock", p.gameObject);
         p.coinCostLabel = Widget<UILabel>("CoinCost", p.gameObject);
-        p.NoEnoughCurrencyMsg = Widget<UILabel>("NoEnoughCurrency", p.gameObject, false).gameObject;
+        p.NoEnoughCurrencyMsg = NoCoinsMessage(p.gameObject);
         Button(p.gameObject, "UnlockButton", p.gameObject, "UnlockItemCoins", -250f, -250f);
         Button(p.gameObject, "StoreButton", p.gameObject, "StorePetVet", 0f, -250f);
         Button(p.gameObject, "CloseButton", p.gameObject, "Close", 250f, -250f);
@@ -366,7 +366,7 @@ public static partial class Program
     }
 
     // The popup a coin-locked prop's badge opens (AdCoinLockControls.OpenShop): the prop, its price, pay with coins
-    // (UnlockItem), or close; too few coins show the message, whose button hides it.
+    // (UnlockItem), or close; too few coins show the message.
     static UnlockPropPopup UnlockPropPopup(GameObject parent)
     {
         var p = Widget<UnlockPropPopup>("UnlockPropPopup", parent, false);
@@ -375,8 +375,16 @@ public static partial class Program
         p.coinCostLabel = Widget<UILabel>("CoinCost", p.coinButton);
         p.adButton = Widget<UISprite>("AdButton", p.gameObject, false).gameObject;
         Button(p.gameObject, "CloseButton", p.gameObject, "HidePopup", 150f, -250f);
-        p.NoEnoughCurrencyMsg = Widget<UILabel>("NoEnoughCurrency", p.gameObject, false).gameObject;
-        Button(p.NoEnoughCurrencyMsg, "OkButton", p.gameObject, "CloseNoCurrencyMSg", 0f, 0f);
+        p.NoEnoughCurrencyMsg = NoCoinsMessage(p.gameObject);
         return p;
+    }
+
+    // An unlock popup's not-enough-coins message: its text, and the OK button that hides it (CloseNoCurrencyMSg).
+    static GameObject NoCoinsMessage(GameObject popup)
+    {
+        GameObject msg = Widget<UILabel>("NoEnoughCurrency", popup, false).gameObject;
+        msg.AddComponent<I2.Loc.Localize>().mTerm = "LOC_KEY_General_NotEnoughCoins";
+        Button(msg, "OkButton", popup, "CloseNoCurrencyMSg", 0f, 0f);
+        return msg;
     }
 }
