@@ -97,6 +97,17 @@ public class PetSelectionTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    // A premium pet's task is locked behind its pack (not bought): its lock's tap opens the store on the pet vet tab.
+    [Fact]
+    public void ALockedPetManiaTaskOpensTheStore()
+    {
+        using var play = ToPetSelection(stars: 2);
+        play.Type("wait 2", "tap PetVetCareerProgressPopUp(Clone)/CloseButton", "wait 1", "tap PetManiaButton", "wait 1", "tap PetVetManiaTask(Clone)/Lock", "wait 1");
+        Assert.Equal("PopupStore", IAPManager.Instance.tag);
+        Assert.Equal("Tab_PetVet_On", Find("PetVetTab").GetComponent<UISprite>().spriteName);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     // Two completed pets are two stars: the changed count opens the progress popup with its fanfare (and is saved), the
     // graph marks the second step; the title button opens it again without the fanfare.
     [Fact]
