@@ -60,6 +60,18 @@ public class TownMenuTests
         Assert.Equal("Day 1", Text("Day1/DayLabel"));
     }
 
+    // In French with subtitles on, the career page's voice line shows its French subtitle, and the page its French title.
+    [Fact]
+    public void InFrenchTheCareerPagesVoiceLineShowsAFrenchSubtitle()
+    {
+        using var play = Town();
+        play.Type("tap ClaimButton", "tap CloseButton", "tap SettingsMenuButton", "tap Subtitles", "tap French", "back", "tap PastryChef");
+        string shown = play.Type("show");
+        Assert.Contains("label \"Choisis une commande dans la liste pour commencer à cuisiner.\"", shown);
+        Assert.Contains("label \"Pâtissier débutant\"", shown);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     // Photos saved as the kitchen saves them (ScreenshotInterface), four a page; one viewed and deleted.
     [Fact]
     public void TheGalleryListsPagesAndDeletesPhotos()
