@@ -110,7 +110,7 @@ public class BundleManager : MonoBehaviour
 
 	public void InitBundleGroup(string group)
 	{
-		currentBundleGroup = group;
+		Instance.currentBundleGroup = group;
 
 		// Both manifests are reset before loading, so switching group never keeps entries from the
 		// previous group. If loading fails they stay empty.
@@ -459,7 +459,7 @@ public class BundleManager : MonoBehaviour
 			downloadedBundle.Downloaded = success;
 		}
 
-		Instance.SaveManifest(ref Instance.downloadedBundlesManifest, config.GetlocalDownloadedBundlesManifestPath(currentBundleGroup));
+		Instance.SaveManifest(ref Instance.downloadedBundlesManifest, config.GetlocalDownloadedBundlesManifestPath(Instance.currentBundleGroup));
 
 		if (success)
 		{

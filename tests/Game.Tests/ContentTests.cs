@@ -58,6 +58,23 @@ public class ContentTests
         Directory.Delete(dir, true); Directory.Delete(server, true);
     }
 
+    // Issue 21: both careers in one session (the second from a new town) record each career's downloads under its own
+    // manifest, so the next launch's pastry chef tap downloads nothing.
+    [Fact]
+    public void BothCareersInOneSessionRecordEachCareersDownloadsAndTheNextLaunchDownloadsNothing()
+    {
+        string dir = Temp();
+        using (var play = new Play(dir)) play.Type(ToPastryChef.Concat(new[] { "wait 1", "back", "wait 3", "tap PetVet", "wait 5" }).ToArray());
+        foreach (string career in new[] { "PastryChef", "PetVet" })
+        {
+            string manifest = File.ReadAllText(Path.Combine(Bundles(dir), "Downloaded" + career + "ABManifest.json"));
+            Assert.True(!manifest.Contains("false") && !manifest.Contains(career == "PetVet" ? "pastrychef" : "petvet/"), manifest);
+        }
+        using (var play = new Play(dir)) Assert.DoesNotContain("downloaded ", play.Type("wait 9", "tap PastryChef", "wait 3"));
+        Assert.Equal(SceneNames.BakingJobSelect, EngineHost.ActiveScene);
+        Directory.Delete(dir, true);
+    }
+
     // Offline, the first launch says so, and a career tap shows the server-unavailable alert and stays in the town.
     [Fact]
     public void OfflineTheFirstLaunchAsksForTheInternetAndACareerTapFindsNoServer()
