@@ -91,6 +91,13 @@ public static partial class Program
         p.slider = Obj("Slider", Popup).AddComponent<UISlider>();
         p.startButton = Widget<UISprite>("StartButton", Popup).gameObject;
         p.DowmloadButton = Widget<UISprite>("DownloadButton", Popup).gameObject;
+        // The prefab's buttons: DownloadButton downloads again (GoToCareer), CloseButton closes the popup (Close).
+        foreach (var (button, method, x, y) in new[] { (p.DowmloadButton, "GoToCareer", 0f, -400f), (Widget<UISprite>("CloseButton", Popup).gameObject, "Close", 600f, 450f) })
+        {
+            button.GetComponent<UISprite>().depth = 3;
+            Tappable(button, x, y, 240f, 120f);
+            button.AddComponent<UIButton>().onClick.Add(new EventDelegate(p, method));
+        }
         p.Title = Widget<UILabel>("Title", Popup);
         p.downloading = Widget<UILabel>("Downloading", Popup);
         p.CharTexture = Widget<UITexture>("Character", Popup);
