@@ -253,7 +253,6 @@ public class IAPManager : Singleton<IAPManager> {
         yield return new WaitForSeconds(1f);
 
         if(processDialog.active) {
-            processDialog.StopAllTweens();
             processDialog.OnFail(reason);
         } else {
             FinishProcess();

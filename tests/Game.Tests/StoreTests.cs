@@ -32,7 +32,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void TheBagOpensTheStoreAndAPurchaseGoesThroughTheGateToBillingWhichAnswersUnpaid()
+    public void TheBagOpensTheStoreAndAPurchaseGoesThroughTheGateToBillingWhoseUnpaidAnswerShowsThenCloses()
     {
         using var play = ClaimedTown();
         var billing = new List<string>();
@@ -48,7 +48,8 @@ public class StoreTests
         Assert.Empty(billing);                         // the gate holds the purchase back
         play.Type("tap " + Item);
         Answer(play, right: true);
-        play.Type("wait 3");
+        Assert.Contains("label \"The purchase did not go through.\nPaymentDeclined\"", play.Type("wait 1", "show"));   // shown for 2 s
+        play.Type("wait 2");
         Assert.Equal(new[] { "PaymentDeclined" }, billing);
         Assert.False(User.Instance.HasIAP("Halloween_Pack"));
         Assert.False(IAPManager.Instance.processDialog.gameObject.activeSelf);
