@@ -49,8 +49,9 @@ public class StoreFunnelPopup : MonoBehaviour
         yield return new WaitForSeconds(0.25f);
         TweenAlpha.Begin(blackFade, 0.25f, 0);
         yield return new WaitForSeconds(0.3f);
-        // Always opens the pastry store, whatever careerType is set to.
-        IAPManager.Instance.OpenStore(Constants.eCareer.PASTRY, chosenIAP);
+        // Opens the offered product's career, focused on it.
+        bool vet = IAPManager.Instance.nonConsumableIAPs.Find(x => x.productTag == chosenIAP).careerType == "PetVet";
+        IAPManager.Instance.OpenStore(vet ? Constants.eCareer.VET : Constants.eCareer.PASTRY, chosenIAP);
     }
 
     IEnumerator PickRandomProduct()
