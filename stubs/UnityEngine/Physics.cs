@@ -88,11 +88,12 @@ namespace UnityEngine
         internal static IEnumerable<Collider> Colliders(int layerMask) =>
             Object.FindObjectsOfType<Collider>().Where(c => c.Live && (layerMask & (1 << c.gameObject.layer)) != 0);
 
-        // Slab test; a ray that starts inside a box does not hit it (as in PhysX).
+        // Slab test; a ray that starts inside a box does not hit it, nor does any ray a box scaled to nothing (as in PhysX).
         static bool Hit(Ray ray, Collider c, float maxDistance, out RaycastHit hit)
         {
             hit = default;
             Bounds b = c.WorldBounds(); Vector3 o = ray.origin, d = ray.direction;
+            if (b.size == Vector3.zero) return false;
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity; Vector3 n = Vector3.zero;
             for (int i = 0; i < 3; i++)
             {
