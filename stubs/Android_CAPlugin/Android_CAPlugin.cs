@@ -1,6 +1,8 @@
 // Stand-in for the Android_CAPlugin device plug-in: the device's API level (from SystemInfo.operatingSystem,
 // "... API-26") and the gallery permission. GrantPermission is the system prompt; the player's answer to it is
-// allowOnRequest (true: "Allow"). A host or test may set both fields.
+// allowOnRequest (true: "Allow"). A host or test may set both. Granted, the permission is kept across launches,
+// as a device keeps it: the file galleryPermission in the data folder.
+using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -11,7 +13,8 @@ public class Android_CAPlugin
 	static Android_CAPlugin _instance;
 	public static Android_CAPlugin instance { get { return _instance ?? (_instance = new Android_CAPlugin()); } }
 
-	public bool galleryPermission;
+	static string Kept => Path.Combine(Path.GetDirectoryName(Application.persistentDataPath), "galleryPermission");
+	public bool galleryPermission { get { return File.Exists(Kept); } set { if (value) File.WriteAllText(Kept, ""); else File.Delete(Kept); } }
 	public bool allowOnRequest = true;
 
 	public int GetAPILevel()
