@@ -1,6 +1,6 @@
 // The typed commands, and touches delivered as NGUI's UICamera and Unity's input would deliver them: the touch goes
 // to the object's point on the screen (through the camera that draws its layer) and to the object NGUI picks there
-// (the topmost enabled collider under the point by widget depth, then distance); Input's touch and mouse follow it.
+// (the topmost enabled, visible collider under the point by widget depth, then distance); Input's touch and mouse follow it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -164,18 +164,21 @@ public static partial class Program
         }
     }
 
-    // NGUI's pick: each UICamera's ray through the point (highest camera first), the hits on the layers it draws,
-    // the one with the highest widget depth, then the nearest.
+    // NGUI's pick: each UICamera's ray through the point (highest camera first), the hits on the layers it draws that
+    // are visible (final alpha of the widget, else of the nearest rect above, at least 0.001), the one with the
+    // highest widget depth, then the nearest.
     public static (GameObject go, UICamera cam) Pick(Vector2 pos)
     {
         foreach (UICamera uc in UICamera.list.Where(u => u.enabled && u.cachedCamera != null).OrderByDescending(u => u.cachedCamera.depth))
         {
             Camera cam = uc.cachedCamera;
-            RaycastHit[] hits = Physics.RaycastAll(cam.ScreenPointToRay(pos), Mathf.Infinity, cam.cullingMask);
+            RaycastHit[] hits = Physics.RaycastAll(cam.ScreenPointToRay(pos), Mathf.Infinity, cam.cullingMask).Where(h => Visible(h.collider.gameObject)).ToArray();
             if (hits.Length > 0) return (hits.OrderByDescending(h => RaycastDepth(h.collider.gameObject)).ThenBy(h => h.distance).First().collider.gameObject, uc);
         }
         return (null, UICamera.eventHandler);
     }
+
+    static bool Visible(GameObject go) => ((UIRect)go.GetComponent<UIWidget>() ?? NGUITools.FindInParents<UIRect>(go)) is not UIRect r || r.finalAlpha >= 0.001f;
 
     static int RaycastDepth(GameObject go)
     {

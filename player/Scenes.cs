@@ -50,6 +50,7 @@ public static partial class Program
         UISprite sprite = blocker.AddComponent<UISprite>();
         Tappable(blocker, 0f, 0f, 4096f, 4096f).enabled = false;
         sprite.enabled = false;
+        sprite.depth = 9;   // shown, it covers the scene's widgets: one below the popup panel, as DisplayBehindTarget puts it
         blocker.AddComponent<ClickBlocker>();
         NGUITools.AddChild(ui, Resources.Load<GameObject>("Prefabs/Common/DialogsManager"));   // issue-10: the dialogs, in front
         return ui;

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIRect: the base of widgets and panels — alpha, the parent rect,
+// Stand-in for NGUI's UIRect: the base of widgets and panels — alpha and final alpha, the parent rect,
 // world corners/sides, and the four edge anchors (target, relative, absolute) that are applied
 // every Update while a target is set.
 using UnityEngine;
@@ -39,6 +39,8 @@ public abstract class UIRect : MonoBehaviour
     [System.NonSerialized] bool mParentFound;
 
     public abstract float alpha { get; set; }
+    // The alpha as drawn: its own times the rects' above it.
+    public float finalAlpha { get { UIRect p = NGUITools.FindInParents<UIRect>(transform.parent); return p != null ? p.finalAlpha * alpha : alpha; } }
 
     // Corners bottom-left, top-left, top-right, bottom-right, in world space.
     public abstract Vector3[] worldCorners { get; }
