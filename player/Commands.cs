@@ -1,6 +1,6 @@
 // The typed commands, and touches delivered as NGUI's UICamera and Unity's input would deliver them: the touch goes
 // to the object's point on the screen (through the camera that draws its layer) and to the object NGUI picks there
-// (the topmost enabled, visible collider under the point by widget depth, then distance); Input's touch and mouse follow it.
+// (the topmost enabled collider under the point by widget depth, then distance); Input's touch and mouse follow it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
