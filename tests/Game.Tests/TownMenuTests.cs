@@ -99,6 +99,27 @@ public class TownMenuTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    // A photo saved to the device's gallery: its view fades out, and a tap where Delete was goes to what lies beneath
+    // (the click blocker); opened again, it is deleted with its file and its entry.
+    [Fact]
+    public void APhotoSavedToTheDeviceIsThenDeleted()
+    {
+        using var play = Town();
+        play.Type("tap ClaimButton", "tap CloseButton");
+        Singleton<GameSessionManager>.Instance.currentProduct = new Product { Customer = "Ann" };
+        var shots = MenuManager.LoadMenu("ScreenshotInterface").GetComponent<ScreenshotInterface>();
+        shots.textureBytesToSave = new byte[] { 1, 2, 3 };
+        shots.SaveButtonPressed();
+        Object.Destroy(shots.gameObject);
+        play.Type("tap PhotoGalleryButton", "wait 1", "tap PhotoPreview(Clone)", "wait 1", "tap SaveButton", "wait 6");
+        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Gallery/MyImages/Pastry Screenshot1.png")));
+        Assert.Contains("taken by UI Root/PopupClickBlocker", play.Type("tap DeleteButton"));
+        play.Type("tap PhotoPreview(Clone)", "wait 1", "tap DeleteButton", "tap YesButton", "wait 2");
+        Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "Pastry Screenshot1")));
+        Assert.Equal("{\"photoData\":[]}", File.ReadAllText(Path.Combine(Application.persistentDataPath, "GalleryData.json")));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     // Offline, the career's download says so in the message popup; menus loaded in turn are removed in turn.
     [Fact]
     public void TheMessagePopupShowsOfflineAndMenusAreRemovedInTurn()
