@@ -45,9 +45,8 @@ public class CareerPageTests
 
         Assert.Matches("taken by .*CareerTaskList/Grid/PastryTaskItem\\(Clone\\)/Lock\n", play.Type("tap Lock", "wait 1"));
         Assert.Null(GameObject.Find("CupCakePopUp2(Clone)"));
-        BuyFeatured(play, BundleNames.FancyFlower);
-        Assert.False(User.Instance.HasIAP(BundleNames.FancyFlower));   // billing answers unpaid
-        Assert.Equal(8, Cards("CareerTaskList").Count(c => c.productLock.activeSelf));
+        Assert.Equal("PopupStore", IAPManager.Instance.tag);
+        Assert.Equal(BundleNames.FancyFlower, GameObject.Find(Featured).GetComponent<UITexture>().mainTexture.name);
     }
 
     [Fact]

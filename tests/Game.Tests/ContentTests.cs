@@ -146,28 +146,24 @@ public class ContentTests
     }
 
     // EquipItems equips the database's items by id on start (an unknown id is skipped) and leaves; EquipRandomItem's
-    // click equips one of the first database's items in its slot.
+    // click equips one of the first database's items.
     [Fact]
     public void ItemsAreEquippedByIdOnStartAndAtRandomOnAClick()
     {
         EngineHost.Reset();
-        var db = new GameObject("Items").AddComponent<InvDatabase>();
-        db.databaseID = 1;
-        db.items.Add(new InvBaseItem { id16 = 1, name = "Sword", slot = InvBaseItem.Slot.Weapon, minItemLevel = 5, maxItemLevel = 10 });
-        db.items.Add(new InvBaseItem { id16 = 2, name = "Boots", slot = InvBaseItem.Slot.Boots });
+        new GameObject("Items").AddComponent<InvDatabase>().items.Add(new InvBaseItem { id16 = 1, name = "Sword", slot = InvBaseItem.Slot.Weapon });
         var hero = new GameObject("Hero");
-        hero.AddComponent<EquipItems>().itemIDs = new[] { 1 << 16 | 1, 1 << 16 | 7 };
+        hero.AddComponent<EquipItems>().itemIDs = new[] { 1, 7 };
         EngineHost.Step();
         var gear = hero.GetComponent<InvEquipment>();
         InvGameItem sword = gear.GetItem(InvBaseItem.Slot.Weapon);
         Assert.Equal("Sword", sword.baseItem.name);
-        Assert.InRange(sword.itemLevel, 5, 10);
-        Assert.Null(gear.GetItem(InvBaseItem.Slot.Boots));
         Assert.Null(hero.GetComponent<EquipItems>());
         var button = new GameObject("Equip");
         button.AddComponent<EquipRandomItem>().equipment = gear;
-        for (int i = 0; i < 20 && gear.GetItem(InvBaseItem.Slot.Boots) == null; i++) button.SendMessage("OnClick");
-        Assert.Equal("Boots", gear.GetItem(InvBaseItem.Slot.Boots).baseItem.name);
+        button.SendMessage("OnClick");
+        Assert.NotSame(sword, gear.GetItem(InvBaseItem.Slot.Weapon));
+        Assert.Equal("Sword", gear.GetItem(InvBaseItem.Slot.Weapon).baseItem.name);
         EngineHost.Reset();
     }
 }

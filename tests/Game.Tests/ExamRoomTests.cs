@@ -190,10 +190,12 @@ public class ExamRoomTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // The dryer and then a brush, each dragged over the pet until its time is filled; then the pet is stroked and Next
-    // shows.
+    // A whole exam: the dryer and then a brush, each dragged over the pet until its time is filled; the pet stroked, and
+    // Next shows the requests. Then the dress-up: a prop tapped, one dragged onto the pet, one dropped low (undone) and
+    // one taken back with Undo; Done checks the requests, the photo is saved, and the pet is completed; Finished goes
+    // back to the pet selection.
     [Fact]
-    public void TheDryerAndBrushAreDraggedOverThePetThenItIsPetted()
+    public void TheDryerBrushAndPettingThenTheDressUpWithBothRequestsCompleteThePet()
     {
         using var play = ToExamRoom();
         Diagnose(play, false, false, true);
@@ -205,24 +207,9 @@ public class ExamRoomTests
         Assert.Equal(Steps.Petting, Manager.currentGameStep.steps);
         play.Type("wait 2", "drag Head to Chest", "wait 2");
         Assert.True(Manager.PetPetted);
-        play.Type("tap NextButton", "wait 2");
+        play.Type("tap NextButton", "wait 3");
         Assert.Equal(Steps.Popup, Manager.currentGameStep.steps);
-        Assert.Empty(EngineHost.Exceptions);
-    }
-
-    // A whole exam, then the requests and the dress-up: a prop tapped, one dragged onto the pet, one dropped low (undone)
-    // and one taken back with Undo; Done checks the requests, the photo is saved, and the pet is completed; Finished
-    // goes back to the pet selection.
-    [Fact]
-    public void TheDressUpWithBothRequestsCompletesThePet()
-    {
-        using var play = ToExamRoom();
-        Diagnose(play, false, false, true);
-        Pills(play);
-        ShampooAndRinse(play);
-        Groom(play, "Dryer");
-        Groom(play, "Brush");
-        play.Type("wait 2", "drag Head to Chest", "wait 2", "tap NextButton", "wait 3", "tap OkButton", "wait 3");
+        play.Type("tap OkButton", "wait 3");
         Assert.Equal(Steps.Dressup, Manager.currentGameStep.steps);
         var display = Object.FindObjectOfType<PropSelectionDisplay>();
         play.Type("tap petVetDecorationTemplate(Clone)", "wait 2", "tap Glasses/Tab", "wait 1", "drag petVetDecorationTemplate(Clone) to Head",

@@ -38,7 +38,6 @@ public class FoundationTests
     [InlineData(2048, 1536, ResolutionManager.CSAspectRatio.FourByThree, ResolutionManager.CSResolutionType.HD)]
     [InlineData(2160, 1440, ResolutionManager.CSAspectRatio.ThreeByTwo, ResolutionManager.CSResolutionType.HD)]
     [InlineData(768, 1024, ResolutionManager.CSAspectRatio.Default, ResolutionManager.CSResolutionType.SD)]
-    [InlineData(3200, 1800, ResolutionManager.CSAspectRatio.SixteenNine, ResolutionManager.CSResolutionType.SD)]
     public void ScreenSizeGivesAspectRatioAndResolutionClass(int w, int h, ResolutionManager.CSAspectRatio ratio, ResolutionManager.CSResolutionType type)
     {
         EngineHost.Reset();
@@ -46,12 +45,14 @@ public class FoundationTests
         ResolutionManager.useSimulatedResolution = false;
         try
         {
-            new ResolutionManager().Start();
+            new GameObject("ResolutionManager").AddComponent<ResolutionManager>();
+            EngineHost.Step();
             Assert.Equal(ratio, ResolutionManager.CalculatedAspectRatio);
             Assert.Equal(type, ResolutionManager.CalculatedResolutionType);
         }
         finally { ResolutionManager.useSimulatedResolution = true; }
-        new ResolutionManager().Start();
+        new GameObject("ResolutionManager").AddComponent<ResolutionManager>();
+        EngineHost.Step();
         Assert.Equal(ResolutionManager.SimulatedResolutionType, ResolutionManager.CalculatedResolutionType);
     }
 

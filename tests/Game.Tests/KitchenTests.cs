@@ -104,16 +104,28 @@ public class KitchenTests
         Assert.Equal(GameStates.DryPhase, Session.gameState);
     }
 
+    // The frosting picker lists the pack's frosting last, locked; its lock opens the store on the pack, and once the pack
+    // is bought (billing approved by the test's own call) the tile takes taps. A frosting spread by the spatula, a dip.
     [Fact]
     public void ACupcakeTakesAFrostingSpreadByTheSpatulaAndADip()
     {
         using var play = Kitchen();
         play.Type(Dry); play.Type(Wet); play.Type(Flavour); play.Type(Oven);
-        play.Type(Frosting.Take(4).ToArray());
+        play.Type(Frosting.Take(1).ToArray());
+        Transform grid = GameObject.Find("GridCupCakeFrosting").transform, chocolate = grid.Find("CupcakeFrosting_Chocolate");
+        Assert.Equal(new[] { "CupcakeFrosting_Vanilla", "CupcakeFrosting_Strawberry", "CupcakeFrosting_Chocolate" },
+            grid.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
+        Assert.False(chocolate.GetComponent<Collider>().enabled);
+        play.Type("tap CupcakeFrosting_Chocolate/pastryChef_decorationLock(Clone)", "wait 1");
+        StandardPurchasingModule.TestApprovesNextPurchase();
+        CareerPageTests.BuyFeatured(play, "Chocolate_Wonder_Pack");
+        play.Type("tap StoreCloseButton", "wait 1");
+        Assert.True(chocolate.GetComponent<Collider>().enabled && chocolate.GetComponentInChildren<LockControls>() == null);
+        play.Type(Frosting.Skip(1).Take(3).ToArray());
         Assert.True(GameObject.Find("Spatula").activeSelf);
         play.Type(Frosting.Skip(4).ToArray());
         Assert.Equal(GameStates.DecorPhase, Session.gameState);
-        Assert.Equal(new[] { "CupcakeFrosting_Strawberry", "CupcakeDips_Strawberry" }, Session.currentProductItemChoices.Skip(2));
+        Assert.Equal(new[] { "CupcakeFrosting_Strawberry", "CupcakeDips_Chocolate" }, Session.currentProductItemChoices.Skip(2));   // the pack's dip, now first
         Assert.NotNull(GameObject.Find("ScrollableSelector_master"));
         Assert.Empty(EngineHost.Exceptions);
     }

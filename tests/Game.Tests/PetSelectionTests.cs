@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,9 +10,6 @@ public class PetSelectionTests
     // A fresh launch; the day's reward claimed (10 coins), `stars` pets completed, then the pet vet career's tap.
     static Play ToPetSelection(int stars = 0)
     {
-        // The pet vet save and the pet mania tasks are read once a process; each launch here has its own data folder.
-        foreach (var (type, field) in new[] { (typeof(PetVetUserData), "instance"), (typeof(PetManiaTasksController), "currentTaskList") })
-            type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         SceneDataTransfer.Instance.Destroy();
         var play = new Play();
         play.Type("wait 9", "tap ClaimButton", "tap CloseButton");

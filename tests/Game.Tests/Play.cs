@@ -12,7 +12,11 @@ public sealed class Play : IDisposable
     public Play(string dataDir = null)
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-        ScreenFlowTests.Reset();
+        // A fresh start of the app: a new data folder, and the game's plain singletons (the saves, the event bus) made
+        // again, as a new process would (EngineHost.Reset destroys objects without OnDestroy, so nothing unsubscribes).
+        EngineHost.Reset();
+        foreach (Type t in new[] { typeof(User), typeof(NotificationCenter), typeof(PetVetUserData) })
+            t.GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         // A launch is a new process: the statics it would start afresh do (the town's first launch, issue-10), and so do
         // those a test's end leaves set: a cut-off voice line's flags, BundleManager's first (destroyed) instance that
         // "Instance ?? this" keeps, destroyed menus and event cameras, counters, timers, task states and ad listeners.

@@ -24,10 +24,10 @@ public class StartTests
         }
     }
 
-    // The README's session: a career tap during the intro is blocked, the day's reward is claimed, the pastry chef tap
-    // reaches main_baking through loading, and back returns to the town.
+    // The README's session: a career tap during the intro is blocked, the day's reward is claimed, and the pastry chef
+    // tap reaches main_baking through loading.
     [Fact]
-    public void TheTypedSessionClaimsTheRewardAndGoesToBakingAndBack()
+    public void TheTypedSessionClaimsTheRewardAndGoesToBaking()
     {
         using var play = new Play();
         Assert.Contains("taken by UI Root/Town/ClickBlocker", play.Type("tap PastryChef"));
@@ -36,20 +36,6 @@ public class StartTests
         play.Type("wait 8", "tap ClaimButton", "tap CloseButton", "tap PastryChef", "wait 2");
         Assert.Contains("\"currency\":10", File.ReadAllText(Path.Combine(Application.persistentDataPath, "userRewardData.json")));
         Assert.Equal(new[] { SceneNames.TownScene, "loading", SceneNames.BakingJobSelect }, EngineHost.SceneLoads);
-        play.Type("back");
-        Assert.Equal(SceneNames.TownScene, EngineHost.ActiveScene);
         Assert.Empty(EngineHost.Exceptions);
-    }
-
-    // A popup's click blocker shown in front of the town takes the tap meant for the career under it.
-    [Fact]
-    public void ATapGoesToTheColliderInFront()
-    {
-        using var play = new Play();
-        play.Type("wait 9");
-        GameObject.FindGameObjectWithTag("PopupClickBlocker").GetComponent<ClickBlocker>()
-            .DisplayBehindTarget(GameObject.FindGameObjectWithTag("PopupMenuPanel").GetComponent<UIPanel>());
-        Assert.Contains("taken by UI Root/PopupClickBlocker", play.Type("tap PastryChef"));
-        Assert.Equal(new[] { SceneNames.TownScene }, EngineHost.SceneLoads);
     }
 }

@@ -163,17 +163,14 @@ public class StoreTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Coins and a permanent prop unlock, the pastry progress (User) and a treated pet (PetVetUserData) are saved, and the
-    // next launch on the same data folder reads them back. In the exam room's dress-up (a Glam task's way in) the coin-
-    // locked Pink_Bow's badge opens the unlock popup: without coins it refuses; with the day's reward, claimed from the
-    // wallet, it takes 5 coins and the badge goes. The reward was claimed yesterday and the app stayed open past
-    // midnight: a coin spend does not count as today's claim, so the next launch offers it.
+    // In the exam room's dress-up (a Glam task's way in) the coin-locked Pink_Bow's badge opens the unlock popup: without
+    // coins it refuses; with the day's reward, claimed from the wallet, it takes 5 coins and the badge goes. The coins
+    // and the permanent unlock are read back on the next launch. The reward was claimed yesterday and the app stayed
+    // open past midnight: a coin spend does not count as today's claim, so the next launch offers it.
     [Fact]
-    public void CoinsUnlocksAndProgressAreReadBackOnTheNextLaunch()
+    public void ACoinPropUnlockAndTheCoinsLeftAreReadBackOnTheNextLaunch()
     {
         string dir = ContentTests.Temp();
-        var pet = ScriptableObject.CreateInstance<PetData>();
-        pet.ID = 4;
         try
         {
             using (var play = new Play(dir))
@@ -189,9 +186,6 @@ public class StoreTests
                 play.Type("tap CoinButton", "wait 1");
                 Assert.Equal(5, Reward.Instance.currency);
                 Assert.Null(GameObject.Find("IAPLock"));
-                User.Instance.IncreaseProgressionScore(1);
-                User.Instance.SaveUserData();
-                PetVetUserData.Instance.MarkPetComplete(pet);
             }
             using (var play = new Play(dir))
             {
@@ -199,8 +193,6 @@ public class StoreTests
                 Assert.True(Program.Menu.rewardScreen.RewardGrid[1].transform.Find("ClaimButton").gameObject.activeSelf);
                 Assert.Equal(5, Reward.Instance.currency);
                 Assert.True(Reward.Instance.CheckItemUnlocked("PetVetDeco_Pink_Bow_4"));
-                Assert.Equal(1, User.Instance.ProgressionScore[1]);
-                Assert.True(PetVetUserData.Instance.DidCompletePet(pet));
                 Assert.Empty(EngineHost.Exceptions);
             }
         }

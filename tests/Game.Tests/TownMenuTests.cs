@@ -1,3 +1,4 @@
+using System.Linq;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -142,6 +143,8 @@ public class TownMenuTests
         Assert.Equal(SceneNames.PetSelection, EngineHost.ActiveScene);
         play.Type("back", "wait 2");
         Assert.Equal(SceneNames.TownScene, EngineHost.ActiveScene);
+        play.Type("back", "wait 1");                   // the first scene: nowhere to go back to
+        Assert.Equal(new[] { "loading", SceneNames.TownScene }, EngineHost.SceneLoads.TakeLast(2));
 
         Assert.Empty(EngineHost.Exceptions);
     }

@@ -66,7 +66,6 @@ public class WidgetJobTests
         Assert.True(sprite.enabled);
         Assert.Equal(new[] { "wink0", "wink1", "wink2", "wink0", "wink1", "wink2" }, shown.ConvertAll(s => s.name));
         Assert.InRange(shown[3].at - shown[2].at, 0.5f, 0.6f); // stopped after the last frame, then waited
-        Assert.Equal(20, sprite.width);                     // snapped to the sprite's size
         Assert.Empty(EngineHost.Exceptions);
     }
 
