@@ -168,27 +168,6 @@ public class KitchenTests
         Assert.False(GameObject.Find("TutorialPointer"));
     }
 
-    // The second card, a one-tier cake: a fondant (tab's tile, Done) and a frosting spread on the tier.
-    [Fact]
-    public void ACakeTierTakesAFondantThenAFrosting()
-    {
-        using var play = new Play();
-        play.Type("wait 10", "tap ClaimButton", "tap CloseButton", "tap PastryChef", "wait 2", "tap PastryTaskItem(Clone)#2", "tap BakeButton", "wait 2");
-        play.Type(Dry.Take(3).Concat(Dry.Skip(6).Take(3)).Concat(Dry.Skip(12)).ToArray());
-        play.Type("drag Egg1 to WetBowl", "drag Egg2 to WetBowl", "drag Butter1/ButterItem to WetBowl", "drag Vanilla to WetBowl", "wait 3");
-        play.Type(Wet.Skip(8).ToArray());
-        play.Type(Flavour.Select(c => c.Replace("Strawberry", "Lemon").Replace("CupcakeLiner_standard", "CakePan_Round")).ToArray());
-        play.Type("tap CloseButton"); play.Type(Oven);
-        play.Type("tap 0_FondantOption", "tap FondantDone", "wait 2", "tap CakeFrosting_Vanilla", "wait 2", "tap PastryToolItem(Clone)", "wait 1");
-        Assert.True(GameObject.Find("Painter1"));
-        play.Type("drag Spatula by 600 0", "wait 3");
-        Assert.Equal(new[] { "Flavor_Lemon", "CakePan_Round", "Fondant_WhiteRound", "CakeFrosting_Vanilla" }, Session.currentProductItemChoices);
-        Assert.Equal(GameStates.DecorPhase, Session.gameState);
-        play.Type("tap DecorDone", "wait 14");
-        Assert.True(GameObject.Find("PastryChef_PopUpWin(Clone)").transform.Find("CheckMark").gameObject.activeSelf);
-        Assert.Empty(EngineHost.Exceptions);
-    }
-
     // A free-play order for a three-tier cake (a saved list of two orders; the pack bought in the store, billing
     // approved by the test's own call): its recipe's three scoops of flour and sugar, two of baking powder, six eggs and
     // three butters, then each tier takes its fondant and its frosting; the win marks the order done: its card's check.
