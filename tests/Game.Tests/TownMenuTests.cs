@@ -73,18 +73,24 @@ public class TownMenuTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Photos saved as the kitchen saves them (ScreenshotInterface), four a page; one viewed and deleted.
-    [Fact]
-    public void TheGalleryListsPagesAndDeletesPhotos()
+    // The town after the day's reward, with photos saved as the kitchen saves them (ScreenshotInterface).
+    static Play TownWithPhotos(int photos)
     {
-        using var play = Town();
+        var play = Town();
         play.Type("tap ClaimButton", "tap CloseButton");
         Singleton<GameSessionManager>.Instance.currentProduct = new Product { Customer = "Ann" };
         var shots = MenuManager.LoadMenu("ScreenshotInterface").GetComponent<ScreenshotInterface>();
         shots.textureBytesToSave = new byte[] { 1, 2, 3 };
-        for (int i = 0; i < 5; i++) shots.SaveButtonPressed();
+        for (int i = 0; i < photos; i++) shots.SaveButtonPressed();
         Object.Destroy(shots.gameObject);
+        return play;
+    }
 
+    // Four photos a page; one viewed and deleted.
+    [Fact]
+    public void TheGalleryListsPagesAndDeletesPhotos()
+    {
+        using var play = TownWithPhotos(5);
         play.Type("tap PhotoGalleryButton", "wait 1");
         Assert.Equal(4, GameObject.FindObjectsOfType<GalleryObject>().Length);
         Assert.Equal("1/2", Text("PageFrame/PageNumbers"));
@@ -105,13 +111,7 @@ public class TownMenuTests
     [Fact]
     public void APhotoSavedToTheDeviceIsThenDeleted()
     {
-        using var play = Town();
-        play.Type("tap ClaimButton", "tap CloseButton");
-        Singleton<GameSessionManager>.Instance.currentProduct = new Product { Customer = "Ann" };
-        var shots = MenuManager.LoadMenu("ScreenshotInterface").GetComponent<ScreenshotInterface>();
-        shots.textureBytesToSave = new byte[] { 1, 2, 3 };
-        shots.SaveButtonPressed();
-        Object.Destroy(shots.gameObject);
+        using var play = TownWithPhotos(1);
         play.Type("tap PhotoGalleryButton", "wait 1", "tap PhotoPreview(Clone)", "wait 1", "tap SaveButton", "wait 6");
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Gallery/MyImages/Pastry Screenshot1.png")));
         Assert.Contains("taken by UI Root/PopupClickBlocker", play.Type("tap DeleteButton"));
