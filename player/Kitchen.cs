@@ -150,7 +150,7 @@ public static partial class Program
         tut.fireWorksObject = Obj("Fireworks", ui, false);
         Obj("Sparks", tut.fireWorksObject).AddComponent<ParticleSystem>();
 
-        // The unlock popup a locked tool opens: coins for a timed unlock, or the store.
+        // The unlock popup a locked tool opens: coins for a timed unlock, or the store; too few coins, the message.
         var handler = Obj("PopupsHandler", ui).AddComponent<PopupsHandler>();
         GameObject pop = Obj("UnlockItemPopup", handler.gameObject, false);
         UISprite blocker = At(Widget<UISprite>("PopupBlocker", pop).gameObject, 0, 0, 2048, 1536).GetComponent<UISprite>();
@@ -162,7 +162,8 @@ public static partial class Program
         unlock.totalReward = Widget<UILabel>("TotalCoins", pop);
         unlock.tempUnlockLabel = Widget<UILabel>("UnlockHours", pop);
         unlock.coinCostLabel = Widget<UILabel>("CoinCost", pop);
-        unlock.NoEnoughCurrencyMsg = Obj("NotEnoughCoins", pop, false);
+        unlock.NoEnoughCurrencyMsg = Widget<UILabel>("NotEnoughCoins", pop, false).gameObject;
+        unlock.NoEnoughCurrencyMsg.AddComponent<I2.Loc.Localize>().mTerm = "LOC_KEY_General_NotEnoughCoins";
         Button("UnlockWithCoins", pop, unlock, "UnlockItemCoins", -250, -200);
         Button("StoreButton", pop, unlock, "Store", 250, -200);
         Button("CloseButton", pop, unlock, "Close", 500, 300);
