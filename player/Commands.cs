@@ -230,15 +230,15 @@ public static partial class Program
 
     static string PathOf(GameObject go) => go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
 
-    // What is on screen: the active objects that draw something or take touches, indented by depth, then the text
-    // the last frame's OnGUI drew.
+    // What is on screen: the active objects that draw something or take touches and are seen (as the pick has it),
+    // indented by depth, then the text the last frame's OnGUI drew.
     static void Show()
     {
         // The lines of t and below; an object whose part shows nothing still names itself above what does.
         List<string> Walk(Transform t, int depth)
         {
             var parts = new List<string>();
-            foreach (Component c in t.GetComponents<Component>())
+            foreach (Component c in Visible(t.gameObject) ? t.GetComponents<Component>() : Array.Empty<Component>())
             {
                 if (c is UILabel l && l.enabled) parts.Add("label \"" + l.text + "\"");
                 else if (c is UISprite s && s.enabled) parts.Add("sprite " + s.spriteName);

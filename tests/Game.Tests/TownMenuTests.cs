@@ -27,7 +27,7 @@ public class TownMenuTests
         Assert.Equal(1, PlayerPrefs.GetInt("Subtitles"));
 
         SoundManager.Instance.PlayVO(Resources.Load<AudioClip>("Sound/VO/CAR_PV_INFO_002"));
-        play.Type("wait 0.5");
+        play.Type("wait 1");
         Assert.Contains("label \"Pick a pet to treat.\"", play.Type("show"));
         Assert.Empty(EngineHost.Exceptions);
     }
@@ -67,7 +67,7 @@ public class TownMenuTests
     {
         using var play = Town();
         play.Type("tap ClaimButton", "tap CloseButton", "tap SettingsMenuButton", "tap Subtitles", "tap French", "back", "tap PastryChef");
-        string shown = play.Type("show");
+        string shown = play.Type("wait 1", "show");
         Assert.Contains("label \"Choisis une commande dans la liste pour commencer à cuisiner.\"", shown);
         Assert.Contains("label \"Pâtissier débutant\"", shown);
         Assert.Empty(EngineHost.Exceptions);
