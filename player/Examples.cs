@@ -1,4 +1,4 @@
-// `dotnet run --project player -- examples` (issue-18): the parts no scene of the game holds, placed on objects as a
+// `dotnet run --project player -- examples`: the parts no scene of the game holds, placed on objects as a
 // scene would hold them, frames stepped, and what each computes printed, one group a heading.
 using System;
 using System.IO;
@@ -110,7 +110,7 @@ public static partial class Program
         Out.WriteLine($"  Decode of {BitConverter.ToString(stream)}: " + string.Join(" ", Decode(3, stream, 4, false)) +
             $"; ReverseDecode of {BitConverter.ToString(reversed)}: " + string.Join(" ", Decode(3, reversed, 4, true)));
 
-        Out.WriteLine("Debug tools (issue-25: BundleLoader, RuntimeTools.RDebug, InAppControls):");
+        Out.WriteLine("Debug tools (BundleLoader, RuntimeTools.RDebug, InAppControls):");
         // As a build for the loader leaves them: two of content/'s bundles, each named after its main asset, and
         // LoadedABManifest.json listing them.
         AssetBundlesConfig abc = AssetBundlesConfig.Instance;

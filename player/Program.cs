@@ -24,7 +24,7 @@ public static partial class Program
 
     static int Main(string[] args)
     {
-        if (args.Length > 0 && args[0] == "examples") return Examples();   // issue-18: player/Examples.cs
+        if (args.Length > 0 && args[0] == "examples") return Examples();   // player/Examples.cs
         Out = Console.Out;
         // The game's own log (Debug.Log) goes to player.log in the data folder, as a device keeps one; a few lines echo.
         string dataDir = Path.GetDirectoryName(Application.persistentDataPath);
@@ -63,10 +63,10 @@ public static partial class Program
         string cdn = Environment.GetEnvironmentVariable("GAME_CDN_URL");
         if (string.IsNullOrEmpty(cdn)) cdn = "file://" + Path.Combine(AppContext.BaseDirectory, "content");
         AssetBundlesConfig.Instance.CDNServerURL = cdn;
-        // issue-18: the remote app config's address; unset, there is no config server and the app reads its saved copy.
+        // The remote app config's address; unset, there is no config server and the app reads its saved copy.
         string config = Environment.GetEnvironmentVariable("GAME_CONFIG_URL");
         AppConfig.Instance.updateConfigFromRemote = config != null; AppConfig.Instance.remoteConfigURL = config;
-        // issue-18: GAME_NETWORK=off (no network) or mobile (a carrier connection: the downloads ask for Wi-Fi).
+        // GAME_NETWORK=off (no network) or mobile (a carrier connection: the downloads ask for Wi-Fi).
         Application.internetReachability = Environment.GetEnvironmentVariable("GAME_NETWORK") switch { "off" => NetworkReachability.NotReachable, "mobile" => NetworkReachability.ReachableViaCarrierDataNetwork, _ => NetworkReachability.ReachableViaLocalAreaNetwork };
         Say("launch; content server " + cdn);
         AudioSource.HostPlayed = (src, clip) =>
@@ -104,7 +104,7 @@ public static partial class Program
             (town && Menu.townDragControllers.enabled ? "|input enabled" : "") +
             (town && Menu.rewardScreen.gameObject.activeSelf ? "|reward screen shown" : "") +
             (town && Popup.activeSelf ? "|download popup shown" : "") +
-            string.Concat(Application.HostOpenedURLs.Select((url, i) => $"|opened {url} ({i + 1})"));   // issue-10
+            string.Concat(Application.HostOpenedURLs.Select((url, i) => $"|opened {url} ({i + 1})"));
         foreach (string s in state.Split('|').Except(watched.Split('|'))) Say(s);
         watched = state;
     }

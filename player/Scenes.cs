@@ -37,7 +37,7 @@ public static partial class Program
         GameObject ui = Root(roots, "UI Root");
         ui.layer = UILayer;
         ui.AddComponent<UIRoot>(); ui.AddComponent<UIPanel>();
-        ui.AddComponent<ResolutionController>();   // issue-18
+        ui.AddComponent<ResolutionController>();
         // The UI camera as NGUI makes it: orthographic, size 1, clipping from -10 to 10 around the root.
         Camera cam = Obj("Camera", ui).AddComponent<Camera>();
         cam.orthographic = true; cam.orthographicSize = 1f; cam.nearClipPlane = -10f; cam.cullingMask = 1 << UILayer;
@@ -52,7 +52,7 @@ public static partial class Program
         sprite.enabled = false;
         sprite.depth = 9;   // shown, it covers the scene's widgets: one below the popup panel, as DisplayBehindTarget puts it
         blocker.AddComponent<ClickBlocker>();
-        NGUITools.AddChild(ui, Resources.Load<GameObject>("Prefabs/Common/DialogsManager"));   // issue-10: the dialogs, in front
+        NGUITools.AddChild(ui, Resources.Load<GameObject>("Prefabs/Common/DialogsManager"));   // the dialogs, in front
         return ui;
     }
 

@@ -27,8 +27,8 @@ public static partial class Program
 
         Root(roots, "SubtitleController").AddComponent<SubtitleController>();
         Root(roots, "RateAppController").AddComponent<RateAppController>().sceneToCheck = SceneNames.TownScene;
-        Root(roots, "ResolutionManager").AddComponent<ResolutionManager>();   // issue-18
-        Root(roots, "AtlasManager").AddComponent<AtlasManager>();   // issue-25: the careers' atlases from their bundles
+        Root(roots, "ResolutionManager").AddComponent<ResolutionManager>();
+        Root(roots, "AtlasManager").AddComponent<AtlasManager>();   // the careers' atlases from their bundles
 
         GameObject ui = SharedParts(roots);
         GameObject townObj = Obj("Town", ui);

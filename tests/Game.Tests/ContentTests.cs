@@ -6,7 +6,7 @@ using SevenZip.Compression.RangeCoder;
 using UnityEngine;
 using Xunit;
 
-// Issue 18: the careers' content on the content server (download, versions, offline), the remote app config, and the
+// The careers' content on the content server (download, versions, offline), the remote app config, and the
 // parts no scene holds (painting, LZMA, equipping) placed on objects as a scene would.
 public class ContentTests
 {
@@ -58,7 +58,7 @@ public class ContentTests
         Directory.Delete(dir, true); Directory.Delete(server, true);
     }
 
-    // Issue 25: a career entered, the town's AtlasManager points the career's reference atlas at the one in its bundle.
+    // A career entered, the town's AtlasManager points the career's reference atlas at the one in its bundle.
     [Fact]
     public void EnteringACareerPointsItsReferenceAtlasAtTheBundlesAtlas()
     {
@@ -69,7 +69,7 @@ public class ContentTests
         Assert.Equal("Kitchen", kitchen.spriteMaterial.name);
     }
 
-    // Issue 21: both careers in one session (the second from a new town) record each career's downloads under its own
+    // Both careers in one session (the second from a new town) record each career's downloads under its own
     // manifest, so the next launch's pastry chef tap downloads nothing.
     [Fact]
     public void BothCareersInOneSessionRecordEachCareersDownloadsAndTheNextLaunchDownloadsNothing()

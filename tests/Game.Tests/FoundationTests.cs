@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Issue 2's jobs: the event bus, the screen classes, the rating launch counter and the weekly reminders.
+// The event bus, the screen classes, the rating launch counter and the weekly reminders.
 public class FoundationTests
 {
     public class Listener : CSMonoBehaviour { public List<object> got = new List<object>(); }

@@ -3,7 +3,7 @@ using UnityEngine.Purchasing;
 using UnityEngine;
 using Xunit;
 
-// Issues 13 and 14: the kitchen (bakingScene_v3) through the start's builders and typed commands.
+// The kitchen (bakingScene_v3) through the start's builders and typed commands.
 public class KitchenTests
 {
     // The launch, the day's reward, the pastry chef career, the first card's recipe and its Bake: the kitchen's dry phase.
@@ -212,7 +212,7 @@ public class KitchenTests
 
     // The tabs list the decorations of their type (the fruit locked); a tap places one in DecorPanel, a drag moves it,
     // a tile dragged onto the cake places its clone, a drop below the cake removes one, Undo takes back the last one,
-    // Done ends the phase. The topper textures come from the career's bundles (issue-18).
+    // Done ends the phase. The topper textures come from the career's bundles.
     [Fact]
     public void DecorationsArePlacedMovedRemovedAndUndone()
     {

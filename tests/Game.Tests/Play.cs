@@ -17,7 +17,7 @@ public sealed class Play : IDisposable
         EngineHost.Reset();
         foreach (Type t in new[] { typeof(User), typeof(NotificationCenter), typeof(PetVetUserData) })
             t.GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-        // A launch is a new process: the statics it would start afresh do (the town's first launch, issue-10), and so do
+        // A launch is a new process: the statics it would start afresh do (the town's first launch), and so do
         // those a test's end leaves set: a cut-off voice line's flags, BundleManager's first (destroyed) instance that
         // "Instance ?? this" keeps, destroyed menus and event cameras, counters, timers, task states and ad listeners.
         foreach (var (type, field, value) in new (Type, string, object)[] { (typeof(MenuUIController), "firstRun", true), (typeof(GalleryRollController), "instance", null), (typeof(UserRewardData), "_instance", null),

@@ -7,7 +7,7 @@ using UnityEngine.Purchasing;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Issue 11 through the start: the store the town holds, its upsell funnel, the ads, the daily reward and coin unlocks,
+// Through the start: the store the town holds, its upsell funnel, the ads, the daily reward and coin unlocks,
 // and the saved progress read back on the next launch.
 public class StoreTests
 {

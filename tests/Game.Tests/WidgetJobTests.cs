@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 3's jobs: widgets faded and swapped with callbacks, timed sprite animations, objects placed for the
+// Widgets faded and swapped with callbacks, timed sprite animations, objects placed for the
 // screen, the click blocker behind a popup; and the iTween completion message a project class waits for.
 public class WidgetJobTests
 {
