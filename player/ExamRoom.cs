@@ -334,6 +334,7 @@ public static partial class Program
             var item = Widget<UISprite>(i == 0 ? tool : tool + "Magic", group).gameObject.AddComponent<PetVetToolItem>();
             Tappable(item.gameObject, i == 0 ? -150f : 150f, 0f, 200f, 200f);
             item.itemImg = item.GetComponent<UISprite>();
+            item.itemImg.spriteName = item.name;   // the unlock and offer popups show the tool's sprite
             item.toolType = type;
             item.isPremium = i == 1;
             item.lockItem = Widget<UISprite>("Lock", item.gameObject, false).gameObject;

@@ -110,6 +110,12 @@ public static partial class Program
         Out.WriteLine($"  Decode of {BitConverter.ToString(stream)}: " + string.Join(" ", Decode(3, stream, 4, false)) +
             $"; ReverseDecode of {BitConverter.ToString(reversed)}: " + string.Join(" ", Decode(3, reversed, 4, true)));
 
+        Out.WriteLine("Weekly reminders (WeeklyNotifications):");
+        Out.WriteLine($"  today {DateTime.Now:dddd dd MMM yyyy HH:mm}, language {I2.Loc.LocalizationManager.CurrentLanguage}");
+        // The device's part: each reminder scheduled at its time, its title and message looked up in the current language.
+        new GameObject("WeeklyNotifications").AddComponent<WeeklyNotifications>().ScheduleWeeklyNotifications((when, title, message) =>
+            Out.WriteLine($"  {when:dddd dd MMM yyyy HH:mm}: \"{I2.Loc.ScriptLocalization.Get(title)}\" / \"{I2.Loc.ScriptLocalization.Get(message)}\""));
+
         Out.WriteLine("Debug tools (BundleLoader, RuntimeTools.RDebug, InAppControls):");
         // As a build for the loader leaves them: two of content/'s bundles, each named after its main asset, and
         // LoadedABManifest.json listing them.
@@ -180,6 +186,28 @@ public static partial class Program
         Say("  SM_tester placed in " + EngineHost.ActiveScene + "; the voice lines it queues play:");
         new GameObject("SM_tester").AddComponent<SM_tester>();
         Run(12f);
+        // The rewarded-ad tool offer in the exam room, reached in the same way: back to the town, the pet vet's
+        // download, Tiki, Treat, and the first chart's finish button, which shows the x-ray tools.
+        Out = TextWriter.Null;
+        foreach (string line in new[] { "back", "wait 2", "tap PetVet", "wait 3", "tap Tiki(Clone)", "wait 1", "tap TreatButton", "wait 7", "tap FinishButton(Clone)", "wait 2" }) Command(line);
+        Out = console;
+        Out.WriteLine("Rewarded-ad tool offer (SpecialOfferPopup, under the exam room's PopupsHandler):");
+        PopupsHandler popups = PopupsHandler.Instance;
+        var offer = popups.specialOfferPopup = Obj("SpecialOfferPopup", popups.gameObject, false).AddComponent<SpecialOfferPopup>();
+        offer.sprite = Widget<UISprite>("ItemSprite", offer.gameObject);
+        offer.itemName = Widget<UILabel>("ItemName", offer.gameObject);
+        offer.adButton = Widget<UISprite>("AdButton", offer.gameObject).gameObject;
+        offer.NoAdAvailable = Obj("NoAdAvailable", offer.gameObject);
+        Widget<UILabel>("Label", offer.NoAdAvailable);
+        var tool = PetVetGameManager.Instance.toolSelector.xRaySelection.transform.Find("XRayMagic").GetComponent<PetVetToolItem>();
+        offer.SetPetVetTool(tool);
+        Out.WriteLine($"  SetPetVetTool(XRayMagic, locked {tool.isLocked}): sprite {offer.sprite.atlas.name}/{offer.sprite.spriteName}, name \"{offer.itemName.text}\"");
+        Out.WriteLine($"  ad button shown {offer.adButton.activeSelf}, NoAdAvailable shown {offer.NoAdAvailable.activeSelf}: \"{offer.NoAdAvailable.GetComponentInChildren<UILabel>().text}\"");
+        offer.UnlockItem();
+        Run(11f);
+        Out.WriteLine($"  UnlockItem, 11 s on: \"{UnityEngine.Object.FindObjectOfType<MessagePrompt>().messageLabel.text}\"; XRayMagic locked {tool.isLocked}, the popup shown {offer.gameObject.activeSelf}");
+        offer.HidePopup();
+        Out.WriteLine($"  HidePopup: the popup shown {offer.gameObject.activeSelf}");
         Out.WriteLine("exceptions: " + (exceptions + EngineHost.Exceptions.Count));
         Console.SetOut(Out); Console.SetError(error);
         return 0;

@@ -66,7 +66,7 @@ public class SpecialOfferPopup : MonoBehaviour
         sprite.spriteName = petVetToolItem.itemImg.spriteName;
         // Pet vet names use the "_Fantasy" key suffix when the current pet is fantasy; a missing
         // key gives an empty name.
-        itemName.text = GetToolName(petVetToolItem.toolType.ToString(), false);
+        itemName.text = I2.Loc.ScriptLocalization.Get(GetToolName(petVetToolItem.toolType.ToString(), false));
     }
 
     public void HidePopup()
