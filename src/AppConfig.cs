@@ -8,7 +8,7 @@ using LitJson;
 /// Settings asset loaded from Resources; its fields can be replaced at runtime by the server copy
 /// or the saved device copy.
 /// </summary>
-public class AppConfig : ScriptableObject
+public class AppConfig : ScriptableObject, ISerializationCallbackReceiver
 {
 	// The Instance of AppConfig
     private static AppConfig _instance;
@@ -24,7 +24,22 @@ public class AppConfig : ScriptableObject
 	private string localConfigLocation = string.Empty;
 
 	[Header("Available Books")]
+	[SerializeField] private List<string> bookAvailabilityKeys = new List<string>();
+	[SerializeField] private List<bool> bookAvailabilityValues = new List<bool>();
 	[SerializeField] private Dictionary<string, bool> bookAvailability = new Dictionary<string, bool>();
+
+	void ISerializationCallbackReceiver.OnBeforeSerialize()
+	{
+	}
+
+	void ISerializationCallbackReceiver.OnAfterDeserialize()
+	{
+		bookAvailability = new Dictionary<string, bool>();
+		for(int i = 0; i < bookAvailabilityKeys.Count; i ++)
+		{
+			bookAvailability[bookAvailabilityKeys[i]] = i < bookAvailabilityValues.Count && bookAvailabilityValues[i];
+		}
+	}
 
     /// <summary>
     /// Loads the asset lazily from Resources/Configuration/AppConfig on first use; returns null if

@@ -12,9 +12,17 @@ namespace UnityEngine
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
             so.name = name;
             fill?.Invoke(so);
+            if (fill != null) (so as ISerializationCallbackReceiver)?.OnAfterDeserialize();
             EngineHost.CallMessage(so, "Awake");
             EngineHost.CallMessage(so, "OnEnable");
             return so;
         }
+    }
+
+    // Called around the engine's serialization; a loaded asset gets OnAfterDeserialize once its fields are filled.
+    public interface ISerializationCallbackReceiver
+    {
+        void OnBeforeSerialize();
+        void OnAfterDeserialize();
     }
 }
