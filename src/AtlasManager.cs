@@ -122,6 +122,8 @@ public class AtlasManager : MonoBehaviour {
     void LoadAtlasFromCareerAtlases(UIAtlas currentAtlas)
     {
         GameObject atlasObj = (GameObject)AssetManager.Instance.GetAssetFromBundle(currentCareerAtlasPath + currentAtlas.name + ".prefab");
+        if (atlasObj == null)
+            return;
         atlasObj.GetComponent<UIAtlas>().spriteMaterial = (Material)AssetManager.Instance.GetAssetFromBundle(currentCareerAtlasPath + atlasObj.name + ".mat");
 
 
