@@ -50,12 +50,14 @@ public class BakingScooperTrigger : MonoBehaviour
     // if collider hits the plane
     private void OnCollisionEnter(Collision collision)
     {
-        // make hole visible
-        bs.scoopeFiller.SetActive(true);
+        if (collision.gameObject.transform.name.Contains(bs.ScoopeFor) && !bs.scoopeFiller.activeSelf)
+        {
+            // make hole visible
+            bs.scoopeFiller.SetActive(true);
 
-        // Any solid collision fills the scoop and plays the sound, with no name check and even
-        // when already full.
-        Singleton<SoundManager>.Instance.PlayFX(SFXNames.AddDryIngredient2);
+            // Only a matching source fills an empty scoop and plays the sound.
+            Singleton<SoundManager>.Instance.PlayFX(SFXNames.AddDryIngredient2);
+        }
     }
 
 }
