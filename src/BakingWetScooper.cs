@@ -248,7 +248,10 @@ public class BakingWetScooper : UIDragDropItem
             isNotNeeded = bdmb.AddToBowlAndCheck(ScoopeFor);
             if(isNotNeeded)
             {
-                GetComponent<Collider>().enabled = false;
+                if (gameObject.GetComponent<Collider>() != null)
+                {
+                    GetComponent<Collider>().enabled = false;
+                }
             }
 
         }
