@@ -32,14 +32,15 @@ public class BundleController : MonoBehaviour
 		/// 
 		public void CheckAssetBundleGroupDownload(string bundleGroup, OnDownloadCheck onDownloadCheck)
 		{
-			// The group is kept in a field that the coroutine reads later, so a second call before
-			// the first finishes switches the group used by both.
+			// The group is kept in a field that the coroutine copies before its first yield, so a
+			// second call before the first finishes does not change the group used by the first.
 			group = bundleGroup;
 			StartCoroutine(CheckBundleDownload( onDownloadCheck));
 		}	
 		
 		IEnumerator CheckBundleDownload(OnDownloadCheck onDownloadCheck)
 		{
+			string group = this.group;
 			bool newDownload = false;
 			bool downloadRequired = false;
 			bool NoNet = false;
@@ -116,12 +117,21 @@ public class BundleController : MonoBehaviour
 	}	
 	
 	/// <summary>
-	/// Uses the cached BundleManager, so a check must have run first; otherwise bundles is null and
-	/// this throws.
+	/// Uses the cached BundleManager, looking it up first if no check has run yet.
 	/// </summary>
 	IEnumerator StartABDownload(string bundleGroup, 
 		BundleManager.OnBundleDownloaded onBundleDownloaded = null, BundleManager.OnBundleNotDownloaded onBundleNotDownloaded = null)
 	{
+		if(bundles == null)
+		{
+			bundles = FindObjectOfType<BundleManager>();
+			
+			if(bundles == null)
+			{
+				Debug.LogError(" BundleManager does not exist" );
+				yield break;
+			}
+		}
 		bundles.InitBundleGroup(bundleGroup);
 		string[] bundlesToDownload = bundles.GetAllBundlesToDownload();
 				
