@@ -46,8 +46,8 @@ public class BundleLoader : MonoBehaviour {
         {
             string bundleName = (string)loadedBundles[i];
 
-            // A child named "Template" is renamed and reused for every package, so only the last
-            // name remains and no copies are made. Any other first child is cloned once per
+            // A child named "Template" is renamed and reused for the first package; renamed, it no
+            // longer matches, so the rest are clones. Any other first child is cloned once per
             // package.
             if (selectionContent.name == "Template")
             {
