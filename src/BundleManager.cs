@@ -313,7 +313,7 @@ public class BundleManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns names whose Downloaded flag is false, in manifest order.
+	/// Returns names whose Downloaded flag is false or whose local file is missing, in manifest order.
 	/// </summary>
 	public string[] GetAllBundlesToDownload()
 	{
@@ -322,7 +322,7 @@ public class BundleManager : MonoBehaviour
 		for (int i = 0; i < Instance.downloadedBundlesManifest.DownloadedBundles.Count; i++)
 		{
 			DownloadedAssetBundle bundle = Instance.downloadedBundlesManifest.DownloadedBundles[i];
-			if (!bundle.Downloaded)
+			if (!bundle.Downloaded || !DoesBundleExists(bundle.Name))
 			{
 				namesList.Add(bundle.Name);
 			}
@@ -353,8 +353,8 @@ public class BundleManager : MonoBehaviour
 		TotalBundlesToDownloadCount = bundleNames.Length;
 		CurrentBundlesDownloaded = 0;
 		
-		// The index only advances when DownloadCoroutine succeeds, so a bundle that fails is
-		// requested again on the next pass.
+		// The index only advances when DownloadCoroutine succeeds, so a bundle that fails stops
+		// the set and its name is reported through onBundleNotDownloaded.
 		while (CurrentBundlesDownloaded < TotalBundlesToDownloadCount)
 		{
 			// Downloads run only over a local area network connection. Any other reachability
@@ -362,6 +362,7 @@ public class BundleManager : MonoBehaviour
 			if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork)
 			{	
 				Debug.Log ("Download counting"+ CurrentBundlesDownloaded );
+				int indexBefore = CurrentBundlesDownloaded;
 				yield return StartCoroutine(
 					Instance.DownloadCoroutine(bundleNames[CurrentBundlesDownloaded], () =>
 				                           {
@@ -373,6 +374,16 @@ public class BundleManager : MonoBehaviour
 					}
 					Debug.Log ("Download counting");
 				}));
+
+				if (CurrentBundlesDownloaded == indexBefore)
+				{
+					if (onBundleNotDownloaded != null)
+					{
+						onBundleNotDownloaded(bundleNames[indexBefore]);
+					}
+
+					yield break;
+				}
 			}
 			else
 			{

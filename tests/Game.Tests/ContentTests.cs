@@ -58,6 +58,27 @@ public class ContentTests
         Directory.Delete(dir, true); Directory.Delete(server, true);
     }
 
+    // A bundle missing on the server stops the career's download with the connection message, and the town stays.
+    [Fact]
+    public void ABundleMissingOnTheServerStopsTheDownloadWithTheConnectionMessage()
+    {
+        string server = Temp(), content = Path.Combine(AppContext.BaseDirectory, "content");
+        foreach (string f in Directory.GetFiles(content, "*", SearchOption.AllDirectories).Where(f => !f.EndsWith("tools.unity3d")))
+        {
+            string to = Path.Combine(server, Path.GetRelativePath(content, f));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(f, to);
+        }
+        With("GAME_CDN_URL", "file://" + server, () =>
+        {
+            using var play = new Play();
+            play.Type(ToPastryChef.Concat(new[] { "wait 5" }).ToArray());
+            Assert.Equal(" Failed to connect.  Verify your internet connection.", GameObject.Find("MessagePopup/Label").GetComponent<UILabel>().text);
+            Assert.Equal(SceneNames.TownScene, EngineHost.ActiveScene);
+        });
+        Directory.Delete(server, true);
+    }
+
     // A career entered, the town's AtlasManager points the career's reference atlas at the one in its bundle.
     [Fact]
     public void EnteringACareerPointsItsReferenceAtlasAtTheBundlesAtlas()
