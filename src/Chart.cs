@@ -370,12 +370,12 @@ public class Chart :MonoBehaviour {
 
     #region Page Turn
     /// <summary>
-    /// Steps after ChartThermometer turn to the treatment page. Earlier steps show only the
+    /// Steps after ChartDiagnosis turn to the treatment page. Earlier steps show only the
     /// diagnosis page.
     /// </summary>
     void SetPage()
     {
-        if (PetVetGameManager.Instance.currentGameStep.steps > PetVetGameManager.GameSteps.ChartThermometer)
+        if (PetVetGameManager.Instance.currentGameStep.steps > PetVetGameManager.GameSteps.ChartDiagnosis)
         {
             NextPage();
         }

@@ -20,7 +20,8 @@ public class ExamRoomTests
     }
 
     // The diagnosis with the findings given (the random draw's part): the x-ray on its pain point, the thermometer on
-    // the head, the stethoscope on the chest, each chart's finish button; it ends on the diagnosis chart.
+    // the head, the stethoscope on the chest, each chart's finish button; the diagnosis chart stays until its next page
+    // button turns to the treatments.
     static void Diagnose(Play play, bool xray, bool thermometer, bool stethoscope)
     {
         PetVetGameManager.XrayInitState = true;
@@ -33,6 +34,8 @@ public class ExamRoomTests
         play.Type("tap FinishButton(Clone)", "wait 3", "tap Thermometer", "wait 2", "drag Thermometer(Clone) to HeadPoint hold 8", "wait 2",
                   "tap FinishButton(Clone)", "wait 3", "tap Stethoscope", "wait 2", "drag Stethoscope(Clone) to ChestPoint hold 8", "wait 3");
         Assert.Equal(Steps.ChartDiagnosis, Manager.currentGameStep.steps);
+        Assert.Null(Find("Chart(Clone)/TreatmentPage"));
+        play.Type("tap NextPageButton", "wait 2");
     }
 
     // The pills, tilted out (the stethoscope's finding), then the treatment chart: the grooming comes next.
