@@ -35,7 +35,7 @@ public class DatedTextureSwap : MonoBehaviour {
 			System.DateTime startDate = new System.DateTime(today.Year, datedTextures[i].startMonth, datedTextures[i].startDay);
 			System.DateTime endDate = new System.DateTime(today.Year, datedTextures[i].endMonth, datedTextures[i].endDay);
 
-			if (today >= startDate && today <= endDate) {
+			if (today >= startDate && today.Date <= endDate) {
 				textureDest.mainTexture = datedTextures[i].textureToUse;
 				// Stops at the first match, so earlier entries win when ranges overlap.
 				i = count;
