@@ -313,6 +313,7 @@ public class DecorDragDrop : UIDragDropItem
 				else
 				{
 					currentlyRotating = false;
+					cstate = TState.Drag;
 				}
                 break;
         }
