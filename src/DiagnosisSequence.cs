@@ -17,6 +17,8 @@ public class DiagnosisSequence : PetVetGameStepBase
 
     private List<ListeningFillMeter> PainPointMeters = new List<ListeningFillMeter>();
 
+    private bool _outroStarted;
+
     // the vet's xray
     private GameObject _xrayInstance;
 
@@ -31,6 +33,8 @@ public class DiagnosisSequence : PetVetGameStepBase
     public override void Init()
     {
         base.Init();
+
+        _outroStarted = false;
 
         // Subscribes before the tools spawn so no "MeterDone" event can be missed.
         NotificationCenter.Instance.SubscribeToEvent("MeterDone", this, MeterFinished);
@@ -63,10 +67,12 @@ public class DiagnosisSequence : PetVetGameStepBase
         if (eventData.ContainsKey("MeterType") &&
             (string)eventData["MeterType"] == "ListeningFillMeter")
         {
-            // TrueForAll returns true on an empty list, so with no meters registered the first
-            // listening meter done ends the step.
-            if (PainPointMeters.TrueForAll(meter => meter.IsFinished()))
+            // The meters are gathered from the scene each time, and the outro starts only once.
+            PainPointMeters.Clear();
+            PainPointMeters.AddRange(FindObjectsOfType<ListeningFillMeter>());
+            if (!_outroStarted && PainPointMeters.TrueForAll(meter => meter.IsFinished()))
             {
+                _outroStarted = true;
                 StartCoroutine(DisplayOutro());
             }
         }
