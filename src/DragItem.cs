@@ -134,6 +134,7 @@ public class DragItem : MonoBehaviour
     {
         if (isPlayingSound && !playSoundWhenActive)
         {
+            isPlayingSound = false;
             StopSound();
         }
     }
