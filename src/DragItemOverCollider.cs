@@ -166,6 +166,7 @@ public class DragItemOverCollider : DragItem
     {
         if (isPlayingSound && !playSoundWhenActive)
         {
+            isPlayingSound = false;
             StopSound();
         }
     }
@@ -205,6 +206,11 @@ public class DragItemOverCollider : DragItem
 
         while (t < slowDuration)
         {
+            if (!isIntersecting)
+            {
+                yield break;
+            }
+
             newValue = Mathf.Lerp(1, 0, t / slowDuration);
 
             Vector3 dragMove = dragObject.dragMovement;
