@@ -161,6 +161,8 @@ public class GalleryRollController
 	{
 		// Entries are read one by one. A malformed entry is logged and skipped without dropping
 		// the others.
+		if (data == null)
+			return;
 		LitJson.JsonData pictures = data ["photoData"];
 		for (int i = 0; i < pictures.Count; i++)
 		{ 
