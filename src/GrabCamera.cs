@@ -44,7 +44,7 @@ public class GrabCamera : MonoBehaviour
 		if (grab)
 		{
 			grab = false;
-			GetComponent<Camera> ().enabled = true;
+			GetComponent<Camera> ().enabled = false;
 			rect = new Rect (grabPos.x, grabPos.y, grabSize.x, grabSize.y);
 			// ReadPixels copies from the active render target, so it must run after this camera
 			// has rendered.
