@@ -65,7 +65,7 @@ public class IngredientCatalog : MonoBehaviour
 	/// </summary>
 	void Awake()
 	{
-		if (instance == null)
+		if (instance == null || instance == this)
 		{
 			instance = this;
             // Persists the whole object across scene loads so the catalog is loaded only once.
@@ -420,7 +420,12 @@ public class IngredientCatalog : MonoBehaviour
 		ingredients = ingredients.FindAll( x => User.Instance.HasIAP(x.Iap));
 
 		// The int Range excludes its upper bound, so an index from 0 to Count-1 is drawn; an empty
-		// list gives 0 and the indexing throws.
+		// list returns null instead.
+		if(ingredients.Count == 0)
+		{
+			return null;
+		}
+
 		int randomIngredient = UnityEngine.Random.Range(0, ingredients.Count);
 
 		return ingredients[randomIngredient];
