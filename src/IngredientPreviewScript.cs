@@ -48,8 +48,8 @@ public class IngredientPreviewScript : MonoBehaviour {
 				ingredientName = ingredientName.Replace ("Round", string.Empty);
 			}
 
-			// Only the first position is ever checked: every branch of the loop body returns, so
-			// the extra fondant and frosting slots of multi-tier cakes are not looked at.
+			// Every position is checked: the extra fondant and frosting slots of multi-tier cakes
+			// must all match for the choice to count as right.
 			for (int i = 0; i < pos.Count; i++) {
 				Debug.Log ("Attempting to look at position " + pos[i] + " in choices");
 				// A choice list shorter than the slot means the player has not reached that step
@@ -58,9 +58,6 @@ public class IngredientPreviewScript : MonoBehaviour {
 					Debug.Log ("Does " + GameSessionManager.Instance.currentProductItemChoices [pos[i]] + " contain " + ingredientName);
 					if (GameSessionManager.Instance.currentProductItemChoices [pos[i]].Contains (ingredientName)) {
 						Debug.Log ("Item chosen was CORRECT");
-						checkMark.SetActive (true);
-						xMark.SetActive (false);
-						return ChoiceState.RIGHT;
 
 					} else {
 						Debug.Log ("Item chosen was WRONG");
@@ -72,6 +69,11 @@ public class IngredientPreviewScript : MonoBehaviour {
 					Debug.Log ("Choice not made yet");
 					return ChoiceState.NONE;
 				}
+			}
+			if (pos.Count > 0) {
+				checkMark.SetActive (true);
+				xMark.SetActive (false);
+				return ChoiceState.RIGHT;
 			}
 		}
 		return ChoiceState.NONE;
