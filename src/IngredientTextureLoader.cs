@@ -246,6 +246,8 @@ public class IngredientTextureLoader : MonoBehaviour {
 		}
 		if (!string.IsNullOrEmpty (cakeShape)) {
 			path += cakeShape + "/";
+		} else if (isCake) {
+			path += "/";
 		}
 		path += ingredient.IconName.Replace ("Icon_", string.Empty) + ResolutionTag;
 		Debug.Log (" *** IngredientTextureLoader (GetFlavorDisplayTexture) laoding path " + path);
