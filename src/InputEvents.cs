@@ -68,7 +68,7 @@ public class InputEvents : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 	{
 		if (PointerUp != null)
 		{
-			layer = LayerMask.LayerToName( eventData.pointerCurrentRaycast.gameObject.layer );
+			layer = eventData.pointerCurrentRaycast.gameObject != null ? LayerMask.LayerToName( eventData.pointerCurrentRaycast.gameObject.layer ) : string.Empty;
 			PointerUp(eventData, layer);
 		}
 	}
@@ -90,7 +90,7 @@ public class InputEvents : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 	{
 		if (Drag != null)
 		{
-			layer = LayerMask.LayerToName( eventData.pointerCurrentRaycast.gameObject.layer );
+			layer = eventData.pointerCurrentRaycast.gameObject != null ? LayerMask.LayerToName( eventData.pointerCurrentRaycast.gameObject.layer ) : string.Empty;
 			Drag(eventData, layer);
 		}
 	}
@@ -101,7 +101,7 @@ public class InputEvents : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 	{
 		if (EndDrag != null)
 		{
-			layer = LayerMask.LayerToName( eventData.pointerCurrentRaycast.gameObject.layer );
+			layer = eventData.pointerCurrentRaycast.gameObject != null ? LayerMask.LayerToName( eventData.pointerCurrentRaycast.gameObject.layer ) : string.Empty;
 			EndDrag(eventData, layer);
 		}
 	}
