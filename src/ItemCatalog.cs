@@ -314,6 +314,8 @@ public class ItemCatalog
     //Lists here filtered for owned items only
     public ProductItem GetOwnedRandomItem(string category)
     {
+        if (!GetListForCategory(category).Exists(p => User.Instance.HasIAP(p.Iap)))
+            return null;
         ProductItem temp;
         do
         {    
@@ -358,6 +360,21 @@ public class ItemCatalog
 
         } while (!User.Instance.HasIAP(temp.Iap));
         return temp;
+    }
+
+    private List<ProductItem> GetListForCategory(string category)
+    {
+        switch (StringToCategory(category))
+        {
+            case Category.CAKE_FLAVORS: return CakeFlavors;
+            case Category.CAKE_FROSTINGS: return CakeFrosting;
+            case Category.CAKE_FONDANTS: return CakeFondants;
+            case Category.CAKE_PANS: return CakePans;
+            case Category.CUPCAKE_FROSTINGS: return CupcakeFrosting;
+            case Category.CUPCAKE_DIPS: return CupcakeDips;
+            case Category.CUPCAKE_LINERS: return CupcakeLiners;
+        }
+        return CupcakeFlavors;
     }
 
 
