@@ -108,6 +108,7 @@ public class LocalizationController : CSMonoBehaviour {
     }
 
     private void CreateEnglishTextDictionary() {
+        EnglishMasterTextFile = ((TextAsset)Resources.Load("Txt/" + LocalizationConstants.masterTextFileName + defaultLanguage)).bytes;
         ByteReader reader = new ByteReader(EnglishMasterTextFile);
         englishtextDictionary = reader.ReadDictionary();
         if(englishtextDictionary != null) {
