@@ -8,11 +8,13 @@ public class LocalizedLabel : MonoBehaviour {
     public bool enteredTextIsKey = false;
 
     UILabel uiLabel;
+    string enteredKey;
 
     void Awake() {
         uiLabel = GetComponent<UILabel>();
         if(uiLabel != null) {
-            uiLabel.text = GetLocalizedString(enteredTextIsKey ? uiLabel.text : StringKey);
+            enteredKey = uiLabel.text;
+            uiLabel.text = GetLocalizedString(enteredTextIsKey ? enteredKey : StringKey);
         }
 
         // Do a delayed call, to resolve any localization which uses string replacement.
@@ -26,7 +28,7 @@ public class LocalizedLabel : MonoBehaviour {
     IEnumerator DelayedLocalize() {
         yield return new WaitForEndOfFrame();
         if(uiLabel != null) {
-            uiLabel.text = GetLocalizedString(enteredTextIsKey ? uiLabel.text : StringKey);
+            uiLabel.text = GetLocalizedString(enteredTextIsKey ? enteredKey : StringKey);
         }
     }
 }
