@@ -86,6 +86,7 @@ public class NewMusicManager : MonoBehaviour {
         if (mxON)
         {
             musicClipName = clipName;
+            stopAllMusic();
             StartCoroutine(playAndLoop(clipName, loop, delay));
         }
     }
