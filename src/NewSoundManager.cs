@@ -358,6 +358,7 @@ public class NewSoundManager : Singleton<NewSoundManager>
                     // restart the sound.
                     if (!GetComponent<AudioSource>().isPlaying)
                     {
+                        GetComponent<AudioSource>().loop = false;
                         GetComponent<AudioSource>().clip = sfxList[2];
                         GetComponent<AudioSource>().Play();
                     }
@@ -477,7 +478,7 @@ public class NewSoundManager : Singleton<NewSoundManager>
 
     public bool IsPlayingSFX(string sfxName)
     {
-        if (GetComponent<AudioSource>().isPlaying)
+        if (GetComponent<AudioSource>().isPlaying && GetComponent<AudioSource>().clip != null)
         {
             // Compares only the AudioSource clip. One-shot sounds leave the clip unchanged, so
             // they are not detected.
