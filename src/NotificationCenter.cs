@@ -96,7 +96,7 @@ public class NotificationCenter  {
 
             List<NotificationRegistration> currentEvents;
             if(eventsToSubscribers.TryGetValue(eventName, out currentEvents)) {
-                foreach(NotificationRegistration reg in currentEvents) {
+                foreach(NotificationRegistration reg in new List<NotificationRegistration>(currentEvents)) {
                     reg.Callback(eventParams);
                 }
             }
