@@ -224,8 +224,13 @@ public class PetController : CSMonoBehaviour
             {
                 string[] names = Enum.GetNames(typeof(PetController.PetBodyParts));
                 bool petted = false;
-                // Throws if pointerEnter is null, such as a drag that leaves every UI object.
-                string name = (data as PointerEventData).pointerEnter.gameObject.name;
+                // A drag that leaves every UI object has no pointerEnter and is ignored.
+                GameObject entered = (data as PointerEventData).pointerEnter;
+                if (entered == null)
+                {
+                    return;
+                }
+                string name = entered.name;
 
                 foreach (string bodyParts in Enum.GetNames(typeof(PetController.PetBodyParts)))
                 {
@@ -403,6 +408,10 @@ public class PetController : CSMonoBehaviour
 		{
 			lastDirection = currentDirection;
 			ResetDirectionAnimatorParameters();
+			if (currentDirection != Direction.None)
+			{
+				PetAnimator.SetBool(currentDirection.ToString(), true);
+			}
 			PetAnimator.SetTrigger("StartTrigger");
 		}
 	}
