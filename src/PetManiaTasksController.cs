@@ -69,7 +69,16 @@ public class PetManiaTasksController
 
     static bool LoadFromJsonTxt(string txt)
     {
-        JsonData jd = JsonMapper.ToObject(txt);
+        JsonData jd;
+        try
+        {
+            jd = JsonMapper.ToObject(txt);
+        }
+        catch (Exception ex)
+        {
+            Debug.LogError("Error parsing json file: " + ex.Message);
+            return false;
+        }
 
         //jd is the json object
         if (jd == null)
@@ -80,8 +89,17 @@ public class PetManiaTasksController
 
         // Expects a root object with a "TaskList" key; SetJsonType forces array handling so Count
         // and indexing work on the entries.
-        JsonData jdListArray = jd["TaskList"];
-        jdListArray.SetJsonType(JsonType.Array);
+        JsonData jdListArray;
+        try
+        {
+            jdListArray = jd["TaskList"];
+            jdListArray.SetJsonType(JsonType.Array);
+        }
+        catch (Exception ex)
+        {
+            Debug.LogError("Error parsing json file: " + ex.Message);
+            return false;
+        }
 
         for (int i = 0; i < jdListArray.Count; i++)
         {
