@@ -7,12 +7,14 @@ public class PhotoPreview : MonoBehaviour
 
     /// <summary>
     /// Assigns the captured texture and shows the preview 800 units below the world origin; the
-    /// holder and frame children are left in whatever active state they were in.
+    /// holder and frame children are switched back on in case close hid them.
     /// </summary>
     public void ShowPhoto(Texture2D texture)
     {
         photoHolder.mainTexture = texture;
         transform.position = Vector3.down * 800;
+        photoHolder.gameObject.SetActive(true);
+        photoFrame.gameObject.SetActive(true);
         gameObject.SetActive(true);
     }
 
