@@ -411,7 +411,9 @@ public class ProductLibrary : MonoBehaviour {
 	private void LoadTutorialProducts()
 	{
 		string path = "Data/PastryChef/Catalog/ProductListTutorial";
+		bTutorialList = true;
 		LoadFromJsonResource (path);
+		bTutorialList = false;
 
 		for (int j = 0; j < currProducts.Count; j ++) {
 			// Only a cupcake at index 1 and a cake1 at index 2 are real tutorial steps. They are
