@@ -25,6 +25,8 @@ public class RewardData : ScriptableObject
         toolUnlockTokenCost = newData.toolUnlockTokenCost;
 
         //Update all coin rewards
+        if (coinRewards.Length < newData.coinRewards.Length)
+            System.Array.Resize(ref coinRewards, newData.coinRewards.Length);
         for (int i = 0; i < newData.coinRewards.Length; i++)
             coinRewards[i] = newData.coinRewards[i];
 
