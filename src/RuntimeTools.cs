@@ -40,7 +40,8 @@ public class RuntimeTools : MonoBehaviour
                GameObject obj = GameObject.FindGameObjectWithTag(OBJ_TAG);
                if (obj == null)
                {
-                  LogError(MethodBase.GetCurrentMethod().DeclaringType.Name, "No GameObject found with tag ~> RuntimeLog.");
+                  Debug.LogError(MethodBase.GetCurrentMethod().DeclaringType.Name + ": No GameObject found with tag ~> RuntimeLog.");
+                  return null;
                }
                _logContents = obj.GetComponent<UnityEngine.UI.Text>();
                Log(MethodBase.GetCurrentMethod().DeclaringType.Name, "Log Contents set.");
@@ -100,6 +101,10 @@ public class RuntimeTools : MonoBehaviour
       #region Private Methods
       private static void AppLog(string message)
       {
+         if (LogContents == null)
+         {
+            return;
+         }
          // At most one old entry is dropped per call. preferredHeight here is still from the
          // previous text, so an overflow shrinks the log by one line per new message.
          if (logs.Count + 1 > logLimit || LogContents.preferredHeight > maximumContentHeight)
