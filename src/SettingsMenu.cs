@@ -204,6 +204,7 @@ public class SettingsMenu : MonoBehaviour
 
     void clearCredits()
     {
+        StopAllCoroutines();
         resetScrollView();
         foreach (Transform child in creditsGrid.transform)
         {   
