@@ -367,7 +367,7 @@ public class SideSelectionDialogDecoration : BaseDialog, InputListener
                                                                 product.isFreePlay ? "Free Play" : "Regular",
                                                                 "PastryChef",
             SceneNames.BakingScene, 
-            ilc.ingredientRef.FileName,
+            ilc != null ? ilc.ingredientRef.FileName : "N/A",
             "N/A");
         
 
