@@ -112,6 +112,7 @@ public class SoundManager : Singleton<SoundManager>
         }
 
 		GetComponent<AudioSource>().Stop();
+        CancelInvoke("StopAnim");
         StopAnim();
     }
 

@@ -25,5 +25,6 @@ namespace UnityEngine
         public void StopAllCoroutines() => EngineHost.StopRoutines(this, r => true);
 
         public void Invoke(string methodName, float time) => EngineHost.AddInvoke(this, methodName, time, -1f);
+        public void CancelInvoke(string methodName) => EngineHost.CancelInvokes(this, methodName);
     }
 }
