@@ -44,13 +44,12 @@ public class StarBarLogic : CSMonoBehaviour {
         if (Singleton<GameSessionManager>.Instance.gameState >= GameStates.CompletedPhase)
         {
             var starsEarned = Singleton<GameSessionManager>.Instance.GetCurrentStarsEarned();
-            // At most one star is added per event, even when starsEarned exceeds completeStars by
-            // more than one.
-            if (completeStars < starsEarned)
+            // One star is added per slot until completeStars catches up with starsEarned or the
+            // slots run out.
+            while (completeStars < starsEarned && completeStars < starTargets.Count)
             {
-                // The coroutine gets starsEarned, not completeStars, so the slot index is
-                // starsEarned - 1; a value of 0 or above the slot count would index out of range.
-                StartCoroutine(AddStar(starsEarned));
+                // The coroutine gets completeStars + 1, so the slot index is the next empty slot.
+                StartCoroutine(AddStar(completeStars + 1));
                 completeStars++;
             }
         }
