@@ -152,6 +152,7 @@ public class StoreFront : MonoBehaviour
             var go = grid.transform.GetChild(x).gameObject;
             Destroy(go);
         }
+        storeItems.Clear();
     }
 
 	public void RestoreTransactions()
