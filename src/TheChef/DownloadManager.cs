@@ -57,12 +57,12 @@ namespace TheChef
             bool update;
 
             // With no network and a download required, the message is shown and the career's
-            // update flag keeps its previous value.
+            // update flag is set, so its bundles are downloaded before the career starts.
             if (NoNet && downloadRequired)
             {
                 PopupsHandler popupsHandler = FindObjectOfType<PopupsHandler>();
                 popupsHandler.msgPopup.Show(ScriptLocalization.Get("LOC_KEY_EnableInternet"));
-                return;
+                update = true;
             }
             else if (!newDownload)
             {
