@@ -220,9 +220,9 @@ public class TutorialManager : CSMonoBehaviour {
 	/// </summary>
 	private void MoveStepThree()
 	{
-		// This is the difference of the two positions, not their average, then nudged up 0.45 and
+		// This is the average of the two positions, then nudged up 0.45 and
 		// left 0.6 to bend the path.
-		Vector3 midpoint = (targets[1].transform.position - targets[2].transform.position)  ;
+		Vector3 midpoint = (targets[1].transform.position + targets[2].transform.position) * 0.5f;
 		midpoint += Vector3.up * 0.45f;	
 		midpoint += Vector3.left * 0.6f;
 		
@@ -244,6 +244,8 @@ public class TutorialManager : CSMonoBehaviour {
 
 		tutorialObject.SetActive(false);
 		iTween.Stop(tutorialObject);
+		CancelInvoke("StartDryTutorial");
+		CancelInvoke("MoveTutorial");
 	}
 	private void Update()
 	{
