@@ -60,7 +60,10 @@ public class User {
             savedData = LoadNewUserData();
         }
 
-        InitUserFromJson(savedData);
+        if (savedData != null)
+        {
+            InitUserFromJson(savedData);
+        }
     }
 
     /// <summary>
