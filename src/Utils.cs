@@ -21,6 +21,8 @@ public static class Utils {
         {
             int length = Math.Min(buffer.Length, numBytes);
             int numBytesRead = src.Read(buffer, 0, length);
+            if (numBytesRead == 0)
+                throw new EndOfStreamException();
             dst.Write(buffer, 0, numBytesRead);
             numBytes -= numBytesRead;
         }
