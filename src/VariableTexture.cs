@@ -32,9 +32,8 @@ public class VariableTexture : MonoBehaviour {
     // separate method so that it can be called externally
     public void StartSwitching()
     {
-        // This prepends "Textures/" each time it runs. A second call gives
-        // "Textures/Textures/...".
-        basePath = "Textures/" + basePath+subPath + "/";
+        // Builds the full base path locally, so basePath stays the same between calls.
+        string fullBasePath = "Textures/" + basePath+subPath + "/";
 
         string path = string.Empty;
         string pathTwo = string.Empty;
@@ -54,7 +53,7 @@ public class VariableTexture : MonoBehaviour {
         }
         
         // Builds a path such as basePath + "chocolate_" + the resolution type name.
-        path = basePath + choiceString + "_" + ResolutionManager.CurrentResolutionType().ToString();
+        path = fullBasePath + choiceString + "_" + ResolutionManager.CurrentResolutionType().ToString();
         // blankChoiceName is compared with the full built path, so it has to include the prefix
         // and the resolution suffix.
         if(path == blankChoiceName)
@@ -64,7 +63,7 @@ public class VariableTexture : MonoBehaviour {
         
         if(!hasCompoundInfluence)
         {
-            SwitchTexture(basePath + choiceString + "_" + ResolutionManager.CurrentResolutionType().ToString());
+            SwitchTexture(fullBasePath + choiceString + "_" + ResolutionManager.CurrentResolutionType().ToString());
         }
         else
         {
@@ -82,7 +81,7 @@ public class VariableTexture : MonoBehaviour {
             Debug.LogWarning("Loaded choice of " + path);
             // In the compound case the two choice names are joined with no separator. For example,
             // "round" + "pink" gives "roundpink_".
-            path = basePath + choiceString + choiceStringTwo + "_" + ResolutionManager.CurrentResolutionType().ToString();
+            path = fullBasePath + choiceString + choiceStringTwo + "_" + ResolutionManager.CurrentResolutionType().ToString();
             
             if(path == blankChoiceName)
             {
