@@ -46,7 +46,7 @@ public class texturePainter : MonoBehaviour {
             
             // If there was no renderer, no material on the renderer,
             // no texture on the material, or no mesh collider, we are done
-            if (rend == null || rend.sharedMaterial == null || texture == null || meshCollider == null)
+            if (rend == null || rend != this.GetComponent<Renderer>() || rend.sharedMaterial == null || texture == null || meshCollider == null)
                 return;
             
             // Update the pixels in the texture
