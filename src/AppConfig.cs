@@ -113,23 +113,23 @@ public class AppConfig : ScriptableObject, ISerializationCallbackReceiver
 	private void UpdateConfigurations(JsonData data)
 	{
 		// UpdateBookAvailabilities
-		bool[] q2 = new bool[bookAvailability.Count];
-		string[] q1 = new string[bookAvailability.Count];
+		bool[] availabilityValues = new bool[bookAvailability.Count];
+		string[] bookKeys = new string[bookAvailability.Count];
 		int index = 0;
 		// Only books already listed are updated; books present only in the JSON are ignored. New
 		// values are gathered first because a dictionary cannot be assigned to while its keys are
 		// enumerated.
 		foreach (string key in bookAvailability.Keys)
 		{
-			q1[index] = key;
+			bookKeys[index] = key;
 			// Only the value 1 marks a book available; 0, 2 or any other number mark it
 			// unavailable.
-			q2[index] = (int)data["AppConfig"]["BookAvailability"][key] == 1? true : false;
+			availabilityValues[index] = (int)data["AppConfig"]["BookAvailability"][key] == 1? true : false;
 			index ++;
 		}
-		for(int x = 0; x < q1.Length; x ++)
+		for(int x = 0; x < bookKeys.Length; x ++)
 		{
-			bookAvailability[q1[x]] = q2[x];
+			bookAvailability[bookKeys[x]] = availabilityValues[x];
 		}
 
 		string serverURL = (string)data["AppConfig"]["CDNServerURL"];

@@ -195,7 +195,7 @@ public class BakingScooper : UIDragDropItem
 		// lets estimate and try to fake this effect.
 
 		// pick some random numbers
-		float rotateAngleRandom = Random.Range(-10f,40f);
+		float randomXOffset = Random.Range(-10f,40f);
 		float randomHeightSafetyOfEstimatedLocationGuess = Random.Range(150f,200f);
 
 		// see if its a scooper
@@ -214,14 +214,14 @@ public class BakingScooper : UIDragDropItem
 		if (distCheck < 100f) // when i measured the height, it has to be at least 180f to clear the dispencers button
 		{
 			// start scoope / empty sequence
-			destinationTarget =  new Vector3 (target.transform.localPosition.x + rotateAngleRandom, 
+			destinationTarget =  new Vector3 (target.transform.localPosition.x + randomXOffset, 
 			 target.transform.localPosition.y + randomHeightSafetyOfEstimatedLocationGuess  , 
 			 target.transform.localPosition.z);
 		}
 		else
 		{
 			// start scoope / empty sequence
-			destinationTarget =  new Vector3 (target.transform.localPosition.x + rotateAngleRandom, 
+			destinationTarget =  new Vector3 (target.transform.localPosition.x + randomXOffset, 
 			 gameObject.transform.localPosition.y   , 
 			 target.transform.localPosition.z);
 		}
@@ -232,9 +232,9 @@ public class BakingScooper : UIDragDropItem
 		// minus 0.1 of jitter.
 		if (targetPivot) // overrides
 		{
-            rotateAngleRandom = Random.Range(-0.1f, 0.1f);
+            randomXOffset = Random.Range(-0.1f, 0.1f);
 			iTween.MoveTo(gameObject, iTween.Hash(
-				"position",new Vector3(targetPivot.transform.position.x + rotateAngleRandom,targetPivot.transform.position.y,targetPivot.transform.position.z),
+				"position",new Vector3(targetPivot.transform.position.x + randomXOffset,targetPivot.transform.position.y,targetPivot.transform.position.z),
 				"time", 0.75f,
 				"islocal", false,
 				"easeType","easeOutBack"

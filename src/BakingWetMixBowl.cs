@@ -154,7 +154,7 @@ public class BakingWetMixBowl : CSMonoBehaviour {
         // when the add fails.
         wasSuccessful = GameSessionManager.Instance.AddIngredient(ingrediant.ToLower());
 
-        AddingDryToBowl();
+        AddingWetToBowl();
 
         // Called again after completion, this restarts mixing mode.
         if (GameSessionManager.Instance.IngredientCompleted() && !skipMixing) {
@@ -185,7 +185,7 @@ public class BakingWetMixBowl : CSMonoBehaviour {
 
     }
 
-    private void AddingDryToBowl() {
+    private void AddingWetToBowl() {
         // Once full, further additions neither animate nor show the cover again.
         if (fillMaxSize > wetFillobj.GetComponent<UIWidget>().height) {
             int newheight = wetFillobj.GetComponent<UIWidget>().height + 20;

@@ -8,7 +8,7 @@ using TheChef;
 public class CondimentsDialog : BaseDialog, InputListener
 {
     public Vector3 startPosition;
-    private GameObject[] frostings;
+    private GameObject[] condiments;
 
     // Place all the items in here
     public UIGrid gridToPopulate;
@@ -44,30 +44,30 @@ public class CondimentsDialog : BaseDialog, InputListener
             Debug.LogError("Cake mix prefabs not found");
             return;
         }
-        frostings = new GameObject[assets.Length];
+        condiments = new GameObject[assets.Length];
         int index = 0;
         float frostingDimOffset = (4f) * 45f;
         foreach (GameObject asset in assets)
         {
             // Each prefab must carry a UIWidget and an InputHandler, or the calls below fail on a
             // null component.
-            GameObject frosting = (GameObject) GameObject.Instantiate(asset);
+            GameObject condiment = (GameObject) GameObject.Instantiate(asset);
 
-            frosting.transform.parent = gridToPopulate.transform;
-            frosting.transform.localPosition = Vector3.zero;
-            frosting.transform.localScale = Vector3.one;
+            condiment.transform.parent = gridToPopulate.transform;
+            condiment.transform.localPosition = Vector3.zero;
+            condiment.transform.localScale = Vector3.one;
             // Items are drawn at 85% of Item_Dim. With the default of 100, each item is 85 by 85.
             var size = (int)(Item_Dim * 0.85f);
 
-            UIWidget widget = frosting.GetComponent<UIWidget>();
+            UIWidget widget = condiment.GetComponent<UIWidget>();
             widget.SetDimensions(size, size);
-            InputHandler handler = frosting.GetComponent<InputHandler>();
+            InputHandler handler = condiment.GetComponent<InputHandler>();
             // Items are not dragged themselves. The UIDragScrollView added below lets a drag on an
             // item scroll the list instead.
             handler.Draggable = false;
             handler.Listener = this;
     
-            frosting.AddComponent<UIDragScrollView>();
+            condiment.AddComponent<UIDragScrollView>();
         }
         // Called once, after every child is parented, so the UIGrid lays out the full set in one
         // pass.

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class CookieCutterDialog : BaseDialog, InputListener
 {
-	GameObject[] frostings;	
+	GameObject[] cutters;	
     public UIScrollView scrollView = null;
 	
 	public int Item_Dim = 100;
@@ -31,7 +31,7 @@ public class CookieCutterDialog : BaseDialog, InputListener
             return;
         }
 
-        frostings = new GameObject[prefabs.Length];
+        cutters = new GameObject[prefabs.Length];
 
         int i = 0;
         float startY = 180;
@@ -71,7 +71,7 @@ public class CookieCutterDialog : BaseDialog, InputListener
             clone.transform.localPosition = pos;
 
             //Cache a reference to the item
-            frostings[i++] = clone;
+            cutters[i++] = clone;
         }
     }
 

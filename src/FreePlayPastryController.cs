@@ -119,17 +119,17 @@ public class FreePlayPastryController
 			products.Sort(Product.SortByID);
 			
 			// check if all freeplay has been done before
-			bool isNewPetManiaPage = true;
+			bool isNewFreePlayPage = true;
 			// A null flag list counts as all finished and starts a new list. Flags past the list's
 			// length are ignored.
 			if(User.Instance.FinishedFreeplayProducts!=null) {
 				for(int i=0;i<products.Count;i++) {
 					if(i<User.Instance.FinishedFreeplayProducts.Count && !User.Instance.FinishedFreeplayProducts[i]) {
-						isNewPetManiaPage = false;
+						isNewFreePlayPage = false;
 					}
 				}
 			}
-			if(!isNewPetManiaPage) return products;
+			if(!isNewFreePlayPage) return products;
 			else {
 				// generate a new freeplay
 				id = id+1;

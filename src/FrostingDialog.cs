@@ -41,9 +41,9 @@ public class FrostingDialog : BaseDialog, InputListener
             w.SetDimensions(dim, dim);
 
             // Configure scroll related components
-            InputHandler tge = obj.GetComponent<InputHandler>();
-            tge.Draggable = false;
-            tge.Listener = this;
+            InputHandler handler = obj.GetComponent<InputHandler>();
+            handler.Draggable = false;
+            handler.Listener = this;
             obj.AddComponent<UIDragScrollView>();
 
             // Position it
