@@ -61,8 +61,7 @@ public class BaseDialog : CSMonoBehaviour
 		startScale = new Vector3(0,0,0);
 		this.transform.localScale = startScale;
 		
-		Vector3 startPos = new Vector3(0,0,0);
-		this.transform.localPosition = startPos;
+		this.transform.localPosition = Vector3.zero;
 	}
 	
 	public virtual void Show()

@@ -41,7 +41,7 @@ public class CareerGraphController:MonoBehaviour{
 						
 						
 						//Position star count
-						GameObject countStep = (GameObject)Instantiate (stepPrefab);
+						GameObject countStep = Instantiate (stepPrefab);
 						countStep.transform.parent = origin;
 						countStep.transform.localPosition=Vector3.zero;
 						countStep.transform.localScale=Vector3.one;

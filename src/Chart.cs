@@ -323,12 +323,12 @@ public class Chart :MonoBehaviour {
         ChartItem item = chartItems.Find(x => x.ChertSection == section);
         
 
-        glow = Instantiate(glowPrefab, item.transform) as GameObject;
+        glow = Instantiate(glowPrefab, item.transform);
         glow.transform.localScale = Vector3.one;
         glow.transform.localPosition = Vector3.zero;
         glow.transform.localRotation = Quaternion.Euler(Vector3.zero);
 
-        FinishButton = Instantiate(FinishButtonPrefab, item.transform) as GameObject;
+        FinishButton = Instantiate(FinishButtonPrefab, item.transform);
         FinishButton.transform.localScale = Vector3.one;
         FinishButton.transform.localPosition = Vector3.zero;
         FinishButton.transform.localRotation = Quaternion.Euler(Vector3.zero);
@@ -343,19 +343,15 @@ public class Chart :MonoBehaviour {
     /// </summary>
     ChartItem.ChartItemSection  GetNextTreetment()
     {
-        ChartItem.ChartItemSection s;
         if (PetVetGameManager.XrayInitState)
         {
-            s = ChartItem.ChartItemSection.Bandage;
-            return s;
+            return ChartItem.ChartItemSection.Bandage;
         }
         if(PetVetGameManager.ThermometerInitState)
         {
-             s = ChartItem.ChartItemSection.Ice;
-            return s;
+            return ChartItem.ChartItemSection.Ice;
         }
-            s = ChartItem.ChartItemSection.Pills;
-        return s;
+        return ChartItem.ChartItemSection.Pills;
     }
 
     void SetAllItemsBeforeGrooming()

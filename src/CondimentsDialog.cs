@@ -51,7 +51,7 @@ public class CondimentsDialog : BaseDialog, InputListener
         {
             // Each prefab must carry a UIWidget and an InputHandler, or the calls below fail on a
             // null component.
-            GameObject condiment = (GameObject) GameObject.Instantiate(asset);
+            GameObject condiment = GameObject.Instantiate(asset);
 
             condiment.transform.parent = gridToPopulate.transform;
             condiment.transform.localPosition = Vector3.zero;
@@ -73,12 +73,7 @@ public class CondimentsDialog : BaseDialog, InputListener
         // pass.
         gridToPopulate.Reposition();
 
-        Vector3 finalPosition = new Vector3();
-        Vector3 initialPosition = new Vector3();
-
-        finalPosition = startPosition;
-        gameObject.transform.localPosition = finalPosition;
-        initialPosition = finalPosition;
+        gameObject.transform.localPosition = startPosition;
     }
 
     #region InputListener Methods - Met when a drag or tap is performed

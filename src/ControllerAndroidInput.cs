@@ -49,23 +49,20 @@ public class ControllerAndroidInput : Singleton<ControllerAndroidInput> {
                     //If settings is open that’s not EULA or Privacy (credits)
 			    if (settingsMenu.SettingsCreditsObj.activeInHierarchy)
                     {
-				    SettingsMenu st = settingsPopup.GetComponent<SettingsMenu>();
-                    st.ShowSettings();
+                    settingsMenu.ShowSettings();
                     return;
                 }
 
                 //If EULA is open and EULA and privacy are not open or if privacy is open and EULA and privacy are not open
                 if (settingsMenu.SettingsEULAObj.activeInHierarchy && !settingsMenu.eulaPolicy.activeInHierarchy && settingsMenu.SettingsEULAObj.activeInHierarchy && !settingsMenu.privacyPolicy.activeInHierarchy)
                 {
-				    SettingsMenu st = settingsPopup.GetComponent<SettingsMenu>();
-                    st.ShowSettings();
+                    settingsMenu.ShowSettings();
                     return;
                 }
                 //If EULA is open and showing doc or privacy is open and showing doc
                 if (settingsMenu.SettingsEULAObj.activeInHierarchy && settingsMenu.eulaPolicy.activeInHierarchy || settingsMenu.SettingsEULAObj.activeInHierarchy && settingsMenu.privacyPolicy.activeInHierarchy)
                 {
-				    SettingsMenu st = settingsPopup.GetComponent<SettingsMenu>();
-                    st.ShowLegalDocLayout();
+                    settingsMenu.ShowLegalDocLayout();
                     return;
                 }
                 settingsMenu.closeSettingsMenu();
@@ -74,8 +71,7 @@ public class ControllerAndroidInput : Singleton<ControllerAndroidInput> {
 				Singleton<IAPManager>.Instance.CloseStore();
 			}
 			else if(galleryPopup){
-				PhotoGalleryController pm = galleryPopup.GetComponent<PhotoGalleryController>(); 
-				pm.CloseGallery();
+				galleryPopup.GetComponent<PhotoGalleryController>().CloseGallery();
 			}
 			else if(menuPopup){
 				menuPopup.GetComponent<MenuController>().ButtonPressed("CancelMenuButton");

@@ -38,7 +38,7 @@ public class CookieCutterDialog : BaseDialog, InputListener
 
         foreach (GameObject obj in prefabs)
         {
-            GameObject clone = (GameObject)GameObject.Instantiate(obj);
+            GameObject clone = GameObject.Instantiate(obj);
             clone.transform.parent = scrollView.transform;
 
             //Position it properly

@@ -44,8 +44,7 @@ public class DecorDragAndDrop : UIDragDropItem
             IngredientLockController ilc = GetComponent<IngredientLockController>();
             if (ilc != null)
             {
-                Ingredient i = ilc.ingredientRef;
-                IngredientTracker.TrackIngredientUsed(i);
+                IngredientTracker.TrackIngredientUsed(ilc.ingredientRef);
             }
             // The clone is configured as a one-shot placed decoration: no wiggle, no further
             // cloning, and no scrolling with the panel.
@@ -53,7 +52,7 @@ public class DecorDragAndDrop : UIDragDropItem
             clone.transform.localPosition = transform.localPosition;
             clone.transform.localRotation = transform.localRotation;
             clone.transform.localScale = transform.localScale;
-            DecorDragDrop DDD = clone.AddComponent<DecorDragDrop>() as DecorDragDrop;
+            DecorDragDrop DDD = clone.AddComponent<DecorDragDrop>();
             DDD.wigglesAtStart = false;
             DDD.disableOnDropping = true;
             DDD.doNotDisableColliderOnDrag = true;

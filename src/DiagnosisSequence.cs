@@ -45,9 +45,7 @@ public class DiagnosisSequence : PetVetGameStepBase
     private void SpawnTools()
     {
         // Only the first prefab in XRayPrefabs is ever used; the list must not be empty.
-        GameObject obj = XRayPrefabs[0];
-
-        _xrayInstance = GameObject.Instantiate(obj, ToolHoldingGrid.transform) as GameObject;
+        _xrayInstance = GameObject.Instantiate(XRayPrefabs[0], ToolHoldingGrid.transform);
         // Snaps the instance to the grid's position before the grid repositions its children.
         _xrayInstance.transform.position = _xrayInstance.transform.parent.position;
         _xrayInstance.transform.localScale = Vector3.one;

@@ -18,7 +18,7 @@ public class FrostingDialog : BaseDialog, InputListener
             return;
         }
 
-        GameObject[] pfrostings = (GameObject[])Resources.LoadAll<GameObject>("Prefabs/PastryChef/cakefrostings");
+        GameObject[] pfrostings = Resources.LoadAll<GameObject>("Prefabs/PastryChef/cakefrostings");
         if (pfrostings.Length == 0)
         {
             Debug.LogError("Cake mix prefabs not found");
@@ -32,7 +32,7 @@ public class FrostingDialog : BaseDialog, InputListener
         float startY = 180f;
         foreach (GameObject pfrosting in pfrostings)
         {
-            GameObject obj = (GameObject)Instantiate(pfrosting);
+            GameObject obj = Instantiate(pfrosting);
             obj.transform.parent = scrollView.transform;
             obj.transform.localPosition = Vector3.zero;
             obj.transform.localScale = Vector3.one;
