@@ -54,7 +54,7 @@ public class PastryProgressionController
 	public bool CheckBundleProductsFinished(string bundleName)
 	{
 		Debug.Log ("Checking for bundle completion: " + bundleName);
-		bool productWithScore = true;
+		bool allFinished = true;
 		List<int> bundleProductsIndex = new List<int>();
 		for (int j = 0; j < allProducts.Count; j++) 
 		{
@@ -67,9 +67,9 @@ public class PastryProgressionController
 		{
 			// FinishedProducts is indexed by position in allProducts, so both lists must keep the
 			// same order.
-			productWithScore = productWithScore && User.Instance.FinishedProducts [bundleProductsIndex[j]];
+			allFinished = allFinished && User.Instance.FinishedProducts [bundleProductsIndex[j]];
 		}
-		return productWithScore;
+		return allFinished;
 	}
 
 	public void InitLists(){
@@ -173,19 +173,19 @@ public class PastryProgressionController
 
 	public List <Product> GetProductsVDayFirst()
 	{
-		List <Product> productsListShuffled = new List<Product> ();
+		List <Product> productsVDayFirst = new List<Product> ();
 		// Puts VDay_Pack first and keeps all other products in their order. If several share that
 		// name, only the first one is kept.
 		Product valentineDayPack = allProducts.Find (x => x.DisplayName.Equals ("VDay_Pack"));
 		if (valentineDayPack != null) {
-			productsListShuffled.Add (valentineDayPack);
+			productsVDayFirst.Add (valentineDayPack);
 		}
 		for (int i = 0; i < allProducts.Count; i++) {
 			if (!allProducts [i].DisplayName.Equals ("VDay_Pack")) {
-				productsListShuffled.Add (allProducts [i]);	
+				productsVDayFirst.Add (allProducts [i]);	
 			}
 		}
-		return productsListShuffled;
+		return productsVDayFirst;
 	}
 
 

@@ -65,8 +65,8 @@ public class PastryToolItem : CSMonoBehaviour  {
 	{
 		MarkLocked(false);
 		
-		GameObject prefab = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/PetVet/Timer"),lockItem.transform.position,Quaternion.identity,lockItem.transform.parent);
-		Timer timer = prefab.GetComponent<Timer>();
+		GameObject timerObject = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/PetVet/Timer"),lockItem.transform.position,Quaternion.identity,lockItem.transform.parent);
+		Timer timer = timerObject.GetComponent<Timer>();
 		UserRewardData.UnlockItemData data = Reward.Instance.GetItemData(GetLockID());
 		System.DateTime targetTime = System.Convert.ToDateTime(data.unlockStart);
 		timer.SetTimer(targetTime,data.duration);

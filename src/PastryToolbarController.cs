@@ -37,15 +37,15 @@ public class PastryToolbarController : CSMonoBehaviour {
 					// x = -120 and 120.
 					GameObject item1 = NGUITools.AddChild(gameObject,itemPrefab);
 					item1.transform.localPosition = new Vector3(-120,0,0);
-					PastryToolItem cS = item1.GetComponent<PastryToolItem>();
-					cS.toolType = PastryTools.Whisk;
-					cS.UpdateGraphic();
+					PastryToolItem leftTool = item1.GetComponent<PastryToolItem>();
+					leftTool.toolType = PastryTools.Whisk;
+					leftTool.UpdateGraphic();
 					
 					GameObject item2 = NGUITools.AddChild(gameObject,itemPrefab);
 					item2.transform.localPosition = new Vector3(120,0,0);
-					PastryToolItem cL = item2.GetComponent<PastryToolItem>();
-					cL.toolType = PastryTools.ElectricMixer;
-					cL.UpdateGraphic();
+					PastryToolItem rightTool = item2.GetComponent<PastryToolItem>();
+					rightTool.toolType = PastryTools.ElectricMixer;
+					rightTool.UpdateGraphic();
 					
 					itemsCreated.Add(item1);
 					itemsCreated.Add(item2);
@@ -57,15 +57,15 @@ public class PastryToolbarController : CSMonoBehaviour {
 				{
 					GameObject item1 = NGUITools.AddChild(gameObject,itemPrefab);
 					item1.transform.localPosition = new Vector3(-120,0,0);
-					PastryToolItem cS = item1.GetComponent<PastryToolItem>();
-					cS.toolType = PastryTools.DrySpoon;
-					cS.UpdateGraphic();
+					PastryToolItem leftTool = item1.GetComponent<PastryToolItem>();
+					leftTool.toolType = PastryTools.DrySpoon;
+					leftTool.UpdateGraphic();
 					
 					GameObject item2 = NGUITools.AddChild(gameObject,itemPrefab);
 					item2.transform.localPosition = new Vector3(120,0,0);
-					PastryToolItem cL = item2.GetComponent<PastryToolItem>();
-					cL.toolType = PastryTools.ElectricMixer;
-					cL.UpdateGraphic();
+					PastryToolItem rightTool = item2.GetComponent<PastryToolItem>();
+					rightTool.toolType = PastryTools.ElectricMixer;
+					rightTool.UpdateGraphic();
 					
 					itemsCreated.Add(item1);
 					itemsCreated.Add(item2);
@@ -77,15 +77,15 @@ public class PastryToolbarController : CSMonoBehaviour {
 				{
 					GameObject item1 = NGUITools.AddChild(gameObject,itemPrefab);
 					item1.transform.localPosition = new Vector3(-120,0,0);
-					PastryToolItem cS = item1.GetComponent<PastryToolItem>();
-					cS.toolType = PastryTools.Spatula;
-					cS.UpdateGraphic();
+					PastryToolItem leftTool = item1.GetComponent<PastryToolItem>();
+					leftTool.toolType = PastryTools.Spatula;
+					leftTool.UpdateGraphic();
 					
 					GameObject item2 = NGUITools.AddChild(gameObject,itemPrefab);
 					item2.transform.localPosition = new Vector3(120,0,0);
-					PastryToolItem cL = item2.GetComponent<PastryToolItem>();
-					cL.toolType = PastryTools.FrostingBag;
-					cL.UpdateGraphic();
+					PastryToolItem rightTool = item2.GetComponent<PastryToolItem>();
+					rightTool.toolType = PastryTools.FrostingBag;
+					rightTool.UpdateGraphic();
 					
 					itemsCreated.Add(item1);
 					itemsCreated.Add(item2);
@@ -104,15 +104,15 @@ public class PastryToolbarController : CSMonoBehaviour {
 				{
 					GameObject item1 = NGUITools.AddChild(gameObject,itemPrefab);
 					item1.transform.localPosition = new Vector3(-120,0,0);
-					PastryToolItem cS = item1.GetComponent<PastryToolItem>();
-					cS.toolType = PastryTools.Over;
-					cS.UpdateGraphic();
+					PastryToolItem leftTool = item1.GetComponent<PastryToolItem>();
+					leftTool.toolType = PastryTools.Over;
+					leftTool.UpdateGraphic();
 					
 					GameObject item2 = NGUITools.AddChild(gameObject,itemPrefab);
 					item2.transform.localPosition = new Vector3(120,0,0);
-					PastryToolItem cL = item2.GetComponent<PastryToolItem>();
-					cL.toolType = PastryTools.SuperOver;
-					cL.UpdateGraphic();
+					PastryToolItem rightTool = item2.GetComponent<PastryToolItem>();
+					rightTool.toolType = PastryTools.SuperOver;
+					rightTool.UpdateGraphic();
 					
 					itemsCreated.Add(item1);
 					itemsCreated.Add(item2);

@@ -361,9 +361,9 @@ public class PetController : CSMonoBehaviour
         foreach (PetBodyPart allCurBodyPart in AllBodyParts)
         {
             // Matches by body part value, so two objects of the same part count as one.
-            PetBodyPart PetBodyPart = coveredBodyParts.Find(x => x.bodyPart == allCurBodyPart.bodyPart);
+            PetBodyPart coveredPart = coveredBodyParts.Find(x => x.bodyPart == allCurBodyPart.bodyPart);
 
-            if (PetBodyPart != null)
+            if (coveredPart != null)
             {
                 PetAnimator.SetBool(allCurBodyPart.bodyPart.ToString(), true);
             }

@@ -129,8 +129,8 @@ public class PetControllerSelectionScreen : CSMonoBehaviour
 
     void PlayRandomFact()
     {
-        PetVetTaskPopup selectionObj = FindObjectOfType<PetVetTaskPopup>();
-        if (selectionObj != null)
+        PetVetTaskPopup taskPopup = FindObjectOfType<PetVetTaskPopup>();
+        if (taskPopup != null)
         {
             Singleton<SoundManager>.Instance.PlayVO(PetVetVONames.GetRandomFact(pet));
         }

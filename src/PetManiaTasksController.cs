@@ -149,11 +149,10 @@ public class PetManiaTasksController
             taskList.Remove(tiki);
             taskList.Insert(0, tiki);
 
-            // Despite the name, this is true when all tasks are completed; an empty list also
-            // counts as all completed.
-            bool noneCompleted = taskList.TrueForAll(x => x.completed == true);
+            // An empty list also counts as all completed.
+            bool allCompleted = taskList.TrueForAll(x => x.completed == true);
 
-            if (!noneCompleted)
+            if (!allCompleted)
             {
                 return taskList;
             }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using AssetBundles;
-using PetVetGame = PetVetGameManager.GameSteps;
 
 [Serializable]
 public class PetProp

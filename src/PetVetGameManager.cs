@@ -490,15 +490,15 @@ public class PetVetGameManager : CSMonoBehaviour
     /// </summary>
     void RandomizeDiagnosis()
     {
-        bool isHead = UnityEngine.Random.value > 0.5f;
-        bool isPaw = UnityEngine.Random.value > 0.5f;
-        bool isTail = UnityEngine.Random.value > 0.5f;
+        bool xrayFinding = UnityEngine.Random.value > 0.5f;
+        bool thermometerFinding = UnityEngine.Random.value > 0.5f;
+        bool stethoscopeFinding = UnityEngine.Random.value > 0.5f;
 
         // The x-ray finding leads to Bandage, the thermometer to Ice and the stethoscope to
         // VitaminPills, handled in that priority order.
-        XrayInitState = isHead;
-        ThermometerInitState = isPaw;
-        StethescopeInitState = isTail;
+        XrayInitState = xrayFinding;
+        ThermometerInitState = thermometerFinding;
+        StethescopeInitState = stethoscopeFinding;
 
         if (!XrayInitState && !ThermometerInitState && !StethescopeInitState)
         {

@@ -24,23 +24,22 @@ public class PetVetProgressInfo : MonoBehaviour {
 			ShowGraph( true );
 		}
 		
-		PetVetCareerSettings.ePetVetTitle nextTitle = PetVetCareerSettings.GetTitleForStars( numStars );
-		int linesToNextTitle = 0;
+		PetVetCareerSettings.ePetVetTitle currentTitle = PetVetCareerSettings.GetTitleForStars( numStars );
+		int starsForNextTitle = 0;
 		// TIER_4 is the last title, so there is no next tier to look up; the goal becomes the
 		// maximum star count.
-		if( nextTitle == PetVetCareerSettings.ePetVetTitle.TIER_4 )
+		if( currentTitle == PetVetCareerSettings.ePetVetTitle.TIER_4 )
 		{
-			linesToNextTitle = PetVetCareerSettings.GetMaxStars();
+			starsForNextTitle = PetVetCareerSettings.GetMaxStars();
 		}
 		else
 		{
 			// Relies on the title enum values being consecutive.
-			int temp = (int)nextTitle + 1;
-			linesToNextTitle = PetVetCareerSettings.GetStarsForTitle( (PetVetCareerSettings.ePetVetTitle)temp );
+			starsForNextTitle = PetVetCareerSettings.GetStarsForTitle( (PetVetCareerSettings.ePetVetTitle)((int)currentTitle + 1) );
 		}
 		
-        score.text = string.Format("{0} / {1}", numStars, 8);
-        title.text = I2.Loc.ScriptLocalization.Get(PetVetCareerSettings.GetStringForTitle(nextTitle));
+        score.text = string.Format("{0} / {1}", numStars, PetVetCareerSettings.GetMaxStars());
+        title.text = I2.Loc.ScriptLocalization.Get(PetVetCareerSettings.GetStringForTitle(currentTitle));
 		
 	}
 	

@@ -17,13 +17,13 @@ public class PetVetRankLockPopup : MonoBehaviour
 
     void DetermineText()
     {
-        string label = ScriptLocalization.Get("LOC_KEY_Rank_Popup");
+        string text = ScriptLocalization.Get("LOC_KEY_Rank_Popup");
         string bundle = ScriptLocalization.Get("LOC_KEY_IAP_Tools_PV");
         // The localized string must contain the [TITLE] and [BUNDLE] tokens, or those parts stay
         // as written.
-        label = label.Replace("[TITLE]", ScriptLocalization.Get(PetVetCareerSettings.GetStringForTitle(rank)));
-        label = label.Replace("[BUNDLE]", bundle);
-        this.label.text = label;
+        text = text.Replace("[TITLE]", ScriptLocalization.Get(PetVetCareerSettings.GetStringForTitle(rank)));
+        text = text.Replace("[BUNDLE]", bundle);
+        this.label.text = text;
     }
 
     public void Close()

@@ -56,11 +56,11 @@ public class PetVetTutorialManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The parameter works as "show": true tints the background and false clears it.
+	/// True tints the background and false clears it.
 	/// </summary>
-	public void FadeBackground(bool hide)
+	public void FadeBackground(bool show)
 	{
-		if(hide) {
+		if(show) {
 			TweenColor.Begin(backgroundToTint, fadeInDur, backgroundTint);
 		} else {
 			TweenColor.Begin(backgroundToTint, fadeOutDur, new Color(1, 1, 1));

@@ -91,7 +91,7 @@ public class PetVetVONames {
         return vos;
     }
 
-    private static string IsFantasyTool(PetData pet)
+    private static string FantasyToolSuffix(PetData pet)
     {
         if (pet.isFantasy)
             return "_Fantasy";
@@ -119,8 +119,8 @@ public class PetVetVONames {
             case PetVetGameManager.GameSteps.Stethoscope:
                 // The step enum name goes into the key as written, e.g.
                 // "CAR_PV_TOOL_XRay_Fantasy_Premium"; renaming an enum member changes the key.
-                dialogueNames.Add(gameName + "_TOOL_" + step + IsFantasyTool(pet));
-                dialogueNames.Add(gameName + "_TOOL_" + step + IsFantasyTool(pet) + "_Premium");
+                dialogueNames.Add(gameName + "_TOOL_" + step + FantasyToolSuffix(pet));
+                dialogueNames.Add(gameName + "_TOOL_" + step + FantasyToolSuffix(pet) + "_Premium");
                 break;
             case PetVetGameManager.GameSteps.ChartXray:
                 if (PetVetGameManager.XrayInitState)
@@ -186,25 +186,25 @@ public class PetVetVONames {
                 dialogueNames.Add(gameName + "_ExamRoom_Pet_WASH_" + pet.petName);
                 break;
             case PetVetGameManager.GameSteps.Shampoo:
-                dialogueNames.Add(gameName + "_TOOL_" + step + IsFantasyTool(pet));
-                dialogueNames.Add(gameName + "_TOOL_" + step + IsFantasyTool(pet) + "_Premium");
+                dialogueNames.Add(gameName + "_TOOL_" + step + FantasyToolSuffix(pet));
+                dialogueNames.Add(gameName + "_TOOL_" + step + FantasyToolSuffix(pet) + "_Premium");
                 break;
             case PetVetGameManager.GameSteps.Rinse:
                 dialogueNames.Add(gameName + "_START_RINSE");
-                dialogueNames.Add(gameName + "_TOOL_" + step + IsFantasyTool(pet));
-                dialogueNames.Add(gameName + "_TOOL_" + step + IsFantasyTool(pet) + "_Premium");
+                dialogueNames.Add(gameName + "_TOOL_" + step + FantasyToolSuffix(pet));
+                dialogueNames.Add(gameName + "_TOOL_" + step + FantasyToolSuffix(pet) + "_Premium");
                 break;
             case PetVetGameManager.GameSteps.Dry:
                 dialogueNames.Add(gameName + "_START_DRY");
                 dialogueNames.Add(gameName + "_ExamRoom_Pet_DRY_" + pet.petName);
-                dialogueNames.Add(gameName + "_TOOL_" + step + IsFantasyTool(pet));
-                dialogueNames.Add(gameName + "_TOOL_" + step + IsFantasyTool(pet) + "_Premium");
+                dialogueNames.Add(gameName + "_TOOL_" + step + FantasyToolSuffix(pet));
+                dialogueNames.Add(gameName + "_TOOL_" + step + FantasyToolSuffix(pet) + "_Premium");
                 break;
             case PetVetGameManager.GameSteps.Brush:
                 dialogueNames.Add(gameName + "_FINISH_DRY");
                 dialogueNames.Add(gameName + "_START_BRUSH");
-                dialogueNames.Add(gameName + "_TOOL_" + step + IsFantasyTool(pet));
-                dialogueNames.Add(gameName + "_TOOL_" + step + IsFantasyTool(pet) + "_Premium");
+                dialogueNames.Add(gameName + "_TOOL_" + step + FantasyToolSuffix(pet));
+                dialogueNames.Add(gameName + "_TOOL_" + step + FantasyToolSuffix(pet) + "_Premium");
                 break;
             case PetVetGameManager.GameSteps.Petting:
                 if (UnityEngine.Random.value > 0.5f)

@@ -20,12 +20,12 @@ public class PetsAnimationInfo : ScriptableObject
 
     private void RenameElements()
     {
-        foreach (var i in animationBlocks)
+        foreach (var block in animationBlocks)
         {
-            i.name = i.animationStates.ToString();
-            foreach (var j in i.bodyPartAnimation)
+            block.name = block.animationStates.ToString();
+            foreach (var partAnimation in block.bodyPartAnimation)
             {
-                j.name = j.bodyPart.ToString();
+                partAnimation.name = partAnimation.bodyPart.ToString();
 
             }
         }

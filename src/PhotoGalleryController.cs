@@ -93,19 +93,19 @@ public class PhotoGalleryController : MonoBehaviour
         {
             if (GalleryRollController.DoesImageExist(photoData[i]))
             {
-                bool worthy = false;
+                bool matchesCareer = false;
                 switch (careerType)
                 {
                     case Constants.eCareer.PASTRY:
                         // Photos are matched to a career by a substring of the file name; careers
                         // not listed here show no photos.
-                        if (photoData[i].fileName.Contains("Pastry")) { worthy = true; }
+                        if (photoData[i].fileName.Contains("Pastry")) { matchesCareer = true; }
                         break;
                     case Constants.eCareer.VET:
-                        if (photoData[i].fileName.Contains("Pet")) { worthy = true; }
+                        if (photoData[i].fileName.Contains("Pet")) { matchesCareer = true; }
                         break;
                 }
-                if (worthy)
+                if (matchesCareer)
                 {
                     useablePhotos.Add(photoData[i]);
                 }

@@ -168,10 +168,10 @@ public class ProductLibrary : MonoBehaviour {
 
 				string pid = (string) ji[j];
 				// An id that does not resolve is skipped.
-				Ingredient i = IngredientCatalog.Instance.GetItem(cats[j], pid, string.Empty);
-				if (i != null) {
-					i.Category = cats [j];
-					p.AddItem(i);
+				Ingredient ingredient = IngredientCatalog.Instance.GetItem(cats[j], pid, string.Empty);
+				if (ingredient != null) {
+					ingredient.Category = cats [j];
+					p.AddItem(ingredient);
 				}
 
 			}
@@ -194,15 +194,15 @@ public class ProductLibrary : MonoBehaviour {
 
 				string pid = (string) ja[j];
 
-				AccessoryGroupItem i;
+				AccessoryGroupItem accessory;
 
 				if(p.Type == "cupcake")
-					i = AccessoryGroupCatalog.Instance.FindCupcake(pid); 
+					accessory = AccessoryGroupCatalog.Instance.FindCupcake(pid); 
 				else
-					i = AccessoryGroupCatalog.Instance.FindCake (pid);
-				if (i != null)
+					accessory = AccessoryGroupCatalog.Instance.FindCake (pid);
+				if (accessory != null)
 				{
-					p.AddAccesory(i);
+					p.AddAccesory(accessory);
 				}
 			}
 		} catch( System.Collections.Generic.KeyNotFoundException){}
@@ -336,30 +336,30 @@ public class ProductLibrary : MonoBehaviour {
 
 	private string RandomCupcake(JsonData jitems)
 	{
-		ProductItem bi = ItemCatalog.Instance.GetRandomItemForCategory ("flavors");
-		ProductItem fi = ItemCatalog.Instance.GetRandomItemForCategory ("frostings");
-		ProductItem ii = ItemCatalog.Instance.GetRandomItemForCategory ("dips");
-		ProductItem li = ItemCatalog.Instance.GetRandomItemForCategory ("liners");
+		ProductItem flavor = ItemCatalog.Instance.GetRandomItemForCategory ("flavors");
+		ProductItem frosting = ItemCatalog.Instance.GetRandomItemForCategory ("frostings");
+		ProductItem dip = ItemCatalog.Instance.GetRandomItemForCategory ("dips");
+		ProductItem liner = ItemCatalog.Instance.GetRandomItemForCategory ("liners");
 		// The push order must match cuCats in LoadProductFromJson: flavor, frosting, dip, liner.
-		if (bi != null) jitems.Add (bi.Id);
-		if (fi != null) jitems.Add (fi.Id);
-		if (ii != null) jitems.Add (ii.Id);
-		if (li != null) jitems.Add (li.Id);
+		if (flavor != null) jitems.Add (flavor.Id);
+		if (frosting != null) jitems.Add (frosting.Id);
+		if (dip != null) jitems.Add (dip.Id);
+		if (liner != null) jitems.Add (liner.Id);
 
 		// Removes the first "Base" from the flavor name and the first "Frosting" from the frosting
 		// name. If the rests match, the dip name is used instead of repeating them.
-		string basename = bi.DisplayName;
+		string basename = flavor.DisplayName;
 		int k = basename.IndexOf ("Base");
 		if (k >= 0) {basename = basename.Remove(k, 4);}
 
-		string frostname = fi.DisplayName;
+		string frostname = frosting.DisplayName;
 		k = frostname.IndexOf ("Frosting");
 		if (k >= 0) {frostname = frostname.Remove(k, 8);}
 		
 		string name = basename;
 		name += " ";
 		if(basename == frostname)
-			name += ii.DisplayName;
+			name += dip.DisplayName;
 		else
 			name += frostname;
 		name += " Cupcake";
@@ -368,22 +368,21 @@ public class ProductLibrary : MonoBehaviour {
 
 	private string RandomCake(JsonData jitems)
 	{
-		ProductItem fi = ItemCatalog.Instance.GetRandomItemForCategory ("cake_flavors");
-		ProductItem bi = ItemCatalog.Instance.GetRandomItemForCategory ("cake_frostings");
-		ProductItem fii = ItemCatalog.Instance.GetRandomItemForCategory ("cake_fondants");
-		ProductItem pi = ItemCatalog.Instance.GetRandomItemForCategory ("cake_pans");
-		// The push order must match ceCats: flavor, fondant, frosting, pan. Note that bi holds the
-		// frosting here.
-		if (fi != null) jitems.Add (fi.Id);
-		if (fii != null) jitems.Add (fii.Id);
-		if (bi != null) jitems.Add (bi.Id);
-		if (pi != null) jitems.Add (pi.Id);
+		ProductItem flavor = ItemCatalog.Instance.GetRandomItemForCategory ("cake_flavors");
+		ProductItem frosting = ItemCatalog.Instance.GetRandomItemForCategory ("cake_frostings");
+		ProductItem fondant = ItemCatalog.Instance.GetRandomItemForCategory ("cake_fondants");
+		ProductItem pan = ItemCatalog.Instance.GetRandomItemForCategory ("cake_pans");
+		// The push order must match ceCats: flavor, fondant, frosting, pan.
+		if (flavor != null) jitems.Add (flavor.Id);
+		if (fondant != null) jitems.Add (fondant.Id);
+		if (frosting != null) jitems.Add (frosting.Id);
+		if (pan != null) jitems.Add (pan.Id);
 
-		string basename = fi.DisplayName;
+		string basename = flavor.DisplayName;
 		int k = basename.IndexOf ("Base");
 		if (k >= 0) {basename = basename.Remove(k, 4);}
 
-		string frostname = bi.DisplayName;
+		string frostname = frosting.DisplayName;
 		k = frostname.IndexOf ("Frosting");
 		if (k >= 0) {frostname = frostname.Remove(k, 8);}
 
@@ -392,8 +391,8 @@ public class ProductLibrary : MonoBehaviour {
 		// If flavor and frosting give the same word, the pan name minus its first "Pan" is used
 		// instead.
 		if (basename == frostname) {
-			k = pi.DisplayName.IndexOf ("Pan");
-			string panname = pi.DisplayName;
+			k = pan.DisplayName.IndexOf ("Pan");
+			string panname = pan.DisplayName;
 			if (k >= 0) {
 				panname = panname.Remove (k, 3);
 			}

@@ -154,9 +154,9 @@ public class ProductPrefab : CSMonoBehaviour
             Label.text = I2.Loc.ScriptLocalization.Get("LOC_KEY_ProductList_TutorialProductListCake");
         }
 
-        string drinks = product.DisplayName.Substring(0, product.DisplayName.Length);
+        string bundleName = product.DisplayName.Substring(0, product.DisplayName.Length);
 		
-        if(BundleNames.Exists(drinks))
+        if(BundleNames.Exists(bundleName))
         {
             // productIndex must be within FinishedProducts, because this is indexed without a
             // range check.
@@ -200,15 +200,15 @@ public class ProductPrefab : CSMonoBehaviour
         {
 			// Reuses an existing popup, found by its instantiated "(Clone)" name, rather than
 			// loading a second one.
-			GameObject cupCakePopUpPrefab = GameObject.Find("CupCakePopUp2(Clone)");
-            if (cupCakePopUpPrefab == null)
+			GameObject cupCakePopUp = GameObject.Find("CupCakePopUp2(Clone)");
+            if (cupCakePopUp == null)
             {
                 MenuManager.LoadMenu("CupCakePopUp2", 1.0f);
-                cupCakePopUpPrefab = GameObject.Find("CupCakePopUp2(Clone)");
-                cupCakePopUpPrefab.transform.localPosition = Vector3.down * 50;
+                cupCakePopUp = GameObject.Find("CupCakePopUp2(Clone)");
+                cupCakePopUp.transform.localPosition = Vector3.down * 50;
             }
 
-            CupCakePopUp = cupCakePopUpPrefab;
+            CupCakePopUp = cupCakePopUp;
             Singleton<SoundManager>.Instance.PlayFX(SFXNames.GeneralCompletionFX);
             PlayRequestVO(product.Customer);
 
@@ -238,7 +238,7 @@ public class ProductPrefab : CSMonoBehaviour
         List<string> previousBundles = new List<string>();
         bool allTheBundles = true;
 
-        string drinks = product.DisplayName.Substring(0, product.DisplayName.Length);
+        string bundleName = product.DisplayName.Substring(0, product.DisplayName.Length);
 
         //add all the previous bundles
         if (GetBundleIndex(product.DisplayName) > 0)
@@ -256,14 +256,14 @@ public class ProductPrefab : CSMonoBehaviour
             allTheBundles = allTheBundles && PastryProgressionController.Instance.CheckBundleProductsFinished(previousBundles[i]);
         }
 
-        if (!BundleNames.Exists(drinks))
+        if (!BundleNames.Exists(bundleName))
         {
             allTheBundles = false;
         }
 
         Debug.Log(string.Format("Allprevious is {0} for {1} and purchased is {2}", allTheBundles, product.DisplayName, User.Instance.HasIAP(product.DisplayName)));
 
-        if (allTheBundles && BundleNames.Exists(drinks))
+        if (allTheBundles && BundleNames.Exists(bundleName))
         {
             productLock.SetActive(false);
         }

@@ -212,16 +212,16 @@ public class ProductPrefab_PopUp : MonoBehaviour
 
         heroPreview.GetComponent<UITexture>().mainTexture = (Texture)Singleton<AssetManager>.Instance.GetAssetFromBundle(path2);
 
-        bool showManyTimes = false;
+        bool anyIngredientUnchosen = false;
         for (int i = 0; i < cs.Length; i++)
         {
             if (cs[i] == IngredientPreviewScript.ChoiceState.NONE)
             {
-                showManyTimes = true;
+                anyIngredientUnchosen = true;
             }
         }
 
-        if (showManyTimes)
+        if (anyIngredientUnchosen)
         {
             Singleton<SoundManager>.Instance.PlayVO(VONames.ToFulfill);
         }

@@ -213,12 +213,12 @@ public class PropPlacement : UIDragDropItem
 	/// 0.5–3. For example, from a start of 1, +100 px gives 1.75.
 	/// </summary>
 	void ScaleOnDist(float d) {
-		var idist = Mathf.Clamp(d, -maxDist, maxDist);
-		var ddist = startScale + idist / maxDist * maxScale;
-		ddist = Mathf.Clamp(ddist, 0.5f, 3f);
+		var clampedDelta = Mathf.Clamp(d, -maxDist, maxDist);
+		var newScale = startScale + clampedDelta / maxDist * maxScale;
+		newScale = Mathf.Clamp(newScale, 0.5f, 3f);
 
 		var s = transform.localScale;
-		s.x = s.y = s.z = ddist;
+		s.x = s.y = s.z = newScale;
 
 		transform.localScale = s;
 	}

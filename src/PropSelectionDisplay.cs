@@ -211,15 +211,15 @@ public class PropSelectionDisplay : MonoBehaviour, InputListener
 				if(tex != null)
 				{
 					thisTexture.mainTexture = tex;
-					PetPropSelectionObject proc = temp.GetComponent<PetPropSelectionObject>();
-					if(proc != null)
+					PetPropSelectionObject selectionObject = temp.GetComponent<PetPropSelectionObject>();
+					if(selectionObject != null)
 					{
-						proc.Init(items[i]);
+						selectionObject.Init(items[i]);
 						temp.GetComponentInChildren<AdCoinLockControls>(true).Init();
 					}
 
-					// proc is added even when it is null, so currentProps can hold null entries.
-					currentProps.Add(proc);
+					// selectionObject is added even when it is null, so currentProps can hold null entries.
+					currentProps.Add(selectionObject);
 				}
 			}
 			i++;

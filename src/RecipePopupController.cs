@@ -51,7 +51,7 @@ public class RecipePopupController : MonoBehaviour
 		// in the paths below.
 		int[] indexes = new int[]{ 0, 3, 1, 2 };
         List<string> itemList = new List<string>();
-        List<string> p2FileNames = new List<string>();
+        List<string> iconPaths = new List<string>();
 
         for (int i = 0; i < indexes.Length; i++)
         {
@@ -76,13 +76,13 @@ public class RecipePopupController : MonoBehaviour
                     }
                 }
 
-                p2FileNames.Add(path);
+                iconPaths.Add(path);
             }
         }
 
         // A null entry is skipped in itemList but not in the file names, so a null item would
         // throw here instead of misaligning the two lists.
-        yield return StartCoroutine(AddFromList(itemList, p2FileNames));
+        yield return StartCoroutine(AddFromList(itemList, iconPaths));
     }
 
     IEnumerator AddFromList(List<string> ingList, List<string> fileNames)

@@ -65,10 +65,10 @@ public class RewardScreen : MonoBehaviour
 						
 						if(firstTime)
 						{
-							TweenScale scale = TweenScale.Begin(grid.transform.FindChild("Reward").gameObject, 1.5f, Vector3.one*1.09f);
-							TweenScale button = TweenScale.Begin(claim, 1.5f, Vector3.one*1.09f);
+							TweenScale rewardPulse = TweenScale.Begin(grid.transform.FindChild("Reward").gameObject, 1.5f, Vector3.one*1.09f);
+							TweenScale claimPulse = TweenScale.Begin(claim, 1.5f, Vector3.one*1.09f);
 							
-							button.style = scale.style = UITweener.Style.PingPong;
+							claimPulse.style = rewardPulse.style = UITweener.Style.PingPong;
 						}
 						
 						claim.SetActive(true);
