@@ -37,7 +37,7 @@ public class PetVetCareerProgressPopup : MonoBehaviour
 			bool valid = PetVetCareerSettings.IsValidIncAmount(i);
 			//even if its not a title, put something so that we can show lines.
 				//create the bar
-				GameObject temp = GameObject.Instantiate(stepPrefab) as GameObject;
+				GameObject temp = GameObject.Instantiate(stepPrefab);
 				temp.transform.parent = origin;
 				temp.transform.localPosition = Vector3.zero;
 				temp.transform.localScale = Vector3.one;

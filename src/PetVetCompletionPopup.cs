@@ -90,7 +90,7 @@ public class PetVetCompletionPopup : CSMonoBehaviour
 		{
 			Vector3 pos = new Vector3(UnityEngine.Random.Range(-470, 470), -510 + UnityEngine.Random.value*10, 1);
 
-			GameObject temp = (GameObject)GameObject.Instantiate(prefab, pos, Quaternion.identity, this.transform);
+			GameObject temp = GameObject.Instantiate(prefab, pos, Quaternion.identity, this.transform);
 			temp.transform.localPosition = pos;
 			temp.transform.localScale = Vector3.one * (1 + UnityEngine.Random.value * .35f);
 

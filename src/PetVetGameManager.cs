@@ -151,8 +151,7 @@ public class PetVetGameManager : CSMonoBehaviour
          {
              for (int i = 0,iCount = gameSteps.Count; i < iCount; i++)
              {
-                 int l_stepNumber = gameSteps[i].StepOrder;
-                gameSteps[i].stepController.Step = l_stepNumber;
+                gameSteps[i].stepController.Step = gameSteps[i].StepOrder;
              }
          }
     }
@@ -234,9 +233,9 @@ public class PetVetGameManager : CSMonoBehaviour
     IEnumerator BeginSessionRoutine()
     {
         //get pet and gamestep from sceneData
-        currentPet = (PetData)SceneDataTransfer.Instance.petData;
-        req1 = (PetProp)SceneDataTransfer.Instance.req1;
-        req2 = (PetProp)SceneDataTransfer.Instance.req2;
+        currentPet = SceneDataTransfer.Instance.petData;
+        req1 = SceneDataTransfer.Instance.req1;
+        req2 = SceneDataTransfer.Instance.req2;
 
         taskId = SceneDataTransfer.Instance.taskId;
         customStep = SceneDataTransfer.Instance.customStep;
@@ -259,7 +258,7 @@ public class PetVetGameManager : CSMonoBehaviour
         RandomizeDiagnosis();
 		GameObject prefab = PetVetAssetLoaderUtility.GetDisplayPrefab(currentPet.petName);
 
-		GameObject petInstance = GameObject.Instantiate(prefab, playAreaRoot.transform) as GameObject;
+		GameObject petInstance = GameObject.Instantiate(prefab, playAreaRoot.transform);
 		// The pet is spawned 1500 units right of center and bounces in to the center over one
 		// second; the wait below matches that tween.
 		petInstance.transform.localPosition = Vector3.zero + new Vector3(1500, 0, 0);
@@ -421,7 +420,7 @@ public class PetVetGameManager : CSMonoBehaviour
 		
         Rect rectangleTexture = new Rect(convertedPosition.x - convertedWidth/2, convertedPosition.y - convertedWidth/2, convertedWidth, convertedWidth);
 
-        Texture2D texture = new Texture2D((int)Mathf.CeilToInt(convertedWidth), (int)Mathf.CeilToInt(convertedWidth), TextureFormat.ARGB32, false);
+        Texture2D texture = new Texture2D(Mathf.CeilToInt(convertedWidth), Mathf.CeilToInt(convertedWidth), TextureFormat.ARGB32, false);
 		
 		yield return new WaitForSeconds(0.1f);
         // ReadPixels must run after the frame renders, so the capture waits for end of frame.
@@ -465,10 +464,9 @@ public class PetVetGameManager : CSMonoBehaviour
         photoPreview.ShowPhoto(texture);
         yield return new WaitForSeconds(3f);
 
-        string prefabName = PetVetStringConstants.CompletionPopup;
-        string prefabPath = "Prefabs/PetVet/Menus/" + prefabName;
+        string prefabPath = "Prefabs/PetVet/Menus/" + PetVetStringConstants.CompletionPopup;
 		GameObject menuToLoad = (GameObject)Resources.Load(prefabPath);
-		GameObject menuToInstantiate = (GameObject)InGameManager.Instance().GameInstantiate(menuToLoad);
+		GameObject menuToInstantiate = InGameManager.Instance().GameInstantiate(menuToLoad);
 		menuToInstantiate.transform.parent = GameObject.FindGameObjectWithTag("PopupMenuPanel").transform;
 		menuToInstantiate.transform.localPosition = Vector3.zero;
     }
@@ -719,12 +717,12 @@ public class PetVetGameManager : CSMonoBehaviour
 		if(pet.isFantasy)
         { 
 			GameObject bgFantasy = (GameObject)Singleton<AssetManager>.Instance.GetAssetFromBundle("petvet/office/BGFantasy");
-			GameObject newBg = (GameObject)GameObject.Instantiate(bgFantasy, GameObject.FindGameObjectWithTag("BackgroundPanel").transform);
+			GameObject newBg = GameObject.Instantiate(bgFantasy, GameObject.FindGameObjectWithTag("BackgroundPanel").transform);
             newBg.transform.localScale = Vector3.one;
             newBg.GetComponent<BackgroundController>().SetWindow();
 			
 			GameObject bgVFX = (GameObject) Singleton<AssetManager>.Instance.GetAssetFromBundle("petvet/office/BGVFX");
-            GameObject newBgVFX = (GameObject)GameObject.Instantiate(bgVFX, UIRoot.transform);
+            GameObject newBgVFX = GameObject.Instantiate(bgVFX, UIRoot.transform);
             newBgVFX.transform.localScale = Vector3.one;
 			Renderer[] l_renderers = newBgVFX.transform.GetComponentsInChildren<Renderer>();
             foreach (Renderer renderer in l_renderers)
@@ -750,7 +748,7 @@ public class PetVetGameManager : CSMonoBehaviour
 		else
 		{
 			GameObject bgNormal = (GameObject)Singleton<AssetManager>.Instance.GetAssetFromBundle("petvet/office/BGNormal");
-			GameObject bgGO = (GameObject)GameObject.Instantiate(bgNormal, GameObject.FindGameObjectWithTag("BackgroundPanel").transform);
+			GameObject bgGO = GameObject.Instantiate(bgNormal, GameObject.FindGameObjectWithTag("BackgroundPanel").transform);
             bgGO.transform.localScale = Vector3.one;
         }
 	}

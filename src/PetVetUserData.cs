@@ -297,7 +297,7 @@ public class PetVetUserData {
 		try{
 			File.WriteAllText( 
 				Application.persistentDataPath + "/" + saveFileName,
-				mainData.ToJson().ToString()
+				mainData.ToJson()
 			);
 		}
 		catch( Exception e ){

@@ -63,7 +63,7 @@ public class PropDragAndDrop : UIDragDropItem
 			Singleton<SoundManager>.Instance.PlayFX(SFXNames.AddDecoration, false);
 			// Position is set again after parenting so the clone stays exactly over the source
 			// item.
-			GameObject go2 = (GameObject)Instantiate(this.gameObject, transform.position, Quaternion.identity, DecorPanel.transform);
+			GameObject go2 = Instantiate(this.gameObject, transform.position, Quaternion.identity, DecorPanel.transform);
 			go2.transform.position = this.gameObject.transform.position;
 			go2.transform.localRotation = base.transform.localRotation;
 			go2.transform.localScale = spawnScale;

@@ -157,7 +157,7 @@ public class PropPlacement : UIDragDropItem
 		case TState.None:
 			if(IsTouchDown(1)) {
 				cstate = TState.Pinch;
-				startDir = (Vector2)(Input.GetTouch(1).position - Input.GetTouch(0).position);
+				startDir = Input.GetTouch(1).position - Input.GetTouch(0).position;
 				startDist = startDir.magnitude;
 				startScale = transform.localScale.x;
 			} else {
@@ -169,7 +169,7 @@ public class PropPlacement : UIDragDropItem
 		case TState.Drag:
 			if(IsTouchDown(1)) {
 				cstate = TState.Pinch;
-				startDir = (Vector2)(Input.GetTouch(1).position - Input.GetTouch(0).position);
+				startDir = Input.GetTouch(1).position - Input.GetTouch(0).position;
 				startDist = startDir.magnitude;
 				startScale = transform.localScale.x;
 				currTarget = this;
@@ -179,12 +179,12 @@ public class PropPlacement : UIDragDropItem
 			break;
 		case TState.Pinch:
 			if(IsTouchDown(1)) {	
-				var d = ((Vector2)(Input.GetTouch(1).position - Input.GetTouch(0).position)).magnitude;
+				var d = (Input.GetTouch(1).position - Input.GetTouch(0).position).magnitude;
 				d -= startDist;
 
 				ScaleOnDist(d);
 
-				var dir = (Vector2)(Input.GetTouch(1).position - Input.GetTouch(0).position);
+				var dir = Input.GetTouch(1).position - Input.GetTouch(0).position;
 				if(!currentlyRotating)
 				{
 					currentlyRotating = true;

@@ -103,7 +103,7 @@ public class RecipePopupController : MonoBehaviour
             int row = count / maxItemsPerRow;
             int column = count % maxItemsPerRow;
 
-            GameObject newItem = GameObject.Instantiate(ingredientPrefab) as GameObject;
+            GameObject newItem = GameObject.Instantiate(ingredientPrefab);
             newItem.transform.name = item;
             newItem.transform.parent = itemsParent;
             newItem.transform.localPosition = new Vector3(ingStartX + ingOffX * column, -(ingOffY * row), 0);

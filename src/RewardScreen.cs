@@ -91,7 +91,7 @@ public class RewardScreen : MonoBehaviour
 		
 		for(var i = 0; i < amount; i++) {
 			
-			coins[i] = (GameObject)Instantiate(coinPrefab, origin.position+(Random.insideUnitSphere*0.2f), Quaternion.AngleAxis(Random.Range(0, 360), Vector3.forward), transform);
+			coins[i] = Instantiate(coinPrefab, origin.position+(Random.insideUnitSphere*0.2f), Quaternion.AngleAxis(Random.Range(0, 360), Vector3.forward), transform);
 			coins[i].transform.localScale = Vector3.one*Random.Range(0.5f, 1.25f);
 			
 			StartCoroutine(CoinAnimation(coins[i].transform));
