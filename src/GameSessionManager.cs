@@ -586,9 +586,9 @@ public class GameSessionManager : Singleton<GameSessionManager> {
 			true, "easeType", "easeInOutBack"));
 		
 		// SetupBatter and Pan types
-		UITexture tmpBack = DrySetup.GetComponent<SetupReferenceObjects>().panObject.GetComponent<UITexture>();
-		tmpBack.gameObject.SetActive(true);
-		UITexture tmpFront = DrySetup.GetComponent<SetupReferenceObjects>().panObjectFront.GetComponent<UITexture>();
+		UITexture panBack = DrySetup.GetComponent<SetupReferenceObjects>().panObject.GetComponent<UITexture>();
+		panBack.gameObject.SetActive(true);
+		UITexture panFront = DrySetup.GetComponent<SetupReferenceObjects>().panObjectFront.GetComponent<UITexture>();
 		UITexture batter = DrySetup.GetComponent<SetupReferenceObjects>().panBatterTexture.GetComponent<UITexture>();
 
 		// Select the pan
@@ -605,52 +605,52 @@ public class GameSessionManager : Singleton<GameSessionManager> {
 			// Any pan type that is neither round nor square is treated as heart.
 			pan = "Heart";
 		}
-		string tmp = string.Empty;
+		string batterName = string.Empty;
 		// Select the batter and activate the positioned gameobject
 		if(currentProductItemChoices.Contains("Flavor_Blueberry")) {
-			tmp = "BlueBerry";
+			batterName = "BlueBerry";
 			dry.bluebatterpour.transform.parent = dry.pourGyro.objectsToActivateWhenTilted[0].transform;
 			dry.bluebatterpour.SetActive(true);
 		}
 		else if(currentProductItemChoices.Contains("Flavor_Chocolate")) {
-			tmp = "Chocolate";
+			batterName = "Chocolate";
 			dry.brownbatterpour.transform.parent = dry.pourGyro.objectsToActivateWhenTilted[0].transform;
 			dry.brownbatterpour.SetActive(true);
 		}
 		else if(currentProductItemChoices.Contains("Flavor_Orange"))
 		{
-			tmp = "Orange";
+			batterName = "Orange";
 			dry.orangebatterpour.transform.parent = dry.pourGyro.objectsToActivateWhenTilted[0].transform;
 			dry.orangebatterpour.SetActive(true);
 		}
 		else if(currentProductItemChoices.Contains("Flavor_Strawberry"))
 		{
-			tmp = "Pink";
+			batterName = "Pink";
 			dry.pinkbatterpour.transform.parent = dry.pourGyro.objectsToActivateWhenTilted[0].transform;
 			dry.pinkbatterpour.SetActive(true);
 		}
 		else if(currentProductItemChoices.Contains("Flavor_Lemon")) {
-			tmp = "Lemon";
+			batterName = "Lemon";
 			dry.lemonbatterpour.transform.parent = dry.pourGyro.objectsToActivateWhenTilted[0].transform;
 			dry.lemonbatterpour.SetActive(true);
 		}
 		else if(currentProductItemChoices.Contains("Flavor_Vanilla")) {
 			dry.normalbatterpour.transform.parent = dry.pourGyro.objectsToActivateWhenTilted[0].transform;
 			dry.normalbatterpour.SetActive(true);
-			tmp = "Vanilla";
+			batterName = "Vanilla";
 		}
 		else {
 			// Falls back to the blueberry texture name without activating any pour object.
-			tmp = "BlueBerry";
+			batterName = "BlueBerry";
 			Debug.LogError("No vaild Color found for pan");
 		}
 
 		// Setup pan and batter texture
-		tmpBack.mainTexture = (Texture)Singleton<AssetManager>.instance.GetAssetFromBundle(resourcePanPath + pan + "Back" + "_" +  ResolutionManager.CurrentResolutionType().ToString());
-		tmpFront.mainTexture = (Texture)Singleton<AssetManager>.instance.GetAssetFromBundle(resourcePanPath + pan + "Front" + "_" +  ResolutionManager.CurrentResolutionType().ToString());
+		panBack.mainTexture = (Texture)Singleton<AssetManager>.instance.GetAssetFromBundle(resourcePanPath + pan + "Back" + "_" +  ResolutionManager.CurrentResolutionType().ToString());
+		panFront.mainTexture = (Texture)Singleton<AssetManager>.instance.GetAssetFromBundle(resourcePanPath + pan + "Front" + "_" +  ResolutionManager.CurrentResolutionType().ToString());
 		// Batter texture names combine flavour and pan, e.g. Chocolate with Round gives
 		// ChocolateBatterRoundPan plus the resolution suffix.
-		batter.mainTexture = (Texture)Singleton<AssetManager>.instance.GetAssetFromBundle(resourceBatterPath + tmp + "Batter" + pan + "Pan" + "_" +  ResolutionManager.CurrentResolutionType().ToString());
+		batter.mainTexture = (Texture)Singleton<AssetManager>.instance.GetAssetFromBundle(resourceBatterPath + batterName + "Batter" + pan + "Pan" + "_" +  ResolutionManager.CurrentResolutionType().ToString());
 	}
 	
 	private void GameStateFlavorPourSetup() {

@@ -184,13 +184,13 @@ public class GenericSequence : PetVetGameStepBase
     /// Only the Ice step uses dragging; its tool instance is the dragged object instead of a
     /// spawned copy.
     /// </summary>
-    public void ToolDragged(GameObject i)
+    public void ToolDragged(GameObject draggedTool)
     {
         if (stepName == PetVetGameManager.GameSteps.Ice)
         {
             SpawnSequenceSpanws();
             SetupMeters();
-            _toolInstance = i;
+            _toolInstance = draggedTool;
         }
     }
 
@@ -301,16 +301,16 @@ public class GenericSequence : PetVetGameStepBase
     {
         meters.Clear();
         MeterManager.Instance.ClearMeters();
-        foreach(var i in _additionalSpawnedInstances)
+        foreach(var spawned in _additionalSpawnedInstances)
         {
             // Objects named HeadPoint are kept because they are not created by this step.
-            if(i.name == "HeadPoint")
+            if(spawned.name == "HeadPoint")
             {
                 continue;    
             }
             else
             {
-                GameObject.Destroy(i, .1f);
+                GameObject.Destroy(spawned, .1f);
             }
         }
 
@@ -338,9 +338,9 @@ public class GenericSequence : PetVetGameStepBase
     /// </summary>
     protected void SetupMeters()
     {
-        foreach (GameObject i in _additionalSpawnedInstances)
+        foreach (GameObject spawned in _additionalSpawnedInstances)
         {
-            List<OverlapZone> zones = new  List<OverlapZone>(i.GetComponentsInChildren<OverlapZone>());
+            List<OverlapZone> zones = new  List<OverlapZone>(spawned.GetComponentsInChildren<OverlapZone>());
                 for (int j = 0; j < zones.Count; j++)
                 {
                     if (zones[j].isTrackedZone)
@@ -351,9 +351,9 @@ public class GenericSequence : PetVetGameStepBase
 
                 if (meters.Count == 0)
                 {
-                Debug.Log(i.name);
+                Debug.Log(spawned.name);
 
-                    if (i.GetComponent<PetPainPointController>() != null)
+                    if (spawned.GetComponent<PetPainPointController>() != null)
                     {
                         // Pain points track the zone's parent and not the zone itself. This throws
                         // if the instance has no OverlapZone at all.

@@ -27,7 +27,7 @@ public class GyroTilt : MonoBehaviour
 		/// above 0.97 * rotationMax. Negative values react to positive x and pour below it.
 		/// </summary>
 		public float rotationMax=60f;
-		float tempGyro;
+		float tiltTenths;
 		public double percentageComplete;
 		/// <summary>
 		/// Added once per frame, not per second, so the pour time depends on frame rate. For
@@ -115,8 +115,8 @@ public class GyroTilt : MonoBehaviour
 						{
 								if (Input.acceleration.x < 0 && doneMoving)
 								{
-										tempGyro = (int)(-Input.acceleration.x*40f);
-										currentGyro = tempGyro / 10;
+										tiltTenths = (int)(-Input.acceleration.x*40f);
+										currentGyro = tiltTenths / 10;
 							
 								}
 								else
@@ -128,8 +128,8 @@ public class GyroTilt : MonoBehaviour
 						{
 								if (Input.acceleration.x > 0 && doneMoving)
 								{
-										tempGyro = (int)(Input.acceleration.x*40);
-										currentGyro = tempGyro / 10;
+										tiltTenths = (int)(Input.acceleration.x*40);
+										currentGyro = tiltTenths / 10;
 							
 								}
 								else
@@ -140,11 +140,11 @@ public class GyroTilt : MonoBehaviour
 
 						// Lerp clamps t to 0..1, so any tilt of currentGyro at or above about 0.67
 						// gives the full rotationMax.
-						float temp = Mathf.Lerp(0, rotationMax, currentGyro*1.5f);
+						float targetZRotation = Mathf.Lerp(0, rotationMax, currentGyro*1.5f);
 
 						// This eases toward the target instead of snapping. With rotationSpeed 5
 						// at 60 fps, each frame closes about 8% of the gap.
-						rotationToSet = Vector3.Lerp(rotationToSet, new Vector3(0,0, temp), Time.deltaTime * rotationSpeed);
+						rotationToSet = Vector3.Lerp(rotationToSet, new Vector3(0,0, targetZRotation), Time.deltaTime * rotationSpeed);
 
 						if (Input.GetKeyDown (KeyCode.Space))
 						{
@@ -199,13 +199,13 @@ public class GyroTilt : MonoBehaviour
 										{
 												// Progress is measured against the threshold for the
 												// current cup. With 200 total and 4 cups, cup 0 is
-												// full at 50 and cup 1 at 100, so temp2 reaches 1 at
+												// full at 50 and cup 1 at 100, so cupFillRatio reaches 1 at
 												// each cup's own threshold.
-												float temp2=((float)percentageComplete/((float)percentageToReach/multiTargetObjectToFadeIn.Count*(targetFadeInCurrent+1)));
+												float cupFillRatio=((float)percentageComplete/((float)percentageToReach/multiTargetObjectToFadeIn.Count*(targetFadeInCurrent+1)));
 
-												multiTargetObjectToFadeIn [targetFadeInCurrent].GetComponent<UIBasicSprite> ().alpha = temp2;
+												multiTargetObjectToFadeIn [targetFadeInCurrent].GetComponent<UIBasicSprite> ().alpha = cupFillRatio;
 
-												if(temp2>=1)
+												if(cupFillRatio>=1)
 												{
 														// Nothing bounds this by the list count, so extra
 														// frames of pouring after the last cup is full will
@@ -269,17 +269,17 @@ public class GyroTilt : MonoBehaviour
 										// whose Type contains "cupcake".
 										if (multiTargetObjectToFadeIn != null && multiTargetObjectToFadeIn.Count > 0 && Singleton<GameSessionManager>.Instance.currentProduct.Type.Contains("cupcake"))
 										{
-												float temp2=((float)percentageComplete/((float)percentageToReach/multiTargetObjectToFadeIn.Count*(targetFadeInCurrent+1)));
+												float cupFillRatio=((float)percentageComplete/((float)percentageToReach/multiTargetObjectToFadeIn.Count*(targetFadeInCurrent+1)));
 
-												if(temp2>.75f)
-														multiTargetObjectToFadeIn [targetFadeInCurrent].GetComponent<UITexture> ().alpha = (temp2-.75f);
+												if(cupFillRatio>.75f)
+														multiTargetObjectToFadeIn [targetFadeInCurrent].GetComponent<UITexture> ().alpha = (cupFillRatio-.75f);
 
-												if(temp2>=1)
+												if(cupFillRatio>=1)
 												{
 														multiTargetObjectToFadeIn [targetFadeInCurrent].GetComponent<UITexture> ().alpha = 1;
 
 														Debug.Log(targetFadeInCurrent);
-														// This can fire on every frame while temp2 stays at
+														// This can fire on every frame while cupFillRatio stays at
 														// or above 1. Each call starts another move
 														// coroutine, and targetFadeInCurrent only advances
 														// 0.5 s after the tween ends.

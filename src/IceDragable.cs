@@ -29,28 +29,28 @@ public class IceDragable : DragItem
         itemSec.SilentHide();
         // The spawned tool is parented under ToolHoldingGrid and scaled to three quarters of its
         // prefab size.
-        GameObject g = (GameObject)Instantiate(iceSec.ToolPrefabs[0], transform.position, Quaternion.identity, GameObject.Find("ToolHoldingGrid").transform);
-        g.transform.localScale = Vector3.one * 0.75f;
-        iceSec.ToolDragged(g);
+        GameObject iceTool = (GameObject)Instantiate(iceSec.ToolPrefabs[0], transform.position, Quaternion.identity, GameObject.Find("ToolHoldingGrid").transform);
+        iceTool.transform.localScale = Vector3.one * 0.75f;
+        iceSec.ToolDragged(iceTool);
 
         // The root texture is cleared and the chosen ice texture goes on the first child, so the
         // prefab's child order matters.
-        g.GetComponent<UITexture>().mainTexture=null ;
-       g.transform.GetChild(0).GetComponent<UITexture>().mainTexture = uITexture.mainTexture ;
+        iceTool.GetComponent<UITexture>().mainTexture=null ;
+       iceTool.transform.GetChild(0).GetComponent<UITexture>().mainTexture = uITexture.mainTexture ;
        
 
         // Handing the touch to the new object lets the same finger keep dragging it without
         // lifting.
-        UICamera.currentTouch.dragged = g;
-        UICamera.currentTouch.pressed = g;
+        UICamera.currentTouch.dragged = iceTool;
+        UICamera.currentTouch.pressed = iceTool;
 
 
-        g.GetComponent<IceBagSFX>().SendMessage("Start");
+        iceTool.GetComponent<IceBagSFX>().SendMessage("Start");
 
         // The press and a zero drag start NGUI dragging on the spawned object in the current
         // frame.
-        g.GetComponent<UIDragObject>().SendMessage("OnPress", true);
-        g.GetComponent<UIDragObject>().SendMessage("OnDrag", Vector2.zero);
+        iceTool.GetComponent<UIDragObject>().SendMessage("OnPress", true);
+        iceTool.GetComponent<UIDragObject>().SendMessage("OnDrag", Vector2.zero);
 
 
     }

@@ -140,8 +140,8 @@ public class Ingredient
 		// FONDANT_ values; any other unknown text becomes NONE.
 		try
 		{	
-			string toD = data["type"].ToString();
-			switch(toD)
+			string typeText = data["type"].ToString();
+			switch(typeText)
 			{
 				case "ANIMAL":
 					Type = typesOf.FONDANT_ANIMAL;

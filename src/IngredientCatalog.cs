@@ -426,9 +426,9 @@ public class IngredientCatalog : MonoBehaviour
 			return null;
 		}
 
-		int randomIngredient = UnityEngine.Random.Range(0, ingredients.Count);
+		int randomIndex = UnityEngine.Random.Range(0, ingredients.Count);
 
-		return ingredients[randomIngredient];
+		return ingredients[randomIndex];
 	}
 
 	/// <summary>
@@ -571,73 +571,73 @@ public class IngredientCatalog : MonoBehaviour
 		{
 			try
 			{	
-				List<Ingredient> l = new List<Ingredient>();
-				Ingredient i;
+				List<Ingredient> ingredients = new List<Ingredient>();
+				Ingredient ingredient;
 							
 				LitJson.JsonData json = data["Pastry_Decorations"];
 				(json).SetJsonType(LitJson.JsonType.Array);
 				
 				for(int j = 0; j < json.Count; j++)
 				{
-					i = new Ingredient();
+					ingredient = new Ingredient();
 					
-					i.Name = json[j]["name"].ToString();
+					ingredient.Name = json[j]["name"].ToString();
 					
-					if(i.Name != string.Empty)
+					if(ingredient.Name != string.Empty)
 					{
-						i.StarReq = (int)json[j]["starReq"];
-						i.FileName = json[j]["fileName"].ToString();
-						i.ZDepth = (int)json[j]["zDepth"];
+						ingredient.StarReq = (int)json[j]["starReq"];
+						ingredient.FileName = json[j]["fileName"].ToString();
+						ingredient.ZDepth = (int)json[j]["zDepth"];
 						
 						string typeStr = json[j]["type"].ToString();
 						UnityEngine.Debug.Log(typeStr);
 						switch(typeStr)
 						{
 							case "CANDY":
-							i.Type = Ingredient.typesOf.CANDY;
+							ingredient.Type = Ingredient.typesOf.CANDY;
 							break;
 							case "FRUIT":
-							i.Type = Ingredient.typesOf.FRUIT;
+							ingredient.Type = Ingredient.typesOf.FRUIT;
 							break;
 							
 							case "GENERAL":
-							i.Type = Ingredient.typesOf.GENERAL;
+							ingredient.Type = Ingredient.typesOf.GENERAL;
 							break;
 							
 							case "SPRINKLES":
-							i.Type = Ingredient.typesOf.SPRINKLES;
+							ingredient.Type = Ingredient.typesOf.SPRINKLES;
 							break;
 							
 							case "TOPPING":
-							i.Type = Ingredient.typesOf.TOPPING;
+							ingredient.Type = Ingredient.typesOf.TOPPING;
 							break;
 							
 							case "PACK":
-							i.Type = Ingredient.typesOf.PACK;
+							ingredient.Type = Ingredient.typesOf.PACK;
 							break;
 
 							case "SEASON":
-							i.Type = Ingredient.typesOf.SEASON;
+							ingredient.Type = Ingredient.typesOf.SEASON;
 							break;
 							
 							default:
-							i.Type = Ingredient.typesOf.NONE;
+							ingredient.Type = Ingredient.typesOf.NONE;
 							break;
 						}
 						
-						i.SubType = json[j]["subType"].ToString();
+						ingredient.SubType = json[j]["subType"].ToString();
 						
-						i.Iap = json[j]["iap"].ToString();
+						ingredient.Iap = json[j]["iap"].ToString();
 
-						l.Add(i);
+						ingredients.Add(ingredient);
 					}
 				}
 				
-				if(l.Count > 0)
+				if(ingredients.Count > 0)
 				{
 					// Add throws if DECORATION already exists, and only KeyNotFoundException is
 					// caught.
-					masterIngredientDictionary.Add(IngredientType.DECORATION, l);
+					masterIngredientDictionary.Add(IngredientType.DECORATION, ingredients);
 					
 				}
 			}
@@ -661,59 +661,59 @@ public class IngredientCatalog : MonoBehaviour
 
 		try
 		{	
-			List<Ingredient> l = new List<Ingredient>();
-			Ingredient i;
+			List<Ingredient> ingredients = new List<Ingredient>();
+			Ingredient ingredient;
 			
 			LitJson.JsonData json = data["Pastry_Fondants"];
 			(json).SetJsonType(LitJson.JsonType.Array);
 
 			for(int j = 0; j < json.Count; j++)
 			{
-				i = new Ingredient();
-				i.Name = json[j]["name"].ToString();
+				ingredient = new Ingredient();
+				ingredient.Name = json[j]["name"].ToString();
 				
-				if(i.Name != string.Empty)
+				if(ingredient.Name != string.Empty)
 				{
-					i.StarReq = (int)json[j]["starReq"];
-					i.FileName = json[j]["fileName"].ToString();
-					i.ZDepth = (int)json[j]["zDepth"];
+					ingredient.StarReq = (int)json[j]["starReq"];
+					ingredient.FileName = json[j]["fileName"].ToString();
+					ingredient.ZDepth = (int)json[j]["zDepth"];
 
 					switch((json[j]["type"]).ToString())
 					{
 						case "ANIMAL":
-						i.Type = Ingredient.typesOf.FONDANT_ANIMAL;
+						ingredient.Type = Ingredient.typesOf.FONDANT_ANIMAL;
 						break;
 
 						case "FANCY":
-						i.Type = Ingredient.typesOf.FONDANT_FANCY;
+						ingredient.Type = Ingredient.typesOf.FONDANT_FANCY;
 						break;
 
 						case "PLAIN":
-						i.Type = Ingredient.typesOf.FONDANT_PLAIN;
+						ingredient.Type = Ingredient.typesOf.FONDANT_PLAIN;
 						break;
 
 						case "PILLOW":
-						i.Type = Ingredient.typesOf.FONDANT_PILLOW;
+						ingredient.Type = Ingredient.typesOf.FONDANT_PILLOW;
 						break;
 
 						case "STRIPES":
-						i.Type = Ingredient.typesOf.FONDANT_STRIPES;
+						ingredient.Type = Ingredient.typesOf.FONDANT_STRIPES;
 						break;
 
 						default:
-						i.Type = Ingredient.typesOf.NONE;
+						ingredient.Type = Ingredient.typesOf.NONE;
 						break;
 					}
 
-					i.SubType = json[j]["subType"].ToString();
+					ingredient.SubType = json[j]["subType"].ToString();
 
-					l.Add(i);
+					ingredients.Add(ingredient);
 				}
 			}
 			
-			if(l.Count > 0)
+			if(ingredients.Count > 0)
 			{
-				masterIngredientDictionary.Add(IngredientType.FONDANT, l);
+				masterIngredientDictionary.Add(IngredientType.FONDANT, ingredients);
 			}
 		}
 		catch(KeyNotFoundException e)
@@ -735,8 +735,8 @@ public class IngredientCatalog : MonoBehaviour
 		
 		try
 		{	
-			List<Ingredient> l = new List<Ingredient>();
-			Ingredient i;
+			List<Ingredient> ingredients = new List<Ingredient>();
+			Ingredient ingredient;
 			
 			// The key is "Pastry_CupCakeDips", not the "dips" key the main loader reads.
 			LitJson.JsonData json = data["Pastry_CupCakeDips"];
@@ -744,24 +744,24 @@ public class IngredientCatalog : MonoBehaviour
 			
 			for(int j = 0; j < json.Count; j++)
 			{
-				i = new Ingredient();
-				i.ReferenceName = json[j]["referenceName"].ToString();
+				ingredient = new Ingredient();
+				ingredient.ReferenceName = json[j]["referenceName"].ToString();
 
-				Debug.Log("ref name is " + i.ReferenceName);
+				Debug.Log("ref name is " + ingredient.ReferenceName);
 					
 				// Entries are kept by ReferenceName, and Name and Id stay unset.
-				if(i.ReferenceName != string.Empty)
+				if(ingredient.ReferenceName != string.Empty)
 				{
-					i.FileName = json[j]["fileName"].ToString();
-					i.Iap = json[j]["iap"].ToString();
+					ingredient.FileName = json[j]["fileName"].ToString();
+					ingredient.Iap = json[j]["iap"].ToString();
 
-					l.Add(i);
+					ingredients.Add(ingredient);
 				}
 			}
 			
-			if(l.Count > 0)
+			if(ingredients.Count > 0)
 			{
-				masterIngredientDictionary.Add(IngredientType.DIP, l);
+				masterIngredientDictionary.Add(IngredientType.DIP, ingredients);
 			}
 		}
 		catch(KeyNotFoundException e)

@@ -65,30 +65,30 @@ public class InputRotator : MonoBehaviour
 	{
 	    if (bDragging)
 	    {
-	        Vector3 screenPos = UICamera.currentCamera.ScreenToWorldPoint(Input.mousePosition);
-	        screenPos -= startPos;
+	        Vector3 pointerOffset = UICamera.currentCamera.ScreenToWorldPoint(Input.mousePosition);
+	        pointerOffset -= startPos;
 	        // This is the pointer's angle around the pivot in radians. Only the change since the
 	        // last frame is added, so the widget turns with the pointer rather than snapping to
 	        // it.
-	        float newAngle = Mathf.Atan2(screenPos.y, screenPos.x);
+	        float newAngle = Mathf.Atan2(pointerOffset.y, pointerOffset.x);
 	        float angleDiff = newAngle - startAngle;
 	        startAngle = newAngle;
 
-	        Vector3 delta = transform.localRotation.eulerAngles;
+	        Vector3 eulerAngles = transform.localRotation.eulerAngles;
 	        // Converts radians to degrees, e.g. 0.5236 rad becomes 30 degrees.
-	        delta.z += angleDiff * (180f / Mathf.PI);
+	        eulerAngles.z += angleDiff * Mathf.Rad2Deg;
 	     
 	        // The new angle is applied only when z is at or below restrictedMinRange or at or
 	        // above 45. Inside that open interval the frame's movement is dropped, although
 	        // startAngle has already moved on.
-	        if (delta.z > restrictedMinRange && delta.z < 45.0f)
+	        if (eulerAngles.z > restrictedMinRange && eulerAngles.z < 45.0f)
 	        {
 	            
 	        }
 	        else
 	        {
 	            Quaternion temp = transform.localRotation;
-	            temp.eulerAngles = delta;
+	            temp.eulerAngles = eulerAngles;
 	            transform.localRotation = temp;
 	        }
 
@@ -123,9 +123,9 @@ public class InputRotator : MonoBehaviour
         {
             startPos = GetPosition();
 
-            Vector3 screenPos = UICamera.currentCamera.ScreenToWorldPoint(Input.mousePosition);
-            screenPos -= startPos;
-            startAngle = Mathf.Atan2(screenPos.y, screenPos.x);
+            Vector3 pointerOffset = UICamera.currentCamera.ScreenToWorldPoint(Input.mousePosition);
+            pointerOffset -= startPos;
+            startAngle = Mathf.Atan2(pointerOffset.y, pointerOffset.x);
 
             bDragging = true;
             if (InputListener != null)
@@ -157,12 +157,12 @@ public class InputRotator : MonoBehaviour
                 
                 if (ClampAngle)
                 {
-                  Vector3 delta = transform.localRotation.eulerAngles;
+                  Vector3 eulerAngles = transform.localRotation.eulerAngles;
                   // With ClampParam 30, z of 44 gives 1.47, which rounds to 1, so 30. z of 46
                   // gives 1.53, which rounds to 2, so 60. ClampParam must be nonzero.
-                  delta.z = Mathf.RoundToInt(delta.z / ClampParam) * ClampParam;
+                  eulerAngles.z = Mathf.RoundToInt(eulerAngles.z / ClampParam) * ClampParam;
                   Quaternion temp = transform.localRotation;
-                  temp.eulerAngles = delta;
+                  temp.eulerAngles = eulerAngles;
                   transform.localRotation = temp;
                 }
 

@@ -61,10 +61,10 @@ public class MaskEraserScript : MonoBehaviour {
 				if(textureBounds.size.x > 0) { textureCoord.x = (localHit.x - textureBounds.min.x) / textureBounds.size.x; }
 				if(textureBounds.size.y > 0) { textureCoord.y = (localHit.y - textureBounds.min.y) / textureBounds.size.y; }
 				
-				Vector2 magicCoord = textureCoord;
-				magicCoord.Scale(new Vector2(mask.width, mask.height));
+				Vector2 pixelCoord = textureCoord;
+				pixelCoord.Scale(new Vector2(mask.width, mask.height));
 				
-				mask.SetPixel((int)magicCoord.x, (int)magicCoord.y, Color.black);
+				mask.SetPixel((int)pixelCoord.x, (int)pixelCoord.y, Color.black);
 				mask.Apply();
 				
 				textureToErase.material.SetTexture("Culling Mask", mask);

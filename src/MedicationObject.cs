@@ -42,14 +42,14 @@ public class MedicationObject : TreatmentObject
         GetComponent<Collider>().enabled = true;
     }
 
-    public void SnapToMouse(PetVetGameStepBase sequence, Transform p)
+    public void SnapToMouse(PetVetGameStepBase sequence, Transform dragSource)
     {
         // Skips the entry tween and places the bottle under the finger, then fakes a press so the
         // drag continues from the selection list.
         base.Show(sequence);
         ShowTutorial();
         dragOverCollider.objectToIntersect = target;
-        transform.position = p.position;
+        transform.position = dragSource.position;
         UICamera.currentTouch.dragged = gameObject;
         UICamera.currentTouch.pressed = gameObject;
         DragItemOverCollider d = GetComponent<DragItemOverCollider>();
@@ -106,8 +106,8 @@ public class MedicationObject : TreatmentObject
 		{
 			// The first true isRotating turns the gyro off, so medicine is poured once per
 			// placement.
-			bool rotAmt = (bool)parms["isRotating"];
-			if(rotAmt)
+			bool isRotating = (bool)parms["isRotating"];
+			if(isRotating)
 			{
 				GetComponent<GyroTiltController>().ToggleGyro(false);
 				DumpMeds();			
@@ -133,8 +133,8 @@ public class MedicationObject : TreatmentObject
        
         // The random value only feeds the logged position; the rotation to -80 degrees on z is
         // what tips the bottle.
-        float randomRotation = Random.Range(150f, 250f);
-        Vector3 movePos = gameObject.transform.localPosition + new Vector3(0, randomRotation, 0);
+        float randomYOffset = Random.Range(150f, 250f);
+        Vector3 movePos = gameObject.transform.localPosition + new Vector3(0, randomYOffset, 0);
         Debug.Log("movePos = " + movePos);
         // The rotation calls Hide when it ends, which in turn reports MedicineApplied to the
         // sequence.

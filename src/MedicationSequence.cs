@@ -45,13 +45,13 @@ public class MedicationSequence : PetVetGameStepBase
         ConfigureParticle(tex);
     }
 
-    public void PillDragged(Texture tex , Transform p)
+    public void PillDragged(Texture tex , Transform dragSource)
     {
        
         medicineBottle.target = GameObject.Find("HeadPoint").transform.parent.gameObject;
         
         medicineBottle.GetComponent<UITexture>().mainTexture = tex;
-        medicineBottle.SnapToMouse(this,  p);
+        medicineBottle.SnapToMouse(this,  dragSource);
         
         PillSelection.SilentHide();
 
@@ -73,8 +73,8 @@ public class MedicationSequence : PetVetGameStepBase
         // The particle texture is picked by the last character of the selected texture's name,
         // read as a digit, one-based. A name ending in "3" uses particlesTexture[2]; a name not
         // ending in a digit throws.
-        int x = int.Parse(refTexture.name[refTexture.name.Length - 1].ToString())  -1;
-        pr.material.mainTexture = particlesTexture[x];
+        int particleTextureIndex = int.Parse(refTexture.name[refTexture.name.Length - 1].ToString())  -1;
+        pr.material.mainTexture = particlesTexture[particleTextureIndex];
 
 
     }

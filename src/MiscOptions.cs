@@ -12,8 +12,8 @@ public class MiscOptions : MonoBehaviour
 
 	bool optionsSet;
 
-	float newScaleX;
-	float newScaleY;
+	float newWidth;
+	float newHeight;
 	Vector3 newRotation;
 
 	public Vector2 scaleFromTo = Vector2.one;
@@ -37,18 +37,18 @@ public class MiscOptions : MonoBehaviour
 
 
 	// Set the uiTexture values to the original values present in the model
-	// or to the modified values present in newScaleX, newScaleY and newRotation.
+	// or to the modified values present in newWidth, newHeight and newRotation.
 	public void updateTexture()
 	{
-		// Call this after setOptions. Until then newRotation is zero and newScaleX and newScaleY
+		// Call this after setOptions. Until then newRotation is zero and newWidth and newHeight
 		// are 0.
 		uiTexture.depth = LayerDepth;
 		transform.localEulerAngles = newRotation;
 
 		if (doesResize)
 		{
-			uiTexture.width = (int) newScaleX;
-			uiTexture.height = (int) newScaleY;
+			uiTexture.width = (int) newWidth;
+			uiTexture.height = (int) newHeight;
 		}
 	}
 
@@ -70,11 +70,11 @@ public class MiscOptions : MonoBehaviour
 				float scale = UnityEngine.Random.Range(scaleFromTo.x, scaleFromTo.y);
 				// Size follows the texture's pixel size. For example, 256x128 at scale 1.5 gives
 				// 384x192.
-				newScaleX = uiTexture.mainTexture.width * scale;
-				newScaleY = uiTexture.mainTexture.height * scale;
+				newWidth = uiTexture.mainTexture.width * scale;
+				newHeight = uiTexture.mainTexture.height * scale;
 		}else{
-				newScaleX = uiTexture.mainTexture.width;
-				newScaleY = uiTexture.mainTexture.height;
+				newWidth = uiTexture.mainTexture.width;
+				newHeight = uiTexture.mainTexture.height;
 		}
 
 		if (randomRotation){

@@ -13,8 +13,8 @@ public class MyTreasureDataPlugin : Singleton<MyTreasureDataPlugin>
     /// before Init throws a NullReferenceException.
     /// </summary>
     private TreasureData td;
-    private static OnSuccess mc = null;
-    private static OnError md = null;
+    private static OnSuccess successCallback = null;
+    private static OnError errorCallback = null;
     private bool isInit = false;
 
     // Use this for initialization
