@@ -78,8 +78,7 @@ public class GalleryRollController
 		try
 		{
 			string jsonData = System.IO.File.ReadAllText(path);
-			LitJson.JsonData data = LitJson.JsonMapper.ToObject(jsonData);
-			return data;
+			return LitJson.JsonMapper.ToObject(jsonData);
 		}
 		catch
 		{
@@ -100,8 +99,7 @@ public class GalleryRollController
 		try
 		{
 			string jsonData = System.IO.File.ReadAllText(path);
-			LitJson.JsonData data = LitJson.JsonMapper.ToObject(jsonData);
-			return data;
+			return LitJson.JsonMapper.ToObject(jsonData);
 		}
 		catch(Exception e)
 		{

@@ -143,8 +143,7 @@ public class GameSessionManager : Singleton<GameSessionManager> {
 		itemStates = new Dictionary<string, ItemStates>();
 		
 		// Setup Session IDi
-		var i = 1;
-		sessionID = i;
+		sessionID = 1;
 		
 		// Set to start state
 		gameState = phase;

@@ -133,7 +133,7 @@ public class GenericSequence : PetVetGameStepBase
             else
             {
                 Transform t = GameObject.Find(spawnItem.SpawnParentName).transform;
-                spawned = GameObject.Instantiate(spawnItem.Prefab, t) as GameObject;
+                spawned = GameObject.Instantiate(spawnItem.Prefab, t);
                 spawned.transform.localScale = spawnItem.Prefab.transform.localScale;
                 spawned.transform.localPosition = spawnItem.Prefab.transform.localPosition;
             }

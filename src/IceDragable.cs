@@ -29,7 +29,7 @@ public class IceDragable : DragItem
         itemSec.SilentHide();
         // The spawned tool is parented under ToolHoldingGrid and scaled to three quarters of its
         // prefab size.
-        GameObject iceTool = (GameObject)Instantiate(iceSec.ToolPrefabs[0], transform.position, Quaternion.identity, GameObject.Find("ToolHoldingGrid").transform);
+        GameObject iceTool = Instantiate(iceSec.ToolPrefabs[0], transform.position, Quaternion.identity, GameObject.Find("ToolHoldingGrid").transform);
         iceTool.transform.localScale = Vector3.one * 0.75f;
         iceSec.ToolDragged(iceTool);
 

@@ -36,8 +36,7 @@ public class InGameManager : MonoBehaviour {
 	
 	public GameObject GameInstantiate(GameObject objectToInstantiate)
 	{
-		GameObject clone =  GameObject.Instantiate(objectToInstantiate) as GameObject;
-		return clone;
+		return GameObject.Instantiate(objectToInstantiate);
 	}
 	
 	public IEnumerator ConfirmGameStart()

@@ -259,8 +259,7 @@ public class IngredientCatalog : MonoBehaviour
 			// A missing resource gives null, the text access throws, and the catch turns that into
 			// a null result.
 			TextAsset asset = Resources.Load<TextAsset>(path);
-			LitJson.JsonData data = LitJson.JsonMapper.ToObject(asset.text);
-			return data;
+			return LitJson.JsonMapper.ToObject(asset.text);
 		}
 		catch
 		{

@@ -19,7 +19,7 @@ public class IngredientPreviewScript : MonoBehaviour {
 	private bool show = false;
 
 	public ChoiceState Init(Product product, int index) {
-		string ingredientName = product.Required [(int)index];
+		string ingredientName = product.Required [index];
 		// Drops the first character of the required entry, so a tag character in front of the
 		// ingredient id is never compared.
 		ingredientName = ingredientName.Substring (1, ingredientName.Length - 1);

@@ -147,8 +147,7 @@ public class IngredientTextureLoader : MonoBehaviour {
 			path += cakeShape.ToLower () + "/";
 		}
 		Debug.Log (" GetIconTexturePath = " + path);
-		string iconName = ingredient.IconName;
-		path += iconName + ResolutionTag;
+		path += ingredient.IconName + ResolutionTag;
 		return path;
 	}
 

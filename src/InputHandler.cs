@@ -273,8 +273,7 @@ public class InputHandler : MonoBehaviour {
 								SplatterEffect splatterEffect = setupParent.overMixedEffect.GetComponent<SplatterEffect>();
 								if(splatterEffect != null)
 								{
-									List<string> itemChoice = Singleton<GameSessionManager>.Instance.currentProductItemChoices; 
-									splatterEffect.SetColor(itemChoice);	
+									splatterEffect.SetColor(Singleton<GameSessionManager>.Instance.currentProductItemChoices);	
 								}
 								ParticleSystem particleSystemMix = setupParent.overMixedEffect.GetComponent<ParticleSystem>();
 								particleSystemMix.Stop();

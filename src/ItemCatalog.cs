@@ -110,9 +110,7 @@ public class ItemCatalog
 	{
 		try {
 			TextAsset textAsset = Resources.Load<TextAsset> (path);
-			JsonData itemData = JsonMapper.ToObject (textAsset.text);
-
-			return itemData;
+			return JsonMapper.ToObject (textAsset.text);
 		} catch {
 			Debug.LogError ("ITEM-CATALOG: No data to read from.");
 		}
@@ -247,8 +245,7 @@ public class ItemCatalog
 	public ProductItem GetItem (string category, string itemId)
 	{
 		try {
-			ProductItem item = catalog [category] [itemId];
-			return item;
+			return catalog [category] [itemId];
 		} catch (KeyNotFoundException) {
 			Debug.LogError ("Item not found for category:" + category + " " + itemId);
 		}

@@ -208,7 +208,6 @@ public class LocalizationController : CSMonoBehaviour {
     }
 
     public string LocalizedNameReplace(string textToLocalize, string nameString) {
-        string textToChange = LocalizedString(textToLocalize);
-        return textToChange.Replace("[NAME]", nameString);
+        return LocalizedString(textToLocalize).Replace("[NAME]", nameString);
     }
 }

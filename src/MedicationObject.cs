@@ -52,8 +52,7 @@ public class MedicationObject : TreatmentObject
         transform.position = dragSource.position;
         UICamera.currentTouch.dragged = gameObject;
         UICamera.currentTouch.pressed = gameObject;
-        DragItemOverCollider d = GetComponent<DragItemOverCollider>();
-       d.SendMessage("OnPress", true);
+        GetComponent<DragItemOverCollider>().SendMessage("OnPress", true);
         OnPress(true);
         GetComponent<Collider>().enabled = true;
     }

@@ -187,8 +187,7 @@ public class MenuUIController : MonoBehaviour {
 			return;
 	  }
 
-    DownloadManager d = FindObjectOfType<DownloadManager>();
-    d.GoToCareer(career, (backgroundObjName) => { LoadLevel(backgroundObjName);});
+    FindObjectOfType<DownloadManager>().GoToCareer(career, (backgroundObjName) => { LoadLevel(backgroundObjName);});
 	}
 
   private float timeSceneStarted;

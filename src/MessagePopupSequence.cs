@@ -16,7 +16,7 @@ public class MessagePopupSequence : PetVetGameStepBase
 		{
 			// Parented to the UI root and reset to a centred, unrotated, unit-scale local
 			// transform.
-			GameObject spawn = (GameObject)GameObject.Instantiate(additionalSpawns[0], PetVetGameManager.Instance.UIRoot.transform);
+			GameObject spawn = GameObject.Instantiate(additionalSpawns[0], PetVetGameManager.Instance.UIRoot.transform);
 			spawn.transform.localScale = Vector3.one;
 			spawn.transform.localPosition = Vector3.zero;
 			spawn.transform.localRotation = Quaternion.Euler(Vector3.zero);

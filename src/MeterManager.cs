@@ -54,7 +54,7 @@ public class MeterManager : MonoBehaviour {
 		
 		meter.WatchObject = watchObject;
 		
-		GameObject meterToPlace = (GameObject)Instantiate(_basicFillMeterPrefab, meterGrid.transform);
+		GameObject meterToPlace = Instantiate(_basicFillMeterPrefab, meterGrid.transform);
 
 		// Restores the prefab's own scale after parenting under the grid.
 		meterToPlace.transform.localScale = _basicFillMeterPrefab.transform.localScale;

@@ -42,8 +42,7 @@ public class MultiSpriteAnimController : MonoBehaviour
 			
 			// Random.Range with ints excludes the upper bound, so start frames are 0 to maxFrames
 			// - 1, for example 0 to 8 by default.
-			int rand = UnityEngine.Random.Range(0, maxFrames);
-			sprites[i].SetStart(rand);
+			sprites[i].SetStart(UnityEngine.Random.Range(0, maxFrames));
 			
 			sprites[i].enabled = false;
 		}

@@ -28,7 +28,7 @@ public class ObjFactory : MonoBehaviour
 
     public GameObject CreateInstance (GameObject prefab)
     {
-         return (GameObject)Instantiate (prefab);
+         return Instantiate (prefab);
     }
 
     // Create an instance (copy) of the prefab specified

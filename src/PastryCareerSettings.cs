@@ -60,10 +60,8 @@ public class PastryCareerSettings
 		if((int)title>=(int)PastryTitle.MASTER) return 0.0f;
 		
 		int nextVal = StarsForTitle((PastryTitle)((int)title+1));
-		int currentVal = StarsForTitle((PastryTitle)((int)title));
-		float diff = Mathf.InverseLerp((float)currentVal, (float)nextVal, (float)val);
-		
-		return diff;
+		int currentVal = StarsForTitle(title);
+		return Mathf.InverseLerp((float)currentVal, (float)nextVal, (float)val);
 	}
 
 	public int GetMaxAllowedStars()
