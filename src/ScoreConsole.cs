@@ -153,9 +153,9 @@ public class ScoreConsole : MonoBehaviour {
 		else {
 			User.Instance.playedProductCounter++;
 			
-			foreach(UISprite i in stripes)
+			foreach(UISprite stripe in stripes)
 			{
-				i.spriteName = i.spriteName.Replace("Yellow", "Blue");
+				stripe.spriteName = stripe.spriteName.Replace("Yellow", "Blue");
 			}
 		}
 

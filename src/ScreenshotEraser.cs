@@ -176,31 +176,31 @@ public class ScreenshotEraser : MonoBehaviour {
 		    int y = (int)Mathf.Ceil(Mathf.Sqrt(r * r - x * x));
 		    for (int i = 0; i <= y; i++) 
 		    {			
-		        int a = cx + x;
-		        int b = cx - x;
-		        int c = cy + i;
-		        int d = cy - i;
-				if(tex.GetPixel(a,c) != Color.clear)
+		        int rightX = cx + x;
+		        int leftX = cx - x;
+		        int upperY = cy + i;
+		        int lowerY = cy - i;
+				if(tex.GetPixel(rightX,upperY) != Color.clear)
 				{
-					tex.SetPixel(a,c, col); 
+					tex.SetPixel(rightX,upperY, col); 
 					numberOfPixelsWhite +=1;
 				}
 			
-				if(tex.GetPixel(b,c) != Color.clear)
+				if(tex.GetPixel(leftX,upperY) != Color.clear)
 				{
-					tex.SetPixel(b,c, col); 	
+					tex.SetPixel(leftX,upperY, col); 	
 					numberOfPixelsWhite +=1;
 				}
 				
-				if(tex.GetPixel(a,d) != Color.clear)
+				if(tex.GetPixel(rightX,lowerY) != Color.clear)
 				{
-					tex.SetPixel(a,d, col); 	
+					tex.SetPixel(rightX,lowerY, col); 	
 					numberOfPixelsWhite +=1;
 				}
 				
-				if(tex.GetPixel(b,d) != Color.clear)
+				if(tex.GetPixel(leftX,lowerY) != Color.clear)
 				{
-					tex.SetPixel(b,d, col); 			
+					tex.SetPixel(leftX,lowerY, col); 			
 					numberOfPixelsWhite +=1;			
 				}
 				

@@ -158,8 +158,7 @@ public class SettingsMenu : MonoBehaviour
     {
         // Each line of the Credits text asset becomes one grid entry.
         TextAsset creditsFile = (TextAsset)Resources.Load(basePath + creditsFileName);
-        string fileContentsString = creditsFile.text;
-        string[] lines = fileContentsString.Split(new char[] { '\n' });
+        string[] lines = creditsFile.text.Split(new char[] { '\n' });
         StartCoroutine(populateCreditsRoutin(lines));
     }
 

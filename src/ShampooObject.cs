@@ -69,20 +69,20 @@ public class ShampooObject : TreatmentObject
        
     	if(rayHit)
      	{
-     	    bool b = true;
+     	    bool canSpawn = true;
     	    // No bubble is spawned when the ray hits an existing bubble.
     	    if(sequence.bubbles.Contains(rayHit.collider.gameObject))
-    	        b = false;
+    	        canSpawn = false;
     	        
     	    //Prevent spawning too close to existing bubble    
     	    Vector3 newScreenPos = bubblePoint.transform.position - Vector3.forward * bubblePoint.position.z; //Flatten to 2d space because we are taking raycast through 3d space
     	    for(int i = 0; i < sequence.bubbles.Count; i++)
     	    {
     	        if(Vector3.Distance(newScreenPos, sequence.bubbles[i].transform.position) < minDistForSpawn)
-    	            b = false;                
+    	            canSpawn = false;                
     	    }
     	    
-        	if(b)
+        	if(canSpawn)
      	        CreateBubble(rayHit);
         	    
         }
@@ -91,7 +91,7 @@ public class ShampooObject : TreatmentObject
     void CreateBubble(RaycastHit2D hit)
     {
 
-    	GameObject g = Instantiate(bubblePrefab) as GameObject;
+    	GameObject g = Instantiate(bubblePrefab);
         g.transform.position = bubblePoint.transform.position - Vector3.forward * bubblePoint.position.z;
         
     	g.transform.parent = sequence.gameObject.transform;

@@ -88,31 +88,31 @@ public class ShampooSequence : PetVetGameStepBase
     	// Positions are compared in this object's local space, where minDistForSpawn is 25 units.
     	pos = this.transform.InverseTransformPoint(pos);
 		
-    	bool b = true;
+    	bool canSpawn = true;
     	
         //Prevent spawning too close to existing bubble    
         for(int i = 0; i < bubbles.Count; i++)
         {
             if(Vector3.Distance(pos, bubbles[i].transform.localPosition) < minDistForSpawn)
-                b = false;                
+                canSpawn = false;                
         }
         
-    	if(b)
+    	if(canSpawn)
     	{
-    	    GameObject g = Instantiate(bubblePrefab) as GameObject;
+    	    GameObject g = Instantiate(bubblePrefab);
         	g.transform.parent = this.gameObject.transform;
         	g.transform.localScale = Vector3.one;
          	g.transform.localPosition = pos;
         	g.gameObject.SetActive(true);
         	g.GetComponent<Collider>().enabled = false;
             bubbles.Add(g);
-            int x = PetVetGameManager.Instance.petDisplayObject.numBubblesToCover;
+            int bubblesToCover = PetVetGameManager.Instance.petDisplayObject.numBubblesToCover;
             // Fill is the bubble count over the pet's target. With a target of 40, 10 bubbles fill
             // the meter to 0.25.
-            fillMeter.currFill = (float)bubbles.Count/(float)x ;
+            fillMeter.currFill = (float)bubbles.Count/(float)bubblesToCover ;
             // Reaching the target ends the step once; the listener is disabled in OnStepComplete
             // so no more bubbles follow.
-            if(bubbles.Count>=x)
+            if(bubbles.Count>=bubblesToCover)
             {
                 fillMeter.bIsChecking = false ;
                 OnStepComplete();

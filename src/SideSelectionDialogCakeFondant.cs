@@ -141,11 +141,11 @@ public class SideSelectionDialogCakeFondant : BaseDialog , InputListener
 	
 		private void printListElementsName (List<Ingredient> list)
 		{
-				string namespaces = string.Empty;
+				string names = string.Empty;
 				for (int i=0; i<list.Count; i++) {
-						namespaces += list [i].Name + " - ";
+						names += list [i].Name + " - ";
 				}
-				Debug.Log (namespaces);
+				Debug.Log (names);
 		}
 	
 		public void populateDialog (Ingredient.typesOf category)

@@ -140,11 +140,11 @@ public class SideSelectionDialogCakeFondant_v2 : BaseDialog , InputListener
 	
 		private void printListElementsName (List<Ingredient> list)
 		{
-				string namespaces = string.Empty;
+				string names = string.Empty;
 				for (int i=0; i<list.Count; i++) {
-						namespaces += list [i].Name + " - ";
+						names += list [i].Name + " - ";
 				}
-				Debug.Log (namespaces);
+				Debug.Log (names);
 		}
 	
 		public void populateDialog (Ingredient.typesOf category)
@@ -316,11 +316,11 @@ public class SideSelectionDialogCakeFondant_v2 : BaseDialog , InputListener
 				yield return null;
 				fondantObj.GetComponent<UITexture> ().mainTexture = obj.GetComponent<UITexture> ().mainTexture;
 		
-				IngredientLockController ingredient = obj.GetComponent<IngredientLockController> ();
-				// The selection is the ingredient's FileName taken from its lock controller, so
+				IngredientLockController lockController = obj.GetComponent<IngredientLockController> ();
+				// The selection is the lockController's FileName taken from its lock controller, so
 				// every option must carry an IngredientLockController with ingredientRef set.
-				fondantSelection = ingredient.ingredientRef.FileName;
-				ingredientRef = ingredient.ingredientRef;
+				fondantSelection = lockController.ingredientRef.FileName;
+				ingredientRef = lockController.ingredientRef;
 
 				Product prod = Singleton<GameSessionManager>.Instance.currentProduct;
 				// A content-clicked analytics event fires on every tap. It dereferences
@@ -461,7 +461,7 @@ public class SideSelectionDialogCakeFondant_v2 : BaseDialog , InputListener
 		{
 				// This clears the cake's fondant look by assigning a new, empty texture.
 				Texture texture = new Texture ();
-				UITexture newTexture = fondantObj.GetComponent<UITexture> ();
-				newTexture.mainTexture = texture; 
+				UITexture fondantTexture = fondantObj.GetComponent<UITexture> ();
+				fondantTexture.mainTexture = texture; 
 		}
 }

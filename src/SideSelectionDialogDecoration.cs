@@ -96,8 +96,8 @@ public class SideSelectionDialogDecoration : BaseDialog, InputListener
 		// Disabling the tab's collider for a short moment stops a quick double tap from rebuilding
 		// the list twice.
 		StartCoroutine (delayedColliderDeactivation (tab));
-		int i = tabs.Length;
-		for (int j = 0; j < i; ++j) 
+		int tabCount = tabs.Length;
+		for (int j = 0; j < tabCount; ++j) 
 		{
 			if(tabs[j].Equals(tab)){
 				currentTab = tabTypes[j];
@@ -157,7 +157,7 @@ public class SideSelectionDialogDecoration : BaseDialog, InputListener
 	/// </summary>
 	public void removeDecor(GameObject obj)
 	{
-		int index = decorations.FindIndex(x=>(UnityEngine.Object)x == (UnityEngine.Object)obj);
+		int index = decorations.FindIndex(x=>x == obj);
 		Destroy(obj);
 		decorations.RemoveAt(index);
 	}

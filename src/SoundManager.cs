@@ -121,7 +121,7 @@ public class SoundManager : Singleton<SoundManager>
         movingMouth = true;
         // Stops the mouth 0.15 s before the clip ends. For a clip of 0.1 s the wait is negative
         // and the mouth closes on the next frame.
-        yield return new WaitForSeconds(clipLen - (float)clipLengthPadding);
+        yield return new WaitForSeconds(clipLen - clipLengthPadding);
         movingMouth = false;
     }
 

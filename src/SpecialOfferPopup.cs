@@ -101,8 +101,8 @@ public class SpecialOfferPopup : MonoBehaviour
             return string.Empty;
         }
         // Pet Vet Career
-        var isFantasy = PetVetGameManager.Instance.currentPet.isFantasy ? "_Fantasy" : string.Empty;
-        string key1 = type + isFantasy;
+        var fantasySuffix = PetVetGameManager.Instance.currentPet.isFantasy ? "_Fantasy" : string.Empty;
+        string key1 = type + fantasySuffix;
         if (PetVetToolNames.toolsDictionary.ContainsKey(key1))
         {
             return PetVetToolNames.toolsDictionary[key1];

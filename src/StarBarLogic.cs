@@ -29,12 +29,12 @@ public class StarBarLogic : CSMonoBehaviour {
 	{
 		// Four placeholder slots, 100 local units apart, starting at startPos; for example slot 2
 		// sits at x = -368 + 200 = -168.
-		for(int i = 0; i < 4; i++)
+		for(int i = 0; i < Constants.maxNumberOfStarsPerProduct; i++)
 		{
-			GameObject temp = NGUITools.AddChild(parent, starPrefab);
-			temp.transform.localPosition = new Vector3(startPos.x + 100 * i, startPos.y, startPos.z);
+			GameObject starSlot = NGUITools.AddChild(parent, starPrefab);
+			starSlot.transform.localPosition = new Vector3(startPos.x + 100 * i, startPos.y, startPos.z);
 
-			starTargets.Add (temp.transform);
+			starTargets.Add (starSlot.transform);
 		}
 	}
 
@@ -64,37 +64,37 @@ public class StarBarLogic : CSMonoBehaviour {
 		{
 			Singleton<SoundManager>.Instance.PlayFX(SFXNames.GeneralCompletionFX, false);
 			
-			GameObject temp = NGUITools.AddChild (parent,  starCompletedPrefab);
-			GameObject largeTemp = NGUITools.AddChild (parent, LargeStarPrefab);
-			temp.transform.localPosition = starTargets [starValue - 1].localPosition;
+			GameObject completedStar = NGUITools.AddChild (parent,  starCompletedPrefab);
+			GameObject largeStar = NGUITools.AddChild (parent, LargeStarPrefab);
+			completedStar.transform.localPosition = starTargets [starValue - 1].localPosition;
 			
-			temp.SetActive (false);
-			largeTemp.SetActive (true);
+			completedStar.SetActive (false);
+			largeStar.SetActive (true);
 			
-			largeTemp.transform.position = new Vector3 (0, 0.5f, 0);
+			largeStar.transform.position = new Vector3 (0, 0.5f, 0);
 			
-			largeTemp.GetComponentInChildren<UITexture>().alpha = 0;
-			TweenAlpha.Begin (largeTemp.gameObject, 1.1f, 1);
+			largeStar.GetComponentInChildren<UITexture>().alpha = 0;
+			TweenAlpha.Begin (largeStar.gameObject, 1.1f, 1);
 			
-			iTween.PunchRotation (largeTemp, new Vector3 (0f, 0f, 440f), 1.25f);
-			iTween.PunchScale (largeTemp, new Vector3 (1.5f, 1.5f, 1.5f), 1.85f);
-			iTween.ScaleTo ( largeTemp, iTween.Hash("scale", new Vector3(0.2f, 0.2f, 0.2f), "delay", 1.5f, "time", 0.55f, "islocal", true, "easeType", "easeInOutBack"));
+			iTween.PunchRotation (largeStar, new Vector3 (0f, 0f, 440f), 1.25f);
+			iTween.PunchScale (largeStar, new Vector3 (1.5f, 1.5f, 1.5f), 1.85f);
+			iTween.ScaleTo ( largeStar, iTween.Hash("scale", new Vector3(0.2f, 0.2f, 0.2f), "delay", 1.5f, "time", 0.55f, "islocal", true, "easeType", "easeInOutBack"));
 			
-			iTween.MoveTo ( largeTemp, iTween.Hash("position", starTargets [starValue - 1].localPosition, "delay", 1f, "time", 1.05f, "islocal", true, "easeType", "easeInOutBack", "oncompletetarget", gameObject, "oncomplete", "MoveStepThree"));
+			iTween.MoveTo ( largeStar, iTween.Hash("position", starTargets [starValue - 1].localPosition, "delay", 1f, "time", 1.05f, "islocal", true, "easeType", "easeInOutBack", "oncompletetarget", gameObject, "oncomplete", "MoveStepThree"));
 			
 			// The wait of 2 s runs until after the large star has faded in and begun moving
 			// (delayed 1 s, over 1.05 s), then swaps in the small completed star.
 			yield return new WaitForSeconds (2);
 
-			TweenAlpha.Begin (largeTemp.gameObject, 0.5f, 0);
+			TweenAlpha.Begin (largeStar.gameObject, 0.5f, 0);
 			
-			temp.transform.localScale = new Vector3 (0.7f, 0.7f, 0.7f);
-			temp.SetActive (true);
-			UISprite tempSprite = temp.GetComponentInChildren<UISprite> ();
+			completedStar.transform.localScale = new Vector3 (0.7f, 0.7f, 0.7f);
+			completedStar.SetActive (true);
+			UISprite tempSprite = completedStar.GetComponentInChildren<UISprite> ();
 			tempSprite.alpha = 0;
 			TweenAlpha.Begin (tempSprite.gameObject, 0.5f, 1);
-			iTween.PunchScale (temp, new Vector3 (1.7f, 1.7f, 1.7f), 2.85f);
-			temp.transform.localPosition = starTargets [starValue - 1].localPosition;
+			iTween.PunchScale (completedStar, new Vector3 (1.7f, 1.7f, 1.7f), 2.85f);
+			completedStar.transform.localPosition = starTargets [starValue - 1].localPosition;
 			
 			yield return new WaitForSeconds (0.25f);
 		}

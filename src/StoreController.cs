@@ -146,15 +146,15 @@ public class StoreController : CSMonoBehaviour
     /// </summary>
     private void CreatePastryItems()
     {
-        var petVetEverything = this.storeIAPs.Find(x => x.productTag == BundleNames.PastryChefEverything);
+        var pastryChefEverything = this.storeIAPs.Find(x => x.productTag == BundleNames.PastryChefEverything);
         if (string.IsNullOrEmpty(this.focusedIAPName))
         {
             var winterWonderland = this.storeIAPs.Find(x => x.productTag == BundleNames.WinterWonderland);
 
             // Remove before Insert keeps each entry once. If Find returns null, Remove does
             // nothing and Insert adds a null entry, which the loop below would dereference.
-            this.storeIAPs.Remove(petVetEverything);
-            this.storeIAPs.Insert(0, petVetEverything);
+            this.storeIAPs.Remove(pastryChefEverything);
+            this.storeIAPs.Insert(0, pastryChefEverything);
             this.storeIAPs.Remove(winterWonderland);
             this.storeIAPs.Insert(1, winterWonderland);
         }
@@ -167,13 +167,13 @@ public class StoreController : CSMonoBehaviour
             {
                 this.storeIAPs.Remove(focusedIAP);
                 this.storeIAPs.Insert(0, focusedIAP);
-                this.storeIAPs.Remove(petVetEverything);
-                this.storeIAPs.Insert(1, petVetEverything);
+                this.storeIAPs.Remove(pastryChefEverything);
+                this.storeIAPs.Insert(1, pastryChefEverything);
             }
             else
             {
-                this.storeIAPs.Remove(petVetEverything);
-                this.storeIAPs.Insert(0, petVetEverything);
+                this.storeIAPs.Remove(pastryChefEverything);
+                this.storeIAPs.Insert(0, pastryChefEverything);
                 this.storeIAPs.Remove(focusedIAP);
                 this.storeIAPs.Insert(1, focusedIAP);
             }

@@ -41,7 +41,7 @@ public class StoreFrontsController : MonoBehaviour {
 
     void AlignStoreFronts()
     {
-        int multiplyFactor = -1200;
+        int offScreenX = -1200;
 
         for(int i = 0; i < storeFronts.Count; i++ )
         {
@@ -51,7 +51,7 @@ public class StoreFrontsController : MonoBehaviour {
             }
             else
             {
-                storeFronts[i].transform.localPosition = new Vector3(multiplyFactor, 0f, 0f);
+                storeFronts[i].transform.localPosition = new Vector3(offScreenX, 0f, 0f);
             }
         }
 

@@ -72,9 +72,9 @@ public class StoreFunnel : CSMonoBehaviour
 
 	void ShowStore()
 	{
-		GameObject popupPrefab = GameObject.FindGameObjectWithTag("PopupGraph");
+		GameObject openPopup = GameObject.FindGameObjectWithTag("PopupGraph");
 		// While a PopupGraph-tagged object exists, nothing happens and Update retries every frame.
-		if (!popupPrefab)
+		if (!openPopup)
 		{ 
 			bShouldShowStore = false;
 

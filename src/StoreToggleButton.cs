@@ -14,12 +14,12 @@ public class StoreToggleButton : MonoBehaviour {
         Debug.Log("Button Clicked");
 
         //----------------------------|
-        // 3. Get the correct career  |
+        // Get the correct career     |
         //----------------------------|
         Singleton<IAPManager>.Instance.storeFrontsController.ClearAndDisplayStoreFront(ButtonStoreFrontCareer);
 
         //----------------------------|
-        // 5. Handle the UI for the   |
+        // Handle the UI for the      |
         // toggle buttons             |
         //----------------------------|
         toggleControl.ButtonClicked(gameObject);

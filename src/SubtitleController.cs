@@ -46,16 +46,16 @@ public class SubtitleController : Singleton<SubtitleController>
 	{
 		// This loads the display from Resources. Without a "PopupMenuPanel" tagged object, the
 		// display stays at the scene root.
-		GameObject temp = (GameObject)Resources.Load("Prefabs/V2Baker/SubtitleDisplay");
+		GameObject displayPrefab = (GameObject)Resources.Load("Prefabs/V2Baker/SubtitleDisplay");
 		// Create new subtitle display
-		GameObject go = (GameObject)Instantiate(temp);
+		GameObject go = Instantiate(displayPrefab);
 		GameObject root = GameObject.FindGameObjectWithTag("PopupMenuPanel");
 		
 		// Set parentage
 		if (root != null) {
 			go.transform.parent = root.transform;
-			go.transform.localPosition = temp.transform.localPosition;
-			go.transform.localScale = temp.transform.localScale;
+			go.transform.localPosition = displayPrefab.transform.localPosition;
+			go.transform.localScale = displayPrefab.transform.localScale;
 		}
 
 		// Get component
@@ -122,11 +122,11 @@ public class SubtitleController : Singleton<SubtitleController>
 		if (subtitleDisplayer != null && SubtitlesEnabled())
 		{
 			SubtitleController.isShowing = true;
-			string svo = ScriptLocalization.Get(audioClip.name);
+			string subtitleText = ScriptLocalization.Get(audioClip.name);
 			// Shows a placeholder when the key is missing, so a missing translation is visible on
 			// screen.
-			if (svo == null) { svo = "Key " + audioClip.name + " not found!";}
-			subtitleDisplayer.ShowSubtitle(svo);
+			if (subtitleText == null) { subtitleText = "Key " + audioClip.name + " not found!";}
+			subtitleDisplayer.ShowSubtitle(subtitleText);
 		}
 	}
 

@@ -68,13 +68,13 @@ public class TextureInputListener : MonoBehaviour {
 		Vector3 worldPoint = UICamera.currentCamera.ScreenToWorldPoint(testPosition);
 
 		Vector3 localPoint = texture.transform.InverseTransformPoint(worldPoint);	
-		bool testBounds = false;
-		if(localPoint.x < texture.drawingDimensions.x)testBounds = true;
-		if(localPoint.y < texture.drawingDimensions.y)testBounds = true;
-		if(localPoint.x > texture.drawingDimensions.z)testBounds = true;
-		if(localPoint.y > texture.drawingDimensions.w)testBounds = true;
+		bool isOutsideBounds = false;
+		if(localPoint.x < texture.drawingDimensions.x)isOutsideBounds = true;
+		if(localPoint.y < texture.drawingDimensions.y)isOutsideBounds = true;
+		if(localPoint.x > texture.drawingDimensions.z)isOutsideBounds = true;
+		if(localPoint.y > texture.drawingDimensions.w)isOutsideBounds = true;
 
-		if (testBounds)return false;
+		if (isOutsideBounds)return false;
 		
 		Texture2D tex = texture.mainTexture as Texture2D;
 		

@@ -42,7 +42,7 @@ public class TimedMeterData : CSMonoBehaviour, IMeterable
 
     private void Start()
     {
-        NotificationCenter.Instance.SubscribeToEvent(PetVetNotificationNames.ToolSelected, this, (Action<Dictionary<string, object>>)this.OnToolSelectionHandler);
+        NotificationCenter.Instance.SubscribeToEvent(PetVetNotificationNames.ToolSelected, this, this.OnToolSelectionHandler);
 
         if (Handler != null)
         {
@@ -52,12 +52,12 @@ public class TimedMeterData : CSMonoBehaviour, IMeterable
 
     void OnToolSelectionHandler(Dictionary<string,object> tools)
     {
-        List<object> obj = new List<object>();
-        obj.AddRange(tools.Values);
-        int idx = obj.Count - 1;
+        List<object> eventValues = new List<object>();
+        eventValues.AddRange(tools.Values);
+        int idx = eventValues.Count - 1;
         // Takes the last value of the event as the tool item; the cast throws if that value is not
         // a PetVetToolItem.
-        MaxValue = (obj[idx] as PetVetToolItem).isPremium ? TreatmentConstants.premiumItemBaseTime : TreatmentConstants.standardItemBaseTime;
+        MaxValue = (eventValues[idx] as PetVetToolItem).isPremium ? TreatmentConstants.premiumItemBaseTime : TreatmentConstants.standardItemBaseTime;
 
     }
 

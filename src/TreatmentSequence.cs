@@ -47,12 +47,12 @@ public class TreatmentSequence : PetVetGameStepBase
 	{
 		if(PetVetGameManager.Instance.currentPainPoint != null)
 		{
-			foreach(BandageArea a in PetVetGameManager.Instance.petDisplayObject.bandageAreas)
+			foreach(BandageArea area in PetVetGameManager.Instance.petDisplayObject.bandageAreas)
 			{
-				if(a.painPoint == (PetVetGameManager.ePainPosition)PetVetGameManager.Instance.currentPainPoint)
+				if(area.painPoint == (PetVetGameManager.ePainPosition)PetVetGameManager.Instance.currentPainPoint)
 				{
-					a.Init(OnStepComplete, style);
-					// Only the first matching area is started, so a second area with the same pain
+					area.Init(OnStepComplete, style);
+					// Only the first matching area is started, so area second area with the same pain
 					// point is ignored.
 					break;
 				}
@@ -111,18 +111,18 @@ public class TreatmentSequence : PetVetGameStepBase
 		{
 			string selection = (string)parms["toolType"];
 			
-			TreatmentObject t;
+			TreatmentObject tool;
 			// For the ice pack, the "Large" bag is always used whatever the selection says; only
 			// its texture comes from the earlier picker choice.
 			if(PetVetGameManager.Instance.currentTreatmentType == PetVetGameManager.eTreatmentType.ICE_PACK)
 			{
-				t = iceBags.Find(x=>x.gameObject.name.Equals("Large"));
-				t.target = PetVetGameManager.Instance.petDisplayObject.backObject;
+				tool = iceBags.Find(x=>x.gameObject.name.Equals("Large"));
+				tool.target = PetVetGameManager.Instance.petDisplayObject.backObject;
                
 				// IceTex is set by IcePackSelected, so the picker must hide before the tool is
 				// chosen or the bag shows no texture.
-				t.GetComponent<UITexture>().mainTexture = IceTex;
-				t.Show(this); 
+				tool.GetComponent<UITexture>().mainTexture = IceTex;
+				tool.Show(this); 
 				
 				PetVetGameManager.Instance.toolSelector.Hide();
 				return;
@@ -131,10 +131,10 @@ public class TreatmentSequence : PetVetGameStepBase
 			{ 
 				// The thermometer is matched by GameObject name against the selected tool type, so
 				// scene object names must equal the selector's tool type strings.
-				t = thermometers.Find(x=>x.gameObject.name.Equals(selection));
-				t.target = PetVetGameManager.Instance.petDisplayObject.headObject;
+				tool = thermometers.Find(x=>x.gameObject.name.Equals(selection));
+				tool.target = PetVetGameManager.Instance.petDisplayObject.headObject;
 				
-				t.Show(this);  
+				tool.Show(this);  
 				
 				PetVetGameManager.Instance.toolSelector.Hide();	
 				return;

@@ -59,10 +59,10 @@ public class URLViewer : MonoBehaviour
             }
             else
             {
-                TextAsset textAsset1 = (TextAsset)Resources.Load(privacyPolicyAmazonRegular);
-                if (textAsset1)
+                TextAsset amazonPrivacyPolicyAsset = (TextAsset)Resources.Load(privacyPolicyAmazonRegular);
+                if (amazonPrivacyPolicyAsset)
                 {
-                    textLabel.text = textAsset1.text;
+                    textLabel.text = amazonPrivacyPolicyAsset.text;
                     Vector3 pos = transform.localPosition;
                     pos.y = -1705;
                     transform.localPosition = pos;

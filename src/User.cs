@@ -53,8 +53,7 @@ public class User {
         progressionScore = new int[2];
 
         string userFile = "savedData.json";
-        JsonData savedData = null;
-        savedData = LoadSavedData(userFile);
+        JsonData savedData = LoadSavedData(userFile);
         if (savedData == null)
         {
             savedData = LoadNewUserData();
@@ -359,8 +358,7 @@ public class User {
         try
         {
 			string json = System.IO.File.ReadAllText(userInfoPath);
-			JsonData savedData = JsonMapper.ToObject(json);
-			return savedData;
+			return JsonMapper.ToObject(json);
 		}catch{
             Debug.Log("USER: No saved data, loading new User");
             return null;
@@ -379,8 +377,7 @@ public class User {
         try
         {
             string json = System.IO.File.ReadAllText(userInfoPath);
-            JsonData savedData = JsonMapper.ToObject(json);
-            return savedData;
+            return JsonMapper.ToObject(json);
         }
         catch (Exception exception)
         {
@@ -599,8 +596,8 @@ public class User {
         }
         root["progressionScore"] = progressionScore;
 
-        JsonData progressionArray = new JsonData();
-        progressionArray.SetJsonType(JsonType.Array);
+        JsonData finishedProductsArray = new JsonData();
+        finishedProductsArray.SetJsonType(JsonType.Array);
 
 		//Redundancy check to confirm number match;
 		if(FinishedProducts.Count != PastryProgressionController.Instance.GetAllProductsAmount())
@@ -616,13 +613,13 @@ public class User {
         {
             if (FinishedProducts[i])
             {
-                progressionArray.Add(FinishedProducts[i]);
+                finishedProductsArray.Add(FinishedProducts[i]);
             }
             else {
-                progressionArray.Add(false);
+                finishedProductsArray.Add(false);
             }
         }
-        root["finishedProducts"] = progressionArray;
+        root["finishedProducts"] = finishedProductsArray;
 
         JsonData finishedFreeplay = new JsonData();
         finishedFreeplay.SetJsonType(JsonType.Array);
@@ -684,7 +681,7 @@ public class User {
         try
         {
             // A write failure is only logged, and the in-memory state is kept.
-            System.IO.File.WriteAllText((Application.persistentDataPath + "/savedData.json"), root.ToJson().ToString());
+            System.IO.File.WriteAllText((Application.persistentDataPath + "/savedData.json"), root.ToJson());
         }
         catch (Exception exception)
         {

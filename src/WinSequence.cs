@@ -43,9 +43,9 @@ public class WinSequence : MonoBehaviour {
 		 // throws if the menu has not loaded yet.
 		 winDialog = GameObject.Find(StringConstants.MenuNames.PastryChefWin+"(Clone)");
 
-		SideSelectionDialogDecoration SSDD = winDialog.GetComponent<SideSelectionDialogDecoration>();
-		if(SSDD!=null)
-		SSDD.Show();
+		SideSelectionDialogDecoration decorationDialog = winDialog.GetComponent<SideSelectionDialogDecoration>();
+		if(decorationDialog!=null)
+		decorationDialog.Show();
 	}
 	
 }

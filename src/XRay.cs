@@ -26,19 +26,19 @@ public class XRay : MonoBehaviour
         CutoutShaderInterface csi = GetComponentInChildren<CutoutShaderInterface>();
         csi.root = PetVetGameManager.Instance.UIRoot.transform;
         // Throws if no object carries the PetXRay tag.
-        Transform go = GameObject.FindGameObjectWithTag("PetXRay").transform;
+        Transform petXRay = GameObject.FindGameObjectWithTag("PetXRay").transform;
         List<Transform> pps = new List<Transform>();
         //Resolve the painpoints reuired for the CutoutShader
         if (csi.TargetTextures == null)
         {
             csi.TargetTextures = new List<UITexture>();
         }
-        for (int i = 0; i < go.childCount; i++)
+        for (int i = 0; i < petXRay.childCount; i++)
         {
-            if (go.GetChild(i).name == "PainPoint")
-                csi.TargetTextures.Add(go.GetChild(i).GetComponent<UITexture>());
+            if (petXRay.GetChild(i).name == "PainPoint")
+                csi.TargetTextures.Add(petXRay.GetChild(i).GetComponent<UITexture>());
         }
 
-        csi.Init(go.GetComponent<UITexture>());
+        csi.Init(petXRay.GetComponent<UITexture>());
     }
 }

@@ -42,7 +42,7 @@ public class XRaySFX : CSMonoBehaviour
 
         // If several zones are tracked, the last one found becomes the target. If none is tracked,
         // target stays null.
-        List<OverlapZone> zones = new List<OverlapZone>(FindObjectsOfType<OverlapZone>() as OverlapZone[]);
+        List<OverlapZone> zones = new List<OverlapZone>(FindObjectsOfType<OverlapZone>());
         for (int i = 0; i < zones.Count; i++)
         {
             if (zones[i].isTrackedZone)
@@ -51,7 +51,7 @@ public class XRaySFX : CSMonoBehaviour
             }
         }
 
-        StartCoroutine(PlaySlow());
+        StartCoroutine(PlayScanLoop());
     }
 
 
@@ -70,7 +70,7 @@ public class XRaySFX : CSMonoBehaviour
     /// Replays the clip every 1.5 s, or every 0.5 s after a pain point is entered. The fast flag is
     /// checked after each play.
     /// </summary>
-    IEnumerator PlaySlow()
+    IEnumerator PlayScanLoop()
     {
         while (true)
         {

@@ -114,8 +114,7 @@ namespace TheChef
 
             // Progress comes from the number of callbacks received. After 2 of 4 the slider reads
             // 0.5. A total of 0 gives a non-finite value.
-            var sliderValue = ((currentDownloadCounter*1f)/(total*1f));
-            slider.value = sliderValue;
+            slider.value = ((currentDownloadCounter*1f)/(total*1f));
            
             // Completion depends on the callback's own index reaching total, not on the counter.
             if (current == total)

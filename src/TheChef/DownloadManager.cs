@@ -42,11 +42,11 @@ namespace TheChef
         IEnumerator CheckGroup()
         {
             BundleController.instance.CheckAssetBundleGroupDownload(Constants.Career.PetVet.ToString(),
-                (group, x, y, z) => { CareerDownloadCheckCompleted(group, x, y, z); });
+                (career, newDownload, downloadRequired, noNet) => { CareerDownloadCheckCompleted(career, newDownload, downloadRequired, noNet); });
             yield return new WaitUntil(() => { return checkComplete == true; });
             BundleController.instance.CheckAssetBundleGroupDownload (Constants.Career.PastryChef.ToString(),
 
-                (group, x, y, z) => { CareerDownloadCheckCompleted(group, x, y, z);});
+                (career, newDownload, downloadRequired, noNet) => { CareerDownloadCheckCompleted(career, newDownload, downloadRequired, noNet);});
         }
 
         void CareerDownloadCheckCompleted(string career,bool newDownload,bool downloadRequired, bool NoNet)
@@ -108,16 +108,16 @@ namespace TheChef
                 allDownloadedCheck = false;
                 // This callback only reaches DownloadDone. The other branch also forwards progress
                 // to the popup's slider.
-                onActionDone = (x, y) => { DownloadDone(x,y);};
+                onActionDone = (total, current) => { DownloadDone(total,current);};
             }
             else
             {
                 allDownloadedCheck = false;
 
-                onActionDone = (x, y) =>
+                onActionDone = (total, current) =>
                 {
-                    DownloadDone(x, y);
-                    popup.UpdateSlider(x, y);
+                    DownloadDone(total, current);
+                    popup.UpdateSlider(total, current);
                 };
             }
             selectedCareer = career;
