@@ -171,6 +171,7 @@ public class FyberAds : MonoBehaviour
 	/// the other states.
 	/// </summary>
 	IEnumerator TimedOut(){
+		if(errorCallback!=null) errorCallback();
 		ShowPrompt ("Sorry, ad not available. Try again later.");
 		ChangeState (State.Idle);
 		while (currentState == State.TimedOut) {

@@ -161,6 +161,10 @@ public class StoreTests
         play.Type("wait 11");
         Assert.Equal("Sorry, ad not available. Try again later.", Object.FindObjectOfType<MessagePrompt>().messageLabel.text);
         Assert.True(offer.activeSelf);                 // nothing unlocked: the popup stays
+        bool failed = false;                           // a caller's own error callback hears of the time-out
+        FyberAds.instance.ShowAd(FyberPlugin.AdFormat.REWARDED_VIDEO, null, () => failed = true);
+        play.Type("wait 11");
+        Assert.True(failed);
         Assert.Empty(EngineHost.Exceptions);
     }
 
