@@ -148,7 +148,7 @@ public class AccessoryGroupCatalog
 
 	public int GetItemCount (string category)
 	{
-		return cakeGroupCatalog.Count;
+		return category == "cupcake" ? cupcakeGroupCatalog.Count : cakeGroupCatalog.Count;
 	}
 
 	/// <summary>
