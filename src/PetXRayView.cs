@@ -43,11 +43,11 @@ public class PetXRayView : CSMonoBehaviour
 	}
 
 	/// <summary>
-	/// activePainPoint is only read in this class, so it must be assigned before this call or it
-	/// throws.
+	/// The active pain point is the one at the index of the pet's current pain position.
 	/// </summary>
 	public void ShowPainPoint(bool val)
 	{
+        activePainPoint = painPoints[(int)PetVetGameManager.Instance.currentPainPoint.Value];
         activePainPoint.SetActive(val);
 
         // Pulses the pain point between its scale and half size, repeating in ping-pong over 0.35
